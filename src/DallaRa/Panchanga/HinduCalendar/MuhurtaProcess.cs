@@ -1,0 +1,472 @@
+using System;
+using System.Data;
+using System.Globalization;
+namespace DallaRa
+{
+	public partial class MuhurtaProcess
+	{
+		private void MarkPaadVedh (byte planet, byte nakshatra, byte moonNakshatra, int index)
+		{
+			double dayNum = MuhurtaArray[index].MuDayNum;
+			double moonStart = moonNakshatra * 40 / 3d;
+			Panchang panchang = new Panchang();
+			alx = new Astronomy();
+			double pada1Time = panchang.CalculateTransit(dayNum - 2d, moonStart, 2, 1);
+			double pada1Deg = alx.CalcDegreePanchang(planet, pada1Time);
+			int pada1 = Convert.ToInt32(Math.Floor(pada1Deg * 3d / 10d)) % 4;
+			double pada2Time = panchang.CalculateTransit(pada1Time, moonStart + 3.3333333333333335, 2, 1);
+			double pada2Deg = alx.CalcDegreePanchang(planet, pada2Time);
+			int pada2 = Convert.ToInt32(Math.Floor(pada2Deg * 3d / 10d)) % 4;
+			double pada3Time = panchang.CalculateTransit(pada2Time, moonStart + 6.666666666666667, 2, 1);
+			double pada3Deg = alx.CalcDegreePanchang(planet, pada3Time);
+			int pada3 = Convert.ToInt32(Math.Floor(pada3Deg * 3d / 10d)) % 4;
+			double pada4Time = panchang.CalculateTransit(pada3Time, moonStart + 10d, 2, 1);
+			double pada4Deg = alx.CalcDegreePanchang(planet, pada4Time);
+			int pada4 = Convert.ToInt32(Math.Floor(pada4Deg * 3d / 10d)) % 4;
+			double endTime = panchang.CalculateTransit(pada4Time, moonStart + 13.333333333333334, 2, 1);
+			double endDeg = alx.CalcDegreePanchang(planet, endTime);
+			int endPada = Convert.ToInt32(Math.Floor(endDeg * 3d / 10d)) % 4;
+			amd = index;
+
+			if ((pada1 == 3 && Convert.ToByte(Math.Floor(pada1Deg * 3d / 40d)) == nakshatra) || (pada2 == 3 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra)) {
+				while (MuhurtaArray[amd].MuDayNum > pada1Time && amd < Cntr - 1 && amd > 0) {
+					amd--;
+				}
+				while (MuhurtaArray[amd].MuDayNum < pada1Time && amd < Cntr - 1 && pada1Time - MuhurtaArray[amd].MuDayNum > 0.0002) {
+					amd++;
+				}
+				if (amd > 0) {
+					if (MuhurtaArray[amd].MuDayNum > pada1Time && MuhurtaArray[amd - 1].MuDayNum < pada1Time && MuhurtaArray[amd].MuDayNum - pada1Time > 0.0002 && pada1Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada1Time;
+						Cntr++;
+					}
+				} else if (MuhurtaArray[amd].MuDayNum > pada1Time && MuhurtaArray[amd].MuDayNum - pada1Time > 0.0002) {
+					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+					MuhurtaArray[amd].MuDayNum = pada1Time;
+					Cntr++;
+				}
+				if (amd < Cntr - 1) {
+					amd++;
+					MuhurtaArray[amd].PaadVedh = planet;
+					while (MuhurtaArray[amd].MuDayNum < pada2Time && amd < Cntr - 1) {
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+					if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd - 1].MuDayNum < pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada2Time;
+						MuhurtaArray[amd].PaadVedh = planet;
+						Cntr++;
+						amd++;
+					}
+				}
+			}
+
+			if ((pada2 == 2 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra) || (pada3 == 2 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra)) {
+				while (MuhurtaArray[amd].MuDayNum < pada2Time && amd < Cntr - 1) {
+					amd++;
+				}
+				if (amd > 0) {
+					if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd - 1].MuDayNum < pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada2Time;
+						Cntr++;
+					}
+				} else if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002) {
+					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+					MuhurtaArray[amd].MuDayNum = pada2Time;
+					Cntr++;
+				}
+				if (amd < Cntr - 1) {
+					amd++;
+					MuhurtaArray[amd].PaadVedh = planet;
+					while (MuhurtaArray[amd].MuDayNum < pada3Time && amd < Cntr - 1) {
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+					if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd - 1].MuDayNum < pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada3Time;
+						Cntr++;
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+				}
+			}
+
+			if ((pada3 == 1 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra) || (pada4 == 1 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra)) {
+				while (MuhurtaArray[amd].MuDayNum < pada3Time && amd < Cntr - 1) {
+					amd++;
+				}
+				if (amd > 0) {
+					if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd - 1].MuDayNum < pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada3Time;
+						Cntr++;
+					}
+				} else if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002) {
+					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+					MuhurtaArray[amd].MuDayNum = pada3Time;
+					Cntr++;
+				}
+				if (amd < Cntr - 1) {
+					amd++;
+					MuhurtaArray[amd].PaadVedh = planet;
+					while (MuhurtaArray[amd].MuDayNum < pada4Time && amd < Cntr - 1) {
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+					if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd - 1].MuDayNum < pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada4Time;
+						MuhurtaArray[amd].PaadVedh = planet;
+						Cntr++;
+						amd++;
+					}
+				}
+			}
+
+			if ((pada4 == 0 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra) || (endPada == 0 && Convert.ToByte(Math.Floor(endDeg * 3d / 40d)) == nakshatra)) {
+				while (MuhurtaArray[amd].MuDayNum < pada4Time && amd < Cntr - 1) {
+					amd++;
+				}
+				if (amd > 0) {
+					if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd - 1].MuDayNum < pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+						MuhurtaArray[amd].MuDayNum = pada4Time;
+						Cntr++;
+					}
+				} else if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002) {
+					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+					MuhurtaArray[amd].MuDayNum = pada4Time;
+					Cntr++;
+				}
+				if (amd < Cntr - 1) {
+					amd++;
+					MuhurtaArray[amd].PaadVedh = planet;
+					while (MuhurtaArray[amd].MuDayNum <= endTime && amd < Cntr - 1) {
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+					if (MuhurtaArray[amd].MuDayNum > endTime && MuhurtaArray[amd - 1].MuDayNum < endTime && MuhurtaArray[amd].MuDayNum - endTime <= 0.0002) {
+						MuhurtaArray[amd].PaadVedh = planet;
+						amd++;
+					}
+				}
+			}
+		}
+
+		private void MarkKrantiSamya ()
+		{
+			double firstSunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
+			double lastSunRise = alx.SunRise(MuhurtaArray[Cntr].MuDayNum);
+			string query = "Select top 1 * from TransitKrantiSamya  where EndDate>" + lastSunRise.ToString(CultureInfo.InvariantCulture);
+			DataTable table = DBModule.GetDataTable(query, "LeoMaster", true);
+			double rangeEnd = Convert.ToDouble(table.Rows[0]["EndDate"]) + 0.000000001;
+			query = "Select top 1 * from TransitKrantiSamya  where StartDate<" + firstSunRise.ToString(CultureInfo.InvariantCulture) + " Order By Sno desc";
+			table = DBModule.GetDataTable(query, "LeoMaster", true);
+			double rangeStart = Convert.ToDouble(table.Rows[0]["StartDate"]) - 0.000000001;
+			query = "Select * from TransitKrantiSamya  where StartDate>=" + rangeStart.ToString(CultureInfo.InvariantCulture) + "  and EndDate<=" + rangeEnd.ToString(CultureInfo.InvariantCulture) + " Order By Sno";
+			DataTable periods = DBModule.GetDataTable(query, "LeoMaster", true);
+			double startDate = 0;
+			double endDate = 0;
+			int advance = 0;
+			int row;
+			for (row = 0; row < periods.Rows.Count; row++) {
+				startDate = Convert.ToDouble(periods.Rows[row]["StartDate"]);
+				endDate = Convert.ToDouble(periods.Rows[row]["EndDate"]);
+				int pos;
+				for (pos = 0; pos <= Cntr; pos++) {
+					advance = 0;
+					if (!(MuhurtaArray[pos].MuDayNum < startDate)) {
+						amd = pos;
+						if (endDate > MuhurtaArray[amd].MuDayNum && amd < Cntr && startDate < MuhurtaArray[amd].MuDayNum && amd > 0 && startDate > MuhurtaArray[amd - 1].MuDayNum) {
+							MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+							MuhurtaArray[amd].MuDayNum = startDate;
+							Cntr++;
+							amd++;
+						}
+						while (endDate > MuhurtaArray[amd].MuDayNum) {
+							if (amd == Cntr) {
+								pos = Cntr;
+								break;
+							}
+							amd++;
+							advance = amd - pos;
+						}
+						if (endDate != MuhurtaArray[amd].MuDayNum && amd > pos) {
+							MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+							MuhurtaArray[amd].MuDayNum = endDate;
+							Cntr++;
+						}
+						while (amd > pos) {
+							MuhurtaArray[amd].KrantiSamya = 1;
+							amd--;
+						}
+						pos = pos + advance;
+					}
+				}
+			}
+		}
+
+		private void MarkMrityuBaan ()
+		{
+			amj.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = amj.CurrRec;
+			int pos = 0;
+			double lastDay = MuhurtaArray[Cntr].MuDayNum;
+			if (amj.N2TD.SunDeg % 30 % 9 == 2) {
+				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					MuhurtaArray[pos].MrityuBaan = 1;
+					pos++;
+					if (pos > Cntr)
+						break;
+				}
+				if (pos < Cntr + 1) {
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MrityuBaan = 1;
+					pos++;
+					Cntr++;
+				}
+			}
+			while (amj.N2TD.Date < lastDay) {
+				if (amj.N2TD.SunDeg % 30 % 9 == 1) {
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+						pos++;
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					pos++;
+					Cntr++;
+					if (!amj.ReadForward((short)2))
+						break;
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						MuhurtaArray[pos].MrityuBaan = 1;
+						pos++;
+						if (pos > Cntr)
+							break;
+					}
+					if (pos < Cntr + 1) {
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MrityuBaan = 1;
+						pos++;
+						Cntr++;
+					}
+				}
+				if (!amj.ReadForward((short)2))
+					break;
+			}
+			amj.SetPosToRecordNo(savedRecord, 2);
+		}
+
+		private void MarkAgniBaan ()
+		{
+			if (mmVastuSpecial[4] != 4 && mmVastuSpecial[3] != 4) {
+				amj.ReadForward((short)2, MuFromDate, MuToDate);
+				long savedRecord = amj.CurrRec;
+				int pos = 0;
+				double lastDay = MuhurtaArray[Cntr].MuDayNum;
+				if (amj.N2TD.SunDeg % 30 % 9 == 3) {
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						MuhurtaArray[pos].AgniBaan = 1;
+						pos++;
+						if (pos > Cntr)
+							break;
+					}
+					if (pos < Cntr + 1) {
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].AgniBaan = 1;
+						pos++;
+						Cntr++;
+					}
+				}
+				while (amj.N2TD.Date < lastDay) {
+					if (amj.N2TD.SunDeg % 30 % 9 == 2) {
+						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+							pos++;
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						pos++;
+						Cntr++;
+						if (!amj.ReadForward((short)2))
+							break;
+						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+							MuhurtaArray[pos].AgniBaan = 1;
+							pos++;
+							if (pos > Cntr)
+								break;
+						}
+						if (pos < Cntr + 1) {
+							MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+							MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+							MuhurtaArray[pos].AgniBaan = 1;
+							pos++;
+							Cntr++;
+						}
+					}
+					if (!amj.ReadForward((short)2))
+						break;
+				}
+				amj.SetPosToRecordNo(savedRecord, 2);
+			}
+		}
+
+		private void MarkNripBaan ()
+		{
+			amj.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = amj.CurrRec;
+			int pos = 0;
+			double lastDay = MuhurtaArray[Cntr].MuDayNum;
+			if (amj.N2TD.SunDeg % 30 % 9 == 5) {
+				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					MuhurtaArray[pos].NripBaan = 1;
+					pos++;
+					if (pos > Cntr)
+						break;
+				}
+				if (pos < Cntr + 1) {
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].NripBaan = 1;
+					pos++;
+					Cntr++;
+				}
+			}
+			while (amj.N2TD.Date < lastDay) {
+				if (amj.N2TD.SunDeg % 30 % 9 == 4) {
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+						pos++;
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					pos++;
+					Cntr++;
+					if (!amj.ReadForward((short)2))
+						break;
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						MuhurtaArray[pos].NripBaan = 1;
+						pos++;
+						if (pos > Cntr)
+							break;
+					}
+					if (pos < Cntr + 1) {
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].NripBaan = 1;
+						pos++;
+						Cntr++;
+					}
+				}
+				if (!amj.ReadForward((short)2))
+					break;
+			}
+			amj.SetPosToRecordNo(savedRecord, 2);
+		}
+
+		private void MarkChorBaan ()
+		{
+			if (mmYatra[6] != 4 && mmYatra[5] != 4) {
+				amj.ReadForward((short)2, MuFromDate, MuToDate);
+				long savedRecord = amj.CurrRec;
+				int pos = 0;
+				double lastDay = MuhurtaArray[Cntr].MuDayNum;
+				if (amj.N2TD.SunDeg % 30 % 9 == 7) {
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						MuhurtaArray[pos].ChorBaan = 1;
+						pos++;
+						if (pos > Cntr)
+							break;
+					}
+					if (pos < Cntr + 1) {
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].ChorBaan = 1;
+						pos++;
+						Cntr++;
+					}
+				}
+				while (amj.N2TD.Date < lastDay) {
+					if (amj.N2TD.SunDeg % 30 % 9 == 6) {
+						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+							pos++;
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						pos++;
+						Cntr++;
+						if (!amj.ReadForward((short)2))
+							break;
+						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+							MuhurtaArray[pos].ChorBaan = 1;
+							pos++;
+							if (pos > Cntr)
+								break;
+						}
+						if (pos < Cntr + 1) {
+							MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+							MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+							MuhurtaArray[pos].ChorBaan = 1;
+							pos++;
+							Cntr++;
+						}
+					}
+					if (!amj.ReadForward((short)2))
+						break;
+				}
+				amj.SetPosToRecordNo(savedRecord, 2);
+			}
+		}
+
+		private void MarkRogaBaan ()
+		{
+			amj.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = amj.CurrRec;
+			int pos = 0;
+			double lastDay = MuhurtaArray[Cntr].MuDayNum;
+			if (amj.N2TD.SunDeg % 30 % 9 == 9) {
+				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					MuhurtaArray[pos].RogaBaan = 1;
+					pos++;
+					if (pos > Cntr)
+						break;
+				}
+				if (pos < Cntr + 1) {
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].RogaBaan = 1;
+					pos++;
+					Cntr++;
+				}
+			}
+			while (amj.N2TD.Date < lastDay) {
+				if (amj.N2TD.SunDeg % 30 % 9 == 8) {
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+						pos++;
+					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					pos++;
+					Cntr++;
+					if (!amj.ReadForward((short)2))
+						break;
+					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						MuhurtaArray[pos].RogaBaan = 1;
+						pos++;
+						if (pos > Cntr)
+							break;
+					}
+					if (pos < Cntr + 1) {
+						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
+						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].RogaBaan = 1;
+						pos++;
+						Cntr++;
+					}
+				}
+				if (!amj.ReadForward((short)2))
+					break;
+			}
+			amj.SetPosToRecordNo(savedRecord, 2);
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+
+namespace DallaRa
+{
+	/// <summary>
+	/// Computes planetary positions for the birth moment and the current moment.
+	/// </summary>
+	public class Transit
+	{
+    public DtType cDOB;
+    public TmType cTOB;
+		private Astronomy astronomy = new Astronomy();
+    //---------------------------------------
+		public Transit()
+		{
+		}
+
+		public void TransitGetBirthDegree(out double[] pPlnDeg)
+		{
+			try
+			{
+        double D = astronomy.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
+
+        double t;
+        if (GlobalFunction.OptAyanamsaIndex > 0) 
+          t = astronomy.yy(D, GlobalFunction.OptAyanamsaIndex);
+        else
+          t = astronomy.yx(D) + astronomy.yz(D);
+
+        astronomy.zt(GlobalFunction.ActiveSet.TOB, D, t);
+			}
+			catch(Exception){}
+      pPlnDeg = astronomy.yc;
+		}
+		public void TransitGetCurrentDegree(out double[] pPlnDeg, out short pDayOfWeek)
+		{
+      pDayOfWeek = 0;
+			try
+			{
+        double D = astronomy.Days(cDOB, cTOB);
+
+        double t = astronomy.yy(D, GlobalFunction.OptAyanamsaIndex);
+
+        astronomy.zt(cTOB, D, t );
+        pDayOfWeek = (Int16)(Astronomy.zy(D + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0,7.0));
+			}
+			catch(Exception){}
+      pPlnDeg = astronomy.yc;
+		}
+    //---------------------------------------
+		public void SetCurrentDateTime()
+		{
+			System.DateTime dtm = System.DateTime.Now;
+			this.cTOB.Hour = dtm.Hour; this.cTOB.Minute = dtm.Minute; this.cTOB.Second = dtm.Second;
+			this.cDOB.Year = dtm.Year; this.cDOB.Month = dtm.Month;	this.cDOB.Day = dtm.Day;
+		}
+	}
+}

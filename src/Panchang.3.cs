@@ -1,0 +1,1085 @@
+using System;
+using System.Collections;
+
+namespace DallaRa
+{
+    public partial class Panchang
+    {
+        public int CallYogaReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pYoga, out Hashtable pYEnding)
+        {
+            Astronomy myAstro = new Astronomy();
+            int i;
+            TmType myt;
+            myt = new TmType();
+
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pYoga = new Hashtable();
+            pYEnding = new Hashtable();
+
+            double dCR;
+            double dT;
+
+            Int16 iY;
+
+            double d5;
+            double d6;
+            double d = 0;
+
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+
+            myt.Hour = 12;
+            myt.Minute = 0;
+            myt.Second = 0;
+
+            bool oldModeValue = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = true;
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            int l = 0;
+
+            int l1 = 0;
+            int l2;
+
+            try
+            {
+                myAstro.aab(piday.Year);
+                int MaxDay = myAstro.yl[piday.Month];
+                int loopDay = MaxDay - piday.Day + 1;
+
+                for (i = 0; i < loopDay; i++)
+                {
+                    d = myAstro.Days(piday, myt);
+                    aqs = myAstro.SunRise(d);
+                    dCR = aqs;
+                    aqt = myAstro.SunRise(aqs + 1.5);
+                    dT = myAstro.SunSet(aqs);
+                    myAstro.TimeNum(dT);
+                    myAstro.TimeNum(dCR);
+
+                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
+                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+
+                    iY = (Int16)Math.Floor(Astronomy.zy(((MonDeg + SunDeg)), 360) * 3 / 40);
+                    arc = (short)(iY + 1);
+
+                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+
+                    pDayArr.Add(l, piday.Day);
+                    pDay.Add(l, arz);
+
+                    arh = aqs;
+                    d6 = Astronomy.zy(iY + 1, 27);
+                    d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
+
+                    arh = auc(ref d5);
+                    arc = (Int16)d6;
+                    if (arc == 0)
+                        arc = 27;
+
+                    pYoga.Add(l, arc - 1);
+                    l2 = l;
+
+                    while (d5 < aqt)
+                    {
+                        aub(ref arh);
+                        pYEnding.Add(l, arh);
+
+                        aqs = d5;
+                        d6 = Astronomy.zy(d6 + 1, 27);
+                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
+
+                        arh = auc(ref d5);
+                        if (d5 >= aqt) break;
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                        }
+
+                        arc = (Int16)d6;
+                        if (arc == 0)
+                            arc = 27;
+                        pYoga.Add(l, arc - 1);
+                    }
+
+                    if (pYEnding.Contains(l) == false)
+                        pYEnding.Add(l, 0);
+                    l = l2;
+
+                    piday = myAstro.aaf(piday, 1);
+
+                    if (l1 > l)
+                        l = l1;
+
+                    l++;
+                }
+
+                GlobalFunction.OptCalculationMode = oldModeValue;
+            }
+            catch (Exception e)
+            {
+            }
+
+            return l;
+        }
+
+        public int CallKaranReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pKaran, out Hashtable pKEnding, out Hashtable pKaranNo)
+        {
+            Astronomy myAstro = new Astronomy();
+            string MoonRise = string.Empty;
+            string MoonSet = string.Empty;
+            int i;
+            TmType myt;
+            myt = new TmType();
+
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pKaran = new Hashtable();
+            pKEnding = new Hashtable();
+            pKaranNo = new Hashtable();
+
+            Int16 iKNo;
+
+            double dSun;
+            double d1, d5, d6;
+            double d = 0;
+
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+
+            myt.Hour = 12;
+            myt.Minute = 0;
+            myt.Second = 0;
+            bool oldModeValue = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = true;
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            int l = 0;
+
+            int l1 = 0;
+            int l2;
+            try
+            {
+
+                myAstro.aab(piday.Year);
+                int MaxDay = myAstro.yl[piday.Month];
+                int loopDay = MaxDay - piday.Day + 1;
+
+                for (i = 0; i < loopDay; i++)
+                {
+                    d = myAstro.Days(piday, myt);
+                    aqs = myAstro.SunRise(d);
+                    dSun = aqs;
+                    aqt = myAstro.SunRise(aqs + 1.5);
+                    d1 = myAstro.SunSet(aqs);
+                    myAstro.TimeNum(d1);
+                    myAstro.TimeNum(dSun);
+
+                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
+                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+
+                    iKNo = (Int16)Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 6);
+
+                    if (iKNo == 0)
+                        iKNo = 60;
+
+                    pKaranNo.Add(l, iKNo);
+
+                    if (iKNo == 60) iKNo = 10;
+                    else if (iKNo > 56) iKNo = (Int16)(iKNo - 50);
+                    else iKNo = (Int16)((iKNo - 1) % 7);
+
+
+                    ard = (Int16)(iKNo + 1);
+
+                    iKNo = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+
+                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+
+                    pDayArr.Add(l, piday.Day);
+                    pDay.Add(l, arz);
+
+                    d6 = Astronomy.zy(iKNo + 1, 60);
+                    d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
+                    arj = auc(ref d5);
+
+                    pKaran.Add(l, ard - 1);
+
+                    l2 = l;
+
+                    while (d5 < aqt)
+                    {
+                        aub(ref arj);
+
+                        if (pKEnding.Contains(l) == false)
+                        {
+                            pKEnding.Add(l, arj);
+                        }
+                        else
+                        {
+                            pKEnding[l] = arj;
+                        }
+
+                        aqs = d5;
+                        iKNo = (Int16)d6;
+                        d6 = Astronomy.zy(d6 + 1, 60);
+                        d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
+
+                        arj = auc(ref d5);
+                        if (d5 >= aqt) break;
+
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                        }
+
+                        if (iKNo == 0)
+                            iKNo = 60;
+
+                        pKaranNo.Add(l, iKNo);
+
+                        if (iKNo == 60) iKNo = 10;
+                        else if (iKNo > 56) iKNo = (Int16)(iKNo - 50);
+                        else iKNo = (Int16)((iKNo - 1) % 7);
+
+                        ard = (Int16)(iKNo + 1);
+
+                        pKaran.Add(l, ard - 1);
+                    }
+
+                    if (pKEnding.Contains(l) == false)
+                        pKEnding.Add(l, 0);
+                    l = l2;
+
+                    piday = myAstro.aaf(piday, 1);
+
+                    if (l1 > l)
+                        l = l1;
+
+                    l++;
+                }
+
+                GlobalFunction.OptCalculationMode = oldModeValue;
+            }
+            catch (Exception e)
+            {
+            }
+
+            return l;
+        }
+
+        public int CallRasiReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pRashi, out Hashtable pREnding)
+        {
+            Astronomy myAstro = new Astronomy();
+            string MoonRise = string.Empty;
+            string MoonSet = string.Empty;
+            TmType myt;
+            myt = new TmType();
+
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pRashi = new Hashtable();
+            pREnding = new Hashtable();
+            pRashi = new Hashtable();
+
+            double d5;
+            double d;
+            double d1;
+            double d6;
+            double dSun;
+
+            int i;
+
+
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+
+            myt.Hour = 12;
+            myt.Minute = 0;
+            myt.Second = 0;
+
+            bool oldModeValue = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = true;
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            int l = 0;
+
+            int l1 = 0;
+            int l2;
+
+            try
+            {
+
+                myAstro.aab(piday.Year);
+                int MaxDay = myAstro.yl[piday.Month];
+                int loopDay = MaxDay - piday.Day + 1;
+
+                for (i = 0; i < loopDay; i++)
+                {
+                    d = myAstro.Days(piday, myt);
+                    aqs = myAstro.SunRise(d);
+                    dSun = aqs;
+                    aqt = myAstro.SunRise(aqs + 1.5);
+                    d1 = myAstro.SunSet(aqs);
+                    myAstro.TimeNum(d1);
+                    myAstro.TimeNum(dSun);
+
+                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
+                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+                    art = (Int16)(Math.Floor(MonDeg / 30) + 1);
+
+                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+
+                    pDayArr.Add(l, piday.Day);
+                    pDay.Add(l, arz);
+
+                    arf = aqs - 0.00001;
+
+                    d6 = Astronomy.zy(art, 12);
+                    d5 = CalculateTransit(arf, d6 * 30, 2, 1);
+                    arf = auc(ref d5);
+
+                    int iii = 0;
+
+                    if (d5 < aqt)
+                    {
+                        iii = art % 12;
+                    }
+                    else
+                    {
+                        iii = art - 1;
+                    }
+                    pRashi.Add(l, iii);
+
+                    l2 = l;
+
+                    while (d5 < aqt)
+                    {
+                        aub(ref arf);
+                        pREnding.Add(l, arf);
+
+                        aqs = d5;
+                        art = (short)(d6);
+                        d6 = Astronomy.zy(d6 + 1, 12);
+                        d5 = CalculateTransit(aqs, d6 * 30, 2, 1);
+
+                        arf = auc(ref d5);
+
+                        if (d5 >= aqt) break;
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                        }
+
+                        if (d5 < aqt)
+                        {
+                            iii = art % 12;
+                        }
+                        else
+                        {
+                            iii = art - 1;
+                        }
+                        pRashi.Add(l, iii);
+
+                    }
+
+                    if (pREnding.Contains(l) == false)
+                        pREnding.Add(l, 0);
+                    l = l2;
+
+                    piday = myAstro.aaf(piday, 1);
+
+                    if (l1 > l)
+                        l = l1;
+
+                    l++;
+                }
+
+                GlobalFunction.OptCalculationMode = oldModeValue;
+            }
+            catch (Exception e)
+            {
+            }
+
+            return l;
+        }
+
+        public int CallPanchang3Report(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pSunRise, out Hashtable pSunSet, out Hashtable pDayDuration, out Hashtable pPaksh, out Hashtable pTithi, out Hashtable pTithiEnding, out Hashtable pNakshatra, out Hashtable pNEnding, out Hashtable pYoga, out Hashtable pYEnding, out Hashtable pKaran, out Hashtable pKEnding, out Hashtable pRashi, out Hashtable pREnding, out Hashtable pChSamvat, out Hashtable pChSaka, out Hashtable pChMah, out Hashtable pMoonRise, out Hashtable pMoonSet, out Hashtable pPunjabiDate, out Hashtable pAdhik, bool JainTithiFlag)
+        {
+            Astronomy myAstro = new Astronomy();
+            int i;
+            String MoonRise = string.Empty;
+            String MoonSet = string.Empty;
+            TmType myt;
+            myt = new TmType();
+            Int16 iT;
+            Int16 iN;
+            Int16 iY;
+            Int16 iK;
+
+            int RasiNo;
+
+            double dCR; // current sunrise
+            double dT; // sun set
+
+            double d5;
+            double d6;
+            double d2;
+            double d3;
+            double dd, dMoon, d4, d = 0;
+            double dDur;
+            short sTemp, sTemp1;
+
+
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pSunRise = new Hashtable();
+            pSunSet = new Hashtable();
+            pDayDuration = new Hashtable();
+            pPaksh = new Hashtable();
+            pTithi = new Hashtable();
+            pTithiEnding = new Hashtable();
+            pNakshatra = new Hashtable();
+            pNEnding = new Hashtable();
+            pYoga = new Hashtable();
+            pYEnding = new Hashtable();
+            pKaran = new Hashtable();
+            pKEnding = new Hashtable();
+            pRashi = new Hashtable();
+            pREnding = new Hashtable();
+            pChSamvat = new Hashtable();
+            pChSaka = new Hashtable();
+            pChMah = new Hashtable();
+            pPunjabiDate = new Hashtable();
+            pAdhik = new Hashtable();
+            pMoonRise = new Hashtable();
+            pMoonSet = new Hashtable();
+
+            d4 = 0;
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+
+            myt.Hour = 12;
+            myt.Minute = 0;
+            myt.Second = 0;
+            int l = 0;
+
+            int l3 = 0;
+            int l1 = 0;
+            try
+            {
+                myAstro.aab(piday.Year);
+                int MaxDay = myAstro.yl[piday.Month];
+                int loopDay = MaxDay - piday.Day + 1;
+
+                int dc = 0;
+                short md = 0;
+
+                for (i = 0; i < loopDay; i++)
+                {
+                    d = myAstro.Days(piday, myt);
+                    aqs = myAstro.SunRise(d);
+
+                    dCR = aqs;
+                    aqt = myAstro.SunRise(aqs + 1.5);
+
+                    dT = myAstro.SunSet(aqs);
+
+                    dDur = myAstro.TimeNum(dT) - myAstro.TimeNum(dCR);
+
+                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
+                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+
+                    iT = (Int16)Math.Floor((Astronomy.zy(MonDeg - SunDeg, 360) / 12));
+                    iN = (Int16)Math.Floor((Astronomy.zy(MonDeg, 360) * 3 / 40));
+                    iY = (Int16)Math.Floor((Astronomy.zy(MonDeg + SunDeg, 360) * 3 / 40));
+
+                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+
+                    ara = (Int16)(iT % 15 + 1); // Paksha Tithi
+
+                    arb = (Int16)Astronomy.zy(iN + 1, 27);
+
+                    if (arb == 0)
+                        arb = 27;
+
+                    arc = (Int16)(iY + 1); // Yoga
+
+                    art = (Int16)(Math.Floor(MonDeg / 30) + 1);
+
+                    if (iK == 0)
+                        iK = 10;
+                    else if (iK > 56)
+                        iK = (Int16)(iK - 50);
+                    else
+                        iK = (Int16)((iK - 1) % 7);
+
+                    ard = (Int16)(iK + 1);
+
+                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+                    iK = (Int16)((iK + 1) % 60);
+
+                    if (iK == 0)
+                        iK = 10;
+                    else if (iK > 56)
+                        iK = (Int16)(iK - 50);
+                    else
+                        iK = (Int16)((iK - 1) % 7);
+
+                    are = (Int16)(iK + 1);
+
+                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+
+                    arw = CalcAdhikMonth(ref d4, MonDeg, SunDeg, aqs);
+
+                    arx = (short)Math.Floor(iT / 15.0);
+                    ary = (Int16)((d4 + 1) % 12);
+
+                    md = (Int16)piday.Month;
+
+                    arr = piday.Year + 57;
+
+                    if (md < 6 && ary > 6)
+                    {
+                        arr--;
+                    }
+
+                    if (ary == 0 && arx == 1)
+                    {
+                        arr--;
+                    }
+
+                    if (ary == 0 && arx == 1 && arw >= 1)
+                    {
+                        arr++;
+                    }
+
+                    ary = (Int16)(ary + 1);
+                    arx = (Int16)(arx + 1);
+
+                    ars = (Int16)(arr - 135); // Shak Samvat
+
+                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+
+
+
+                    if (JainTithiFlag == false)
+                    {
+                        dc = CalcSolarDate(d);
+                        pPunjabiDate.Add(l, dc);
+                    }
+                    else
+                    {
+                        pPunjabiDate.Add(l, ara);
+                    }
+
+                    pChSamvat.Add(l, arr);
+                    pChSaka.Add(l, ars);
+                    pChMah.Add(l, ary - 1);
+                    pAdhik.Add(l, arw);
+                    pTithi.Add(l, ara);
+
+                    pDayArr.Add(l, piday.Day);
+                    pSunRise.Add(l, dCR);
+                    pSunSet.Add(l, dT);
+                    pDay.Add(l, arz);
+
+                    pDayDuration.Add(l, dDur);
+
+                    // moon rise and moon set
+                    myAstro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref MoonRise, ref MoonSet);
+
+                    pMoonRise.Add(l, MoonRise);
+                    pMoonSet.Add(l, MoonSet);
+
+                    ari = aqs;
+                    arj = aqs;
+                    arf = aqs;
+                    arh = aqs;
+
+
+                    arl = aqs; // for multiple tithi's
+                    arf = aqs - 0.00001;
+
+
+                    d6 = Astronomy.zy(iT + 1, 30);
+                    d5 = CalculateTransit(arl, d6 * 12, 3, 1);
+
+                    arl = auc(ref d5);
+                    pPaksh.Add(l, arx - 1);
+
+                    sTemp = arx;
+                    sTemp1 = (short)(ary - 1);
+                    l3 = l;
+                    while (d5 < aqt)
+                    {
+                        aub(ref arl);
+                        pTithiEnding.Add(l, arl);
+
+                        aqs = d5;
+                        d2 = d6;
+                        d6 = Astronomy.zy(d6 + 1, 30);
+                        d5 = CalculateTransit(aqs, d6 * 12, 3, 1);
+
+                        arl = auc(ref d5);
+                        if (d5 >= aqt) break;
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                        }
+
+                        d3 = (short)(d2 % 15 + 1);
+                        arx = (Int16)Math.Floor(d2 / 15.0);
+                        arx = (Int16)(arx + 1);
+
+                        pTithi.Add(l, d3);
+                        pPaksh.Add(l, arx - 1);
+
+                        if (sTemp == arx)
+                            sTemp1 = (short)(ary - 1);
+                        else
+                        {
+                            dd = myAstro.CalcDegreePanchang(1, d5);
+                            dMoon = myAstro.CalcDegreePanchang(2, d5);
+                            arw = CalcAdhikMonth(ref d4, dMoon, dd, aqt);
+                            sTemp1 = (short)((d4 + 1) % 12);
+                        }
+                        pChMah.Add(l, sTemp1);
+                        pAdhik.Add(l, arw);
+
+                        sTemp = arx;
+                    }
+
+                    if (pTithiEnding.Contains(l) == false)
+                        pTithiEnding.Add(l, 0);
+                    l = l3;
+
+                    // Nakshatra part start here
+
+                    pNakshatra.Add(l, (arb - 1));
+
+                    d6 = Astronomy.zy(iN + 1, 27);
+                    d5 = CalculateTransit(ari, d6 * 40.0 / 3, 2, 1);
+                    ari = auc(ref d5);
+                    l3 = l;
+                    while (d5 < aqt)
+                    {
+                        aub(ref ari);
+                        pNEnding.Add(l, ari);
+
+                        aqs = d5;
+                        d6 = Astronomy.zy(d6 + 1, 27);
+                        arb = (Int16)d6;
+
+                        if (arb == 0)
+                            arb = 27;
+
+                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 2, 1);
+
+                        ari = auc(ref d5);
+                        if (d5 >= aqt) break;
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                            pPaksh.Add(l, arx - 1);
+                            pChMah.Add(l, sTemp1);
+                            pAdhik.Add(l, arw);
+                        }
+
+                        pNakshatra.Add(l, (arb - 1));
+                    }
+
+                    if (pNEnding.Contains(l) == false)
+                        pNEnding.Add(l, 0);
+                    l = l3;
+
+                    // Yoga starts here
+                    d6 = Astronomy.zy(iY + 1, 27);
+                    d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
+
+                    arh = auc(ref d5);
+                    arc = (Int16)d6;
+                    if (arc == 0)
+                        arc = 27;
+
+                    pYoga.Add(l, (arc - 1));
+
+                    l3 = l;
+                    while (d5 < aqt)
+                    {
+                        aub(ref arh);
+                        pYEnding.Add(l, arh);
+
+                        aqs = d5;
+                        d6 = Astronomy.zy(d6 + 1, 27);
+                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
+
+                        arh = auc(ref d5);
+                        if (d5 >= aqt) break;
+                        l1 = l + 1;
+                        l++;
+
+                        if (pDayArr.Contains(l) == false)
+                        {
+                            pDayArr.Add(l, piday.Day);
+                            pDay.Add(l, arz);
+                            pPaksh.Add(l, arx - 1);
+                            pChMah.Add(l, sTemp1);
+                            pAdhik.Add(l, arw);
+                        }
+
+                        arc = (Int16)d6;
+                        if (arc == 0)
+                            arc = 27;
+                        pYoga.Add(l, arc - 1);
+                    }
+
+                    if (pYEnding.Contains(l) == false)
+                        pYEnding.Add(l, 0);
+                    l = l3;
+
+                    // karan starts here
+
+                    d6 = Astronomy.zy(iK + 1, 60);
+                    d5 = CalculateTransit(arj, d6 * 6, 3, 1);
+
+                    arj = auc(ref d5);
+
+                    pKaran.Add(l, ard - 1);
+
+                    if (d5 < aqt)
+                    {
+                        aub(ref arj);
+
+                        if (pKEnding.Contains(l) == false)
+                        {
+                            pKEnding.Add(l, arj);
+                        }
+                        else
+                        {
+                            pKEnding[l] = arj;
+                        }
+                    }
+                    else
+                    {
+                        pKEnding.Add(l, 0);
+                    }
+
+                    // Rasi Part Start Here
+                    d6 = Astronomy.zy(art, 12);
+                    d5 = CalculateTransit(arf, d6 * 30, 2, 1);
+                    arf = auc(ref d5);
+
+                    RasiNo = 0;
+
+                    if (d5 < aqt)
+                    {
+                        RasiNo = art % 12;
+                    }
+                    else
+                    {
+                        RasiNo = art - 1;
+                    }
+
+                    pRashi.Add(l, RasiNo);
+
+                    if (d5 < aqt)
+                    {
+                        aub(ref arf);
+                        pREnding.Add(l, arf);
+                    }
+                    else
+                    {
+                        pREnding.Add(l, 0);
+                    }
+
+                    piday = myAstro.aaf(piday, 1);
+                    if (l1 > l)
+                        l = l1;
+
+                    l++;
+                }
+            }
+            catch (Exception e)
+            {
+            }
+
+            return l;
+        }
+
+        private short CalcAdhikMonth(ref double d, double e, double n, double x)
+        {
+            double d1, d2;
+
+            d = Astronomy.zy(e - n, 360);
+
+            if (d >= 180)
+                d = d - 360;
+
+            d2 = x;
+
+            auz(ref d2, ref d);
+
+            d1 = Astronomy.zy(d, 30);
+
+            d = Math.Floor(d / 30);
+
+            arw = 0;
+
+            if (d1 < 3)
+            {
+                double dd = -360;
+                double de = d2;
+
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) > 27)
+                    arw = 1;
+
+                d2 = de;
+
+                dd = 360;
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) > 27)
+                    arw = (short)(arw + 3);
+            }
+            else if (d1 > 27)
+            {
+                double dd = 360;
+                double de = d2;
+
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) < 3)
+                    arw = 2;
+            }
+
+            return (arw);
+        }
+
+        private short CalcAdhikMonthUnwrapped(ref double d, double e, double n, double x)
+        {
+            double d1, d2;
+            short ret;
+            double dd, de;
+
+            d = Astronomy.zy(e - n, 360);
+
+            d2 = x;
+
+            auz(ref d2, ref d);
+
+            d1 = Astronomy.zy(d, 30);
+
+            d = Math.Floor(d / 30);
+
+            ret = 0;
+
+            if (d1 < 3)
+            {
+                dd = -360;
+                de = d2;
+
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) > 27)
+                    ret = 1;
+            }
+            else if (d1 > 27)
+            {
+                dd = 360;
+                de = d2;
+
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) < 3)
+                    ret = 2;
+
+                d2 = de;
+
+                dd = -360;
+                auz(ref d2, ref dd);
+
+                if (Astronomy.zy(dd, 30) < 3)
+                    ret = (short)(ret + 3);
+            }
+
+            return (ret);
+        }
+
+        private int CalcSolarDate(double d)
+        {
+            Astronomy myAstro = null;
+            int n = 0;
+            double y = 0;
+
+            try
+            {
+                Astronomy myTemp = new Astronomy();
+                myAstro = myTemp;
+
+                double dd1, dd2;
+                double x, z;
+                short i;
+
+                y = d;
+
+                y = myAstro.SunRise(y + 1);
+
+                dd1 = y;
+
+                SunDeg = myAstro.CalcDegreePanchang(1, dd1);
+
+                dd2 = Math.Floor(SunDeg / 30);
+
+                z = SunDeg - dd2 * 30;
+
+                for (i = 1; i <= 10; i++)
+                {
+                    dd1 = dd1 - z * 365.25 / 360;
+
+                    SunDeg = myAstro.CalcDegreePanchang(1, dd1);
+
+                    z = SunDeg - dd2 * 30;
+
+                    if (z > 180)
+                    {
+                        z = 360 - z;
+                    }
+                    else if (z < -180)
+                    {
+                        z = 360 + z;
+                    }
+
+                    if (Math.Abs(z) < 0.0001)
+                    {
+                        i = 99;
+                    }
+                }
+
+                x = myAstro.SunRise(dd1);
+
+                if (x > dd1)
+                {
+                    dd1 = x - 1;
+                }
+                else
+                {
+                    dd1 = x;
+                }
+
+                z = y - dd1;
+                z = z + 0.5;
+
+                n = Convert.ToInt32(Math.Floor(z));
+
+                if (n == 0)
+                    n = 1;
+            }
+            catch (Exception e)
+            {
+            }
+
+            return (n);
+        }
+
+        public int CallPlanetRasiEntry(DtType piday, byte PlnNo, Boolean RetroFlag, byte RasiNakFlag, out Hashtable MyDaysArr, out Hashtable pSign, out Hashtable RetroArr, out Hashtable pNak)
+        {
+            Astronomy MyAstro = new Astronomy();
+            TmType myt;
+
+            myt = GlobalFunction.ActiveSet.TOB;
+
+            GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+
+            double d = MyAstro.Days(piday, myt);
+
+            System.DateTime sDate = new System.DateTime(piday.Year, piday.Month, piday.Day);
+            System.DateTime eDate = sDate.AddMonths(12);
+
+            eDate = eDate.AddDays(-1.0);
+
+            DtType dtTo;
+            dtTo = new DtType();
+            dtTo.StrToDtType(eDate.ToString("dd/MM/yyyy"));
+            double DateLimit = MyAstro.Days(dtTo, myt);
+
+            sDate = new System.DateTime(piday.Year, piday.Month, piday.Day);
+            eDate = sDate.AddMonths(16);             
+            eDate = eDate.AddDays(-1.0);
+
+            dtTo = new DtType();
+            dtTo.StrToDtType(eDate.ToString("dd/MM/yyyy"));
+            double PlnDateLimit = MyAstro.Days(dtTo, myt);
+
+            int LastIndex = 12;
+
+            MyDaysArr = new Hashtable();
+            RetroArr = new Hashtable();
+            pSign = new Hashtable();
+            pNak = new Hashtable();
+            Hashtable pPln = new Hashtable();
+
+            LastIndex = auo(PlnNo, PlnDateLimit, d, out MyDaysArr, out pPln, out RetroArr, RetroFlag, RasiNakFlag);
+
+            int l1;
+            if (LastIndex == 0)
+            {
+                pSign[0] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[0]) / 30));
+                pNak[0] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[0]) * 3 / 40));
+            }
+
+            if (LastIndex > 0 && Convert.ToDouble(MyDaysArr[0]) > DateLimit)
+            {
+                pSign[0] = Convert.ToByte(Astronomy.zy(System.Math.Floor(Convert.ToDouble(pPln[0]) / 30) - 1, 12));
+                pNak[0] = Convert.ToByte(Astronomy.zy(System.Math.Floor(Convert.ToDouble(pPln[0]) * 3 / 40) - 1, 27));
+                LastIndex = 0;
+            }
+            else
+            {
+                for (l1 = 0; l1 < LastIndex; l1++)
+                {
+                    if (PlnNo < 8 && PlnNo > 9)
+                    {
+                        if (Convert.ToInt32(RetroArr[l1]) == 0)
+                        {
+                            pPln[l1] = Convert.ToDouble(pPln[l1]) - 0.0001;
+                        }
+                    }
+
+                    pSign[l1] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[l1]) / 30));
+                    pNak[l1] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[l1]) * 3 / 40));
+                    pPln[l1] = Astronomy.zy(Convert.ToDouble(pPln[l1]), 30);
+                }
+            }
+
+            return LastIndex;
+        }
+    }
+}

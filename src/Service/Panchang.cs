@@ -1,0 +1,881 @@
+using System;
+using System.Collections;
+using Microsoft.VisualBasic;
+namespace DallaRa
+{
+	public partial class Panchang
+	{
+		public void CallNakSubLordReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pPlanetDegArr, out Hashtable pRashiArr, out Hashtable pNakLordArr, out Hashtable pSubLordArr, out double pAyanDeg)
+		{
+			Astronomy obj = new Astronomy();
+			pDay = new Hashtable();
+			pDayArr = new Hashtable();
+			pPlanetDegArr = new Hashtable();
+			pRashiArr = new Hashtable();
+			pNakLordArr = new Hashtable();
+			pSubLordArr = new Hashtable();
+			double[] pDeg = new double[13];
+			byte[] pRashiNum = new byte[13];
+			byte[] pNakshNum = new byte[13];
+			byte[] pNakLord = new byte[13];
+			double[] pDegr = new double[13];
+			byte[] pSubLord = new byte[13];
+			byte[] gm_Retro = new byte[13];
+			int day = 0;
+			double dayFloat = 0;
+			obj.filopt_new(piday.Year);
+			int maxDay = obj.MaxDay[piday.Month];
+			int iMaxDay = maxDay - piday.Day + 1;
+
+			GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+            bakTOB.Hour = 12;
+            bakTOB.Minute = (byte)0;
+            bakTOB.Second = (byte)0;
+			bool on = GlobalFunction.OptCalculationMode;
+			GlobalFunction.OptCalculationMode = false;
+			dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
+			if (GlobalFunction.OptAyanamsaIndex > 0)
+			{
+				pAyanDeg = obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+			}
+			else
+			{
+				pAyanDeg = obj.Ayanamsa1(dayFloat) + obj.DiffCorrect(dayFloat);
+			}
+			double[] tD = new double[4];
+			for (day = 0; day < iMaxDay; day++)
+			{
+				dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
+				arz = (short) Astronomy.Calc360To(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+				pDayArr.Add(day, piday.Day);
+				pDay.Add(day, arz);
+
+				pDeg = new double[13];
+				pRashiNum = new byte[13];
+				pNakshNum = new byte[13];
+				pNakLord = new byte[13];
+				pDegr = new double[13];
+				pSubLord = new byte[13];
+				gm_Retro = new byte[13];
+
+				for (int i = 1; i < 13; i++)
+				{
+					if (i == 8 || i == 9)
+					{
+						if (GlobalFunction.OptRahu)
+						{
+							if (i == 8)
+							{
+								pDeg[i] = obj.Degree(8, dayFloat, ref tD);
+							}
+							else
+							{
+								pDeg[i] = Astronomy.Calc360To(obj.Degree(8, dayFloat, ref tD) - 180, (double) (360));
+							}
+						}
+						else
+						{
+							if (i == 8)
+							{
+								pDeg[i] = obj.Degree(9, dayFloat, ref tD);
+							}
+							else
+							{
+								pDeg[i] = Astronomy.Calc360To(obj.Degree(9, dayFloat, ref tD) - 180, (double) (360));
+							}
+						}
+					}
+					else
+					{
+						pDeg[i] = obj.Degree(Convert.ToByte(i), dayFloat, ref tD);
+					}
+
+					if (GlobalFunction.OptAyanamsaIndex > 0)
+					{
+						pDeg[i] = pDeg[i] + obj.Ayanamsa1(Convert.ToDouble(dayFloat)) + obj.DiffCorrect(dayFloat) - obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+					}
+					pRashiNum[i] = (byte)(((int) Math.Floor(pDeg[i] / 30) + 1) - 1);
+					pNakshNum[i] = (byte) (Math.Floor(pDeg[i] * 3/ 40) + 1);
+					pNakLord[i] = Astronomy.nLord((int) (Astronomy.Calc360To(pNakshNum[i] - 1, 9) + 1));
+					pDegr[i] = Astronomy.Calc360To(pDeg[i], 30);
+				}
+				GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
+				pPlanetDegArr.Add(day, pDegr);
+				pRashiArr.Add(day, pRashiNum);
+				pNakLordArr.Add(day, pNakLord);
+				pSubLordArr.Add(day, pSubLord);
+				piday = (DtType)obj.DatePlus(piday, 1);
+			}
+			GlobalFunction.OptCalculationMode = on;
+		}
+
+		public void CallNakSubLordReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pPlanetDegArr, out Hashtable pRashiArr, out Hashtable pNakLordArr, out Hashtable pSubLordArr, out double pAyanDeg, char pOptAyanamsaName)
+        {
+            Astronomy obj = new Astronomy();
+            pDay = new Hashtable();
+            pDayArr = new Hashtable();
+            pPlanetDegArr = new Hashtable();
+            pRashiArr = new Hashtable();
+            pNakLordArr = new Hashtable();
+            pSubLordArr = new Hashtable();
+            double[] pDeg = new double[13];
+            byte[] pRashiNum = new byte[13];
+            byte[] pNakshNum = new byte[13];
+            byte[] pNakLord = new byte[13];
+            double[] pDegr = new double[13];
+            byte[] pSubLord = new byte[13];
+            byte[] gm_Retro = new byte[13];
+            int day = 0;
+            double dayFloat = 0;
+            obj.filopt_new(piday.Year);
+            int maxDay = obj.MaxDay[piday.Month];
+            int iMaxDay = maxDay - piday.Day + 1;
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+            bakTOB.Hour = 12;
+            bakTOB.Minute = (byte)0;
+            bakTOB.Second = (byte)0;
+            bool on = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = false;
+            dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
+            byte optAyanamshaIndex;
+            optAyanamshaIndex = (byte)obj.GetAyanamsaIndex(pOptAyanamsaName);
+            if (optAyanamshaIndex > 0)
+            {
+                pAyanDeg = obj.Ayanamsa(dayFloat, optAyanamshaIndex);
+            }
+            else
+            {
+                pAyanDeg = obj.Ayanamsa1(dayFloat) + obj.DiffCorrect(dayFloat);
+            }
+            double[] tD = new double[4];
+            for (day = 0; day < iMaxDay; day++)
+            {
+                dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
+                arz = (short)Astronomy.Calc360To(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+                pDayArr.Add(day, piday.Day);
+                pDay.Add(day, arz);
+
+                pDeg = new double[13];
+                pRashiNum = new byte[13];
+                pNakshNum = new byte[13];
+                pNakLord = new byte[13];
+                pDegr = new double[13];
+                pSubLord = new byte[13];
+                gm_Retro = new byte[13];
+
+                for (int i = 1; i < 13; i++)
+                {
+                    if (i == 8 || i == 9)
+                    {
+                        if (GlobalFunction.OptRahu)
+                        {
+                            if (i == 8)
+                            {
+                                pDeg[i] = obj.Degree(8, dayFloat, ref tD);
+                            }
+                            else
+                            {
+                                pDeg[i] = Astronomy.Calc360To(obj.Degree(8, dayFloat, ref tD) - 180, (double)360);
+                            }
+                        }
+                        else
+                        {
+                            if (i == 8)
+                            {
+                                pDeg[i] = obj.Degree(9, dayFloat, ref tD);
+                            }
+                            else
+                            {
+                                pDeg[i] = Astronomy.Calc360To(obj.Degree(9, dayFloat, ref tD) - 180, (double)360);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        pDeg[i] = obj.Degree(Convert.ToByte(i), dayFloat, ref tD);
+                    }
+
+                    if (optAyanamshaIndex > 0)
+                    {
+                        pDeg[i] = pDeg[i] + obj.Ayanamsa1(Convert.ToDouble(dayFloat)) + obj.DiffCorrect(dayFloat) - obj.Ayanamsa(dayFloat, optAyanamshaIndex);
+                    }
+                    pRashiNum[i] = (byte)(((int)Math.Floor(pDeg[i] / 30) + 1) - 1);
+                    pNakshNum[i] = (byte)(Math.Floor(pDeg[i] * 3 / 40) + 1);
+                    pNakLord[i] = Astronomy.nLord((int)(Astronomy.Calc360To(pNakshNum[i] - 1, 9) + 1));
+                    pDegr[i] = Astronomy.Calc360To(pDeg[i], 30);
+                }
+                GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
+                pPlanetDegArr.Add(day, pDegr);
+                pRashiArr.Add(day, pRashiNum);
+                pNakLordArr.Add(day, pNakLord);
+                pSubLordArr.Add(day, pSubLord);
+                piday = (DtType)obj.DatePlus(piday, 1);
+            }
+            GlobalFunction.OptCalculationMode = on;
+        }
+		
+		public void CallSiderialTimeReport(DtType piday, out string[] pDates, out double[] pVal1, out double[] pVal2, out double[] pVal3)
+		{
+			Astronomy obj = new Astronomy();
+            double TOP1 = 0;
+			double TOP = 0;
+			double TOP2 = 0;
+			TmType TimeSet = GlobalFunction.ActiveSet.TOB;
+			byte i = 0;
+			
+			obj.filopt_new(piday.Year);
+			double TimeFloat;
+			int maxDay = obj.MaxDay[piday.Month];
+			int iMaxDay = maxDay - piday.Day + 1;
+			pDates = new string[iMaxDay];
+			pVal1 = new double[iMaxDay];
+			pVal2 = new double[iMaxDay];
+			pVal3 = new double[iMaxDay];
+
+			GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+			TOP1 = obj.Days(piday, TimeSet);
+			TOP = TOP1 - (TimeSet.StrToDec() / 24);
+			TOP2 = TOP + 0.5;
+			for (i = 0; i < iMaxDay; i++)
+			{
+		        pDates[i] = Convert.ToString(piday.Day);
+				TimeFloat = (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
+				pVal1[i] = Astronomy.Calc360To((TOP + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+		        TimeFloat = (12 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.TCor;
+		        pVal2[i] = Astronomy.Calc360To((TOP2 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+				TimeFloat = (TimeSet.Hour + TimeSet.Minute / 60.0 + TimeSet.Second / 3600.0) + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
+				pVal3[i] = Astronomy.Calc360To((TOP1 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+				piday = (DtType)obj.DatePlus(piday, 1);
+			}
+		}
+		
+		public void CallMidHevenTimeReport(DtType piday, out double[] pSidTime, out double[] pDeg)
+		{
+			int CNT = Convert.ToInt32(1440 / MinNextSet);
+			pSidTime = new double[CNT];
+			pDeg = new double[CNT];
+			Astronomy obj = new Astronomy();
+			double pDay = 0;
+			double pVar = 0;
+			double pDegValue = 0;
+			double pMin5 = 0;
+			TmType tm;
+			tm = new TmType();
+
+            GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+
+			pDay = obj.Days(piday, tm);
+			pMin5 = SidTmBack;
+			for (int j = 0; j < CNT; j++)
+			{
+				pMin5 = Astronomy.Calc360To(pMin5, 24);
+				pSidTime[j] = pMin5;
+				pDegValue = pMin5 * 15;
+				pVar = pDegValue * Math.PI / 180;
+				double pV2 = pDay / 36525 + 1;
+				double pV1 = 23.4522944 - (0.0130125) * (pV2);
+				double pQ = Math.Atan(Math.Tan(pVar) / Math.Cos(pV1 * Math.PI / 180)) * 180 / Math.PI;
+				if (pDegValue > 90 & pDegValue < 270)
+				{
+					pQ = pQ + 180;
+				}
+				double pAyanamsa = 0;
+				if (GlobalFunction.OptAyanamsaIndex > 0)
+				{
+					pAyanamsa = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+				}
+				else
+				{
+					pAyanamsa = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+				}
+				pDeg[j] = Astronomy.Calc360To(pQ - pAyanamsa, 360);
+				pMin5 = pMin5 + (1.0 / 60) * MinNextSet;
+			}
+		}
+		
+		public void CallAscTableReport(DtType piday, out double[] pSidTime, out double[] pDeg)
+		{
+			int CNT = Convert.ToInt32(1440 / MinNextSet);
+			pSidTime = new double[CNT];
+			pDeg = new double[CNT];
+			Astronomy obj = new Astronomy();
+			double pDay = 0;
+			double pVar = 0;
+			double pDegValue = 0;
+			double pMin5 = 0;
+			double pQ2 = 0;
+			TmType tm;
+			double pCTd;
+			double pSTd;
+			double pV2;
+			tm = new TmType();
+
+            GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+
+			pDay = obj.Days(piday, tm);
+			pMin5 = SidTmBack;
+			int k = 0;
+			for (k = 0; k < CNT; k++)
+			{
+				pMin5 = Astronomy.Calc360To(pMin5, 24);
+				pSidTime[k] = pMin5;
+				pDegValue = pMin5 * 15;
+				pV2 = pDay / 36525 + 1;
+				double pV1 = 23.4522944 - (0.0130125) * (pV2);
+				double pNo = GlobalFunction.ActiveSet.dLatitude * Math.PI / 180;
+				double pAsc = pDegValue + 90;
+				pVar = Math.Atan(Math.Tan(pAsc * Math.PI / 180) * Math.Cos(pV1 * Math.PI / 180));
+				if (pAsc >= 90 & pAsc < 270)
+				{
+					pVar = pVar + Math.PI;
+				}
+				double pDN = Math.Sin(pAsc * Math.PI / 180) * Math.Sin(pV1 * Math.PI / 180);
+				pCTd = Math.Atan(pDN / Math.Sqrt(1 - pDN * pDN));
+				pSTd = Math.Sin(pV1 * Math.PI / 180) * Math.Cos(pVar);
+				pV2 = Math.Atan(pSTd / Math.Sqrt(1 - pSTd * pSTd));
+				pQ2 = Math.Atan(Math.Sin(pCTd) * Math.Tan(pV2 + pNo));
+				double pAyanamsa = 0;
+				if (GlobalFunction.OptAyanamsaIndex > 0)
+				{
+					pAyanamsa = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+				}
+				else
+				{
+					pAyanamsa = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+				}
+				pDeg[k] = Astronomy.Calc360To((pVar + pQ2) * 180 / Math.PI - pAyanamsa, 360);
+				SidTmBack = pMin5;
+				pMin5 = pMin5 + (1.0 / 60) * MinNextSet;
+			}
+		}
+		
+		public void CallAscTableReportForPrint(DtType piday, out double[] pSidTime, out double[] pDeg)
+		{
+			pSidTime = new double[144];
+			pDeg = new double[144];
+			Astronomy obj = new Astronomy();
+			double pDay = 0;
+			double pVar = 0;
+			double pDegValue = 0;
+			double min10 = 0;
+			TmType tm = new TmType();
+			double pV2;
+			double pCTd;
+			double pSTd;
+			double pCheckD;
+			double pAscm;
+			double pDN;
+
+			GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+
+			pDay = obj.Days(piday, tm);
+			int i = 0;
+			for (i = 0; i < pSidTime.Length; i++)
+			{
+				min10 = Astronomy.Calc360To(min10, 24);
+				pSidTime[i] = min10;
+				pDegValue = min10 * 15;
+				pV2 = pDay / 36525 + 1;
+				double pV1 = 23.4522944 - (0.0130125) * (pV2);
+				double pL = GlobalFunction.ActiveSet.dLatitude * Math.PI / 180;
+				pCheckD = pDegValue + 90;
+				pVar = Math.Atan(Math.Tan(pCheckD * Math.PI / 180) * Math.Cos(pV1 * Math.PI / 180));
+				if (pCheckD >= 90 & pCheckD < 270)
+				{
+					pVar = pVar + Math.PI;
+				}
+				pDN = Math.Sin(pCheckD * Math.PI / 180) * Math.Sin(pV1 * Math.PI / 180);
+				pCTd = Math.Atan(pDN / Math.Sqrt(1 - pDN * pDN));
+				pSTd = Math.Sin(pV1 * Math.PI / 180) * Math.Cos(pVar);
+				pV2 = Math.Atan(pSTd / Math.Sqrt(1 - pSTd * pSTd));
+				pAscm = Math.Atan(Math.Sin(pCTd) * Math.Tan(pV2 + pL));
+                double ayanamsaValue = 0;
+                if (GlobalFunction.OptAyanamsaIndex > 0)
+                {
+                    ayanamsaValue = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+                }
+                else
+                {
+                    ayanamsaValue = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+                }
+				pDeg[i] = Astronomy.Calc360To((pVar + pAscm) * 180 / Math.PI - ayanamsaValue, 360);
+				SidTmBack = min10;
+				min10 = min10 + (10.0 / 60);
+			}
+		}
+		
+		public void CallMidHevenTimeReportForPrint(DtType piday, out double[] pSidTime, out double[] pDeg)
+		{
+			pSidTime = new double[144];
+			pDeg = new double[144];
+			Astronomy obj = new Astronomy();
+			double pDay = 0;
+			double var = 0;
+			double pDegValue = 0;
+			double pMin10 = 0;
+			TmType tm;
+			double pv2;
+			double pv1;
+			double pQ;
+
+			tm = new TmType();
+
+			GlobalFunction.Lmt = 12964;
+            GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
+
+			pDay = obj.Days(piday, tm);
+			int i = 0;
+			for (i = 0; i < pSidTime.Length; i++)
+			{
+				pMin10 = Astronomy.Calc360To(pMin10, 24);
+				pSidTime[i] = pMin10;
+				pDegValue = pMin10 * 15;
+				var = pDegValue * Math.PI / 180;
+				pv2 = pDay / 36525 + 1;
+				pv1 = 23.4522944 - (0.0130125) * (pv2);
+				pQ = Math.Atan(Math.Tan(var) / Math.Cos(pv1 * Math.PI / 180)) * 180 / Math.PI;
+				if (pDegValue > 90 & pDegValue < 270)
+				{
+					pQ = pQ + 180;
+				}
+                double ayanamsaValue = 0;
+                if (GlobalFunction.OptAyanamsaIndex > 0)
+                {
+                    ayanamsaValue = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+                }
+                else
+                {
+                    ayanamsaValue = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+                }
+
+				pDeg[i] = Astronomy.Calc360To(pQ - ayanamsaValue, 360);
+				pMin10 = pMin10 + (10.0 / 60);
+			}
+		}
+		
+		public void CallSunRiseReport(DtType piday, byte PlnNo, out short[][] pDayArr, out double[][] pRiseSet)
+		{
+			Astronomy obj = new Astronomy();
+			short i;
+			
+			obj.filopt_new(piday.Year);
+			int maxDay = obj.MaxDay[piday.Month];
+			int iMaxDay = maxDay - piday.Day + 1;
+			pDayArr = new short[iMaxDay][];
+			pRiseSet = new double[iMaxDay][];
+			i = 0;
+			for (; i < iMaxDay; i++)
+			{
+				pDayArr[i] = new short[2];
+				pRiseSet[i] = new double[2];
+			}
+			
+			try
+			{
+                TmType tm;
+				double pDay = 0;
+				GlobalFunction.ActiveSet.OptSunRise = false;
+                GlobalFunction.Lmt1 = 10964;
+                tm = new TmType();
+                tm.Hour = 12;
+                tm.Minute = (byte)0;
+                tm.Second = (byte)0;
+				i = 0;
+				for (;i < iMaxDay; i++)
+				{
+					pDay = obj.Days(piday, tm);
+					pDayArr[i][0] = Convert.ToInt16(piday.Day);
+					pDayArr[i][1] = (short) Astronomy.Calc360To(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					pRiseSet[i][0] = obj.SunRise(pDay);
+					pRiseSet[i][1] = obj.SunSet(pDay);
+					piday = (DtType)obj.DatePlus(piday, 1);
+				}
+			}
+			catch(Exception e)
+			{
+			}
+		}
+		
+		
+		public void CallMoonRiseReport(DtType piday, byte PlnNo, out short[][] pDayArr, out string[][] pRiseSet)
+		{
+			Astronomy obj = new Astronomy();
+			short i;
+			string Hr = string.Empty;
+			string Min = string.Empty;
+			
+			obj.filopt_new(piday.Year);
+			int maxDay = obj.MaxDay[piday.Month];
+			int iMaxDay = maxDay - piday.Day + 1;
+			pDayArr = new short[iMaxDay][];
+			pRiseSet = new string[iMaxDay][];
+			i = 0;
+			for (; i < iMaxDay; i++)
+			{
+				pDayArr[i] = new short[2];
+				pRiseSet[i] = new string[2];
+			}
+			
+			try
+			{
+                TmType tm;
+                tm = new TmType();
+				double pDay = 0;
+                GlobalFunction.ActiveSet.OptSunRise = false;
+                GlobalFunction.Lmt1 = 10964;
+                tm.Hour = 12;
+                tm.Minute = (byte)0;
+                tm.Second = (byte)0;
+				i = 0;
+				for (; i < iMaxDay; i++)
+				{
+					pDay = obj.Days(piday, tm);
+					pDayArr[i][0] = Convert.ToInt16(piday.Day);
+					pDayArr[i][1] = (short) Astronomy.Calc360To(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					obj.MoonRisetSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref Hr, ref Min);
+					pRiseSet[i][0] = Hr;
+					pRiseSet[i][1] = Min;
+					piday = (DtType)obj.DatePlus(piday, 1);
+				}
+			}
+			catch (Exception e)
+			{
+			}
+		}
+
+		public int CallTithiReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pPaksh, out Hashtable pTithi, out Hashtable pTithiEnding, out Hashtable pChMah)
+		{
+			Astronomy obj = new Astronomy();
+			int i;
+			int cnt;
+			TmType tm;
+			
+			tm = new TmType();
+			pDayArr = new Hashtable();
+			pDay = new Hashtable();
+			pPaksh = new Hashtable();
+			pTithi = new Hashtable();
+			pTithiEnding = new Hashtable();
+			pChMah = new Hashtable();
+            double var5;
+			double Degree;
+			double BaseDegree;
+			double TmBaseDegree;
+			short TithiNumber;
+			double Var;
+			double PreDegree;
+			double var6;
+			double Diff;
+			short MonthIdx;
+			GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+            tm.Hour = 12;
+            tm.Minute = (byte)0;
+            tm.Second = (byte)0;
+			bool SaveCalc;
+			SaveCalc = GlobalFunction.OptCalculationMode;
+			GlobalFunction.OptCalculationMode = true;
+			GlobalFunction.ActiveSet.OptSunRise = false;
+			int add = 0;
+			int tmpCnt = 0;
+			int saveCnt = 0;
+			try
+			{
+				obj.filopt_new(piday.Year);
+				int maxDay = obj.MaxDay[piday.Month];
+				int iMaxDay = maxDay - piday.Day + 1;
+				for (i = 0; i < iMaxDay; i++)
+				{
+					var6 = obj.Days(piday, tm);
+					aqs = obj.SunRise(var6);
+					
+					double pStartTime = aqs;
+					
+					aqt = obj.SunRise(aqs + 1.5);
+					
+					double sunSet = obj.SunSet(aqs);
+					obj.TimeNum(sunSet);
+					obj.TimeNum(pStartTime);
+
+					SunDeg = obj.CalcDegreePanchang(1, aqs);
+					MonDeg = obj.CalcDegreePanchang(2, aqs);
+
+					TithiNumber = (short) Math.Floor(Astronomy.Calc360To(MonDeg - SunDeg, (double) (360)) / 12);
+					ara = (short) (TithiNumber % 15 + 1);
+
+					Var = Astronomy.Calc360To(MonDeg - SunDeg, (double) (360));
+					if (Var > 180)
+					{
+                        Var -= 360;
+					}
+					PreDegree = aqs;
+					for (cnt = 1; cnt <= 10; cnt++)
+					{
+						PreDegree = PreDegree - Var * 29.5 / 360;
+						SunDeg = obj.CalcDegreePanchang(1, PreDegree);
+						MonDeg = obj.CalcDegreePanchang(2, PreDegree);
+						Var = MonDeg - SunDeg;
+						if (Var > 180)
+						{
+							Var -= 360;
+						}
+						else if (Var < -180)
+						{
+							Var = Var + 360;
+						}
+						if (Math.Abs(Var) < 0.0001)
+						{
+							break;
+						}
+					}
+					Var = Math.Floor(SunDeg / 30);
+					arw = 0;
+					Diff = (SunDeg - Var * 30);
+					if (Diff > 27)
+					{
+						BaseDegree = 360;
+						for (cnt = 1; cnt <= 10; cnt++)
+						{
+							PreDegree = PreDegree - BaseDegree * 29.5 / 360;
+							SunDeg = obj.CalcDegreePanchang(1, PreDegree);
+							MonDeg = obj.CalcDegreePanchang(2, PreDegree);
+							BaseDegree = MonDeg - SunDeg;
+							if (BaseDegree > 180)
+							{
+								BaseDegree = 360 - BaseDegree;
+							}
+							else if (BaseDegree < -180)
+							{
+								BaseDegree = BaseDegree + 360;
+							}
+							if (Math.Abs(BaseDegree) < 0.0001)
+							{
+								break;
+							}
+						}
+						BaseDegree = Math.Floor(SunDeg / 30);
+                        if (Var == BaseDegree)
+						{
+							arw = 1;
+						}
+					}
+					
+                    arx = (short)Math.Floor(TithiNumber / 15.0);
+					ary = (short) ((Var + 1) % 12);
+					MonthIdx = Convert.ToInt16(piday.Month);
+					
+					arr = piday.Year + 57;
+					if (MonthIdx < 6 && ary > 6)
+					{
+						arr--;
+					}
+					if (ary == 0 && arx == 1)
+					{
+						arr = arr - 1;
+					}
+					if (ary == 0 && arx == 1 && arw == 1)
+					{
+						arr = arr + 1;
+					}
+					
+					ary++;
+					arx++;
+					ars = arr - 135;
+					
+					arz = (short) Astronomy.Calc360To(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+
+					pChMah.Add(add, ary - 1);
+					pTithi.Add(add, ara);
+					pDayArr.Add(add, piday.Day);
+					pDay.Add(add, arz);
+					arl = aqs;
+					BaseDegree = Astronomy.Calc360To(TithiNumber + 1, 30);
+					TmBaseDegree = CalculateTransit(arl, BaseDegree * 12, 3, 1);
+					arl = GetTimeFromFloat(ref TmBaseDegree);
+					pPaksh.Add(add, arx - 1);
+					
+					saveCnt = add;
+					if (!(TmBaseDegree < aqt))
+					{
+						pTithiEnding.Add(add, 0);
+					}
+					while (TmBaseDegree < aqt)
+					{
+                        GetTimeString(ref arl);
+						pTithiEnding.Add(add, arl);
+						
+						aqs = TmBaseDegree;
+						var5 = BaseDegree;
+						
+						BaseDegree = Astronomy.Calc360To(BaseDegree + 1, 30);
+						
+						TmBaseDegree = this.CalculateTransit(aqs, BaseDegree * 12, 3, 1);
+						
+						arl = GetTimeFromFloat(ref TmBaseDegree);
+						
+						if (TmBaseDegree < aqt)
+						{
+							tmpCnt = add + 1;
+							add++;
+							if (!pDayArr.Contains(add))
+							{
+								pDayArr.Add(add, piday.Day);
+                                pDay.Add(add, arz);
+
+							}
+                            Degree = (short)(var5 % 15 + 1);
+                            arx = (short)Math.Floor(var5 / 15);
+							arx++;
+							pTithi.Add(add, Degree);					
+							pPaksh.Add(add, arx - 1);
+						}
+					}
+
+                    add = saveCnt;
+					
+					piday = (DtType) obj.DatePlus(piday, 1);
+					if (tmpCnt > add)
+					{
+						add = tmpCnt;
+					}
+					add++;
+				}
+				GlobalFunction.OptCalculationMode = SaveCalc;
+			}
+			catch (Exception ex)
+			{
+			}
+			return add;
+		}
+		
+		public int CallNakshatraReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pNakshatra, out Hashtable pNEnding)
+		{
+			Astronomy obj = new Astronomy();
+			int i;
+			TmType tm;
+			tm = new TmType();
+			pDayArr = new Hashtable();
+			pDay = new Hashtable();
+			pNakshatra = new Hashtable();
+			pNEnding = new Hashtable();
+			double pStartTime;
+            short NakTemp;
+			double EndDegree;
+			double dTemp;
+			double pPSunRiseTime;
+			double sunSetTime;
+            int tmpCnt;
+            int add;
+            int saveCnt;
+			GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+            tm.Hour = 12;
+            tm.Minute = (byte)0;
+            tm.Second = (byte)0;
+			bool SaveCalc;
+			SaveCalc = GlobalFunction.OptCalculationMode;
+			GlobalFunction.OptCalculationMode = true;
+			GlobalFunction.ActiveSet.OptSunRise = false;
+            tmpCnt = 0;
+            add = 0;
+            saveCnt = 0;
+			try
+			{
+				obj.filopt_new(piday.Year);
+				int maxDay = obj.MaxDay[piday.Month];
+				int iMaxDay = maxDay - piday.Day + 1;
+				for (i = iMaxDay - iMaxDay; i < iMaxDay; i++)
+				{
+					pPSunRiseTime = obj.Days(piday, tm);
+					aqs = obj.SunRise(pPSunRiseTime);
+					pStartTime = aqs;
+					
+					aqt = obj.SunRise(aqs + 1.5);
+					
+					sunSetTime = obj.SunSet(aqs);
+					obj.TimeNum(sunSetTime);
+
+					obj.TimeNum(pStartTime);
+
+					//Check For Exact Nakshatra Number
+					SunDeg = obj.CalcDegreePanchang(1, aqs);
+					MonDeg = obj.CalcDegreePanchang(2, aqs);
+					
+					NakTemp = (short) Math.Floor(Astronomy.Calc360To(MonDeg, 360) * 3 / 40);
+					arb = (short) Astronomy.Calc360To(NakTemp + 1, 27);
+					if (arb == 0)
+					{
+						arb = 27;
+					}
+
+                    arz = (short) Astronomy.Calc360To(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					
+					pDayArr.Add(add, piday.Day);
+					pDay.Add(add, arz);
+					ari = aqs;
+					pNakshatra.Add(add, arb - 1);
+                    
+					EndDegree = Astronomy.Calc360To(NakTemp + 1, 27);
+					dTemp = this.CalculateTransit(ari, EndDegree * 40 / 3, 2, 1);
+					ari = GetTimeFromFloat(ref dTemp);
+					
+					saveCnt = add;
+					if (!(dTemp < aqt))
+					{
+						pNEnding.Add(add, 0);
+					}
+					while (dTemp < aqt)
+					{
+                        GetTimeString(ref ari);
+						pNEnding.Add(add, ari);
+						
+						aqs = dTemp;
+						EndDegree = Astronomy.Calc360To(EndDegree + 1, 27);
+						arb = (short) EndDegree;
+						if (arb == 0)
+						{
+							arb = 27;
+						}
+						
+						dTemp = this.CalculateTransit(aqs, EndDegree * 40 / 3, 2, 1);
+						ari = GetTimeFromFloat(ref dTemp);
+						
+						if (dTemp < aqt)
+						{
+							tmpCnt = add + 1;
+							add++;
+							if (!pDayArr.Contains(add))
+							{
+								pDayArr.Add(add, piday.Day);
+                                pDay.Add(add, arz);
+							}
+							pNakshatra.Add(add, arb - 1);
+						}
+					}
+					
+					add = saveCnt;
+					
+					piday = (DtType) obj.DatePlus(piday, 1);
+					if (tmpCnt > add)
+					{
+						add = tmpCnt;
+					}
+					
+					add++;
+				}
+				GlobalFunction.OptCalculationMode = SaveCalc;
+			}
+			catch (Exception ex)
+			{
+			}
+			return add;
+		}
+	}
+
+}

@@ -68,19 +68,19 @@ namespace DallaRa
         {
             try
             {
-                GlobalFunction.afe.lon_deg = GlobalFunction.ActiveSet.Longitude.Deg;
-                GlobalFunction.afe.lon_min = GlobalFunction.ActiveSet.Longitude.Min;
-                GlobalFunction.afe.lon_sec = GlobalFunction.ActiveSet.Longitude.Sec;
-                GlobalFunction.afe.lat_deg = GlobalFunction.ActiveSet.Latitude.Deg;
-                GlobalFunction.afe.lat_min = GlobalFunction.ActiveSet.Latitude.Min;
-                GlobalFunction.afe.lat_sec = GlobalFunction.ActiveSet.Latitude.Sec;
-                GlobalFunction.afe.ephe = "Swiss Ephemeris";
-                GlobalFunction.afe.plansel = "main planets";
-                GlobalFunction.afe.ctr = "sidereal Lahiri";
-                GlobalFunction.afe.etut = GlobalFunction.afg[0];
-                GlobalFunction.afe.lon_e_w = GlobalFunction.ActiveSet.Longitude.Direction.ToString();
-                GlobalFunction.afe.lat_n_s = GlobalFunction.ActiveSet.Latitude.Direction.ToString();
-                GlobalFunction.afe.hsysname = GlobalFunction.aff[0];
+                GlobalFunction.pd1.lon_deg = GlobalFunction.ActiveSet.Longitude.Deg;
+                GlobalFunction.pd1.lon_min = GlobalFunction.ActiveSet.Longitude.Min;
+                GlobalFunction.pd1.lon_sec = GlobalFunction.ActiveSet.Longitude.Sec;
+                GlobalFunction.pd1.lat_deg = GlobalFunction.ActiveSet.Latitude.Deg;
+                GlobalFunction.pd1.lat_min = GlobalFunction.ActiveSet.Latitude.Min;
+                GlobalFunction.pd1.lat_sec = GlobalFunction.ActiveSet.Latitude.Sec;
+                GlobalFunction.pd1.ephe = "Swiss Ephemeris";
+                GlobalFunction.pd1.plansel = "main planets";
+                GlobalFunction.pd1.ctr = "sidereal Lahiri";
+                GlobalFunction.pd1.etut = GlobalFunction.AyaLabel[0];
+                GlobalFunction.pd1.lon_e_w = GlobalFunction.ActiveSet.Longitude.Direction.ToString();
+                GlobalFunction.pd1.lat_n_s = GlobalFunction.ActiveSet.Latitude.Direction.ToString();
+                GlobalFunction.pd1.hsysname = GlobalFunction.HouseLabel[0];
             }
             catch (Exception ex)
             {
@@ -100,9 +100,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    tempVal = GlobalFunction.afd.swisseph(tjd_ut + GlobalFunction.afh, Plno, 3, ref GlobalFunction.afe);
+                    tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.swisseph(tjd_ut + GlobalFunction.JD_Epoch, Plno, 3, ref GlobalFunction.pd1);
                 }
                 else
                 {
@@ -130,9 +130,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    tempVal = GlobalFunction.afd.swisseph(tjd_ut + GlobalFunction.afh, Plno, 3, ref GlobalFunction.afe);
+                    tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.swisseph(tjd_ut + GlobalFunction.JD_Epoch, Plno, 3, ref GlobalFunction.pd1);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
                         tempVal += LahiriAyanamsa(tjd_ut) + Nutation(tjd_ut) - SelectedAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -164,9 +164,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    tempVal = GlobalFunction.afd.swisseph(dayNum + GlobalFunction.afh, planet, 2, ref GlobalFunction.afe);
+                    tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.swisseph(dayNum + GlobalFunction.JD_Epoch, planet, 2, ref GlobalFunction.pd1);
                 }
                 else
                 {
@@ -194,9 +194,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    values = GlobalFunction.afd.swissephOther(dayNum + GlobalFunction.afh, planet, 3, ref GlobalFunction.afe);
+                    values = GlobalFunction.m_PlanetDegreeCalcForRegio.swissephOther(dayNum + GlobalFunction.JD_Epoch, planet, 3, ref GlobalFunction.pd1);
                 }
                 else
                 {
@@ -224,9 +224,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    values = GlobalFunction.afd.swissephOther(dayNum + GlobalFunction.afh, planet, 0, ref GlobalFunction.afe);
+                    values = GlobalFunction.m_PlanetDegreeCalcForRegio.swissephOther(dayNum + GlobalFunction.JD_Epoch, planet, 0, ref GlobalFunction.pd1);
                 }
                 else
                 {
@@ -254,9 +254,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    tempVal = GlobalFunction.afd.swissephOther(tjd_ut + GlobalFunction.afh, Plno, 0, ref GlobalFunction.afe);
+                    tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.swissephOther(tjd_ut + GlobalFunction.JD_Epoch, Plno, 0, ref GlobalFunction.pd1);
                 }
                 else
                 {
@@ -283,9 +283,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    GlobalFunction.afd.swe_houses_ex(ref GlobalFunction.afe, (dayNum + GlobalFunction.afh), "P", ref GlobalFunction.ActiveSet.Cusp, ref cusps, 3);
+                    GlobalFunction.m_PlanetDegreeCalcForRegio.swe_houses_ex(ref GlobalFunction.pd1, (dayNum + GlobalFunction.JD_Epoch), "P", ref GlobalFunction.ActiveSet.Cusp, ref cusps, 3);
                     if (GlobalFunction.gPackageType == 6)
                     {
                         new House_KP().aju(GlobalFunction.ActiveSet.KPNo);
@@ -320,9 +320,9 @@ namespace DallaRa
 
             try
             {
-                if (!(GlobalFunction.afa || GlobalFunction.afb))
+                if (!(GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag))
                 {
-                    tempVal = GlobalFunction.afd.GetAyanamsa(1, (dayNum + GlobalFunction.afh));
+                    tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.GetAyanamsa(1, (dayNum + GlobalFunction.JD_Epoch));
                     if (tempVal > 180.0) tempVal = tempVal - 360;
                 }
                 else
@@ -352,14 +352,14 @@ namespace DallaRa
 
             try
             {
-                nbs = new DtType[GlobalFunction.afi.Length / 3];
-                for (i = 0; i < (GlobalFunction.afi.Length / 3); i++)
+                nbs = new DtType[GlobalFunction.ic.Length / 3];
+                for (i = 0; i < (GlobalFunction.ic.Length / 3); i++)
                 {
-                    nbs[i].Year = GlobalFunction.afi[i * 3];
-                    nbs[i].Month = GlobalFunction.afi[i * 3 + 1];
-                    nbs[i].Day = GlobalFunction.afi[i * 3 + 2];
+                    nbs[i].Year = GlobalFunction.ic[i * 3];
+                    nbs[i].Month = GlobalFunction.ic[i * 3 + 1];
+                    nbs[i].Day = GlobalFunction.ic[i * 3 + 2];
                 }
-                tempIndex = (dayNum - zx(nbs[index])) * GlobalFunction.afk[index] + GlobalFunction.afj[index];
+                tempIndex = (dayNum - zx(nbs[index])) * GlobalFunction.TDiff1[index] + GlobalFunction.TDiff[index];
             }
             catch (Exception ex)
             {
@@ -379,7 +379,7 @@ namespace DallaRa
 
             try
             {
-                tempVal = GlobalFunction.afd.GetNutation((dayNum + GlobalFunction.afh));
+                tempVal = GlobalFunction.m_PlanetDegreeCalcForRegio.GetNutation((dayNum + GlobalFunction.JD_Epoch));
             }
             catch (Exception ex)
             {
@@ -466,7 +466,7 @@ namespace DallaRa
 
             if (zsign < 0)
             {
-                GlobalFunction.afd.strpbrk(r, "0123456789");
+                GlobalFunction.m_PlanetDegreeCalcForRegio.strpbrk(r, "0123456789");
                 r = "-" + r;
             }
             return r;
@@ -503,9 +503,9 @@ namespace DallaRa
             RiseSet[PlNo] = false;
             do
             {
-                SunNow = zy(CalcDegreeAlt(1, DayNum) + 180.0, 360.0);
+                SunNow = Modulo(CalcDegreeAlt(1, DayNum) + 180.0, 360.0);
                 PlNow = CalcDegreeAlt(PlNo, DayNum);
-                PlUncorrected = zy(PlNow - SunNow, 360.0);
+                PlUncorrected = Modulo(PlNow - SunNow, 360.0);
                 if (PlNo == 4 || PlNo == 6)
                 {
                     if (Count > 0)
@@ -721,7 +721,7 @@ namespace DallaRa
         /// <returns>Zenith distance</returns>
         internal double ZenithDistance(double Geo, double Sl, double El)
         {
-            double Lat = zy(GlobalFunction.ActiveSet.Rlst * 15 - El + combustLongitude, 360);
+            double Lat = Modulo(GlobalFunction.ActiveSet.Rlst * 15 - El + combustLongitude, 360);
             return (Math.Acos(Math.Sin(Geo * 0.0174532925199433) * Math.Sin(Sl * 0.0174532925199433) + Math.Cos(Geo * 0.0174532925199433) * Math.Cos(Sl * 0.0174532925199433) * Math.Cos(Lat * 0.0174532925199433)) * 57.2957795130824);
         }
 
@@ -734,7 +734,7 @@ namespace DallaRa
         /// <returns>Azimuth</returns>
         internal double Azimuth(double Geo, double Sl, double El)
         {
-            double Lat = zy(GlobalFunction.ActiveSet.Rlst * 15 - El + combustLongitude, 360);
+            double Lat = Modulo(GlobalFunction.ActiveSet.Rlst * 15 - El + combustLongitude, 360);
             double Sinangle = Math.Sin(Lat * 0.0174532925199433);
             double Cosangle = Math.Cos(Lat * 0.0174532925199433) * Math.Sin(Geo * 0.0174532925199433) - Math.Tan(Sl * 0.0174532925199433) * Math.Cos(Geo * 0.0174532925199433);
             double Angle = Math.Atan(Sinangle / Cosangle) * 57.2957795130824;
@@ -783,7 +783,7 @@ namespace DallaRa
         internal byte IsCombust(Int32 planet, double zenith, double speed, double degree, double sunDegree)
         {
             byte xval = 0;
-            double diff = zy(degree - sunDegree, 360);
+            double diff = Modulo(degree - sunDegree, 360);
             if (diff < 60 || diff > 300)
             {
                 if (planet == 1)
@@ -849,7 +849,7 @@ namespace DallaRa
             Int32 tjdy = 58510196;
             try
             {
-                if (GlobalFunction.afa || GlobalFunction.afb) return;
+                if (GlobalFunction.DemoFlag || GlobalFunction.AstroAvakahadaFlag) return;
 
                 GlobalFunction.Lmt = 12964.0;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000.0;
@@ -899,13 +899,13 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.PlanetSpeed[dt] = Convert.ToDouble(sa);
                     dt = dt + 1;
                 }
-                GlobalFunction.ActiveSet.PlanetSpeed[0] = zy(CalcAscendant(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
-                GlobalFunction.ActiveSet.Rlst = zy(((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + siderealCorrection), 24);
+                GlobalFunction.ActiveSet.PlanetSpeed[0] = Modulo(CalcAscendant(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
+                GlobalFunction.ActiveSet.Rlst = Modulo(((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + siderealCorrection), 24);
                 for (f = 0; f < 13; f++)
                 {
                     GlobalFunction.ActiveSet.Rasi[f] = (byte)(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[f] / 30) + 1);
                     GlobalFunction.ActiveSet.Nakshatra[f] = (byte)(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[f] * 3 / 40) + 1);
-                    GlobalFunction.ActiveSet.NakshatraLord[f] = nLord(((int)zy(GlobalFunction.ActiveSet.Nakshatra[f] - 1, 9) + 1));
+                    GlobalFunction.ActiveSet.NakshatraLord[f] = nLord(((int)Modulo(GlobalFunction.ActiveSet.Nakshatra[f] - 1, 9) + 1));
                     zw(GlobalFunction.ActiveSet.PlanetDegree[f], out GlobalFunction.ActiveSet.RasiLord[f], out GlobalFunction.ActiveSet.NakshatraLord[f], out GlobalFunction.ActiveSet.SubLord[f], out GlobalFunction.ActiveSet.SubSubLord[f]);
                 }
                 SetRetro(GlobalFunction.ActiveSet.DayNum);

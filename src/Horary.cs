@@ -85,7 +85,7 @@ namespace DallaRa
                 GlobalFunction.SetLanguageChanges(langCode);
                 CalculateHorary();
 
-                string posStr = GlobalFunction.afl.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
+                string posStr = GlobalFunction.m_DBClass.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
                 strFormat = posStr;
             }
             catch (Exception) { }
@@ -106,7 +106,7 @@ namespace DallaRa
             {
                 GlobalFunction.SetLanguageChanges(langCode);
                 CalculateHorary();
-                string posStr = GlobalFunction.afl.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
+                string posStr = GlobalFunction.m_DBClass.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
                 strFormat = posStr;
             }
             catch (Exception) { }
@@ -167,22 +167,22 @@ namespace DallaRa
 
                 lagnaLord = signLord[rasi[0]];
                 if (house1 != 0)
-                    house1Lord = signLord[(ushort)Astronomy.zy(rasi[0] + house1 - 1, 12d)];
+                    house1Lord = signLord[(ushort)Astronomy.Modulo(rasi[0] + house1 - 1, 12d)];
                 else
                     house1Lord = 0;
 
                 if (house2 != 0)
-                    house2Lord = signLord[(ushort)Astronomy.zy(rasi[0] + house2 - 1, 12d)];
+                    house2Lord = signLord[(ushort)Astronomy.Modulo(rasi[0] + house2 - 1, 12d)];
                 else
                     house2Lord = 0;
 
                 if (house3 != 0)
-                    house3Lord = signLord[(ushort)Astronomy.zy(rasi[0] + house3 - 1, 12d)];
+                    house3Lord = signLord[(ushort)Astronomy.Modulo(rasi[0] + house3 - 1, 12d)];
                 else
                     house3Lord = 0;
 
                 for (qa = 1; qa <= 9; qa++)
-                    planetHouse[qa] = (ushort)(Astronomy.zy(rasi[qa] - rasi[0], 12d) + 1d);
+                    planetHouse[qa] = (ushort)(Astronomy.Modulo(rasi[qa] - rasi[0], 12d) + 1d);
 
                 asv.aws(ref bok, GlobalFunction.ActiveSet.Rasi);
                 for (qa = 1; qa <= 9; qa++)
@@ -284,7 +284,7 @@ namespace DallaRa
                 else
                     predictionIndex = 10;
 
-                probTime = probTime * 50d / lagnaKarika + navamsaBonus[signLord[(ushort)Astronomy.zy(System.Math.Floor(Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[0], 30d) / 3.33333333), 12d)]];
+                probTime = probTime * 50d / lagnaKarika + navamsaBonus[signLord[(ushort)Astronomy.Modulo(System.Math.Floor(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[0], 30d) / 3.33333333), 12d)]];
                 if (probTime < 45)
                     predictionIndex += 3;
                 else if (probTime < 60)
@@ -304,7 +304,7 @@ namespace DallaRa
                 if (checkPoint <= 12)
                     a = rasi[checkPoint];
                 else
-                    a = (ushort)Astronomy.zy(rasi[0] + checkPoint - 13, 12d);
+                    a = (ushort)Astronomy.Modulo(rasi[0] + checkPoint - 13, 12d);
 
                 for (qa = 1; qa <= 9; qa++)
                     aspectFlags[qa] = 0;
@@ -315,7 +315,7 @@ namespace DallaRa
                     {
                         if (a == rasi[qa])
                             aspectFlags[qa] = 1;
-                        ushort relRasi = (ushort)(Astronomy.zy(a - rasi[qa], 12d) + 1d);   // Difference between the point and the Planet Rasi
+                        ushort relRasi = (ushort)(Astronomy.Modulo(a - rasi[qa], 12d) + 1d);   // Difference between the point and the Planet Rasi
                         if (relRasi == 7)
                             aspectFlags[qa] = 1;        // Diametrically Opposite Sign
                         if (qa == 3)
@@ -350,7 +350,7 @@ namespace DallaRa
                 CollectAspects(lagnaAspects);
 
                 unitWeight = lagnaKarika / 2;
-                _fil = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[0], 30d);
+                _fil = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[0], 30d);
                 if (_fil > 15)
                     _fil = 30 - _fil;
 
@@ -392,7 +392,7 @@ namespace DallaRa
                 weights[3] = weight;
                 CollectAspects(lagnaWeightAspects);
 
-                lagnaDetails[0] = rasi[0]; lagnaDetails[1] = (ushort)System.Math.Floor(Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[0], 30d)); lagnaDetails[2] = _pit;
+                lagnaDetails[0] = rasi[0]; lagnaDetails[1] = (ushort)System.Math.Floor(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[0], 30d)); lagnaDetails[2] = _pit;
                 lagnaDetails[3] = pointHouse; lagnaDetails[4] = pointDignity;
             }
             catch (Exception) { }
@@ -406,17 +406,17 @@ namespace DallaRa
                 unitWeight = planetKarika / 2;
                 _mil = nakshatra[2];
 
-                if ((Astronomy.zy(_mil, 4d) == 3 && _mil != 23) || _mil == 26 || _mil == 22)
+                if ((Astronomy.Modulo(_mil, 4d) == 3 && _mil != 23) || _mil == 26 || _mil == 22)
                 {
                     _met = 5;
                     weight = unitWeight;
                 }
-                else if ((Astronomy.zy(_mil, 4d) == 0 && _mil != 24) || _mil == 23)
+                else if ((Astronomy.Modulo(_mil, 4d) == 0 && _mil != 24) || _mil == 23)
                 {
                     _met = 6;
                     weight = unitWeight * 7 / 10;
                 }
-                else if (Astronomy.zy(_mil, 4d) == 1 && _mil != 21)
+                else if (Astronomy.Modulo(_mil, 4d) == 1 && _mil != 21)
                 {
                     _met = 7;
                     weight = unitWeight * 3 / 10;

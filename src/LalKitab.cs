@@ -106,7 +106,7 @@ namespace DallaRa
                 byte planet = 0;
                 while (planet <= 9)
                 {
-                    houses[planet] = (byte)(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
+                    houses[planet] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
                     planet += 1;
                 }
             }
@@ -136,7 +136,7 @@ namespace DallaRa
                 byte planet = 0;
                 while (planet <= 9)
                 {
-                    degrees[planet] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0);
+                    degrees[planet] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0);
                     planet += 1;
                 }
                 for (planet = 1; planet <= 9; planet++)
@@ -203,7 +203,7 @@ namespace DallaRa
                 byte planet = 0;
                 while (planet <= 9)
                 {
-                    birthHouses[planet] = (byte)(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
+                    birthHouses[planet] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
                     planet += 1;
                 }
                 if (GlobalFunction.ActiveSet.BCFlag)
@@ -321,7 +321,7 @@ namespace DallaRa
                     {
                         if (planet != other)
                         {
-                            byte distance = (byte)(Astronomy.zy(d[other] - d[planet], 12.0) + 1.0);
+                            byte distance = (byte)(Astronomy.Modulo(d[other] - d[planet], 12.0) + 1.0);
                             if (d[planet] == 1 && distance == 7)
                             {
                                 pSoya[planet] = 0;
@@ -395,7 +395,7 @@ namespace DallaRa
                     e[1] = 0;
                     n[1] += 1;
                 }
-                if (Astronomy.zy(d[7] - d[1], 12.0) + 1.0 == 7.0)
+                if (Astronomy.Modulo(d[7] - d[1], 12.0) + 1.0 == 7.0)
                 {
                     e[1] = 0;
                     n[1] += 2;
@@ -430,7 +430,7 @@ namespace DallaRa
                     e[6] = 0;
                     n[6] += 1;
                 }
-                if (e[7] == 0 || Astronomy.zy(d[7] - d[1], 12.0) + 1.0 == 7.0)
+                if (e[7] == 0 || Astronomy.Modulo(d[7] - d[1], 12.0) + 1.0 == 7.0)
                 {
                     e[6] = 0;
                     n[6] += 1;
@@ -823,7 +823,7 @@ namespace DallaRa
                         planet = (byte)(optSub + 1);
                         house = d[optSub + 1];
                         flag = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         FillVarshHouses(d, pLkVarshYear);
@@ -834,7 +834,7 @@ namespace DallaRa
                             planet = b;
                             house = d[b];
                             flag = 0;
-                            GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         }
                         else
                         {
@@ -851,7 +851,7 @@ namespace DallaRa
                             {
                                 flag = 0;
                             }
-                            GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, flag, house, planet, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, flag, house, planet, 0, 0, 0, 0, 0, 0);
                         }
                         break;
                 }
@@ -878,7 +878,7 @@ namespace DallaRa
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         FillVarshHouses(d, pLkVarshYear);
@@ -886,19 +886,19 @@ namespace DallaRa
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = d[optSubSub];
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 3:
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -923,7 +923,7 @@ namespace DallaRa
         public void CallGetLKDebtsPrediction(byte debtNo, byte tCase, byte currentLangCode)
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
-            GlobalFunction.gPredictionText = GlobalFunction.afl.adz("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
         }
     }
 }

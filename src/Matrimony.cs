@@ -284,11 +284,11 @@ namespace DallaRa
                 GlobalFunction.MaleSet.Melapak[1] = vashyaTable[maleVashya - 1][femaleVashya - 1];
 
                 // Tara
-                taraFromMale = (short)(Astronomy.zy((femaleNakIndex - maleNakIndex), 27));
-                taraFromMale = (short)(Astronomy.zy(taraFromMale, 9));
+                taraFromMale = (short)(Astronomy.Modulo((femaleNakIndex - maleNakIndex), 27));
+                taraFromMale = (short)(Astronomy.Modulo(taraFromMale, 9));
 
-                taraFromFemale = (short)(Astronomy.zy((maleNakIndex - femaleNakIndex), 27));
-                taraFromFemale = (short)(Astronomy.zy(taraFromFemale, 9));
+                taraFromFemale = (short)(Astronomy.Modulo((maleNakIndex - femaleNakIndex), 27));
+                taraFromFemale = (short)(Astronomy.Modulo(taraFromFemale, 9));
 
                 GlobalFunction.MaleSet.Melapak[2] = 3;
 
@@ -587,7 +587,7 @@ namespace DallaRa
                     }
                 }
 
-                if ((Astronomy.zy((maleNakIndex - femaleNakIndex), 27)) == 1)
+                if ((Astronomy.Modulo((maleNakIndex - femaleNakIndex), 27)) == 1)
                 {
                     firstDeg = 1;
                     GlobalFunction.MaleSet.Value[6] = 1;
@@ -600,7 +600,7 @@ namespace DallaRa
                 // Nadi vikalpa
                 for (index = 2; index <= 4; index++)
                 {
-                    temp = (short)(Astronomy.zy(maleVarga + index, 8));
+                    temp = (short)(Astronomy.Modulo(maleVarga + index, 8));
                     if (temp == femaleVarga)
                     {
                         nadiVikalpa = index;
@@ -882,7 +882,7 @@ namespace DallaRa
 
                 for (index = 0; index <= 12; index++)
                 {
-                    mHouse[index] = (short)(Astronomy.zy(maleRasi[index] - (Math.Floor(GlobalFunction.MaleSet.PlanetDegree[0] / 30) + 1), 12) + 1);
+                    mHouse[index] = (short)(Astronomy.Modulo(maleRasi[index] - (Math.Floor(GlobalFunction.MaleSet.PlanetDegree[0] / 30) + 1), 12) + 1);
                 }
                 short maleRetro = 0;
                 short maleCombust = 0;
@@ -908,7 +908,7 @@ namespace DallaRa
 
                 for (index = 0; index <= 12; index++)
                 {
-                    fHouse[index] = (short)(Astronomy.zy(femaleRasi[index] - (Math.Floor(GlobalFunction.FemaleSet.PlanetDegree[0] / 30) + 1), 12) + 1);
+                    fHouse[index] = (short)(Astronomy.Modulo(femaleRasi[index] - (Math.Floor(GlobalFunction.FemaleSet.PlanetDegree[0] / 30) + 1), 12) + 1);
                 }
                 short femaleRetro = 0;
                 short femaleCombust = 0;
@@ -932,18 +932,18 @@ namespace DallaRa
                 ActiveSet = null;
                 index = 0;
 
-                MMPL = (short)(Astronomy.zy((maleRasi[3] - maleRasi[0]), 12) + 1);
-                MMPM = (short)(Astronomy.zy((maleRasi[3] - maleRasi[2]), 12) + 1);
-                FMPL = (short)(Astronomy.zy((femaleRasi[3] - femaleRasi[0]), 12) + 1);
-                FMPM = (short)(Astronomy.zy((femaleRasi[3] - femaleRasi[2]), 12) + 1);
-                FMPC = (short)(Astronomy.zy((femaleChalitMars - femaleChalitAsc), 12) + 1);
-                MMPC = (short)(Astronomy.zy((maleChalitMars - maleChalitAsc), 12) + 1);
+                MMPL = (short)(Astronomy.Modulo((maleRasi[3] - maleRasi[0]), 12) + 1);
+                MMPM = (short)(Astronomy.Modulo((maleRasi[3] - maleRasi[2]), 12) + 1);
+                FMPL = (short)(Astronomy.Modulo((femaleRasi[3] - femaleRasi[0]), 12) + 1);
+                FMPM = (short)(Astronomy.Modulo((femaleRasi[3] - femaleRasi[2]), 12) + 1);
+                FMPC = (short)(Astronomy.Modulo((femaleChalitMars - femaleChalitAsc), 12) + 1);
+                MMPC = (short)(Astronomy.Modulo((maleChalitMars - maleChalitAsc), 12) + 1);
 
-                short maleJupiterHouse = (short)(Astronomy.zy((maleRasi[5] - maleRasi[0]), 12) + 1);
-                short maleMoonHouse = (short)(Astronomy.zy((maleRasi[2] - maleRasi[0]), 12) + 1);
-                short femaleJupiterHouse = (short)(Astronomy.zy((femaleRasi[5] - femaleRasi[0]), 12) + 1);
-                short maleVenusHouse = (short)(Astronomy.zy((maleRasi[6] - maleRasi[0]), 12) + 1);
-                short femaleVenusHouse = (short)(Astronomy.zy((femaleRasi[6] - femaleRasi[0]), 12) + 1);
+                short maleJupiterHouse = (short)(Astronomy.Modulo((maleRasi[5] - maleRasi[0]), 12) + 1);
+                short maleMoonHouse = (short)(Astronomy.Modulo((maleRasi[2] - maleRasi[0]), 12) + 1);
+                short femaleJupiterHouse = (short)(Astronomy.Modulo((femaleRasi[5] - femaleRasi[0]), 12) + 1);
+                short maleVenusHouse = (short)(Astronomy.Modulo((maleRasi[6] - maleRasi[0]), 12) + 1);
+                short femaleVenusHouse = (short)(Astronomy.Modulo((femaleRasi[6] - femaleRasi[0]), 12) + 1);
 
                 if (((MMPL == 12) || (MMPL == 1) || (MMPL == 4) || (MMPL == 7) || (MMPL == 8)))
                 {
@@ -1226,7 +1226,7 @@ namespace DallaRa
                         }
 
                         // Benefics in kendra/trikona, malefics in upachaya, seventh lord in seventh
-                        short seventhSign = (short)(Astronomy.zy((maleRasi[0] + 6), 12));
+                        short seventhSign = (short)(Astronomy.Modulo((maleRasi[0] + 6), 12));
                         if (seventhSign == 0)
                         {
                             seventhSign = 12;
@@ -1481,7 +1481,7 @@ namespace DallaRa
                         }
 
                         // Benefics in kendra/trikona, malefics in upachaya, seventh lord in seventh
-                        short seventhSign = (short)(Astronomy.zy((femaleRasi[0] + 6), 12));
+                        short seventhSign = (short)(Astronomy.Modulo((femaleRasi[0] + 6), 12));
                         if (seventhSign == 0)
                         {
                             seventhSign = 12;
@@ -1839,14 +1839,14 @@ namespace DallaRa
                     }
                     else
                     {
-                        short maleSaturnHouse = (short)(Astronomy.zy((maleRasi[7] - maleRasi[0]), 12) + 1);
-                        short maleSunHouse = (short)(Astronomy.zy((maleRasi[1] - maleRasi[0]), 12) + 1);
-                        short maleRahuHouse = (short)(Astronomy.zy((maleRasi[8] - maleRasi[0]), 12) + 1);
-                        short maleKetuHouse = (short)(Astronomy.zy((maleRasi[9] - maleRasi[0]), 12) + 1);
-                        short femaleSaturnHouse = (short)(Astronomy.zy((femaleRasi[7] - femaleRasi[0]), 12) + 1);
-                        short femaleSunHouse = (short)(Astronomy.zy((femaleRasi[1] - femaleRasi[0]), 12) + 1);
-                        short femaleRahuHouse = (short)(Astronomy.zy((femaleRasi[8] - femaleRasi[0]), 12) + 1);
-                        short femaleKetuHouse = (short)(Astronomy.zy((femaleRasi[9] - femaleRasi[0]), 12) + 1);
+                        short maleSaturnHouse = (short)(Astronomy.Modulo((maleRasi[7] - maleRasi[0]), 12) + 1);
+                        short maleSunHouse = (short)(Astronomy.Modulo((maleRasi[1] - maleRasi[0]), 12) + 1);
+                        short maleRahuHouse = (short)(Astronomy.Modulo((maleRasi[8] - maleRasi[0]), 12) + 1);
+                        short maleKetuHouse = (short)(Astronomy.Modulo((maleRasi[9] - maleRasi[0]), 12) + 1);
+                        short femaleSaturnHouse = (short)(Astronomy.Modulo((femaleRasi[7] - femaleRasi[0]), 12) + 1);
+                        short femaleSunHouse = (short)(Astronomy.Modulo((femaleRasi[1] - femaleRasi[0]), 12) + 1);
+                        short femaleRahuHouse = (short)(Astronomy.Modulo((femaleRasi[8] - femaleRasi[0]), 12) + 1);
+                        short femaleKetuHouse = (short)(Astronomy.Modulo((femaleRasi[9] - femaleRasi[0]), 12) + 1);
 
                         if ((maleDoshConfirmed == 1) && (FLDOSH == 0))
                         {
@@ -1978,7 +1978,7 @@ namespace DallaRa
         private byte GetHouseOfPlanet(byte planet, byte[] rasi)
         {
             byte[] array = rasi;
-            return (byte)(Astronomy.zy((int)(array[(int)planet] - rasi[0]), 12.0) + 1.0);
+            return (byte)(Astronomy.Modulo((int)(array[(int)planet] - rasi[0]), 12.0) + 1.0);
         }
 
         private bool IsPlanetSetInHousesFemale(ref byte[] planets, byte[] houses, byte[] rasi)
@@ -2021,7 +2021,7 @@ namespace DallaRa
         private byte GetHouseOfPlanetFemale(byte planet, byte[] rasi)
         {
             byte[] array = rasi;
-            return (byte)(Astronomy.zy((int)(array[(int)planet] - rasi[0]), 12.0) + 1.0);
+            return (byte)(Astronomy.Modulo((int)(array[(int)planet] - rasi[0]), 12.0) + 1.0);
         }
 
         public void CallMatchingConclusionCalc(out short ConclusionFlag, out short[] Value, out float mMKSOBT)
@@ -2091,7 +2091,7 @@ namespace DallaRa
         public string GetLovePred(short SrNo, byte currentLangCode, int MRashi, int FRashi)
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
-            return GlobalFunction.afl.adz("Matching1", (ushort)MRashi, (ushort)FRashi, 0, 0, 0, 0, 0, 0, 0);
+            return GlobalFunction.m_DBClass.adz("Matching1", (ushort)MRashi, (ushort)FRashi, 0, 0, 0, 0, 0, 0, 0);
         }
 
         public void GetMatchingPred(short SrNo, byte currentLangCode)
@@ -2117,44 +2117,44 @@ namespace DallaRa
                         b2 = (byte)GlobalFunction.MaleSet.MaleArr[6];
                         by = (byte)GlobalFunction.MaleSet.FemaleArr[6];
                         p4 = "Matching1";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, b2, by, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, b2, by, 0, 0, 0, 0, 0, 0, 0);
                         break;
                     case 1:
                         CalcMarsMoonFactors(out p2);
                         p4 = "Matching3";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         CalcNadiFactors(out p2);
                         p4 = "Matching2";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], (ushort)p2[4], 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], (ushort)p2[4], 0, 0, 0, 0);
                         break;
                     case 3:
                         CalcProgenyFactors(out p2);
                         p4 = "Matching4";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         CalcFemaleLordFactors(out p2);
                         p4 = "Matching5";
                         b2 = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
                         break;
                     case 5:
                         CalcMaleLordFactors(out p2);
                         p4 = "Matching5";
                         b2 = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
                         break;
                     case 6:
                         p3 = 33;
                         p4 = "Matching";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
                         break;
                     case 7:
                         p3 = 34;
                         p4 = "Matching";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
                         break;
                 }
 
@@ -2177,8 +2177,8 @@ namespace DallaRa
                 ushort maleAsc = (ushort)(Math.Floor((GlobalFunction.MaleSet.PlanetDegree[0]) / 30) + 1);
                 ushort femaleMars = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[3]) / 30) + 1);
                 ushort femaleAsc = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[0]) / 30) + 1);
-                ushort maleMarsHouse = (ushort)(Astronomy.zy((int)(maleMars - maleAsc), 12) + 1);
-                ushort femaleMarsHouse = (ushort)(Astronomy.zy((int)(femaleMars - femaleAsc), 12) + 1);
+                ushort maleMarsHouse = (ushort)(Astronomy.Modulo((int)(maleMars - maleAsc), 12) + 1);
+                ushort femaleMarsHouse = (ushort)(Astronomy.Modulo((int)(femaleMars - femaleAsc), 12) + 1);
                 if ((GlobalFunction.MaleSet.MaleArr[2] == 0) && (GlobalFunction.MaleSet.FemaleArr[2] == 0))
                 {
                     num9 = 1;
@@ -2201,7 +2201,7 @@ namespace DallaRa
                         }
                     }
                 }
-                ushort num6 = (ushort)(Astronomy.zy((int)(GlobalFunction.MaleSet.FemaleArr[6] - GlobalFunction.MaleSet.MaleArr[6]), 12) + 1);
+                ushort num6 = (ushort)(Astronomy.Modulo((int)(GlobalFunction.MaleSet.FemaleArr[6] - GlobalFunction.MaleSet.MaleArr[6]), 12) + 1);
                 if (num6 == 12)
                 {
                     num8 = 1;
@@ -2268,7 +2268,7 @@ namespace DallaRa
                 ushort femalePada = (ushort)(Math.Floor((((GlobalFunction.FemaleSet.PlanetDegree[2]) - (femaleNak - 1) * 40 / 3) * 3) / 10) + 1);
                 ushort femaleAsc = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[0]) / 30) + 1);
                 ushort femaleMars = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[3]) / 30) + 1);
-                ushort num16 = (ushort)(Astronomy.zy((int)(maleMars - maleAsc), 12) + 1);
+                ushort num16 = (ushort)(Astronomy.Modulo((int)(maleMars - maleAsc), 12) + 1);
                 factors[4] = 1;
                 if ((GlobalFunction.MaleSet.MaleArr[7] == GlobalFunction.MaleSet.FemaleArr[7]))
                 {
@@ -2299,7 +2299,7 @@ namespace DallaRa
                         factors[2] = 0;
                         break;
                 }
-                num16 = (ushort)(Astronomy.zy((int)(femaleMars - femaleAsc), 12) + 1);
+                num16 = (ushort)(Astronomy.Modulo((int)(femaleMars - femaleAsc), 12) + 1);
                 switch (num16)
                 {
                     case 1:
@@ -2343,7 +2343,7 @@ namespace DallaRa
                     femaleSigns[(int)num2] = (short)(Math.Floor(GlobalFunction.FemaleSet.PlanetDegree[(int)num2] / 30) + 1);
                 }
                 fifthCount = 0;
-                moonDistance = (ushort)(Astronomy.zy((int)(femaleSigns[2] - maleSigns[2]), 12) + 1);
+                moonDistance = (ushort)(Astronomy.Modulo((int)(femaleSigns[2] - maleSigns[2]), 12) + 1);
                 if (moonDistance == 5 || moonDistance == 9)
                 {
                     fifthCount += 1;
@@ -2403,7 +2403,7 @@ namespace DallaRa
                 {
                     score -= 2;
                 }
-                moonDistance = (ushort)(Astronomy.zy((int)(maleSigns[5] - array[4]), 12) + 1);
+                moonDistance = (ushort)(Astronomy.Modulo((int)(maleSigns[5] - array[4]), 12) + 1);
                 switch (moonDistance)
                 {
                     case 5:
@@ -2458,15 +2458,15 @@ namespace DallaRa
         {
             try
             {
-                houses[0] = (short)(Astronomy.zy((int)(signs[7] - signs[0]), 12) + 1);
-                houses[1] = (short)(Astronomy.zy((int)(signs[3] - signs[0]), 12) + 1);
-                houses[2] = (short)(Astronomy.zy((int)(signs[8] - signs[0]), 12) + 1);
-                houses[3] = (short)(Astronomy.zy((int)(signs[9] - signs[0]), 12) + 1);
-                houses[4] = (short)(Astronomy.zy((int)(signs[0] + 4), 12) + 1);
-                houses[5] = (short)(Astronomy.zy((int)(signs[1] - signs[0]), 12) + 1);
-                houses[6] = (short)(Astronomy.zy((int)(signs[5] - signs[0]), 12) + 1);
-                houses[7] = (short)(Astronomy.zy((int)(signs[2] - signs[0]), 12) + 1);
-                houses[8] = (short)(Astronomy.zy((int)(signs[6] - signs[0]), 12) + 1);
+                houses[0] = (short)(Astronomy.Modulo((int)(signs[7] - signs[0]), 12) + 1);
+                houses[1] = (short)(Astronomy.Modulo((int)(signs[3] - signs[0]), 12) + 1);
+                houses[2] = (short)(Astronomy.Modulo((int)(signs[8] - signs[0]), 12) + 1);
+                houses[3] = (short)(Astronomy.Modulo((int)(signs[9] - signs[0]), 12) + 1);
+                houses[4] = (short)(Astronomy.Modulo((int)(signs[0] + 4), 12) + 1);
+                houses[5] = (short)(Astronomy.Modulo((int)(signs[1] - signs[0]), 12) + 1);
+                houses[6] = (short)(Astronomy.Modulo((int)(signs[5] - signs[0]), 12) + 1);
+                houses[7] = (short)(Astronomy.Modulo((int)(signs[2] - signs[0]), 12) + 1);
+                houses[8] = (short)(Astronomy.Modulo((int)(signs[6] - signs[0]), 12) + 1);
             }
             catch (Exception)
             {
@@ -2509,15 +2509,15 @@ namespace DallaRa
         {
             try
             {
-                houses[0] = (short)(Astronomy.zy((int)(signs[7] - signs[0]), 12) + 1);
-                houses[1] = (short)(Astronomy.zy((int)(signs[3] - signs[0]), 12) + 1);
-                houses[2] = (short)(Astronomy.zy((int)(signs[8] - signs[0]), 12) + 1);
-                houses[3] = (short)(Astronomy.zy((int)(signs[9] - signs[0]), 12) + 1);
-                houses[4] = (short)(Astronomy.zy((int)(signs[0] + 4), 12) + 1);
-                houses[5] = (short)(Astronomy.zy((int)(signs[1] - signs[0]), 12) + 1);
-                houses[6] = (short)(Astronomy.zy((int)(signs[5] - signs[0]), 12) + 1);
-                houses[7] = (short)(Astronomy.zy((int)(signs[2] - signs[0]), 12) + 1);
-                houses[8] = (short)(Astronomy.zy((int)(signs[6] - signs[0]), 12) + 1);
+                houses[0] = (short)(Astronomy.Modulo((int)(signs[7] - signs[0]), 12) + 1);
+                houses[1] = (short)(Astronomy.Modulo((int)(signs[3] - signs[0]), 12) + 1);
+                houses[2] = (short)(Astronomy.Modulo((int)(signs[8] - signs[0]), 12) + 1);
+                houses[3] = (short)(Astronomy.Modulo((int)(signs[9] - signs[0]), 12) + 1);
+                houses[4] = (short)(Astronomy.Modulo((int)(signs[0] + 4), 12) + 1);
+                houses[5] = (short)(Astronomy.Modulo((int)(signs[1] - signs[0]), 12) + 1);
+                houses[6] = (short)(Astronomy.Modulo((int)(signs[5] - signs[0]), 12) + 1);
+                houses[7] = (short)(Astronomy.Modulo((int)(signs[2] - signs[0]), 12) + 1);
+                houses[8] = (short)(Astronomy.Modulo((int)(signs[6] - signs[0]), 12) + 1);
             }
             catch (Exception)
             {
@@ -2541,11 +2541,11 @@ namespace DallaRa
                 {
                     num = (short)(num + 1);
                 }
-                if (Astronomy.zy((int)(maleSigns[(int)Astronomy.RLord((byte)houses[4])] - femaleSigns[0]), 12) + 1 == 5)
+                if (Astronomy.Modulo((int)(maleSigns[(int)Astronomy.RLord((byte)houses[4])] - femaleSigns[0]), 12) + 1 == 5)
                 {
                     num = (short)(num + 1);
                 }
-                if (Astronomy.zy((double)houses[4], 2) == 0)
+                if (Astronomy.Modulo((double)houses[4], 2) == 0)
                 {
                     num = (short)(num + 1);
                 }
@@ -2561,11 +2561,11 @@ namespace DallaRa
                 {
                     num = (short)(num - 1);
                 }
-                if (houses[6] == 5 && Astronomy.zy(femaleSigns[5], 2) == 1)
+                if (houses[6] == 5 && Astronomy.Modulo(femaleSigns[5], 2) == 1)
                 {
                     num = (short)(num - 1);
                 }
-                if (Astronomy.zy((double)houses[4], 2) == 1)
+                if (Astronomy.Modulo((double)houses[4], 2) == 1)
                 {
                     num = (short)(num - 1);
                 }
@@ -2595,17 +2595,17 @@ namespace DallaRa
                 {
                     array[(int)num] = (short)(Math.Floor(GlobalFunction.FemaleSet.PlanetDegree[(int)num] / 30) + 1);
                 }
-                signNo = (short)(Astronomy.zy((int)(array[0] + 9), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 9), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 tenthRating = RateTenthLord(lordSign, ascLordSign);
 
-                signNo = (short)(Astronomy.zy((int)(array[0] + 3), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 3), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 fourthRating = RateFourthLord(lordSign, ascLordSign);
 
-                signNo = (short)(Astronomy.zy((int)(array[0] + 8), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 8), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 ninthRating = RateNinthLord(lordSign, ascLordSign);
@@ -2641,7 +2641,7 @@ namespace DallaRa
             short result = 0;
             try
             {
-                short num = (short)(Astronomy.zy((int)(lordSign - ascLordSign), 12) + 1);
+                short num = (short)(Astronomy.Modulo((int)(lordSign - ascLordSign), 12) + 1);
                 if (num == 5 || num == 6 || num == 8 || num == 12)
                 {
                     result = 3;
@@ -2671,7 +2671,7 @@ namespace DallaRa
             short result = 0;
             try
             {
-                short num = (short)(Astronomy.zy((int)(lordSign - ascLordSign), 12) + 1);
+                short num = (short)(Astronomy.Modulo((int)(lordSign - ascLordSign), 12) + 1);
                 result = 1;
                 switch (num)
                 {
@@ -2695,7 +2695,7 @@ namespace DallaRa
             short result = 0;
             try
             {
-                short num = (short)(Astronomy.zy((int)(lordSign - ascLordSign), 12) + 1);
+                short num = (short)(Astronomy.Modulo((int)(lordSign - ascLordSign), 12) + 1);
                 switch (num)
                 {
                     case 5:
@@ -2735,17 +2735,17 @@ namespace DallaRa
                 {
                     array[(int)num] = (short)(Math.Floor(GlobalFunction.MaleSet.PlanetDegree[(int)num] / 30) + 1);
                 }
-                signNo = (short)(Astronomy.zy((int)(array[0] + 9), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 9), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 tenthRating = RateTenthLord(lordSign, ascLordSign);
 
-                signNo = (short)(Astronomy.zy((int)(array[0] + 3), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 3), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 fourthRating = RateFourthLord(lordSign, ascLordSign);
 
-                signNo = (short)(Astronomy.zy((int)(array[0] + 8), 12) + 1);
+                signNo = (short)(Astronomy.Modulo((int)(array[0] + 8), 12) + 1);
                 lordSign = array[(int)Astronomy.RLord((byte)signNo)];
                 ascLordSign = array[(int)Astronomy.RLord((byte)array[0])];
                 ninthRating = RateNinthLord(lordSign, ascLordSign);
@@ -2781,7 +2781,7 @@ namespace DallaRa
             string @string = "";
             try
             {
-                @string = GlobalFunction.afl.adz("Matching", (ushort)ShlokaNo, 0, 0, 0, 0, 0, 0, 0, 0);
+                @string = GlobalFunction.m_DBClass.adz("Matching", (ushort)ShlokaNo, 0, 0, 0, 0, 0, 0, 0, 0);
             }
             catch (Exception)
             {

@@ -116,7 +116,7 @@ namespace DallaRa
                 {
                     for (byte p = 1; p < 10; p++)
                     {
-                        zz = Astronomy.zy(amj.N4TD.SunDeg, 360);
+                        zz = Astronomy.Modulo(amj.N4TD.SunDeg, 360);
                         Rasiint = (int)(System.Math.Floor(zz / 30) - 1);
 
                         if (Rasiint < 0)
@@ -140,7 +140,7 @@ namespace DallaRa
 
                             for (byte p = 1; p < 10; p++)
                             {
-                                zz = Astronomy.zy(amj.N4TD.SunDeg, 360);
+                                zz = Astronomy.Modulo(amj.N4TD.SunDeg, 360);
                                 Rasiint = (int)(System.Math.Floor(zz / 30) - 1);
 
                                 if (Rasiint < 0)
@@ -439,40 +439,40 @@ namespace DallaRa
             bool LKbl1 = false;
             LKjunk0 = 0;
 
-            if ((Astronomy.zy(ms8 - ms1, 27)) + 1 == 12)
+            if ((Astronomy.Modulo(ms8 - ms1, 27)) + 1 == 12)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 1;
             }
-            if ((Astronomy.zy(ms8 - ms2, 27)) + 1 == 3)
+            if ((Astronomy.Modulo(ms8 - ms2, 27)) + 1 == 3)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 3;
             }
-            if ((Astronomy.zy(ms3 - ms8, 27)) + 1 == 7)
+            if ((Astronomy.Modulo(ms3 - ms8, 27)) + 1 == 7)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 4;
             }
 
-            if ((Astronomy.zy(ms8 - ms4, 27)) + 1 == 6)
+            if ((Astronomy.Modulo(ms8 - ms4, 27)) + 1 == 6)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 5;
             }
 
-            if ((Astronomy.zy(ms5 - ms8, 27)) + 1 == 5)
+            if ((Astronomy.Modulo(ms5 - ms8, 27)) + 1 == 5)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 6;
             }
-            if ((Astronomy.zy(ms8 - ms6, 27)) + 1 == 8)
+            if ((Astronomy.Modulo(ms8 - ms6, 27)) + 1 == 8)
             {
                 LKbl1 = true;
                 DoshVector[++LKjunk0] = 7;
             }
 
-            if ((Astronomy.zy(ms8 - ms7, 27)) + 1 == 9)
+            if ((Astronomy.Modulo(ms8 - ms7, 27)) + 1 == 9)
             {
 
                 LKbl1 = true;
@@ -695,7 +695,7 @@ namespace DallaRa
                 {
                     ms1++;
                 }
-                if ((Astronomy.zy(((Astronomy.zy(ms2 - ms1, 28)) + 1), 2)) != 0)
+                if ((Astronomy.Modulo(((Astronomy.Modulo(ms2 - ms1, 28)) + 1), 2)) != 0)
                 {
                     return true;
                 }
@@ -708,7 +708,7 @@ namespace DallaRa
         //*****************************************
         bool Panchak(byte ms1, byte ms2)
         {
-            int LKjunk1 = (int)(Astronomy.zy(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
+            int LKjunk1 = (int)(Astronomy.Modulo(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
             if ((LKjunk1 == 5) || (LKjunk1 == 7) || (LKjunk1 == 8) || (LKjunk1 == 10) || (LKjunk1 == 14) || (LKjunk1 == 15) || (LKjunk1 == 18) || (LKjunk1 == 19) || (LKjunk1 == 21) || (LKjunk1 == 22) || (LKjunk1 == 23) || (LKjunk1 == 24) || (LKjunk1 == 25))
             {
                 return true;
@@ -744,7 +744,7 @@ namespace DallaRa
         //*****************************************
         bool DirectRasiCheck(byte ms1, byte ms2)
         {
-            int LKjunk1 = (int)(Astronomy.zy(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
+            int LKjunk1 = (int)(Astronomy.Modulo(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
             if ((LKjunk1 >= 1) && (LKjunk1 <= 5) || (LKjunk1 >= 14) && (LKjunk1 <= 21))
             {
                 return true;
@@ -756,7 +756,7 @@ namespace DallaRa
         //*****************************************
         bool TrineRasiCheck(byte ms1, byte ms2)
         {
-            int LKjunk1 = (int)(Astronomy.zy(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
+            int LKjunk1 = (int)(Astronomy.Modulo(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
             if ((LKjunk1 >= 1) && (LKjunk1 <= 7) || (LKjunk1 >= 19) && (LKjunk1 <= 27))
             {
                 return true;
@@ -768,7 +768,7 @@ namespace DallaRa
         //*****************************************
         bool SenseRasiCheck(byte ms1, byte ms2)
         {
-            int LKjunk1 = (int)(Astronomy.zy(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
+            int LKjunk1 = (int)(Astronomy.Modulo(System.Convert.ToDouble(ms2 - ms1), 27) + 1);
             if ((LKjunk1 == 5) || (LKjunk1 == 7) || (LKjunk1 == 9) || (LKjunk1 == 12) || (LKjunk1 == 19) || (LKjunk1 == 26))
             {
                 return true;

@@ -35,8 +35,8 @@ namespace DallaRa
             dt = astronomy.SunRise(dt);
             double sunDeg = astronomy.CalcDegree(1, dt);
             double moonDeg = astronomy.CalcDegree(2, dt);
-            tithi =(short)(Math.Floor(Astronomy.zy(moonDeg - sunDeg, 360) / 12.0));
-            angle = Astronomy.zy(moonDeg - sunDeg, 360);
+            tithi =(short)(Math.Floor(Astronomy.Modulo(moonDeg - sunDeg, 360) / 12.0));
+            angle = Astronomy.Modulo(moonDeg - sunDeg, 360);
             if (angle > 180)
                 angle -= 360;
             day = dt;
@@ -125,7 +125,7 @@ namespace DallaRa
             dr["ColumnName"] = "";
             CouncilDT.Rows.Add(dr);     //Added the row to datatable          
             dr = CouncilDT.NewRow();
-            val = Convert.ToInt32(Astronomy.zy(samvatYear + 9, 60));
+            val = Convert.ToInt32(Astronomy.Modulo(samvatYear + 9, 60));
             dr["Value"] = val;
             dr["pResult"] = Convert.ToInt32(val + 1);
             dr["DayNum"] = 0;
@@ -261,7 +261,7 @@ namespace DallaRa
         {
             short weekday;
             dayNum = astronomy.SunRise(dayNum);
-            weekday = (short)(Astronomy.zy(dayNum + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+            weekday = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
             return weekday;
         }
         double FindSunLongitudeDay(double day, double longitude)
@@ -270,7 +270,7 @@ namespace DallaRa
             for (i = 1; i <= 10; i++)
             {
                 sunDeg = astronomy.CalcDegree(1, day);
-                diff = Astronomy.zy(longitude - sunDeg, 360);
+                diff = Astronomy.Modulo(longitude - sunDeg, 360);
                 if (diff > 180)
                     diff -= 360;
                 if (Math.Abs(diff) < 0.0001)
@@ -282,7 +282,7 @@ namespace DallaRa
         double FindPreviousNewMoon(double day)
         {
             double sunDeg = astronomy.CalcDegree(1, day), moonDeg = astronomy.CalcDegree(2, day);
-            double diff = Astronomy.zy(moonDeg - sunDeg + 0.001, 360);
+            double diff = Astronomy.Modulo(moonDeg - sunDeg + 0.001, 360);
             for (int i = 1; i <= 10; i++)
             {
                 day -= (diff * 29.5 / 360);
@@ -301,13 +301,13 @@ namespace DallaRa
         double FindTithiDay(double day, int tithi)
         {
             double sunDeg = astronomy.CalcDegree(1, day), moonDeg = astronomy.CalcDegree(2, day);
-            double diff = Astronomy.zy(tithi * 12 - moonDeg + sunDeg, 360);
+            double diff = Astronomy.Modulo(tithi * 12 - moonDeg + sunDeg, 360);
             for (int i = 1; i <= 10; i++)
             {
                 day += (diff * 29.5 / 360);
                 sunDeg = astronomy.CalcDegree(1, day);
                 moonDeg = astronomy.CalcDegree(2, day);
-                diff = Astronomy.zy(tithi * 12 - moonDeg + sunDeg, 360);
+                diff = Astronomy.Modulo(tithi * 12 - moonDeg + sunDeg, 360);
                 if (diff > 180)
                     diff -= 360;
                 if (Math.Abs(diff) < 0.0001)
@@ -349,13 +349,13 @@ namespace DallaRa
             pSamvat = this.samvatYear;
             if (RecNo == 0)
             {
-                index = Convert.ToInt32(Astronomy.zy(shakaYear * 8, 9));
-                GlobalFunction.gPredictionText =GlobalFunction.afl.GetCloudSnakeString("Cloud", "CloudNo", index + 1);                
+                index = Convert.ToInt32(Astronomy.Modulo(shakaYear * 8, 9));
+                GlobalFunction.gPredictionText =GlobalFunction.m_DBClass.GetCloudSnakeString("Cloud", "CloudNo", index + 1);                
             }
             else
             {
-                index = Convert.ToInt32(Astronomy.zy(shakaYear + 2, 12));
-                GlobalFunction.gPredictionText = GlobalFunction.afl.GetCloudSnakeString("Snake", "SnakeNo", index + 1);                
+                index = Convert.ToInt32(Astronomy.Modulo(shakaYear + 2, 12));
+                GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.GetCloudSnakeString("Snake", "SnakeNo", index + 1);                
             }
 
         }
@@ -448,7 +448,7 @@ namespace DallaRa
         public void CallStambhaPrediction(int pStrength, int pCouncilNo, string TableName, string ColumnName, byte currentLangCode)
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);            
-            GlobalFunction.gPredictionText = GlobalFunction.afl.GetSamvatsarString(pStrength, TableName,ColumnName, pCouncilNo);             
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.GetSamvatsarString(pStrength, TableName,ColumnName, pCouncilNo);             
         }
         int StrengthLevel(double percent)
         {
@@ -486,7 +486,7 @@ namespace DallaRa
             for (i = 1; i <= 10; i++)
             {
                 moonDeg = astronomy.CalcDegree(2, day);
-                diff = Astronomy.zy(target - moonDeg, 360);
+                diff = Astronomy.Modulo(target - moonDeg, 360);
                 if (diff > 180)
                     diff -= 360;
                 if (Math.Abs(diff) < 0.0001)
@@ -514,22 +514,22 @@ namespace DallaRa
             GlobalFunction.ActiveSet.DOB.NumToDateType(ardraIngress);
             GlobalFunction.ActiveSet.TOB.NumToTimeType(ardraIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                GlobalFunction.ActiveSet.Dayan = astro.yy(ardraIngress, GlobalFunction.OptAyanamsaIndex);
+                GlobalFunction.ActiveSet.Dayan = astro.SelectedAyanamsa(ardraIngress, GlobalFunction.OptAyanamsaIndex);
             else
             {
-                GlobalFunction.ActiveSet.Dayan = astro.yx(ardraIngress) + astro.yz(ardraIngress);
+                GlobalFunction.ActiveSet.Dayan = astro.LahiriAyanamsa(ardraIngress) + astro.Nutation(ardraIngress);
             }
-            double longitude = astro.yw(ardraIngress);
+            double longitude = astro.CalcAscendant(ardraIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)            
-                longitude = longitude + astro.yx(ardraIngress) + astro.yz(ardraIngress) - astro.yy(ardraIngress, GlobalFunction.OptAyanamsaIndex); 
+                longitude = longitude + astro.LahiriAyanamsa(ardraIngress) + astro.Nutation(ardraIngress) - astro.SelectedAyanamsa(ardraIngress, GlobalFunction.OptAyanamsaIndex); 
             byte rasi = (byte)(Math.Floor(longitude / 30.0) + 1.0);
             short dateIndex = 0, timeIndex = 0;
             double sunDeg = astro.CalcDegree(1, ardraIngress);
             double moonDeg = astro.CalcDegree(2, ardraIngress);
-            short tithi = (short)(Math.Floor(Astronomy.zy(moonDeg - sunDeg, 360) / 12.0));
+            short tithi = (short)(Math.Floor(Astronomy.Modulo(moonDeg - sunDeg, 360) / 12.0));
             short pakshaTithi = (short)((tithi % 15) + 1);
-            short nakshatra = (short)(Math.Floor(Astronomy.zy(moonDeg, 360) * 3.0 / 40.0));
-            short yoga = (short)(Math.Floor(Astronomy.zy(moonDeg + sunDeg, 360) * 3.0 / 40.0));
+            short nakshatra = (short)(Math.Floor(Astronomy.Modulo(moonDeg, 360) * 3.0 / 40.0));
+            short yoga = (short)(Math.Floor(Astronomy.Modulo(moonDeg + sunDeg, 360) * 3.0 / 40.0));
             short weekday = WeekdayAtSunrise(ardraIngress);
             if (pakshaTithi > 0)
                 dateIndex = pakshaTithi;
@@ -604,7 +604,7 @@ namespace DallaRa
         }
         public void CallArdraEntryPrediction(string pTablename, string pColumnName, int IndexVal)
         {
-            GlobalFunction.gPredictionText=GlobalFunction.afl.GetCloudSnakeString(pTablename, pColumnName, IndexVal);            
+            GlobalFunction.gPredictionText=GlobalFunction.m_DBClass.GetCloudSnakeString(pTablename, pColumnName, IndexVal);            
         }
         //Rohini functions
 
@@ -620,24 +620,24 @@ namespace DallaRa
             pColl.AddRange(columns);
             GlobalFunction.ActiveSet.DOB.NumToDateType(meshaIngress);
             GlobalFunction.ActiveSet.TOB.NumToTimeType(meshaIngress);
-            GlobalFunction.ActiveSet.Dayan = astronomy.yx(meshaIngress)+astronomy.yz(meshaIngress);
+            GlobalFunction.ActiveSet.Dayan = astronomy.LahiriAyanamsa(meshaIngress)+astronomy.Nutation(meshaIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                GlobalFunction.ActiveSet.Dayan = astronomy.yy(meshaIngress, GlobalFunction.OptAyanamsaIndex);
+                GlobalFunction.ActiveSet.Dayan = astronomy.SelectedAyanamsa(meshaIngress, GlobalFunction.OptAyanamsaIndex);
             else
-                GlobalFunction.ActiveSet.Dayan = astronomy.yx(meshaIngress) + astronomy.yz(meshaIngress);            
-            double longitude = astronomy.yw(meshaIngress);
+                GlobalFunction.ActiveSet.Dayan = astronomy.LahiriAyanamsa(meshaIngress) + astronomy.Nutation(meshaIngress);            
+            double longitude = astronomy.CalcAscendant(meshaIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)            
-                longitude = longitude + astronomy.yx(meshaIngress) + astronomy.yz(meshaIngress) - astronomy.yy(meshaIngress, GlobalFunction.OptAyanamsaIndex);
+                longitude = longitude + astronomy.LahiriAyanamsa(meshaIngress) + astronomy.Nutation(meshaIngress) - astronomy.SelectedAyanamsa(meshaIngress, GlobalFunction.OptAyanamsaIndex);
             byte rasi = (byte)(Math.Floor(longitude / 30.0) + 1);                        
             
             double moonDeg = astronomy.CalcDegree(2, meshaIngress);
-            short nakshatra = (short)(Math.Floor(Astronomy.zy(moonDeg, 360) * 3.0 / 40.0));
+            short nakshatra = (short)(Math.Floor(Astronomy.Modulo(moonDeg, 360) * 3.0 / 40.0));
             short offset = 3;
             byte count = 1;
             count = (byte)(27-nakshatra+ offset + 1);
             if (nakshatra < 21)
                 count += 1;
-            short remainder = (short)(Astronomy.zy(count, 7));            
+            short remainder = (short)(Astronomy.Modulo(count, 7));            
             byte resultNo = 0;
             int firstIndex = 0, secondIndex=0;
             if (remainder>0 && remainder<3)
@@ -681,14 +681,14 @@ namespace DallaRa
             dr["Value"] = secondIndex;
             dr["DayNum"] = meshaIngress;
             CouncilDT.Rows.Add(dr);     //Added the row to datatable
-            strResult = GlobalFunction.afl.GetCloudSnakeString("RohiniChakra","No",resultNo);            
+            strResult = GlobalFunction.m_DBClass.GetCloudSnakeString("RohiniChakra","No",resultNo);            
         }
         public void CallRohiniwaas(out int pNakNo)
         {
             short nakshatra;
             CalcSamvat();
             double moonDeg = astronomy.CalcDegree(2,meshaIngress);
-            nakshatra = (short)(Math.Floor(Astronomy.zy(moonDeg, 360) * 3.0 / 40.0));
+            nakshatra = (short)(Math.Floor(Astronomy.Modulo(moonDeg, 360) * 3.0 / 40.0));
             pNakNo = nakshatra;
         }
         //Trinadi and Saptnadi functions
@@ -937,7 +937,7 @@ namespace DallaRa
                     break;
                 }
             }
-            GlobalFunction.gPredictionText = GlobalFunction.afl.GetCloudSnakeString("Trinadi","No",result);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.GetCloudSnakeString("Trinadi","No",result);
         }
         public void CallSaptanadiPrediction(byte currentLangCode)
         {
@@ -1067,7 +1067,7 @@ namespace DallaRa
                         nadiNo = n;
                         subNo = 1;
                     }
-                    prediction = GlobalFunction.afl.GetSaptnadiPrediction(nadiNo, subNo);                                            
+                    prediction = GlobalFunction.m_DBClass.GetSaptnadiPrediction(nadiNo, subNo);                                            
                     break;
                 }
             }
@@ -1196,7 +1196,7 @@ namespace DallaRa
                 chartNo = 24;
             else if (pLordVal[0] == 1 && pSexVal[0] == 2 && pLordVal[1] == 1 && pSexVal[1] == 2)
                 chartNo = 25;
-            GlobalFunction.gPredictionText = GlobalFunction.afl.GetNakshatraData(chartNo);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.GetNakshatraData(chartNo);
         }
         internal void SetVrischikaIngressMoment()
         {
@@ -1232,10 +1232,10 @@ namespace DallaRa
             {
                 for (byte planet = 1; planet < 8; planet++)
                 {
-                    GlobalFunction.gPredictionText = GlobalFunction.gPredictionText + GlobalFunction.afl.GetPlanetOnRasiPrediction(planet, GlobalFunction.ActiveSet.Rasi[(int)planet]) + "\r\n\r\n";
-                    GlobalFunction.gPredictionText = GlobalFunction.gPredictionText + GlobalFunction.afl.GetPlanetOnNakshatraPrediction(planet, GlobalFunction.ActiveSet.Nakshatra[(int)planet]) + "\r\n\r\n";
+                    GlobalFunction.gPredictionText = GlobalFunction.gPredictionText + GlobalFunction.m_DBClass.GetPlanetOnRasiPrediction(planet, GlobalFunction.ActiveSet.Rasi[(int)planet]) + "\r\n\r\n";
+                    GlobalFunction.gPredictionText = GlobalFunction.gPredictionText + GlobalFunction.m_DBClass.GetPlanetOnNakshatraPrediction(planet, GlobalFunction.ActiveSet.Nakshatra[(int)planet]) + "\r\n\r\n";
                 }
-                GlobalFunction.gPredictionText += GlobalFunction.afl.GetPlanetOnRasiPrediction(8, GlobalFunction.ActiveSet.Rasi[8]);
+                GlobalFunction.gPredictionText += GlobalFunction.m_DBClass.GetPlanetOnRasiPrediction(8, GlobalFunction.ActiveSet.Rasi[8]);
                 break;
             }         
         }

@@ -34,10 +34,10 @@ namespace DallaRa
 
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
-                short p = (short)(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / (360.0 / 30)));
-                short q = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3.0 / 40.0));
-                short r = (short)(Math.Floor(Astronomy.zy(MonDeg + SunDeg, 360) * 3.0 / 40.0));
-                d = (short)(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6.0));
+                short p = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / (360.0 / 30)));
+                short q = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3.0 / 40.0));
+                short r = (short)(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3.0 / 40.0));
+                d = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0));
 
                 ara = (short)(p % 15 + 1);
                 arb = (short)(q + 1);
@@ -48,16 +48,16 @@ namespace DallaRa
                 else d = (short)((d - 1) % 7);
                 ard = (short)(d + 1);
 
-                d = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6.0);
+                d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
                 d = (short)((d + 1) % 60);
                 if (d == 0) d = 10;
                 else if (d > 56) d = (short)(d - 50);
                 else d = (short)((d - 1) % 7);
                 are = (short)(d + 1);
 
-                d = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6.0);
+                d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
                 short i;
-                double delta = Astronomy.zy(MonDeg - SunDeg, 360);
+                double delta = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 if (delta > 180.0) delta -= 360.0;
                 jdt = aqs;
                 for (i = 1; i <= 10; i++)
@@ -124,7 +124,7 @@ namespace DallaRa
                 pVal1[3] = (short)(arx - 1);
                 pVal1[4] = (short)(ara);
                 jdt = astro.Days(piday, tm);
-                arz = (short)Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1), 7.0);
+                arz = (short)Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1), 7.0);
 
                 //******************************CHANDRA************************************
 
@@ -133,7 +133,7 @@ namespace DallaRa
                 arh = aqs;
                 arj = aqs;
                 arf = aqs - 0.00001;
-                cadd = Astronomy.zy(p + 1, 30);
+                cadd = Astronomy.Modulo(p + 1, 30);
                 deta = CalculateTransit(arl, cadd * 12, (byte)3, (byte)1);
                 arl = CalcTime(ref deta);
                 if (deta < aqt)
@@ -148,10 +148,10 @@ namespace DallaRa
                 pTithi[2] = been;
                 pVal1[5] = arz;
                 pTithi[3] = delta;
-                cadd = Astronomy.zy(q + 1, 27);
+                cadd = Astronomy.Modulo(q + 1, 27);
                 deta = CalculateTransit(ari, cadd * 40d / 3d, (byte)2, (byte)1);
                 ari = CalcTime(ref deta);
-                astro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
+                astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
                 pVal1[6] = (short)(arb - 1);
                 if (deta < aqt)
                 {
@@ -161,7 +161,7 @@ namespace DallaRa
                 else
                     pTithi[4] = 0.0;
 
-                cadd = Astronomy.zy(r + 1, 27.0);
+                cadd = Astronomy.Modulo(r + 1, 27.0);
                 deta = CalculateTransit(arh, cadd * 40.0 / 3.0, (byte)4, (byte)1);
                 arh = CalcTime(ref deta);
                 pVal1[7] = (short)(arc - 1);
@@ -173,7 +173,7 @@ namespace DallaRa
                 else
                     pTithi[5] = 0.0;
 
-                cadd = Astronomy.zy(d + 1.0, 60.0);
+                cadd = Astronomy.Modulo(d + 1.0, 60.0);
                 deta = CalculateTransit(arj, cadd * 6.0, (byte)3, (byte)1);
                 arj = CalcTime(ref deta);
                 pVal1[8] = (short)(ard - 1);
@@ -185,7 +185,7 @@ namespace DallaRa
                 else
                     pTithi[6] = 0.0;
 
-                cadd = Astronomy.zy(d + 2.0, 60.0);
+                cadd = Astronomy.Modulo(d + 2.0, 60.0);
                 deta = CalculateTransit(deta, cadd * 6.0, (byte)3, (byte)1);
                 ark = CalcTime(ref deta);
                 pVal1[9] = (short)(are - 1);
@@ -197,7 +197,7 @@ namespace DallaRa
                 else
                     pTithi[7] = 0.0;
 
-                cadd = Astronomy.zy(art, 12.0);
+                cadd = Astronomy.Modulo(art, 12.0);
                 deta = CalculateTransit(arf, cadd * 30f, (byte)2, (byte)1);
                 arf = CalcTime(ref deta);
                 if (deta < aqt)
@@ -215,7 +215,7 @@ namespace DallaRa
 
                 SunDeg = astro.CalcDegreePanchang(1, aqt);
                 MonDeg = astro.CalcDegreePanchang(2, aqt);
-                d = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6.0);
+                d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
 
                 if (d == 0) d = 10;
                 else if (d > 56) d = (short)(d - 50);
@@ -280,7 +280,7 @@ namespace DallaRa
                 {
                     jd = astro.Days(piday, tim);
                     pDayArr[cnt][0] = (short)piday.Day;
-                    pDayArr[cnt][1] = (short)Astronomy.zy(jd + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                    pDayArr[cnt][1] = (short)Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                     pRiseSet[cnt][0] = astro.SunRise(jd);
                     pRiseSet[cnt][1] = astro.SunSet(jd);
                     piday = astro.aaf(piday, (byte)1);
@@ -323,8 +323,8 @@ namespace DallaRa
                 {
                     jd = astro.Days(piday, tim);
                     pDayArr[cnt][0] = (short)piday.Day;
-                    pDayArr[cnt][1] = (short)Astronomy.zy(jd + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-                    astro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref rize1, ref rize2);
+                    pDayArr[cnt][1] = (short)Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                    astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref rize1, ref rize2);
                     pRiseSet[cnt][0] = rize1;
                     pRiseSet[cnt][1] = rize2;
                     piday = astro.aaf(piday, (byte)1);
@@ -360,13 +360,13 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964;
                 aqs = astro.Days(piday, PanchtxtTime);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                 aqs = astro.SunRise(aqs);
 
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
-                d1 = (short)(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 12.0));
-                degMoon = Astronomy.zy(MonDeg - SunDeg, 360);
+                d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0));
+                degMoon = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 if (degMoon > 180.0) degMoon -= 360.0;
                 sunDeg = aqs;
                 for (Cnt2 = 1; Cnt2 <= 10; Cnt2++)
@@ -418,7 +418,7 @@ namespace DallaRa
                 ar30 = 12;
                 by13 = 3;
                 ar12 = d1;
-                degMoon = Astronomy.zy(d1 + 1, 30);
+                degMoon = Astronomy.Modulo(d1 + 1, 30);
                 degSun = CalculateTransit(aqs, degMoon * 12.0, (byte)3, (byte)1);
                 dEnd = CalcTime(ref degSun);
                 Cnt1 = 0;
@@ -443,7 +443,7 @@ namespace DallaRa
                         pEnding[Cnt2] = dEnd;
                         aqs = degSun;
                         ar12 = (short)degMoon;
-                        degMoon = Astronomy.zy(degMoon + 1, 30);
+                        degMoon = Astronomy.Modulo(degMoon + 1, 30);
                         degSun = CalculateTransit(aqs, degMoon * ar30, by13, (byte)1);
                         dEnd = CalcTime(ref degSun);
 
@@ -516,18 +516,18 @@ namespace DallaRa
 
                 GlobalFunction.Lmt1 = 10964;
                 aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                 aqs = astro.SunRise(aqs);
 
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
 
-                d1 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3.0 / 40.0));
+                d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3.0 / 40.0));
 
                 arv = 40.0f / 3.0f;
                 arr1 = 2;
 
-                degMoon = Astronomy.zy(d1 + 1, 27);
+                degMoon = Astronomy.Modulo(d1 + 1, 27);
 
                 degSun = CalculateTransit(aqs, degMoon * 40.0 / 3.0, (byte)2, (byte)1);
                 dEnd = CalcTime(ref degSun);
@@ -548,7 +548,7 @@ namespace DallaRa
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
                         aqs = degSun;
-                        degMoon = Astronomy.zy(degMoon + 1.0, 27);
+                        degMoon = Astronomy.Modulo(degMoon + 1.0, 27);
                         arx = (short)degMoon;
                         if (arx == 0) arx = 27;
 
@@ -605,18 +605,18 @@ namespace DallaRa
 
                 GlobalFunction.Lmt1 = 10964;
                 aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                 aqs = astro.SunRise(aqs);
 
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
 
-                d1 = (short)(Math.Floor(Astronomy.zy(MonDeg + SunDeg, 360) * 3.0 / 40.0));
+                d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3.0 / 40.0));
 
                 arv = 40.0f / 3.0f;
                 arr1 = 4;
 
-                degMoon = Astronomy.zy(d1 + 1, 27);
+                degMoon = Astronomy.Modulo(d1 + 1, 27);
 
                 degSun = CalculateTransit(aqs, degMoon * 40.0 / 3.0, (byte)4, (byte)1);
                 dEnd = CalcTime(ref degSun);
@@ -637,7 +637,7 @@ namespace DallaRa
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
                         aqs = degSun;
-                        degMoon = Astronomy.zy(degMoon + 1.0, 27);
+                        degMoon = Astronomy.Modulo(degMoon + 1.0, 27);
                         arx = (short)degMoon;
                         if (arx == 0) arx = 27;
 
@@ -693,18 +693,18 @@ namespace DallaRa
 
                 GlobalFunction.Lmt1 = 10964;
                 aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                 aqs = astro.SunRise(aqs);
 
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
 
-                d = (short)(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6.0));
+                d = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0));
 
                 arr1 = 3;
                 arv = 6;
 
-                degMoon = Astronomy.zy(d + 1, 60);
+                degMoon = Astronomy.Modulo(d + 1, 60);
 
                 degSun = CalculateTransit(aqs, degMoon * 6f, arr1, (byte)1);
                 dEnd = CalcTime(ref degSun);
@@ -734,7 +734,7 @@ namespace DallaRa
                         aqs = degSun;
 
                         arx = (short)degMoon;
-                        degMoon = Astronomy.zy(degMoon + 1.0, 60);
+                        degMoon = Astronomy.Modulo(degMoon + 1.0, 60);
 
                         degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
@@ -792,12 +792,12 @@ namespace DallaRa
                 SunDeg = astro.CalcDegreePanchang(1, aqs);
                 MonDeg = astro.CalcDegreePanchang(2, aqs);
                 art = (short)Math.Floor(MonDeg / 30.0);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 
                 arr1 = 2;
                 arv = 30;
                 arx = (short)art;
-                degMoon = Astronomy.zy(art + 1, 12d);
+                degMoon = Astronomy.Modulo(art + 1, 12d);
 
                 degSun = CalculateTransit(aqs, degMoon * 30d, arr1, (byte)1);
                 dEnd = CalcTime(ref degSun);
@@ -820,7 +820,7 @@ namespace DallaRa
                         aqs = degSun;
 
                         arx = (short)degMoon;
-                        degMoon = Astronomy.zy(degMoon + 1.0, 12);
+                        degMoon = Astronomy.Modulo(degMoon + 1.0, 12);
 
                         degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
@@ -888,7 +888,7 @@ namespace DallaRa
                 }
                 for (Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    rasi = (short)(Astronomy.zy(rasi + 1.0, divisions));
+                    rasi = (short)(Astronomy.Modulo(rasi + 1.0, divisions));
                     hnum = CalculateTransit(hnum, (double)rasi * ar30, (byte)1, (byte)1);
 
                     aqs = astro.SunRise(hnum);

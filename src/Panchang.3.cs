@@ -46,7 +46,7 @@ namespace DallaRa
             try
             {
                 myAstro.aab(piday.Year);
-                int MaxDay = myAstro.yl[piday.Month];
+                int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
@@ -62,16 +62,16 @@ namespace DallaRa
                     SunDeg = myAstro.CalcDegreePanchang(1, aqs);
                     MonDeg = myAstro.CalcDegreePanchang(2, aqs);
 
-                    iY = (Int16)Math.Floor(Astronomy.zy(((MonDeg + SunDeg)), 360) * 3 / 40);
+                    iY = (Int16)Math.Floor(Astronomy.Modulo(((MonDeg + SunDeg)), 360) * 3 / 40);
                     arc = (short)(iY + 1);
 
-                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
 
                     pDayArr.Add(l, piday.Day);
                     pDay.Add(l, arz);
 
                     arh = aqs;
-                    d6 = Astronomy.zy(iY + 1, 27);
+                    d6 = Astronomy.Modulo(iY + 1, 27);
                     d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
 
                     arh = auc(ref d5);
@@ -88,7 +88,7 @@ namespace DallaRa
                         pYEnding.Add(l, arh);
 
                         aqs = d5;
-                        d6 = Astronomy.zy(d6 + 1, 27);
+                        d6 = Astronomy.Modulo(d6 + 1, 27);
                         d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
 
                         arh = auc(ref d5);
@@ -169,7 +169,7 @@ namespace DallaRa
             {
 
                 myAstro.aab(piday.Year);
-                int MaxDay = myAstro.yl[piday.Month];
+                int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
@@ -185,7 +185,7 @@ namespace DallaRa
                     SunDeg = myAstro.CalcDegreePanchang(1, aqs);
                     MonDeg = myAstro.CalcDegreePanchang(2, aqs);
 
-                    iKNo = (Int16)Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 6);
+                    iKNo = (Int16)Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 6);
 
                     if (iKNo == 0)
                         iKNo = 60;
@@ -199,14 +199,14 @@ namespace DallaRa
 
                     ard = (Int16)(iKNo + 1);
 
-                    iKNo = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+                    iKNo = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
-                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                     pDayArr.Add(l, piday.Day);
                     pDay.Add(l, arz);
 
-                    d6 = Astronomy.zy(iKNo + 1, 60);
+                    d6 = Astronomy.Modulo(iKNo + 1, 60);
                     d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
                     arj = auc(ref d5);
 
@@ -229,7 +229,7 @@ namespace DallaRa
 
                         aqs = d5;
                         iKNo = (Int16)d6;
-                        d6 = Astronomy.zy(d6 + 1, 60);
+                        d6 = Astronomy.Modulo(d6 + 1, 60);
                         d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
 
                         arj = auc(ref d5);
@@ -323,7 +323,7 @@ namespace DallaRa
             {
 
                 myAstro.aab(piday.Year);
-                int MaxDay = myAstro.yl[piday.Month];
+                int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
@@ -340,14 +340,14 @@ namespace DallaRa
                     MonDeg = myAstro.CalcDegreePanchang(2, aqs);
                     art = (Int16)(Math.Floor(MonDeg / 30) + 1);
 
-                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                     pDayArr.Add(l, piday.Day);
                     pDay.Add(l, arz);
 
                     arf = aqs - 0.00001;
 
-                    d6 = Astronomy.zy(art, 12);
+                    d6 = Astronomy.Modulo(art, 12);
                     d5 = CalculateTransit(arf, d6 * 30, 2, 1);
                     arf = auc(ref d5);
 
@@ -372,7 +372,7 @@ namespace DallaRa
 
                         aqs = d5;
                         art = (short)(d6);
-                        d6 = Astronomy.zy(d6 + 1, 12);
+                        d6 = Astronomy.Modulo(d6 + 1, 12);
                         d5 = CalculateTransit(aqs, d6 * 30, 2, 1);
 
                         arf = auc(ref d5);
@@ -485,7 +485,7 @@ namespace DallaRa
             try
             {
                 myAstro.aab(piday.Year);
-                int MaxDay = myAstro.yl[piday.Month];
+                int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 int dc = 0;
@@ -506,15 +506,15 @@ namespace DallaRa
                     SunDeg = myAstro.CalcDegreePanchang(1, aqs);
                     MonDeg = myAstro.CalcDegreePanchang(2, aqs);
 
-                    iT = (Int16)Math.Floor((Astronomy.zy(MonDeg - SunDeg, 360) / 12));
-                    iN = (Int16)Math.Floor((Astronomy.zy(MonDeg, 360) * 3 / 40));
-                    iY = (Int16)Math.Floor((Astronomy.zy(MonDeg + SunDeg, 360) * 3 / 40));
+                    iT = (Int16)Math.Floor((Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
+                    iN = (Int16)Math.Floor((Astronomy.Modulo(MonDeg, 360) * 3 / 40));
+                    iY = (Int16)Math.Floor((Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40));
 
-                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+                    iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
                     ara = (Int16)(iT % 15 + 1); // Paksha Tithi
 
-                    arb = (Int16)Astronomy.zy(iN + 1, 27);
+                    arb = (Int16)Astronomy.Modulo(iN + 1, 27);
 
                     if (arb == 0)
                         arb = 27;
@@ -532,7 +532,7 @@ namespace DallaRa
 
                     ard = (Int16)(iK + 1);
 
-                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+                    iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     iK = (Int16)((iK + 1) % 60);
 
                     if (iK == 0)
@@ -544,7 +544,7 @@ namespace DallaRa
 
                     are = (Int16)(iK + 1);
 
-                    iK = (Int16)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6);
+                    iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
                     arw = CalcAdhikMonth(ref d4, MonDeg, SunDeg, aqs);
 
@@ -575,7 +575,7 @@ namespace DallaRa
 
                     ars = (Int16)(arr - 135); // Shak Samvat
 
-                    arz = (Int16)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
 
 
 
@@ -603,7 +603,7 @@ namespace DallaRa
                     pDayDuration.Add(l, dDur);
 
                     // moon rise and moon set
-                    myAstro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref MoonRise, ref MoonSet);
+                    myAstro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref MoonRise, ref MoonSet);
 
                     pMoonRise.Add(l, MoonRise);
                     pMoonSet.Add(l, MoonSet);
@@ -618,7 +618,7 @@ namespace DallaRa
                     arf = aqs - 0.00001;
 
 
-                    d6 = Astronomy.zy(iT + 1, 30);
+                    d6 = Astronomy.Modulo(iT + 1, 30);
                     d5 = CalculateTransit(arl, d6 * 12, 3, 1);
 
                     arl = auc(ref d5);
@@ -634,7 +634,7 @@ namespace DallaRa
 
                         aqs = d5;
                         d2 = d6;
-                        d6 = Astronomy.zy(d6 + 1, 30);
+                        d6 = Astronomy.Modulo(d6 + 1, 30);
                         d5 = CalculateTransit(aqs, d6 * 12, 3, 1);
 
                         arl = auc(ref d5);
@@ -678,7 +678,7 @@ namespace DallaRa
 
                     pNakshatra.Add(l, (arb - 1));
 
-                    d6 = Astronomy.zy(iN + 1, 27);
+                    d6 = Astronomy.Modulo(iN + 1, 27);
                     d5 = CalculateTransit(ari, d6 * 40.0 / 3, 2, 1);
                     ari = auc(ref d5);
                     l3 = l;
@@ -688,7 +688,7 @@ namespace DallaRa
                         pNEnding.Add(l, ari);
 
                         aqs = d5;
-                        d6 = Astronomy.zy(d6 + 1, 27);
+                        d6 = Astronomy.Modulo(d6 + 1, 27);
                         arb = (Int16)d6;
 
                         if (arb == 0)
@@ -718,7 +718,7 @@ namespace DallaRa
                     l = l3;
 
                     // Yoga starts here
-                    d6 = Astronomy.zy(iY + 1, 27);
+                    d6 = Astronomy.Modulo(iY + 1, 27);
                     d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
 
                     arh = auc(ref d5);
@@ -735,7 +735,7 @@ namespace DallaRa
                         pYEnding.Add(l, arh);
 
                         aqs = d5;
-                        d6 = Astronomy.zy(d6 + 1, 27);
+                        d6 = Astronomy.Modulo(d6 + 1, 27);
                         d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
 
                         arh = auc(ref d5);
@@ -764,7 +764,7 @@ namespace DallaRa
 
                     // karan starts here
 
-                    d6 = Astronomy.zy(iK + 1, 60);
+                    d6 = Astronomy.Modulo(iK + 1, 60);
                     d5 = CalculateTransit(arj, d6 * 6, 3, 1);
 
                     arj = auc(ref d5);
@@ -790,7 +790,7 @@ namespace DallaRa
                     }
 
                     // Rasi Part Start Here
-                    d6 = Astronomy.zy(art, 12);
+                    d6 = Astronomy.Modulo(art, 12);
                     d5 = CalculateTransit(arf, d6 * 30, 2, 1);
                     arf = auc(ref d5);
 
@@ -835,7 +835,7 @@ namespace DallaRa
         {
             double d1, d2;
 
-            d = Astronomy.zy(e - n, 360);
+            d = Astronomy.Modulo(e - n, 360);
 
             if (d >= 180)
                 d = d - 360;
@@ -844,7 +844,7 @@ namespace DallaRa
 
             auz(ref d2, ref d);
 
-            d1 = Astronomy.zy(d, 30);
+            d1 = Astronomy.Modulo(d, 30);
 
             d = Math.Floor(d / 30);
 
@@ -857,7 +857,7 @@ namespace DallaRa
 
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) > 27)
+                if (Astronomy.Modulo(dd, 30) > 27)
                     arw = 1;
 
                 d2 = de;
@@ -865,7 +865,7 @@ namespace DallaRa
                 dd = 360;
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) > 27)
+                if (Astronomy.Modulo(dd, 30) > 27)
                     arw = (short)(arw + 3);
             }
             else if (d1 > 27)
@@ -875,7 +875,7 @@ namespace DallaRa
 
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) < 3)
+                if (Astronomy.Modulo(dd, 30) < 3)
                     arw = 2;
             }
 
@@ -888,13 +888,13 @@ namespace DallaRa
             short ret;
             double dd, de;
 
-            d = Astronomy.zy(e - n, 360);
+            d = Astronomy.Modulo(e - n, 360);
 
             d2 = x;
 
             auz(ref d2, ref d);
 
-            d1 = Astronomy.zy(d, 30);
+            d1 = Astronomy.Modulo(d, 30);
 
             d = Math.Floor(d / 30);
 
@@ -907,7 +907,7 @@ namespace DallaRa
 
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) > 27)
+                if (Astronomy.Modulo(dd, 30) > 27)
                     ret = 1;
             }
             else if (d1 > 27)
@@ -917,7 +917,7 @@ namespace DallaRa
 
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) < 3)
+                if (Astronomy.Modulo(dd, 30) < 3)
                     ret = 2;
 
                 d2 = de;
@@ -925,7 +925,7 @@ namespace DallaRa
                 dd = -360;
                 auz(ref d2, ref dd);
 
-                if (Astronomy.zy(dd, 30) < 3)
+                if (Astronomy.Modulo(dd, 30) < 3)
                     ret = (short)(ret + 3);
             }
 
@@ -1057,8 +1057,8 @@ namespace DallaRa
 
             if (LastIndex > 0 && Convert.ToDouble(MyDaysArr[0]) > DateLimit)
             {
-                pSign[0] = Convert.ToByte(Astronomy.zy(System.Math.Floor(Convert.ToDouble(pPln[0]) / 30) - 1, 12));
-                pNak[0] = Convert.ToByte(Astronomy.zy(System.Math.Floor(Convert.ToDouble(pPln[0]) * 3 / 40) - 1, 27));
+                pSign[0] = Convert.ToByte(Astronomy.Modulo(System.Math.Floor(Convert.ToDouble(pPln[0]) / 30) - 1, 12));
+                pNak[0] = Convert.ToByte(Astronomy.Modulo(System.Math.Floor(Convert.ToDouble(pPln[0]) * 3 / 40) - 1, 27));
                 LastIndex = 0;
             }
             else
@@ -1075,7 +1075,7 @@ namespace DallaRa
 
                     pSign[l1] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[l1]) / 30));
                     pNak[l1] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[l1]) * 3 / 40));
-                    pPln[l1] = Astronomy.zy(Convert.ToDouble(pPln[l1]), 30);
+                    pPln[l1] = Astronomy.Modulo(Convert.ToDouble(pPln[l1]), 30);
                 }
             }
 

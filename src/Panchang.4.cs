@@ -39,12 +39,12 @@ namespace DallaRa
                     l_k = obj.Days(piday, a_tm);
                     aqs = obj.SunRise(l_k);
                     dt1 = aqs;
-                    arz = (short)(Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     if (arz == 4)
                     {
                         aqt = obj.SunRise(aqs + 1.5);
                         MonDeg = obj.CalcDegreePanchang(2, aqs);
-                        intPadda1 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                        intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         dt3 = 0;
                         DayStartHour = 0;
                         if (intPadda1 == 7)
@@ -59,7 +59,7 @@ namespace DallaRa
                         else
                         {
                             MonDeg = obj.CalcDegreePanchang(2, aqt);
-                            intPadda2 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                            intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                             if (intPadda2 == 7)
                             {
                                 dt3 = aqt;
@@ -154,10 +154,10 @@ namespace DallaRa
                     l_k = obj.Days(piday, a_tm);
                     aqs = obj.SunRise(l_k);
                     dt1 = aqs;
-                    arz = (short)(Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     aqt = obj.SunRise(aqs + 1.5);
                     MonDeg = obj.CalcDegreePanchang(2, aqs);
-                    intPadda1 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                    intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
                     DayStartHour = 0;
                     if (((arz == 0 && intPadda1 == 1) || (arz == 1 && intPadda1 == 5) || (arz == 2 && intPadda1 == 9)
@@ -173,7 +173,7 @@ namespace DallaRa
                     else
                     {
                         MonDeg = obj.CalcDegreePanchang(2, aqt);
-                        intPadda2 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                        intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         if ((arz == 0 && intPadda2 == 1) || (arz == 1 && intPadda2 == 5) || (arz == 2 && intPadda2 == 9)
                         || (arz == 3 && intPadda2 == 13) || (arz == 4 && intPadda2 == 17) || (arz == 6 && intPadda2 == 24))
                         {
@@ -269,10 +269,10 @@ namespace DallaRa
                     l_k = obj.Days(piday, a_tm);
                     aqs = obj.SunRise(l_k);
                     dt1 = aqs;
-                    arz = (short)(Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     aqt = obj.SunRise(aqs + 1.5);
                     MonDeg = obj.CalcDegreePanchang(2, aqs);
-                    intPadda1 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                    intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
                     DayStartHour = 0;
                     if (((arz == 0 && intPadda1 == 9) || (arz == 1 && intPadda1 == 15) || (arz == 2 && intPadda1 == 5)
@@ -289,7 +289,7 @@ namespace DallaRa
                     else
                     {
                         MonDeg = obj.CalcDegreePanchang(2, aqt);
-                        intPadda2 = (short)(Math.Floor(Astronomy.zy(MonDeg, 360) * 3 / 40));
+                        intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         if ((arz == 0 && intPadda2 == 9) || (arz == 1 && intPadda2 == 15) || (arz == 2 && intPadda2 == 5)
                         || (arz == 3 && intPadda2 == 18) || (arz == 4 && intPadda2 == 2) || (arz == 5 && intPadda2 == 3)
                         || (arz == 6 && intPadda2 == 12))
@@ -387,13 +387,13 @@ namespace DallaRa
                     l_k = obj.Days(piday, a_tm);
                     aqs = obj.SunRise(l_k);
                     dt1 = aqs;
-                    arz = (short)(Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     aqt = obj.SunRise(aqs + 1.5);
                     SunDeg = obj.CalcDegreePanchang(1, aqs);
                     MonDeg = obj.CalcDegreePanchang(2, aqs);
                     dt3 = 0;
                     DayStartHour = 0;
-                    intPadda1 = (short)(Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 12));
+                    intPadda1 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                     intPadda2 = (short)(intPadda1 / 15);
                     intPadda1 = (short)(intPadda1 % 15);
                     if (((arz == 0 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
@@ -419,7 +419,7 @@ namespace DallaRa
                     {
                         SunDeg = obj.CalcDegreePanchang(1, aqt);
                         MonDeg = obj.CalcDegreePanchang(2, aqt);
-                        intPadda3 = (short)(Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 12));
+                        intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
                         if (((arz == 0 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
@@ -530,13 +530,13 @@ namespace DallaRa
                     l_k = obj.Days(piday, a_tm);
                     aqs = obj.SunRise(l_k);
                     dt1 = aqs;
-                    arz = (short)(Astronomy.zy((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     aqt = obj.SunRise(aqs + 1.5);
                     SunDeg = obj.CalcDegreePanchang(1, aqs);
                     MonDeg = obj.CalcDegreePanchang(2, aqs);
                     dt3 = 0;
                     DayStartHour = 0;
-                    intPadda1 = (short)(Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 12));
+                    intPadda1 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                     intPadda2 = (short)(intPadda1 / 15);
                     intPadda1 = (short)(intPadda1 % 15);
                     if (((arz == 0 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
@@ -562,7 +562,7 @@ namespace DallaRa
                     {
                         SunDeg = obj.CalcDegreePanchang(1, aqt);
                         MonDeg = obj.CalcDegreePanchang(2, aqt);
-                        intPadda3 = (short)(Math.Floor(Astronomy.zy((MonDeg - SunDeg), 360) / 12));
+                        intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
                         if (((arz == 0 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||

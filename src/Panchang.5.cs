@@ -366,7 +366,7 @@ namespace DallaRa
                                                     {
                                                         newRow = atv.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                        newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
                                                         newRow["Month"] = workDate.Month;
                                                         newRow["Year"] = workDate.Year;
@@ -575,7 +575,7 @@ namespace DallaRa
                                                     {
                                                         newRow = atv.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                        newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
                                                         newRow["Month"] = workDate.Month;
                                                         newRow["Year"] = workDate.Year;
@@ -659,7 +659,7 @@ namespace DallaRa
                                                 {
                                                     newRow = atv.NewRow();
                                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -894,7 +894,7 @@ namespace DallaRa
                                                     {
                                                         newRow = atv.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                        newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
                                                         newRow["Month"] = workDate.Month;
                                                         newRow["Year"] = workDate.Year;
@@ -1054,7 +1054,7 @@ namespace DallaRa
                                                     {
                                                         newRow = atv.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                        newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
                                                         newRow["Month"] = workDate.Month;
                                                         newRow["Year"] = workDate.Year;
@@ -1101,7 +1101,7 @@ namespace DallaRa
                                                 {
                                                     newRow = atv.NewRow();
                                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -1315,7 +1315,7 @@ namespace DallaRa
                                 {
                                     newRow = atv.NewRow();
                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                    newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
                                     newRow["Month"] = workDate.Month;
                                     newRow["Year"] = workDate.Year;
@@ -1342,7 +1342,7 @@ namespace DallaRa
                                 {
                                     newRow = atv.NewRow();
                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
-                                    newRow["Vaar"] = (int)Astronomy.zy(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
                                     newRow["Month"] = workDate.Month;
                                     newRow["Year"] = workDate.Year;

@@ -39,12 +39,12 @@ namespace DallaRa
             SunRise = astro.SunRise(GlobalFunction.ActiveSet.DayNum);
             SunSet = astro.SunSet(GlobalFunction.ActiveSet.DayNum);
             SunRiseSetDuration = astro.TimeNum(SunSet) - astro.TimeNum(SunRise);
-            j = Astronomy.zy((GlobalFunction.ActiveSet.PlanetDegree[1]) + GlobalFunction.ActiveSet.Dayan, 360);     // MoonDeg
-            dAyan = (short)(Astronomy.zy(j + 90, 360) / 180 + 1);
+            j = Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetDegree[1]) + GlobalFunction.ActiveSet.Dayan, 360);     // MoonDeg
+            dAyan = (short)(Astronomy.Modulo(j + 90, 360) / 180 + 1);
             dGola = (short)(j / 180 + 1);
-            dSeason = (short)(Astronomy.zy(j + 90, 360) / 60 + 1);
-            dday = (short)(Astronomy.zy(SunRise + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
-            astro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref MoonRise, ref MoonSet);   //for this day
+            dSeason = (short)(Astronomy.Modulo(j + 90, 360) / 60 + 1);
+            dday = (short)(Astronomy.Modulo(SunRise + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+            astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref MoonRise, ref MoonSet);   //for this day
             s1sec = (SunRiseSetDuration / 8) * seq[arz] + astro.TimeNum(SunRise);
             GrahanNeptune = (SunRiseSetDuration / 8) * (7 - arz) + astro.TimeNum(SunRise);
             GrahanJupiter = (SunRiseSetDuration / 8) * (((12 - arz) % 7)) + astro.TimeNum(SunRise);
@@ -227,13 +227,13 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
 
-                sunDeg = Astronomy.zy(sunDeg, 30);
+                sunDeg = Astronomy.Modulo(sunDeg, 30);
                 aut(sunDeg, out dms);
                 str = "SunDeg$" + dms;
                 chartable.Add(counter, str);
                 counter++;
 
-                MoonDeg = Astronomy.zy(MoonDeg, 30);
+                MoonDeg = Astronomy.Modulo(MoonDeg, 30);
                 aut(MoonDeg, out dms);
                 str = "MoonDeg$" + dms;
                 chartable.Add(counter, str);

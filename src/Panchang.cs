@@ -156,10 +156,10 @@ public partial class Panchang
       this.MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
       this.lastSunDeg = this.SunDeg;
       this.lastMonDeg = this.MonDeg;
-      short tithiIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
-      short nakshatraIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg, 360.0) * 3.0 / 40.0);
-      short yogaIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg + this.SunDeg, 360.0) * 3.0 / 40.0);
-      short karanaIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 6.0);
+      short tithiIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+      short nakshatraIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
+      short yogaIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg + this.SunDeg, 360.0) * 3.0 / 40.0);
+      short karanaIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 6.0);
       this.moonSign = (short) Math.Floor(this.MonDeg / 30.0) + (short) 1;
       this.tithiNow = (short) ((int) tithiIndex % 15 + 1);
       this.nakshatraNow = (short) ((int) nakshatraIndex + 1);
@@ -184,10 +184,10 @@ public partial class Panchang
       sunRiseTime.NumToTimeType(this.sunRiseDays);
       this.SunDeg = Astronomy.CalcDegreePanchang(1, this.sunRiseDays);
       this.MonDeg = Astronomy.CalcDegreePanchang(2, this.sunRiseDays);
-      short sunriseTithiIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
-      short sunriseNakshatraIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg, 360.0) * 3.0 / 40.0);
-      short sunriseYogaIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg + this.SunDeg, 360.0) * 3.0 / 40.0);
-      short sunriseKaranaIndex = (short) Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 6.0);
+      short sunriseTithiIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+      short sunriseNakshatraIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
+      short sunriseYogaIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg + this.SunDeg, 360.0) * 3.0 / 40.0);
+      short sunriseKaranaIndex = (short) Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 6.0);
       this.tithiAtSunrise = (short) ((int) sunriseTithiIndex % 15 + 1);
       this.nakshatraAtSunrise = (short) ((int) sunriseNakshatraIndex + 1);
       this.yogaAtSunrise = (short) ((int) sunriseYogaIndex + 1);
@@ -205,8 +205,8 @@ public partial class Panchang
         sunriseKarana = ((int) sunriseKaranaIndex - 1) % 7;
       }
       this.karanaAtSunrise = (short) (sunriseKarana + 1);
-      short karanaStart = (short) Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 6.0);
-      double phaseDiff = Astronomy.zy(this.MonDeg - this.SunDeg, 360.0);
+      short karanaStart = (short) Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 6.0);
+      double phaseDiff = Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0);
       if (phaseDiff > 180.0)
         phaseDiff -= 360.0;
       double newMoonDays = this.sunRiseDays;
@@ -257,29 +257,29 @@ public partial class Panchang
       ++this.lunarMonth;
       ++this.paksha;
       this.shakaYear = this.vikramYear - 135;
-      this.weekDay = (short) Astronomy.zy(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+      this.weekDay = (short) Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
       tithiEnd = this.sunRiseDays;
       nakshatraEnd = this.sunRiseDays;
       yogaEnd = this.sunRiseDays;
       karanaEnd = this.sunRiseDays;
       moonSignEnd = this.sunRiseDays - 1E-05;
-      double tithiPart = Astronomy.zy((double) sunriseTithiIndex + 1.0, 30.0);
+      double tithiPart = Astronomy.Modulo((double) sunriseTithiIndex + 1.0, 30.0);
       double tithiTransit = this.CalculateTransit(tithiEnd, tithiPart * 12.0, (short) 3, (short) 1);
       tithiEnd = this.auc(ref tithiTransit);
       tithiEndGhati = (tithiTransit - this.sunRiseDays) * 60.0;
-      double nakshatraPart = Astronomy.zy((double) sunriseNakshatraIndex + 1.0, 27.0);
+      double nakshatraPart = Astronomy.Modulo((double) sunriseNakshatraIndex + 1.0, 27.0);
       double nakshatraTransit = this.CalculateTransit(nakshatraEnd, nakshatraPart * 40.0 / 3.0, (short) 2, (short) 1);
       nakshatraEnd = this.auc(ref nakshatraTransit);
       nakshatraEndGhati = (nakshatraTransit - this.sunRiseDays) * 60.0;
-      double yogaPart = Astronomy.zy((double) sunriseYogaIndex + 1.0, 27.0);
+      double yogaPart = Astronomy.Modulo((double) sunriseYogaIndex + 1.0, 27.0);
       double yogaTransit = this.CalculateTransit(yogaEnd, yogaPart * 40.0 / 3.0, (short) 4, (short) 1);
       yogaEnd = this.auc(ref yogaTransit);
       yogaEndGhati = (yogaTransit - this.sunRiseDays) * 60.0;
-      double karanaPart = Astronomy.zy((double) karanaStart + 1.0, 60.0);
+      double karanaPart = Astronomy.Modulo((double) karanaStart + 1.0, 60.0);
       double karanaTransit = this.CalculateTransit(karanaEnd, karanaPart * 6.0, (short) 3, (short) 1);
       karanaEnd = this.auc(ref karanaTransit);
       karanaEndGhati = (karanaTransit - this.sunRiseDays) * 60.0;
-      double moonSignPart = Astronomy.zy((double) this.moonSign - 1.0, 12.0);
+      double moonSignPart = Astronomy.Modulo((double) this.moonSign - 1.0, 12.0);
       double moonSignTransit = this.CalculateTransit(moonSignEnd, moonSignPart * 30.0, (short) 2, (short) 1);
       moonSignEnd = this.auc(ref moonSignTransit);
     }
@@ -330,7 +330,7 @@ public partial class Panchang
         {
           if ((int) count >= 2)
           {
-            double degreeDiff = EndDegree - Astronomy.zy(this.MonDeg - this.SunDeg, 360.0);
+            double degreeDiff = EndDegree - Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0);
             if (degreeDiff > 180.0)
               degreeDiff -= 360.0;
             else if (degreeDiff < -180.0)
@@ -338,13 +338,13 @@ public partial class Panchang
             step = degreeDiff * daysPerDegree;
           }
           else
-            step = Astronomy.zy(EndDegree - Astronomy.zy(this.MonDeg - this.SunDeg, 360.0), 360.0);
+            step = Astronomy.Modulo(EndDegree - Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0), 360.0);
         }
         else if ((int) Pno == 4)
         {
           if ((int) count >= 2)
           {
-            double degreeDiff = EndDegree - Astronomy.zy(this.MonDeg + this.SunDeg, 360.0);
+            double degreeDiff = EndDegree - Astronomy.Modulo(this.MonDeg + this.SunDeg, 360.0);
             if (degreeDiff > 180.0)
               degreeDiff -= 360.0;
             else if (degreeDiff < -180.0)
@@ -352,7 +352,7 @@ public partial class Panchang
             step = degreeDiff * daysPerDegree;
           }
           else
-            step = Astronomy.zy(EndDegree - Astronomy.zy(this.MonDeg + this.SunDeg, 360.0), 360.0);
+            step = Astronomy.Modulo(EndDegree - Astronomy.Modulo(this.MonDeg + this.SunDeg, 360.0), 360.0);
         }
         else if ((int) Pno == 2)
         {
@@ -366,7 +366,7 @@ public partial class Panchang
             step = degreeDiff * daysPerDegree;
           }
           else
-            step = Astronomy.zy(EndDegree - this.MonDeg, 360.0);
+            step = Astronomy.Modulo(EndDegree - this.MonDeg, 360.0);
         }
         else if ((int) Pno == 1)
         {
@@ -380,7 +380,7 @@ public partial class Panchang
             step = degreeDiff * daysPerDegree;
           }
           else
-            step = Astronomy.zy(EndDegree - this.SunDeg, 360.0);
+            step = Astronomy.Modulo(EndDegree - this.SunDeg, 360.0);
         }
         if ((int) count == 1)
         {
@@ -430,7 +430,7 @@ public partial class Panchang
       pPanchangArray[5] = tithiEnd;
       pPanchangArray[6] = (double) this.tithiNow;
       pPanchangArray[7] = (double) this.weekDay;
-      pPanchangArray[8] = (double) (short) Astronomy.zy((double) GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - (double) GlobalFunction.ActiveSet.TCor / 24.0) - 1.0, 7.0);
+      pPanchangArray[8] = (double) (short) Astronomy.Modulo((double) GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - (double) GlobalFunction.ActiveSet.TCor / 24.0) - 1.0, 7.0);
       pPanchangArray[9] = (double) ((int) this.nakshatraAtSunrise - 1);
       pPanchangArray[10] = nakshatraEnd;
       pPanchangArray[11] = (double) ((int) this.nakshatraNow - 1);
@@ -462,7 +462,7 @@ public partial class Panchang
       pPanchangArray[5] = tithiEnd;
       pPanchangArray[6] = (double) this.tithiNow;
       pPanchangArray[7] = (double) this.weekDay;
-      pPanchangArray[8] = (double) (short) Astronomy.zy((double) GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - (double) GlobalFunction.ActiveSet.TCor / 24.0) - 1.0, 7.0);
+      pPanchangArray[8] = (double) (short) Astronomy.Modulo((double) GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - (double) GlobalFunction.ActiveSet.TCor / 24.0) - 1.0, 7.0);
       pPanchangArray[9] = (double) ((int) this.nakshatraAtSunrise - 1);
       pPanchangArray[10] = nakshatraEnd;
       pPanchangArray[11] = (double) ((int) this.nakshatraNow - 1);
@@ -504,11 +504,11 @@ public partial class Panchang
     {
       pDates[(int) index] = piday.Day.ToString();
       double midnightCorrection = (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15.0 + (double) GlobalFunction.ActiveSet.TCor;
-      pVal1[(int) index] = Astronomy.zy((dayStart + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + midnightCorrection, 24.0);
+      pVal1[(int) index] = Astronomy.Modulo((dayStart + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + midnightCorrection, 24.0);
       double noonCorrection = 12.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15.0 + (double) GlobalFunction.ActiveSet.TCor;
-      pVal2[(int) index] = Astronomy.zy((dayNoon + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + noonCorrection, 24.0);
+      pVal2[(int) index] = Astronomy.Modulo((dayNoon + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + noonCorrection, 24.0);
       double birthCorrection = (double) birthTime.Hour + (double) birthTime.Minute / 60.0 + (double) birthTime.Second / 3600.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15.0 + (double) GlobalFunction.ActiveSet.TCor;
-      pVal3[(int) index] = Astronomy.zy((birthDays + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + birthCorrection, 24.0);
+      pVal3[(int) index] = Astronomy.Modulo((birthDays + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + birthCorrection, 24.0);
       piday = Astronomy.aaf(piday, 1);
     }
   }
@@ -531,7 +531,7 @@ public partial class Panchang
     {
       for (int row = 0; row < 12; ++row)
       {
-        SiderTime = Astronomy.zy(SiderTime, 24.0);
+        SiderTime = Astronomy.Modulo(SiderTime, 24.0);
         pSidTime[(int) half * 12 + row] = SiderTime;
         double ramcDegree = SiderTime * 15.0;
         double ramcRadian = ramcDegree * 0.0174532925199433;
@@ -540,8 +540,8 @@ public partial class Panchang
         double y = Math.Atan(Math.Tan(ramcRadian) / Math.Cos(obliquity * 0.0174532925199433)) * (180.0 / Math.PI);
         if (ramcDegree > 90.0 && ramcDegree < 270.0)
           y += 180.0;
-        double LsDegree = GlobalFunction.OptAyanamsaIndex <= 0 ? Astronomy.yx(days) + Astronomy.yz(days) : Astronomy.yy(days, GlobalFunction.OptAyanamsaIndex);
-        pDeg[(int) half * 12 + row] = Astronomy.zy(y - LsDegree, 360.0);
+        double LsDegree = GlobalFunction.OptAyanamsaIndex <= 0 ? Astronomy.LahiriAyanamsa(days) + Astronomy.Nutation(days) : Astronomy.SelectedAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
+        pDeg[(int) half * 12 + row] = Astronomy.Modulo(y - LsDegree, 360.0);
         SiderTime += 0.016666666666666666 * (double) this.MinNextSet;
       }
     }
@@ -562,7 +562,7 @@ public partial class Panchang
     {
       for (int row = 0; row < 12; ++row)
       {
-        SiderTime = Astronomy.zy(SiderTime, 24.0);
+        SiderTime = Astronomy.Modulo(SiderTime, 24.0);
         pSidTime[(int) half * 12 + row] = SiderTime;
         double ramcDegree = SiderTime * 15.0;
         double centuries = days / 36525.0 + 1.0;
@@ -577,8 +577,8 @@ public partial class Panchang
         double sinAngle = Math.Sin(obliquity * 0.0174532925199433) * Math.Cos(ascRadian);
         double angle = Math.Atan(sinAngle / Math.Sqrt(1.0 - sinAngle * sinAngle));
         double correction = Math.Atan(Math.Sin(declination) * Math.Tan(angle + latitude));
-        double LsDegree = GlobalFunction.OptAyanamsaIndex <= 0 ? Astronomy.yx(days) + Astronomy.yz(days) : Astronomy.yy(days, GlobalFunction.OptAyanamsaIndex);
-        pDeg[(int) half * 12 + row] = Astronomy.zy((ascRadian + correction) * (180.0 / Math.PI) - LsDegree, 360.0);
+        double LsDegree = GlobalFunction.OptAyanamsaIndex <= 0 ? Astronomy.LahiriAyanamsa(days) + Astronomy.Nutation(days) : Astronomy.SelectedAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
+        pDeg[(int) half * 12 + row] = Astronomy.Modulo((ascRadian + correction) * (180.0 / Math.PI) - LsDegree, 360.0);
         this.SidTmBack = SiderTime;
         SiderTime += 0.016666666666666666 * (double) this.MinNextSet;
       }

@@ -106,11 +106,11 @@ namespace DallaRa
                         double num7 = objAstronomy.CalcDegree(1, objAstronomy.Days(GlobalFunction.MaleSet.DOB, GlobalFunction.MaleSet.TOB));
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            GlobalFunction.VarshPhalSet.Dayan = objAstronomy.yy(num5, GlobalFunction.OptAyanamsaIndex);
+                            GlobalFunction.VarshPhalSet.Dayan = objAstronomy.SelectedAyanamsa(num5, GlobalFunction.OptAyanamsaIndex);
                         }
                         else
                         {
-                            GlobalFunction.VarshPhalSet.Dayan = objAstronomy.yx(num5) + objAstronomy.yz(num5);
+                            GlobalFunction.VarshPhalSet.Dayan = objAstronomy.LahiriAyanamsa(num5) + objAstronomy.Nutation(num5);
                         }
                         double num8 = num7 - objAstronomy.CalcDegree(1, num5);
                         double num9 = num5 + ((num8 * num6) / 360.0);
@@ -162,12 +162,12 @@ namespace DallaRa
             try
             {
                 Astronomy objAstronomy = new Astronomy();
-                DtType[] arr = new DtType[GlobalFunction.afi.Length / 3];
-                for (byte num = 0; num < (GlobalFunction.afi.Length / 3); num = (byte)(num + 1))
+                DtType[] arr = new DtType[GlobalFunction.ic.Length / 3];
+                for (byte num = 0; num < (GlobalFunction.ic.Length / 3); num = (byte)(num + 1))
                 {
-                    arr[num].Year = GlobalFunction.afi[num * 3];
-                    arr[num].Month = GlobalFunction.afi[(num * 3) + 1];
-                    arr[num].Day = GlobalFunction.afi[(num * 3) + 2];
+                    arr[num].Year = GlobalFunction.ic[num * 3];
+                    arr[num].Month = GlobalFunction.ic[(num * 3) + 1];
+                    arr[num].Day = GlobalFunction.ic[(num * 3) + 2];
                 }
                 Teva teva = new Teva();
                 byte[] buffer = new byte[10];
@@ -183,8 +183,8 @@ namespace DallaRa
                 for (short i = 0; i <= num2; i = (short)(i + 1))
                 {
                     pRasi[i] = (byte)(GlobalFunction.ActiveSet.Rasi[i] - 1);
-                    pPlanetDeg[i] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
-                    pCharan[i] = (((int)Astronomy.zy((byte)Math.Floor((double)(GlobalFunction.ActiveSet.PlanetDegree[i] * (3.0 / 10.0))), 4.0)) + 1);
+                    pPlanetDeg[i] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
+                    pCharan[i] = (((int)Astronomy.Modulo((byte)Math.Floor((double)(GlobalFunction.ActiveSet.PlanetDegree[i] * (3.0 / 10.0))), 4.0)) + 1);
                     pNakshatra[i] = (byte)(GlobalFunction.ActiveSet.Nakshatra[i] - 1);
                 }
                 SetClass objSetClass = new SetClass();
@@ -197,11 +197,11 @@ namespace DallaRa
                 GlobalFunction.ActiveSet = objSetClass;
                 objSetClass = null;
                 short num3 = 10;
-                double degs = Astronomy.zy(GlobalFunction.MaleSet.PlanetDegree[0], 30.0);
+                double degs = Astronomy.Modulo(GlobalFunction.MaleSet.PlanetDegree[0], 30.0);
                 pPlanetDeg[num3] = degs;
                 pRasi[num3] = (byte)(GlobalFunction.VarshPhalSet.Rasi[num3] - 1);
                 pNakshatra[num3] = (byte)(GlobalFunction.VarshPhalSet.Nakshatra[num3] - 1);
-                GlobalFunction.VarshPhalSet.NakshatraLord[10] = Astronomy.nLord((int)(Astronomy.zy((byte)(GlobalFunction.VarshPhalSet.Nakshatra[10] - 1), 9.0) + 1.0));
+                GlobalFunction.VarshPhalSet.NakshatraLord[10] = Astronomy.nLord((int)(Astronomy.Modulo((byte)(GlobalFunction.VarshPhalSet.Nakshatra[10] - 1), 9.0) + 1.0));
             }
             catch (Exception exception2)
             {
@@ -223,7 +223,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        byte index = (byte)Astronomy.zy((short)(this.varshRasi[num2] - this.varshRasi[num]), 12.0);
+                        byte index = (byte)Astronomy.Modulo((short)(this.varshRasi[num2] - this.varshRasi[num]), 12.0);
                         friendship[num][num2] = buffer[index];
                     }
                 }
@@ -322,7 +322,7 @@ namespace DallaRa
                 }
                 for (byte m = 1; m <= 7; m = (byte)(m + 1))
                 {
-                    pPanchb[1][m] = (float)Astronomy.zy((GlobalFunction.VarshPhalSet.PlanetDegree[m] - numArray5[m]) - 180.0, 360.0);
+                    pPanchb[1][m] = (float)Astronomy.Modulo((GlobalFunction.VarshPhalSet.PlanetDegree[m] - numArray5[m]) - 180.0, 360.0);
                     if (pPanchb[1][m] > 180f)
                     {
                         pPanchb[1][m] = 360f - pPanchb[1][m];
@@ -332,7 +332,7 @@ namespace DallaRa
                 for (byte num9 = 1; num9 <= 7; num9 = (byte)(num9 + 1))
                 {
                     byte index = this.varshRasi[num9];
-                    double num10 = Astronomy.zy(GlobalFunction.VarshPhalSet.PlanetDegree[num9], 30.0);
+                    double num10 = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[num9], 30.0);
                     for (byte num11 = 0; num11 <= 4; num11 = (byte)(num11 + 1))
                     {
                         if ((num10 >= numArray2[index][num11]) && (num10 < numArray2[index][num11 + 1]))
@@ -345,7 +345,7 @@ namespace DallaRa
                 }
                 for (byte num14 = 1; num14 <= 7; num14 = (byte)(num14 + 1))
                 {
-                    byte num15 = buffer[(this.varshRasi[num14] * 3) + ((byte)Math.Floor((double)(Astronomy.zy(GlobalFunction.VarshPhalSet.PlanetDegree[num14], 30.0) / 10.0)))];
+                    byte num15 = buffer[(this.varshRasi[num14] * 3) + ((byte)Math.Floor((double)(Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[num14], 30.0) / 10.0)))];
                     for (byte num16 = 0; num16 <= 6; num16 = (byte)(num16 + 1))
                     {
                         if ((num15 == buffer2[num16]) || (num15 == buffer3[num16]))
@@ -359,7 +359,7 @@ namespace DallaRa
                 }
                 for (byte num17 = 1; num17 <= 7; num17 = (byte)(num17 + 1))
                 {
-                    byte num18 = (byte)Astronomy.zy((double)Math.Floor((double)(GlobalFunction.VarshPhalSet.PlanetDegree[num17] * 0.3)), 12.0);
+                    byte num18 = (byte)Astronomy.Modulo((double)Math.Floor((double)(GlobalFunction.VarshPhalSet.PlanetDegree[num17] * 0.3)), 12.0);
                     for (byte num19 = 0; num19 <= 6; num19 = (byte)(num19 + 1))
                     {
                         if ((num18 == buffer2[num19]) || (num18 == buffer3[num19]))
@@ -397,8 +397,8 @@ namespace DallaRa
             for (byte j = 0; j <= 10; j = (byte)(j + 1))
             {
                 pDwad[0][j] = this.varshRasi[j];
-                byte num3 = (byte)Astronomy.zy((byte)(this.varshRasi[j] + 1), 2.0);
-                double num7 = Astronomy.zy(GlobalFunction.VarshPhalSet.PlanetDegree[j], 30.0);
+                byte num3 = (byte)Astronomy.Modulo((byte)(this.varshRasi[j] + 1), 2.0);
+                double num7 = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[j], 30.0);
                 byte num4 = (byte)Math.Floor((double)((num7 / 15.0) + ((double)num3)));
                 pDwad[1][j] = 4;
                 if (num4 != 1)
@@ -408,9 +408,9 @@ namespace DallaRa
                 num4 = (byte)Math.Floor((double)(num7 / 10.0));
                 pDwad[2][j] = buffer2[(this.varshRasi[j] * 3) + num4];
                 num4 = (byte)Math.Floor((double)(num7 / 7.5));
-                pDwad[3][j] = (byte)Astronomy.zy((this.varshRasi[j] + ((double)(num4 * 3))), 12.0);
+                pDwad[3][j] = (byte)Astronomy.Modulo((this.varshRasi[j] + ((double)(num4 * 3))), 12.0);
                 num4 = (byte)Math.Floor((double)(num7 / 6.0));
-                num3 = (byte)Astronomy.zy((byte)(this.varshRasi[j] + 1), 2.0);
+                num3 = (byte)Astronomy.Modulo((byte)(this.varshRasi[j] + 1), 2.0);
                 if (num3 == 1)
                 {
                     pDwad[4][j] = buffer7[num4];
@@ -428,7 +428,7 @@ namespace DallaRa
                 {
                     pDwad[5][j] = (byte)(num4 + 6);
                 }
-                pDwad[6][j] = (byte)Astronomy.zy(Math.Floor((double)((GlobalFunction.VarshPhalSet.PlanetDegree[j] * 7.0) / 30.0)), 12.0);
+                pDwad[6][j] = (byte)Astronomy.Modulo(Math.Floor((double)((GlobalFunction.VarshPhalSet.PlanetDegree[j] * 7.0) / 30.0)), 12.0);
                 num4 = (byte)Math.Floor((double)(num7 / 3.75));
                 for (byte k = 0; k <= 3; k = (byte)(k + 1))
                 {
@@ -439,7 +439,7 @@ namespace DallaRa
                     }
                     if (this.varshRasi[j] == buffer8[k])
                     {
-                        pDwad[7][j] = (byte)Astronomy.zy((byte)(num4 + 4), 12.0);
+                        pDwad[7][j] = (byte)Astronomy.Modulo((byte)(num4 + 4), 12.0);
                         k = 3;
                     }
                     if (this.varshRasi[j] == buffer6[k])
@@ -448,11 +448,11 @@ namespace DallaRa
                         k = 3;
                     }
                 }
-                pDwad[8][j] = (byte)Astronomy.zy(Math.Floor((double)(GlobalFunction.VarshPhalSet.PlanetDegree[j] * 0.3)), 12.0);
-                pDwad[9][j] = (byte)Astronomy.zy(Math.Floor((double)(((num7 / 3.0) + this.varshRasi[j]) + ((8.0 * Astronomy.zy(this.varshRasi[j], 2.0))))), 12.0);
+                pDwad[8][j] = (byte)Astronomy.Modulo(Math.Floor((double)(GlobalFunction.VarshPhalSet.PlanetDegree[j] * 0.3)), 12.0);
+                pDwad[9][j] = (byte)Astronomy.Modulo(Math.Floor((double)(((num7 / 3.0) + this.varshRasi[j]) + ((8.0 * Astronomy.Modulo(this.varshRasi[j], 2.0))))), 12.0);
                 num4 = (byte)Math.Floor((double)(num7 / 2.727272727272727));
-                pDwad[10][j] = (byte)Astronomy.zy((double)((this.varshRasi[j] + num4) - 1), 12.0);
-                pDwad[11][j] = (byte)Astronomy.zy((double)(this.varshRasi[j] + ((byte)Math.Floor((double)(0.4 * num7)))), 12.0);
+                pDwad[10][j] = (byte)Astronomy.Modulo((double)((this.varshRasi[j] + num4) - 1), 12.0);
+                pDwad[11][j] = (byte)Astronomy.Modulo((double)(this.varshRasi[j] + ((byte)Math.Floor((double)(0.4 * num7)))), 12.0);
             }
         }
 
@@ -587,7 +587,7 @@ namespace DallaRa
                 this.VarshphalInit();
                 for (degree = 1; degree <= 7; degree = (short)(degree + 1))
                 {
-                    byte num3 = (byte)Astronomy.zy((short)(this.varshRasi[degree] - this.varshRasi[0]), 12.0);
+                    byte num3 = (byte)Astronomy.Modulo((short)(this.varshRasi[degree] - this.varshRasi[0]), 12.0);
                     if (num3 == buffer4[degree - 1])
                     {
                         pHarsh[0][degree] = 5;
@@ -602,7 +602,7 @@ namespace DallaRa
                 double num6 = objAstronomy.TimeNum(objAstronomy.SunSet(GlobalFunction.VarshPhalSet.DayNum)) + GlobalFunction.VarshPhalSet.TotCor;
                 for (degree = 1; degree <= 5; degree = (short)(degree + 2))
                 {
-                    byte index = (byte)Astronomy.zy(this.varshRasi[degree] - this.varshRasi[0], 12.0);
+                    byte index = (byte)Astronomy.Modulo(this.varshRasi[degree] - this.varshRasi[0], 12.0);
                     if ((((GlobalFunction.VarshPhalSet.TOB.Hour + (((double)GlobalFunction.VarshPhalSet.TOB.Minute) / 60.0)) + (((double)GlobalFunction.VarshPhalSet.TOB.Second) / 3600.0)) >= num5) && (((GlobalFunction.VarshPhalSet.TOB.Hour + (((double)GlobalFunction.VarshPhalSet.TOB.Minute) / 60.0)) + (((double)GlobalFunction.VarshPhalSet.TOB.Second) / 3600.0)) <= num6))
                     {
                         pHarsh[3][degree] = 5;
@@ -625,7 +625,7 @@ namespace DallaRa
                 }
                 for (degree = 2; degree <= 7; degree = (short)(degree + 2))
                 {
-                    byte num2 = (byte)Astronomy.zy(this.varshRasi[degree] - this.varshRasi[0], 12.0);
+                    byte num2 = (byte)Astronomy.Modulo(this.varshRasi[degree] - this.varshRasi[0], 12.0);
                     for (short k = 0; k <= 5; k = (short)(k + 1))
                     {
                         if (num2 == buffer2[k])
@@ -700,7 +700,7 @@ namespace DallaRa
                 }
                 for (num = 0; num <= 4; num = (byte)(num + 1))
                 {
-                    num3 = (short)(Astronomy.zy(this.varshRasi[pLORD[num]] - this.varshRasi[0], 12.0) + 1.0);
+                    num3 = (short)(Astronomy.Modulo(this.varshRasi[pLORD[num]] - this.varshRasi[0], 12.0) + 1.0);
                     pAspect[num] = 4;
                     if ((num3 == 5) || (num3 == 9))
                     {
@@ -1110,21 +1110,21 @@ namespace DallaRa
                 for (byte i = 0; i <= 11; i = (byte)(i + 1))
                 {
                     this.dayValue = num8;
-                    this.signDegree = (short)(Astronomy.zy((byte)(i + this.varshRasi[0]), 12.0) * 30.0);
+                    this.signDegree = (short)(Astronomy.Modulo((byte)(i + this.varshRasi[0]), 12.0) * 30.0);
                     this.CalcRisingTime();
-                    buffer[(int)Astronomy.zy((byte)(i + this.varshRasi[0]), 12.0)] = ((this.dayValue - Math.Floor(this.dayValue)) * 24.0) * 2.5 * 60.0;
+                    buffer[(int)Astronomy.Modulo((byte)(i + this.varshRasi[0]), 12.0)] = ((this.dayValue - Math.Floor(this.dayValue)) * 24.0) * 2.5 * 60.0;
                 }
                 this.dayValue = buffer[0];
                 for (byte j = 0; j <= 10; j = (byte)(j + 1))
                 {
-                    buffer[j] = Astronomy.zy(buffer[(int)Astronomy.zy((byte)(j + 1), 12.0)] - buffer[j], 3600.0);
+                    buffer[j] = Astronomy.Modulo(buffer[(int)Astronomy.Modulo((byte)(j + 1), 12.0)] - buffer[j], 3600.0);
                 }
-                buffer[11] = Astronomy.zy((double)(this.dayValue - buffer[11]), 3600.0);
+                buffer[11] = Astronomy.Modulo((double)(this.dayValue - buffer[11]), 3600.0);
                 for (byte k = 0; k <= 0x31; k = (byte)(k + 1))
                 {
                     pRasi1[k] = (short)Math.Floor((double)(pSAHAM[k] / 30.0));
-                    this.relativeRasi = (byte)Astronomy.zy((double)(pRasi1[k] - this.varshRasi[0]), 12.0);
-                    double num11 = (Astronomy.zy((double)(pSAHAM[k] - GlobalFunction.VarshPhalSet.PlanetDegree[this.signLord[pRasi1[k]]]), 360.0) * buffer[this.relativeRasi]) / 300.0;
+                    this.relativeRasi = (byte)Astronomy.Modulo((double)(pRasi1[k] - this.varshRasi[0]), 12.0);
+                    double num11 = (Astronomy.Modulo((double)(pSAHAM[k] - GlobalFunction.VarshPhalSet.PlanetDegree[this.signLord[pRasi1[k]]]), 360.0) * buffer[this.relativeRasi]) / 300.0;
                     pDOF[k] = num8 + num11;
                 }
                 DtType dateValue = new DtType();
@@ -1173,7 +1173,7 @@ namespace DallaRa
                 {
                     num = 30;
                 }
-                this.degreeResult = Astronomy.zy((((this.degreeA - this.degreeB) + this.degreeC) + ((double) num)), 360.0);
+                this.degreeResult = Astronomy.Modulo((((this.degreeA - this.degreeB) + this.degreeC) + ((double) num)), 360.0);
             }
             catch (Exception exception1)
             {
@@ -1192,7 +1192,7 @@ namespace DallaRa
                 double d = ((29218.5 + this.dayValue) / 36525.0);
                 double num2 = 0.01745329277777778;
                 double num3 = 57.29577866666166;
-                double num4 = Astronomy.zy(this.signDegree + GlobalFunction.VarshPhalSet.Dayan, 360.0);
+                double num4 = Astronomy.Modulo(this.signDegree + GlobalFunction.VarshPhalSet.Dayan, 360.0);
                 double num5 = 23.4522944 - (0.0130125 * d);
                 double num6 = GlobalFunction.VarshPhalSet.dLatitude * num2;
                 double num7 = Math.Atan(Math.Tan(num4 * num2) * Math.Cos(num5 * num2));
@@ -1217,16 +1217,16 @@ namespace DallaRa
                     num14 += 1;
                 }
                 double num16 = ((365.0 * num13) + num14);
-                double num17 = Astronomy.zy(17.411472 - ((num16 / 365.2422) * 24.0), 24.0);
+                double num17 = Astronomy.Modulo(17.411472 - ((num16 / 365.2422) * 24.0), 24.0);
                 double num18 = (((num11 + (num12 * 0.002738)) + num17) - (this.dayOffset * 0.0657098)) / 1.002738;
-                num15 = (Astronomy.zy(((Math.Floor((double)(num18 / 24.0)) * 0.0657098) / 1.002738) + num18 - GlobalFunction.VarshPhalSet.TCor + 0.0001, 24.0));
+                num15 = (Astronomy.Modulo(((Math.Floor((double)(num18 / 24.0)) * 0.0657098) / 1.002738) + num18 - GlobalFunction.VarshPhalSet.TCor + 0.0001, 24.0));
                 this.risingTime = num15;
                 this.dayValue += num15 / 24.0;
                 num18 = (((double)GlobalFunction.VarshPhalSet.TOB.Hour) + (((double)GlobalFunction.VarshPhalSet.TOB.Minute) / 60.0)) + (((double)GlobalFunction.VarshPhalSet.TOB.Second) / 3600.0);
                 if (this.risingTime < num18)
                 {
                     this.dayValue += 0.9972696;
-                    this.risingTime = Astronomy.zy((double)(this.risingTime + 23.93447), 24.0);
+                    this.risingTime = Astronomy.Modulo((double)(this.risingTime + 23.93447), 24.0);
                 }
             }
             catch (Exception exception1)
@@ -1239,8 +1239,8 @@ namespace DallaRa
             try
             {
                 this.VarshphalInit();
-                position = (short)(Astronomy.zy((double)(GlobalFunction.VarshPhalSet.Rasi[10] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
-                lordPosition = (short)(Astronomy.zy((double)(GlobalFunction.VarshPhalSet.Rasi[Astronomy.RLord(GlobalFunction.VarshPhalSet.Rasi[10])] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
+                position = (short)(Astronomy.Modulo((double)(GlobalFunction.VarshPhalSet.Rasi[10] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
+                lordPosition = (short)(Astronomy.Modulo((double)(GlobalFunction.VarshPhalSet.Rasi[Astronomy.RLord(GlobalFunction.VarshPhalSet.Rasi[10])] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
                 if ((((position == 7) || (position == 8)) || (position == 12)) || ((position == 4) || (position == 6)))
                 {
                     result = 1;
@@ -1264,8 +1264,8 @@ namespace DallaRa
                 byte[] buffer2 = new byte[5];
                 byte num;
                 this.CallVarshphalVarsheshwar(out buffer, out numArray, out buffer2, out num);
-                position = (short)(Astronomy.zy((double)(GlobalFunction.VarshPhalSet.Rasi[10] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
-                lordPosition = (short)(Astronomy.zy((double)(GlobalFunction.VarshPhalSet.Rasi[Astronomy.RLord(GlobalFunction.VarshPhalSet.Rasi[0])] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
+                position = (short)(Astronomy.Modulo((double)(GlobalFunction.VarshPhalSet.Rasi[10] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
+                lordPosition = (short)(Astronomy.Modulo((double)(GlobalFunction.VarshPhalSet.Rasi[Astronomy.RLord(GlobalFunction.VarshPhalSet.Rasi[0])] - GlobalFunction.VarshPhalSet.Rasi[0]), 12.0) + 1.0);
                 if (mode == 3)
                 {
                     if (((position == 7) || (position == 8)) || (position == 12))
@@ -1315,22 +1315,22 @@ namespace DallaRa
                 {
                     case 0:
                         name = "Muntha";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 1:
                         name = "Munthesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 2:
                         name = "Varshesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 3:
                         name = "Varsh_Lagnesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -1354,27 +1354,27 @@ namespace DallaRa
                     case 0:
                         this.GetMunthaReading(1, ref num, ref num3, ref num2);
                         name = "Muntha";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 1:
                         this.GetMunthaReading(2, ref num, ref num3, ref num2);
                         name = "Munthesh";
                         num = num3;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 2:
                         this.GetLordReading(3, ref num, ref num3, ref num2);
                         name = "Varshesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 3:
                         this.GetLordReading(4, ref num, ref num3, ref num2);
                         name = "Varsh_Lagnesh";
                         num = num3;
-                        GlobalFunction.gPredictionText = GlobalFunction.afl.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -1451,7 +1451,7 @@ namespace DallaRa
                 for (short m = 0; m <= 12; m = (short)(m + 1))
                 {
                     this.planetRasi[m] = (short)(GlobalFunction.VarshPhalSet.Rasi[m] - 1);
-                    this.planetDegree[m] = Astronomy.zy(GlobalFunction.VarshPhalSet.PlanetDegree[m], 30.0);
+                    this.planetDegree[m] = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[m], 30.0);
                     this.planetRetro[m] = GlobalFunction.VarshPhalSet.Retro[m];
                     if (m < 10)
                     {
@@ -1461,7 +1461,7 @@ namespace DallaRa
                 this.yogaTable[1][1] = 1;
                 for (byte i = 1; i <= 7; i = (byte)(i + 1))
                 {
-                    if (((this.planetRasi[i] == Astronomy.zy((double)(this.planetRasi[0] + 2), 12.0)) || (this.planetRasi[i] == Astronomy.zy((double)(this.planetRasi[0] + 5), 12.0))) || ((this.planetRasi[i] == Astronomy.zy((double)(this.planetRasi[0] + 8), 12.0)) || (this.planetRasi[i] == Astronomy.zy((double)(this.planetRasi[0] + 11), 12.0))))
+                    if (((this.planetRasi[i] == Astronomy.Modulo((double)(this.planetRasi[0] + 2), 12.0)) || (this.planetRasi[i] == Astronomy.Modulo((double)(this.planetRasi[0] + 5), 12.0))) || ((this.planetRasi[i] == Astronomy.Modulo((double)(this.planetRasi[0] + 8), 12.0)) || (this.planetRasi[i] == Astronomy.Modulo((double)(this.planetRasi[0] + 11), 12.0))))
                     {
                         this.yogaTable[1][1] = 0;
                     }
@@ -1469,7 +1469,7 @@ namespace DallaRa
                 this.yogaTable[2][1] = 1;
                 for (byte j = 1; j <= 7; j = (byte)(j + 1))
                 {
-                    if (((this.planetRasi[j] != Astronomy.zy((double)(this.planetRasi[0] + 2), 12.0)) && (this.planetRasi[j] != Astronomy.zy((double)(this.planetRasi[0] + 5), 12.0))) && ((this.planetRasi[j] != Astronomy.zy((double)(this.planetRasi[0] + 8), 12.0)) && (this.planetRasi[j] != Astronomy.zy((double)(this.planetRasi[0] + 11), 12.0))))
+                    if (((this.planetRasi[j] != Astronomy.Modulo((double)(this.planetRasi[0] + 2), 12.0)) && (this.planetRasi[j] != Astronomy.Modulo((double)(this.planetRasi[0] + 5), 12.0))) && ((this.planetRasi[j] != Astronomy.Modulo((double)(this.planetRasi[0] + 8), 12.0)) && (this.planetRasi[j] != Astronomy.Modulo((double)(this.planetRasi[0] + 11), 12.0))))
                     {
                         this.yogaTable[2][1] = 0;
                     }
@@ -2019,7 +2019,7 @@ namespace DallaRa
             try
             {
                 GlobalFunction.SetLanguageChanges(currentLangCode);
-                string str2 = GlobalFunction.afl.adz(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
+                string str2 = GlobalFunction.m_DBClass.adz(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
                 text2 = str2;
             }
             catch (Exception exception1)
@@ -2036,45 +2036,45 @@ namespace DallaRa
             numArray[0] = this.varshRasi[0];
             for (byte i = 1; i <= 8; i = (byte)(i + 1))
             {
-                byte num3 = (byte)Astronomy.zy((double)num, 4.0);
+                byte num3 = (byte)Astronomy.Modulo((double)num, 4.0);
                 if (num3 == 0)
                 {
                     num3 = 3;
-                    numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] + num3), 12.0);
+                    numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] + num3), 12.0);
                 }
                 else
                 {
                     num3 = (byte)(num3 - 1);
-                    numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] + num3), 12.0);
+                    numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] + num3), 12.0);
                 }
                 if (i == 2)
                 {
-                    num3 = (byte)Astronomy.zy((double)num, 9.0);
+                    num3 = (byte)Astronomy.Modulo((double)num, 9.0);
                     if (num3 == 0)
                     {
                         num3 = 8;
-                        numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] + num3), 12.0);
+                        numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] + num3), 12.0);
                     }
                     else
                     {
                         num3 = (byte)(num3 - 1);
-                        numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] + num3), 12.0);
+                        numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] + num3), 12.0);
                     }
                 }
                 if (i == 8)
                 {
-                    num3 = (byte)Astronomy.zy((double)num, 4.0);
+                    num3 = (byte)Astronomy.Modulo((double)num, 4.0);
                     if (num3 == 0)
                     {
                         num3 = 5;
-                        numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] - num3), 12.0);
-                        numArray[i + 1] = (short)Astronomy.zy((double)(numArray[i] + 6), 12.0);
+                        numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] - num3), 12.0);
+                        numArray[i + 1] = (short)Astronomy.Modulo((double)(numArray[i] + 6), 12.0);
                     }
                     else
                     {
                         num3 = (byte)(num3 - 1);
-                        numArray[i] = (short)Astronomy.zy((double)(this.natalRasi[i] - num3), 12.0);
-                        numArray[i + 1] = (short)Astronomy.zy((double)(numArray[i] + 6), 12.0);
+                        numArray[i] = (short)Astronomy.Modulo((double)(this.natalRasi[i] - num3), 12.0);
+                        numArray[i + 1] = (short)Astronomy.Modulo((double)(numArray[i] + 6), 12.0);
                     }
                 }
             }
@@ -2094,12 +2094,12 @@ namespace DallaRa
                 {
                     this.natalRasi[i] = (byte)((Math.Floor((double)(GlobalFunction.MaleSet.PlanetDegree[i] / 30.0)) + 1.0) - 1.0);
                 }
-                GlobalFunction.VarshPhalSet.PlanetDegree[10] = Astronomy.zy((GlobalFunction.MaleSet.PlanetDegree[0] + (30 * (GlobalFunction.VarshPhalSet.OptPredictionYear - GlobalFunction.MaleSet.DOB.Year))) + (2.5 * this.monthOffset), 360.0);
+                GlobalFunction.VarshPhalSet.PlanetDegree[10] = Astronomy.Modulo((GlobalFunction.MaleSet.PlanetDegree[0] + (30 * (GlobalFunction.VarshPhalSet.OptPredictionYear - GlobalFunction.MaleSet.DOB.Year))) + (2.5 * this.monthOffset), 360.0);
                 GlobalFunction.VarshPhalSet.Rasi[10] = (byte)(Math.Floor((double)(GlobalFunction.VarshPhalSet.PlanetDegree[10] / 30.0)) + 1.0);
                 GlobalFunction.VarshPhalSet.Retro[10] = 0;
                 GlobalFunction.VarshPhalSet.Nakshatra[10] = (byte)(Math.Floor((double)((GlobalFunction.VarshPhalSet.PlanetDegree[10] * 3.0) / 40.0)) + 1.0);
                 GlobalFunction.VarshPhalSet.Combust[10] = 0;
-                this.degreeResult = Astronomy.zy(GlobalFunction.VarshPhalSet.PlanetDegree[10] - GlobalFunction.VarshPhalSet.PlanetDegree[1], 360.0);
+                this.degreeResult = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[10] - GlobalFunction.VarshPhalSet.PlanetDegree[1], 360.0);
                 if (this.degreeResult > 180.0)
                 {
                     this.degreeResult = 360.0 - this.degreeResult;
@@ -2126,7 +2126,7 @@ namespace DallaRa
         {
             this.aspectFlag = 0;
             this.friendlyAspectFlag = 0;
-            this.degreeC = Astronomy.zy((double)((this.planetRasi[this.planetB] * 30) - (this.planetRasi[this.planetA] * 30)), 360.0);
+            this.degreeC = Astronomy.Modulo((double)((this.planetRasi[this.planetB] * 30) - (this.planetRasi[this.planetA] * 30)), 360.0);
             if (((((this.degreeC == 0.0) || (this.degreeC == 110.0)) || (this.degreeC == 130.0)) || ((this.degreeC == 120.0) || (this.degreeC == 240.0))) || ((this.degreeC == 230.0) || (this.degreeC == 250.0)))
             {
                 this.friendlyAspectFlag = 1;
@@ -2792,14 +2792,14 @@ namespace DallaRa
                 if (GlobalFunction.VarshPhalSet.OptVarshphalMethod == 3)
                 {
                     num5 += 25 * pMonthNo;
-                    num2 = Astronomy.zy(objAstronomy.CalcDegree(1, objAstronomy.Days(GlobalFunction.MaleSet.DOB, GlobalFunction.MaleSet.TOB)) + (30 * pMonthNo), 360.0);
+                    num2 = Astronomy.Modulo(objAstronomy.CalcDegree(1, objAstronomy.Days(GlobalFunction.MaleSet.DOB, GlobalFunction.MaleSet.TOB)) + (30 * pMonthNo), 360.0);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        GlobalFunction.VarshPhalSet.Dayan = objAstronomy.yy(num5, GlobalFunction.OptAyanamsaIndex);
+                        GlobalFunction.VarshPhalSet.Dayan = objAstronomy.SelectedAyanamsa(num5, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        GlobalFunction.VarshPhalSet.Dayan = objAstronomy.yx(num5) + objAstronomy.yz(num5);
+                        GlobalFunction.VarshPhalSet.Dayan = objAstronomy.LahiriAyanamsa(num5) + objAstronomy.Nutation(num5);
                     }
                     num5 = objPanchang.CalculateTransit(num5, num2, 1, 1);
                 }
@@ -2821,7 +2821,7 @@ namespace DallaRa
                 if (GlobalFunction.VarshPhalSet.OptVarshphalMethod == 3)
                 {
                     num5 += 25 * pMonthNo;
-                    num2 = Astronomy.zy(objAstronomy.CalcDegree(1, num4) + (30 * pMonthNo), 360.0);
+                    num2 = Astronomy.Modulo(objAstronomy.CalcDegree(1, num4) + (30 * pMonthNo), 360.0);
                     num5 = objPanchang.CalculateTransit(num5, num2, 1, 1);
                 }
                 else
@@ -2844,7 +2844,7 @@ namespace DallaRa
                 GlobalFunction.SetLanguageChanges(currentLangCode);
                 string str1 = "Monthly_Prediction";
                 int num = MonthNo + 1;
-                GlobalFunction.gPredictionText = GlobalFunction.afl.adz(str1, (ushort)num, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
+                GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(str1, (ushort)num, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
                 GlobalFunction.PredictionFromDBFlag = true;
             }
             catch (Exception exception1)

@@ -104,27 +104,27 @@ namespace DallaRa
 
                 if (index == 0)
                 {
-                    houses[0] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[0] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
                 if (index == 1)
                 {
-                    houses[1] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[1] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
                 if (index == 2)
                 {
-                    houses[2] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[2] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
                 if (index == 3)
                 {
-                    houses[3] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[3] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
                 if (index == 4)
                 {
-                    houses[4] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[4] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
                 if (index == 5)
                 {
-                    houses[5] = (SByte)(Astronomy.zy(house + (baseHouse - 2), 12) + 1);
+                    houses[5] = (SByte)(Astronomy.Modulo(house + (baseHouse - 2), 12) + 1);
                 }
             }
         }
@@ -386,7 +386,7 @@ namespace DallaRa
 
         bool IsMoonOpposite()
         {
-            int distance = (int)Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360);
+            int distance = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360);
             if ((distance >= 168) && (distance <= 192))
             { return true; }
             else
@@ -480,7 +480,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        distance = Convert.ToSByte(Astronomy.zy(planetHouse[planet] - planetHouse[other], 12) + 1);
+                        distance = Convert.ToSByte(Astronomy.Modulo(planetHouse[planet] - planetHouse[other], 12) + 1);
 
                         if (distance == 7 | distance == 1)
                         {
@@ -566,7 +566,7 @@ namespace DallaRa
 
         SByte HouseLord(SByte house)
         {
-            byte sign = (byte)Astronomy.zy(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12);
+            byte sign = (byte)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12);
             if (sign != 0)
             {
                 return (SByte)(Astronomy.RLord(sign));
@@ -588,7 +588,7 @@ namespace DallaRa
                 {
                     planet = planets[index];
                     SByte distance = house;
-                    distance = Convert.ToSByte(Astronomy.zy(distance - planetHouse[planet], 12) + 1);
+                    distance = Convert.ToSByte(Astronomy.Modulo(distance - planetHouse[planet], 12) + 1);
                     if (distance == 7 || distance == 1)
                     {
                         last += 1;
@@ -787,7 +787,7 @@ namespace DallaRa
         {
             byte[] signs = GlobalFunction.ActiveSet.Rasi;
             SByte index = planet;
-            return Convert.ToSByte(Astronomy.zy(signs[index] - GlobalFunction.ActiveSet.Rasi[2], 12)+1);
+            return Convert.ToSByte(Astronomy.Modulo(signs[index] - GlobalFunction.ActiveSet.Rasi[2], 12)+1);
         }
 
         SByte ExaltationLord(SByte planet)
@@ -813,7 +813,7 @@ namespace DallaRa
                         other = aspecting[aspectIndex];
                         if (planet == other)
                         { break; }
-                        distance = Convert.ToSByte(Astronomy.zy(planetHouse[planet] - planetHouse[other], 12) + 1);
+                        distance = Convert.ToSByte(Astronomy.Modulo(planetHouse[planet] - planetHouse[other], 12) + 1);
                         if (distance == 7 || distance == 1)
                         { aspected = true; }
                         if (other == 3)
@@ -848,7 +848,7 @@ namespace DallaRa
                 {
                     planet = planets[index];
                     distance = house;
-                    distance = Convert.ToSByte(Astronomy.zy(distance - planetHouse[planet], 12) + 1);
+                    distance = Convert.ToSByte(Astronomy.Modulo(distance - planetHouse[planet], 12) + 1);
                     if (distance == 7 || distance == 1)
                     {
                         return false;
@@ -1043,7 +1043,7 @@ namespace DallaRa
                 nearest = 360;
                 for (index = 0; (index < count); index++)
                 {
-                    distance = Astronomy.zy((cuspDegree - GlobalFunction.ActiveSet.PlanetDegree[planets[index]]), 360);
+                    distance = Astronomy.Modulo((cuspDegree - GlobalFunction.ActiveSet.PlanetDegree[planets[index]]), 360);
                     if (distance <= nearest)
                     {
                         nearest = (double)(distance);
@@ -1071,7 +1071,7 @@ namespace DallaRa
 
         SByte HouseSign(SByte house)
         {
-            SByte sign = (SByte)(Astronomy.zy((GlobalFunction.ActiveSet.Rasi[0] + (house - 1)), 12));
+            SByte sign = (SByte)(Astronomy.Modulo((GlobalFunction.ActiveSet.Rasi[0] + (house - 1)), 12));
             if (sign != 0)
             {
                 return sign;
@@ -1145,7 +1145,7 @@ namespace DallaRa
 
         bool IsNavamsaOdd(SByte planet)
         {
-            if (Astronomy.zy(navamsaSign[planet], 2) == 1)
+            if (Astronomy.Modulo(navamsaSign[planet], 2) == 1)
             { return true; }
             else
             { return false; }
@@ -1155,7 +1155,7 @@ namespace DallaRa
         {
             byte[] signs = GlobalFunction.ActiveSet.Rasi;
             SByte index = planet;
-            if (Astronomy.zy(signs[index], 2) == 1)
+            if (Astronomy.Modulo(signs[index], 2) == 1)
             { return true; }
             else
             { return false; }
@@ -1165,7 +1165,7 @@ namespace DallaRa
         {
             byte[] signs = GlobalFunction.ActiveSet.Rasi;
             SByte index = planet;
-            if (Astronomy.zy(signs[index], 2) == (SByte)0)
+            if (Astronomy.Modulo(signs[index], 2) == (SByte)0)
             { return true; }
             else
             { return false; }
@@ -1180,7 +1180,7 @@ namespace DallaRa
                 {
                     planet = planets[index];
                     distance = house;
-                    distance = Convert.ToSByte(Astronomy.zy(distance - planetHouse[planet], 12) + 1);
+                    distance = Convert.ToSByte(Astronomy.Modulo(distance - planetHouse[planet], 12) + 1);
                     if (distance == 7 || distance == 1)
                     {
                         return true;
@@ -1280,7 +1280,7 @@ namespace DallaRa
             SByte sign = 0;
             try
             {
-                sign = (SByte)(Astronomy.zy(navamsaSign[0] + (house - 1), 12));
+                sign = (SByte)(Astronomy.Modulo(navamsaSign[0] + (house - 1), 12));
                 if (sign == 0)
                 {
                     sign = 12;
@@ -1305,7 +1305,7 @@ namespace DallaRa
                 {
                     for (houseIndex = 0; houseIndex < houseCount; houseIndex++)
                     {
-                        navamsaHouse = Convert.ToSByte(Astronomy.zy(navamsaSign[planets[index]] - navamsaSign[0], 12) + 1);
+                        navamsaHouse = Convert.ToSByte(Astronomy.Modulo(navamsaSign[planets[index]] - navamsaSign[0], 12) + 1);
                         house = houses[houseIndex];
                         if (navamsaHouse == house)
                         {
@@ -1335,7 +1335,7 @@ namespace DallaRa
 
         bool IsNavamsaInHouse(SByte planet, SByte house)
         {
-            SByte navamsaHouse = Convert.ToSByte(Astronomy.zy(navamsaSign[planet] - navamsaSign[0], 12) + 1);
+            SByte navamsaHouse = Convert.ToSByte(Astronomy.Modulo(navamsaSign[planet] - navamsaSign[0], 12) + 1);
             SByte wanted = house;
             if (navamsaHouse == wanted)
             { return true; }
@@ -1374,7 +1374,7 @@ namespace DallaRa
             SByte sign = 0;
             try
             {
-                sign = (SByte)(Astronomy.zy(navamsaSign[0] + (house - 1), 12));
+                sign = (SByte)(Astronomy.Modulo(navamsaSign[0] + (house - 1), 12));
                 if (sign != 0)
                 {
                     return (SByte)(sign);
@@ -1507,7 +1507,7 @@ namespace DallaRa
 
                 housePositions.ajm(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
                 for (planetIndex = 0; planetIndex <= 12; planetIndex += 1)
-                    planetHouse[planetIndex] = Convert.ToSByte(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[planetIndex] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+                    planetHouse[planetIndex] = Convert.ToSByte(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planetIndex] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
 
                 Teva dignity = new Teva();
                 //SET PLANET AND DIVISON STRENGTH
@@ -1520,12 +1520,12 @@ namespace DallaRa
                 }
                 for (planetIndex = 0; planetIndex <= 9; planetIndex += 1)
                 {
-                    navamsaSign[planetIndex] = Convert.ToSByte(Astronomy.zy((SByte)(GlobalFunction.ActiveSet.PlanetDegree[planetIndex] * 9 / 30), 12) + 1);
+                    navamsaSign[planetIndex] = Convert.ToSByte(Astronomy.Modulo((SByte)(GlobalFunction.ActiveSet.PlanetDegree[planetIndex] * 9 / 30), 12) + 1);
 
                 }
                 for (planetIndex = 0; planetIndex <= 9; planetIndex += 1)
                 {
-                    panchamsaSign[planetIndex] = Convert.ToSByte(Astronomy.zy((SByte)(Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[planetIndex], 30) * 5 / 30) + ((GlobalFunction.ActiveSet.Rasi[planetIndex] - 1) % 2 == 0 ? 6 : 1), 12) + 1);
+                    panchamsaSign[planetIndex] = Convert.ToSByte(Astronomy.Modulo((SByte)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[planetIndex], 30) * 5 / 30) + ((GlobalFunction.ActiveSet.Rasi[planetIndex] - 1) % 2 == 0 ? 6 : 1), 12) + 1);
 
                 }
 
@@ -1719,7 +1719,7 @@ namespace DallaRa
                 }
 
                 presetLists[20].CopyTo(listA, 0);
-                current = (SByte)Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30);
+                current = (SByte)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30);
                 if ((current < 15) && IsInSign(sun, signLeo) && IsInSign(venus, libra) && IsInSign(mars, aries)
                     && IsInSign(moon, cancer) && IsInSign(mercury, virgo))
                 {
@@ -3276,7 +3276,7 @@ namespace DallaRa
 
                 listA[0] = saturn;
                 total = HouseSign(planetHouse[saturn]);
-                if (total == capricorn && Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30) < 6.67)
+                if (total == capricorn && Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30) < 6.67)
                 {
                     AddYoga(24, 292, listA, 1);
                 }
@@ -4552,7 +4552,7 @@ namespace DallaRa
             {
                 yogaCodeText = yogaCodeText + "," + yogaCodes[index].ToString();
             }
-            GlobalFunction.afl.aec(yogaCodeText, ref yogaNames);
+            GlobalFunction.m_DBClass.aec(yogaCodeText, ref yogaNames);
             pYogaNameStr = new string[yogaNames.Count];
             yogaNames.CopyTo(pYogaNameStr);
         }
@@ -4562,7 +4562,7 @@ namespace DallaRa
             GlobalFunction.SetLanguageChanges(currentLangCode);
             string probability = "";
             currentYogaCode = (short)yogaCodes[YogaSerialNo];
-            GlobalFunction.gPredictionText = GlobalFunction.afl.aed(ScrNo, (ushort)currentYogaCode, YogaSerialNo, out probability);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.aed(ScrNo, (ushort)currentYogaCode, YogaSerialNo, out probability);
             tProbability = probability;
         }
     }

@@ -36,7 +36,7 @@ namespace DallaRa
 
 				dayNum = Convert.ToDouble(transits.Rows[i]["Date"]);
 				sunRise = alx.SunRise(dayNum);
-				weekDay = Convert.ToInt32(Astronomy.zy(sunRise, 7.0));
+				weekDay = Convert.ToInt32(Astronomy.Modulo(sunRise, 7.0));
 				values = transits.Rows[i]["Value"].ToString().Split(',');
 				sunRasiNx = Convert.ToByte(values[0]);
 				moonRasiNx = Convert.ToByte(values[1]);
@@ -522,7 +522,7 @@ namespace DallaRa
 					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					sunSet = alx.SunSet(sunRise);
 					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-					weekDay = (byte)Astronomy.zy(sunRise + this.Zone / 360.0, 7.0);
+					weekDay = (byte)Astronomy.Modulo(sunRise + this.Zone / 360.0, 7.0);
 					rahuStart = dayLength / 8.0 * (double)rahuParts[(int)weekDay] / 24.0 + sunRise;
 					rahuEnd = rahuStart + dayLength / 8.0 / 24.0;
 					this.amd = 0;
@@ -575,7 +575,7 @@ namespace DallaRa
 							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = alx.SunSet(sunRise);
 							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-							weekDay = (byte)Astronomy.zy(sunRise + this.Zone / 360.0, 7.0);
+							weekDay = (byte)Astronomy.Modulo(sunRise + this.Zone / 360.0, 7.0);
 							rahuStart = dayLength / 8.0 * (double)rahuParts[(int)weekDay] / 24.0 + sunRise;
 							rahuEnd = rahuStart + dayLength / 8.0 / 24.0;
 						}
@@ -587,7 +587,7 @@ namespace DallaRa
 					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					sunSet = alx.SunSet(sunRise);
 					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-					weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
 					gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
 					this.amd = 0;
@@ -640,7 +640,7 @@ namespace DallaRa
 							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = alx.SunSet(sunRise);
 							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-							weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 							gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
 							gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
 						}
@@ -652,7 +652,7 @@ namespace DallaRa
 					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					sunSet = alx.SunSet(sunRise);
 					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-					weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					yamStart = dayLength / 8.0 * (double)((12 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 					yamEnd = yamStart + dayLength / 8.0 / 24.0;
 					this.amd = 0;
@@ -705,7 +705,7 @@ namespace DallaRa
 							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = alx.SunSet(sunRise);
 							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-							weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 							yamStart = dayLength / 8.0 * (double)((12 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 							yamEnd = yamStart + dayLength / 8.0 / 24.0;
 						}
@@ -720,7 +720,7 @@ namespace DallaRa
 					double dayStart = 0.0;
 					sunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
 					sunSet = alx.SunSet(sunRise);
-					weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					dayStart = sunRise;
 					this.amd = 0;
@@ -741,7 +741,7 @@ namespace DallaRa
 									partLength = (dayStart + 1.0 - sunSet) / 8.0;
 									sunRise = sunSet;
 									step = 4;
-									weekDay = (byte)Astronomy.zy((double)weekDay - 3.0, 7.0);
+									weekDay = (byte)Astronomy.Modulo((double)weekDay - 3.0, 7.0);
 									if (weekDay == 0)
 									{
 										weekDay = 7;
@@ -751,7 +751,7 @@ namespace DallaRa
 								{
 									chaughariya = part;
 									sunRise += partLength;
-									chaughariya = (byte)Astronomy.zy((double)weekDay + (double)step * ((double)chaughariya - 1.0), 7.0);
+									chaughariya = (byte)Astronomy.Modulo((double)weekDay + (double)step * ((double)chaughariya - 1.0), 7.0);
 									while (sunRise >= MuhurtaArray[this.amd].MuDayNum && this.amd < i)
 									{
 										MuhurtaArray[this.amd].Chaughariya = (byte)(chaughariya + 1);
@@ -786,7 +786,7 @@ namespace DallaRa
 							this.amd = i;
 							sunRise = alx.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
 							sunSet = alx.SunSet(sunRise);
-							weekDay = (byte)(Astronomy.zy(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							dayStart = sunRise;
 						}

@@ -45,9 +45,9 @@ namespace DallaRa
                     if (pladeg[i] >= 0)
                     {
                         pRasi[i] = (byte)(pRasi[i] - 1);
-                        pPlanetDeg[i] = Astronomy.zy(pladeg[i], 30);
+                        pPlanetDeg[i] = Astronomy.Modulo(pladeg[i], 30);
                         pNakshatra[i] = (byte)(pNakshatra[i] - 1);
-                        pCharan[i] = (byte)(Astronomy.zy(Math.Floor(pladeg[i] * 3.0 / 10), 4) + 1);
+                        pCharan[i] = (byte)(Astronomy.Modulo(Math.Floor(pladeg[i] * 3.0 / 10), 4) + 1);
                     }
                 }
 
@@ -56,12 +56,12 @@ namespace DallaRa
                 ayano = ast.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
                 if (ayano > 0)
                 {
-                    d1 = ast.yy(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    d1 = ast.SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
                     //Vilamthi Yoga Ayanamsa
-                    d1 = ast.yx(GlobalFunction.ActiveSet.DayNum) + ast.yz(GlobalFunction.ActiveSet.DayNum);
+                    d1 = ast.LahiriAyanamsa(GlobalFunction.ActiveSet.DayNum) + ast.Nutation(GlobalFunction.ActiveSet.DayNum);
                 }
                 pAyanIndex = ayano; pAyanDeg = d1;
             }
@@ -103,7 +103,7 @@ namespace DallaRa
                 {
                     xp[i] = new double[3];
                 }
-                GlobalFunction.afd.swisseph_CalcSpeed(d + GlobalFunction.afh, ref xp, e, ref GlobalFunction.afe);
+                GlobalFunction.m_PlanetDegreeCalcForRegio.swisseph_CalcSpeed(d + GlobalFunction.JD_Epoch, ref xp, e, ref GlobalFunction.pd1);
             }
             catch (Exception ex)
             {
@@ -137,8 +137,8 @@ namespace DallaRa
                 }
             }
 
-            int gmv = (int)(Astronomy.zy(gly_kaal[2] + 1, 9) - 3);
-            gmv = (int)Astronomy.zy(gmv, 9);
+            int gmv = (int)(Astronomy.Modulo(gly_kaal[2] + 1, 9) - 3);
+            gmv = (int)Astronomy.Modulo(gmv, 9);
 
             for (i = 0; i < 3; i++)
             {
@@ -153,8 +153,8 @@ namespace DallaRa
             }
 
             //Vyatipatham
-            gmv = (int)(Astronomy.zy(gly_kaal[2] + 1, 9) - 8);
-            gmv = (int)Astronomy.zy(gmv, 9);
+            gmv = (int)(Astronomy.Modulo(gly_kaal[2] + 1, 9) - 8);
+            gmv = (int)Astronomy.Modulo(gmv, 9);
 
             for (i = 0; i < 3; i++)
             {
@@ -200,11 +200,11 @@ namespace DallaRa
                 gly_kaal[i] = GlobalFunction.ActiveSet.Nakshatra[i] - 1;
             }
             gly[0] = gly_kaal[2];
-            gly[1] = (int)Astronomy.zy(gly_kaal[2] + 9, 27);
-            gly[2] = (int)Astronomy.zy(gly_kaal[2] + 15, 27);
-            gly[3] = (int)Astronomy.zy(gly_kaal[2] + 24, 27);
-            gly[4] = (int)Astronomy.zy(gly_kaal[2] + 22, 27);
-            gly[5] = (int)Astronomy.zy(gly_kaal[2] + 17, 27);
+            gly[1] = (int)Astronomy.Modulo(gly_kaal[2] + 9, 27);
+            gly[2] = (int)Astronomy.Modulo(gly_kaal[2] + 15, 27);
+            gly[3] = (int)Astronomy.Modulo(gly_kaal[2] + 24, 27);
+            gly[4] = (int)Astronomy.Modulo(gly_kaal[2] + 22, 27);
+            gly[5] = (int)Astronomy.Modulo(gly_kaal[2] + 17, 27);
             pShannadi = gly;
         }
 
@@ -219,7 +219,7 @@ namespace DallaRa
 
             double esu = ast.SunRise(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
 
-            short edy = (short)(Astronomy.zy(esu + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+            short edy = (short)(Astronomy.Modulo(esu + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
 
 
             esu = (esu - Math.Floor(esu)) * 24 + (GlobalFunction.ActiveSet.dZone / 15);
@@ -245,29 +245,29 @@ namespace DallaRa
             double seyw = (double)edy;
             rep = seyw;
 
-            if (mo == 1) rep = Astronomy.zy(seyw + 4, 7);
+            if (mo == 1) rep = Astronomy.Modulo(seyw + 4, 7);
 
             double gad = esu;
             if (mo == 1) gad = sse;
 
-            double ai = (Astronomy.zy(6 - rep, 7) * 4 + 2) * mob + gad;
+            double ai = (Astronomy.Modulo(6 - rep, 7) * 4 + 2) * mob + gad;
 
             pdt = new TmType(); pdt.NumToTmType( ai);
 
-            double soadr = ast.yw(ast.Days(GlobalFunction.ActiveSet.DOB, pdt));
+            double soadr = ast.CalcAscendant(ast.Days(GlobalFunction.ActiveSet.DOB, pdt));
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                soadr += ast.yx(ast.Days(GlobalFunction.ActiveSet.DOB, pdt)) + ast.yz(ast.Days(GlobalFunction.ActiveSet.DOB, pdt)) - ast.yy(ast.Days(GlobalFunction.ActiveSet.DOB, pdt), GlobalFunction.OptAyanamsaIndex);
+                soadr += ast.LahiriAyanamsa(ast.Days(GlobalFunction.ActiveSet.DOB, pdt)) + ast.Nutation(ast.Days(GlobalFunction.ActiveSet.DOB, pdt)) - ast.SelectedAyanamsa(ast.Days(GlobalFunction.ActiveSet.DOB, pdt), GlobalFunction.OptAyanamsaIndex);
             }
 
-            MandiDeg = Astronomy.zy(soadr, 30);
+            MandiDeg = Astronomy.Modulo(soadr, 30);
             MandiRasi = (byte)(Math.Floor(soadr / 30) + 1);
 
             //set Afds with natal time
-            GlobalFunction.afe.hour = GlobalFunction.ActiveSet.TOB.Hour;
-            GlobalFunction.afe.min = GlobalFunction.ActiveSet.TOB.Minute;
-            GlobalFunction.afe.sec = GlobalFunction.ActiveSet.TOB.Second;
-            double mhdy = ast.yw(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
+            GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
+            GlobalFunction.pd1.min = GlobalFunction.ActiveSet.TOB.Minute;
+            GlobalFunction.pd1.sec = GlobalFunction.ActiveSet.TOB.Second;
+            double mhdy = ast.CalcAscendant(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
         }
 
         public void CallGulika(out double UPDEGREE, out byte UPPlnrashi)
@@ -298,40 +298,40 @@ namespace DallaRa
 
                 double mob = thza / 8;
                 
-                short edy = (short)(Astronomy.zy(GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                short edy = (short)(Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
 
                 short rep = edy;
-                if (cc == 1) rep = (short)(Astronomy.zy(edy + 4, 7));
+                if (cc == 1) rep = (short)(Astronomy.Modulo(edy + 4, 7));
 
                 double gad = esu;
                 if (cc == 1) gad = sse;
 
-                double ai = (Astronomy.zy(6 - rep, 7) + 1) * mob + gad;
+                double ai = (Astronomy.Modulo(6 - rep, 7) + 1) * mob + gad;
 
                 TmType pdt = new TmType(); pdt.NumToTmType(ai);
 
                 double soadr = ast.Days(GlobalFunction.ActiveSet.DOB, pdt);
-                GlobalFunction.afe.hour = pdt.Hour;
-                GlobalFunction.afe.min = pdt.Minute;
-                GlobalFunction.afe.sec = pdt.Second;
+                GlobalFunction.pd1.hour = pdt.Hour;
+                GlobalFunction.pd1.min = pdt.Minute;
+                GlobalFunction.pd1.sec = pdt.Second;
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    soadr = ast.yw(soadr) + ast.yx(soadr) + ast.yz(soadr) - ast.yy(soadr, GlobalFunction.OptAyanamsaIndex);
+                    soadr = ast.CalcAscendant(soadr) + ast.LahiriAyanamsa(soadr) + ast.Nutation(soadr) - ast.SelectedAyanamsa(soadr, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    soadr = ast.yw(soadr);
+                    soadr = ast.CalcAscendant(soadr);
                 }
 
-                UPDEGREE = Astronomy.zy(soadr, 30);
+                UPDEGREE = Astronomy.Modulo(soadr, 30);
                 UPPlnrashi = (byte)Math.Floor(soadr / 30);
 
                 //set Afds with natal time
-                GlobalFunction.afe.hour = GlobalFunction.ActiveSet.TOB.Hour;
-                GlobalFunction.afe.min = GlobalFunction.ActiveSet.TOB.Minute;
-                GlobalFunction.afe.sec = GlobalFunction.ActiveSet.TOB.Second;
-                double mhdy = ast.yw(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
+                GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
+                GlobalFunction.pd1.min = GlobalFunction.ActiveSet.TOB.Minute;
+                GlobalFunction.pd1.sec = GlobalFunction.ActiveSet.TOB.Second;
+                double mhdy = ast.CalcAscendant(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
             }
             catch (Exception ex)
             {
@@ -487,7 +487,7 @@ namespace DallaRa
                 double[] de = ast.CalcPlnDegreeSayan(tc, geoFlag);
                 for (int i = 1; i <= 9; i++)
                 {
-                    pLong[i] = Astronomy.zy(de[i], 360);
+                    pLong[i] = Astronomy.Modulo(de[i], 360);
                     if (!(geoFlag == 2 && (i == 8 || i == 9))) { pLatitude[i] = xp[i][0]; pDistance[i] = xp[i][1]; }
                 }
             }
@@ -510,7 +510,7 @@ namespace DallaRa
             RasiNature[0] = GetRasiNature(RashiLordPos);
             byte HorR1 = (byte)RasiNature[0];
 
-            int eighthRasi = (int)Astronomy.zy(GlobalFunction.ActiveSet.Rasi[0] + 8 - 1, 12);
+            int eighthRasi = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 8 - 1, 12);
             LrSign[1] = GlobalFunction.ActiveSet.Rasi[Astronomy.RLord((byte)eighthRasi)] - 1;
             short EighthLordPos = (short)(GlobalFunction.ActiveSet.PlanetDegree[Astronomy.RLord((byte)eighthRasi)] / 30 + 1);
             RasiNature[1] = GetRasiNature(EighthLordPos);
@@ -539,7 +539,7 @@ namespace DallaRa
 
             int vv = CombineNature(HorR5, HorR6);
 
-            byte GCH = (byte)(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[2] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+            byte GCH = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[2] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
 
             if (GCH == 7)
             {
@@ -650,9 +650,9 @@ namespace DallaRa
             }
 
             vd1 = sfd * 12;
-            vd1 = Astronomy.zy(vd1 + GlobalFunction.ActiveSet.PlanetDegree[(int)Astronomy.zy(frs[0] + 1, 2)], 360);
+            vd1 = Astronomy.Modulo(vd1 + GlobalFunction.ActiveSet.PlanetDegree[(int)Astronomy.Modulo(frs[0] + 1, 2)], 360);
             u = (byte)Math.Floor(vd1 / 30);
-            dn = Astronomy.zy(vd1, 30);
+            dn = Astronomy.Modulo(vd1, 30);
         }
 
         public void CalcPindayu(out double TotalAge, out double TotAgeAftLoss, out double Lagnau, int NextSet, out double[] PlAgBforCalc)
@@ -702,7 +702,7 @@ namespace DallaRa
 
             for (int ax = 0; ax < 7; ax++)
             {
-                double pdfn = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[ax + 1] - afdn[ax], 360);
+                double pdfn = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[ax + 1] - afdn[ax], 360);
                 if (pdfn < 180) pdfn = 360 - pdfn;
 
                 //Full Calc
@@ -759,7 +759,7 @@ namespace DallaRa
         public void CalcGandmool(out byte pCharan, out byte pNakshatra)
         {
             int mn = 2;
-            pCharan = (byte)(Astronomy.zy(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[mn] * 3.0 / 10), 4) + 1);
+            pCharan = (byte)(Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[mn] * 3.0 / 10), 4) + 1);
             pNakshatra = (byte)(GlobalFunction.ActiveSet.Nakshatra[mn] - 1);
         }
 
@@ -773,13 +773,13 @@ namespace DallaRa
             Astronomy ast = new Astronomy();
             double thb = ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
 
-            int thbv = (int)Astronomy.zy(thb - 1, 7); //Weekday not starting with 0
+            int thbv = (int)Astronomy.Modulo(thb - 1, 7); //Weekday not starting with 0
 
             double dtse = ast.SunRise(thb);
             reg.TimeStrFull(dtse);
             if (GlobalFunction.ActiveSet.TOB.Hour < reg.Hour || (GlobalFunction.ActiveSet.TOB.Hour == reg.Hour && GlobalFunction.ActiveSet.TOB.Minute < reg.Minute) || (GlobalFunction.ActiveSet.TOB.Hour == reg.Hour && GlobalFunction.ActiveSet.TOB.Minute == reg.Minute && GlobalFunction.ActiveSet.TOB.Second < reg.Second))
             {
-                thbv = (int)Astronomy.zy(thbv - 1 - 1, 7);
+                thbv = (int)Astronomy.Modulo(thbv - 1 - 1, 7);
             }
             //Sunday starts from Sunrise, not midnight
             pSummaryArray = new double[10];
@@ -818,11 +818,11 @@ namespace DallaRa
             //Drigayu 1st value
             for (int aq = 0; aq < 4; aq++)
             {
-                whs1[aq] = (int)Astronomy.zy(GlobalFunction.ActiveSet.Rasi[0] + pso[aq] - 1, 12);
+                whs1[aq] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + pso[aq] - 1, 12);
                 as1 += whs1[aq];
             }
             as1 *= 3;
-            if ((int)Astronomy.zy(GlobalFunction.ActiveSet.Rasi[7] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1 == 1)
+            if ((int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[7] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1 == 1)
             {
                 as1 -= GlobalFunction.ActiveSet.Rasi[0];
             }
@@ -866,7 +866,7 @@ namespace DallaRa
                 ret += GlobalFunction.ActiveSet.PlanetDegree[Convert.ToInt32(afe[aq])];
             }
             ret %= 360;
-            double dtyv = Astronomy.zy(ret - GlobalFunction.ActiveSet.PlanetDegree[7], 360) * 29.46 / 360;
+            double dtyv = Astronomy.Modulo(ret - GlobalFunction.ActiveSet.PlanetDegree[7], 360) * 29.46 / 360;
             double dtyx = dtyv + 29.46;
             double dtyd = dtyv + 58.92;
 
@@ -939,7 +939,7 @@ namespace DallaRa
 
             for (a = 7; a <= 12; a++)
             {
-                ai = (int)Astronomy.zy(a + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                ai = (int)Astronomy.Modulo(a + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
                 for (int i = ggf; i <= 7; i++)
                 {
                     if (GlobalFunction.ActiveSet.Rasi[i] == ai)
@@ -1079,7 +1079,7 @@ namespace DallaRa
                 {
                     dnk += hyt[i];
                 }
-                ai = (int)Astronomy.zy(1 + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                ai = (int)Astronomy.Modulo(1 + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
                 for (int i = ggf; i <= 7; i++)
                 {
                     if (GlobalFunction.ActiveSet.Rasi[i] == ai)
@@ -1127,7 +1127,7 @@ namespace DallaRa
                             dm = "";
                             for (; ai < 3; ai++)
                             {
-                                int aa = (int)Astronomy.zy(Convert.ToInt32(jhy[ai]) + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                                int aa = (int)Astronomy.Modulo(Convert.ToInt32(jhy[ai]) + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
                                 for (int i = ggf; i <= 7; i++)
                                 {
                                     if (GlobalFunction.ActiveSet.Rasi[i] == aa)
@@ -1177,11 +1177,11 @@ namespace DallaRa
 
             for (fa = 0; fa <= 12; fa++)
             {
-                bengs[fa] = (byte)(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[fa] - 1 + ((int)(Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[fa], 30) / 10) * 4), 12) + 1);
+                bengs[fa] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[fa] - 1 + ((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[fa], 30) / 10) * 4), 12) + 1);
             }
             for (fa = 0; fa <= 12; fa++)
             {
-                beng[fa] = (byte)(Astronomy.zy(((int)((GlobalFunction.ActiveSet.PlanetDegree[fa] * 9) / 30)), 12) + 1);
+                beng[fa] = (byte)(Astronomy.Modulo(((int)((GlobalFunction.ActiveSet.PlanetDegree[fa] * 9) / 30)), 12) + 1);
             }
 
             for (fa = 1; fa <= 7; fa++)

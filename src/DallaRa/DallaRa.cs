@@ -17,7 +17,7 @@ namespace DallaRa
       double dayStart = 0.0;
       double horaLength = 0.0;
       sunRise = this.alx.SunRise(this.MuhurtaArray[0].MuDayNum);
-      startLord = (byte) (Astronomy.zy((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+      startLord = (byte) (Astronomy.Modulo((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
       nextSunRise = this.alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
       dayStart = sunRise;
       horaLength = (dayStart + 1.0 - sunRise) / 24.0;
@@ -29,7 +29,7 @@ namespace DallaRa
           for (byte hour = 1; hour <= 24; hour++)
           {
             sunRise += horaLength;
-            horaLord = (byte) Astronomy.zy((double) (startLord + 5 * (hour - 1)), 7.0);
+            horaLord = (byte) Astronomy.Modulo((double) (startLord + 5 * (hour - 1)), 7.0);
             while (sunRise >= this.MuhurtaArray[this.amd].MuDayNum && this.amd < index)
             {
               this.MuhurtaArray[this.amd].Hora = (byte) (horaLord + 1);
@@ -59,7 +59,7 @@ namespace DallaRa
           }
           this.amd = index;
           sunRise = this.alx.SunRise(this.MuhurtaArray[index].MuDayNum + 0.001);
-          startLord = (byte) (Astronomy.zy((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+          startLord = (byte) (Astronomy.Modulo((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
           nextSunRise = this.alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
           dayStart = sunRise;
           horaLength = (dayStart + 1.0 - sunRise) / 24.0;

@@ -29,7 +29,7 @@ namespace DallaRa
                 nsreal = 365.25D;
                 atdb = EventDays;
                 mpm = s * nsreal;
-                v = Astronomy.zy(MoonDeg, 120.0);
+                v = Astronomy.Modulo(MoonDeg, 120.0);
                 b = (long)(v * 3.0D / 40.0D) + 1 % 9;
                 hkm = ((double)b) * 40.0D / 3.0D - v;
                 e = (hkm * 3.0D / 40.0D * d[b]) * nsreal;

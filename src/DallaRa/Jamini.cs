@@ -20,7 +20,7 @@ namespace DallaRa
 			try {
 				PD = new double[(7 + 1)];
 				for (i = 1; i <= 7; i++) {
-					PD[i] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
+					PD[i] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
 				}
 
 				for (i = 1; i <= 7; i++) {
@@ -62,7 +62,7 @@ namespace DallaRa
 				PD = new double[10];
 
 				for (i = 1; i <= 9; i++) {
-					PD[i] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
+					PD[i] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
 				}
 
 				for (i = 1; i <= 9; i++) {
@@ -91,7 +91,7 @@ namespace DallaRa
 					} else if (Rashi[i] == 7) {
 						val = 6;
 					} else {
-						Osum = (sbyte)(Astronomy.zy(GlobalFunction.ActiveSet.Rasi[i] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1);
+						Osum = (sbyte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[i] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1);
 						if (Osum == 1 || Osum == 8 || Osum == 10 || Osum == 11) {
 							val = 5;
 						} else if (Osum == 2 || Osum == 7 || Osum == 9 || Osum == 12) {
@@ -110,7 +110,7 @@ namespace DallaRa
 					ValLeng = (sbyte)GlobalFunction.ActiveSet.Nakshatra[i];
 					Temp = (sbyte)i;
 					sbyte ValTau = (sbyte)Math.Floor(PD[i] / 3.333333 + 1);
-					ValLeng = (sbyte)Astronomy.zy((ValLeng * Temp * ValTau) + DOBNak + Ghati + DOBRasi - 1, 12.0);
+					ValLeng = (sbyte)Astronomy.Modulo((ValLeng * Temp * ValTau) + DOBNak + Ghati + DOBRasi - 1, 12.0);
 					pSayanadi[i] = ValLeng;
 				}
 			} catch (System.Exception ee) { }
@@ -168,7 +168,7 @@ namespace DallaRa
 				}
 
 				for (i = 1; i <= 7; i++) {
-					Deg = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i] - kIRAN1[i], 360.0);
+					Deg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - kIRAN1[i], 360.0);
 					if (Deg > 180.0) {
 						Deg = 360.0 - Deg;
 					}
@@ -190,21 +190,21 @@ namespace DallaRa
 
 				for (i = 1; i <= 9; i++) {
 					for (j = 0; j <= 11; j++) {
-						MaxDeg = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiw[j + 1], 360.0);
-						Diff = Astronomy.zy(ClsKP.aiv[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
+						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiw[j + 1], 360.0);
+						Diff = Astronomy.Modulo(ClsKP.aiv[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
 
 						if (MaxDeg <= 30 && Diff <= 30) {
-							IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.zy(ClsKP.aiv[j + 1] - ClsKP.aiw[j + 1], 360.0));
+							IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.aiv[j + 1] - ClsKP.aiw[j + 1], 360.0));
 							break;
 						}
 
-						MaxDeg = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiv[j + 1], 360.0);
-						Indx = (byte)(Astronomy.zy(j, 12.0) + 1);
+						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiv[j + 1], 360.0);
+						Indx = (byte)(Astronomy.Modulo(j, 12.0) + 1);
 
 						if (Indx < 12) {
-							Diff = Astronomy.zy(ClsKP.aiw[Indx + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
+							Diff = Astronomy.Modulo(ClsKP.aiw[Indx + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
 							if (MaxDeg <= 30 && Diff <= 30) {
-								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.zy(ClsKP.aiw[Indx + 1] - ClsKP.aiv[j + 1], 360.0));
+								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.aiw[Indx + 1] - ClsKP.aiv[j + 1], 360.0));
 								break;
 							}
 						}
@@ -240,58 +240,58 @@ namespace DallaRa
 				}
 
 				g = Ghati * 12;
-				d = Astronomy.zy(Convert.ToDouble(g) + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.zy(r[0] + 1, 2.0)], 360.0);
+				d = Astronomy.Modulo(Convert.ToDouble(g) + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(r[0] + 1, 2.0)], 360.0);
 				pHLRasi[4] = (byte)Math.Floor(d / 30);
-				pHLDeg[4] = Astronomy.zy(d, 30.0);
+				pHLDeg[4] = Astronomy.Modulo(d, 30.0);
 
-				if (Astronomy.zy(pHLRasi[4], 2.0) == 1) {
+				if (Astronomy.Modulo(pHLRasi[4], 2.0) == 1) {
 					d = 360 - d;
 				}
 
-				if (Astronomy.zy(r[0], 2.0) == 1) {
+				if (Astronomy.Modulo(r[0], 2.0) == 1) {
 					h = 360 - GlobalFunction.ActiveSet.PlanetDegree[0];
 				} else {
 					h = GlobalFunction.ActiveSet.PlanetDegree[0];
 				}
 
-				if (Astronomy.zy(pHLRasi[4], 2.0) + Astronomy.zy(r[0], 2.0) == 1) {
-					d = Astronomy.zy(d - h, 360.0);
+				if (Astronomy.Modulo(pHLRasi[4], 2.0) + Astronomy.Modulo(r[0], 2.0) == 1) {
+					d = Astronomy.Modulo(d - h, 360.0);
 				} else {
-					d = Astronomy.zy(d + h, 360.0);
+					d = Astronomy.Modulo(d + h, 360.0);
 				}
 
-				if (Astronomy.zy(Math.Floor(d / 30), 2.0) == 1) {
+				if (Astronomy.Modulo(Math.Floor(d / 30), 2.0) == 1) {
 					d = 360 - d;
 				}
 
 				pHLRasi[5] = (byte)Math.Floor(d / 30);
-				pHLDeg[5] = Astronomy.zy(d, 30.0);
+				pHLDeg[5] = Astronomy.Modulo(d, 30.0);
 
 				d = Ghati * 6;
-				d = Astronomy.zy(d + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.zy(r[0] + 1, 2.0)], 360.0);
+				d = Astronomy.Modulo(d + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(r[0] + 1, 2.0)], 360.0);
 				pHLRasi[1] = (byte)Math.Floor(d / 30);
-				pHLDeg[1] = Astronomy.zy(d, 30.0);
+				pHLDeg[1] = Astronomy.Modulo(d, 30.0);
 
 				d = Ghati * 30;
-				d = Astronomy.zy(d + GlobalFunction.ActiveSet.PlanetDegree[1], 360.0);
+				d = Astronomy.Modulo(d + GlobalFunction.ActiveSet.PlanetDegree[1], 360.0);
 				pHLRasi[2] = (byte)Math.Floor(d / 30);
-				pHLDeg[2] = Astronomy.zy(d, 30.0);
+				pHLDeg[2] = Astronomy.Modulo(d, 30.0);
 
-				d = Astronomy.zy(Ghati * 120 + GlobalFunction.ActiveSet.PlanetDegree[1] + 120 * (3 - Astronomy.zy(r[1], 3.0)), 360.0);
+				d = Astronomy.Modulo(Ghati * 120 + GlobalFunction.ActiveSet.PlanetDegree[1] + 120 * (3 - Astronomy.Modulo(r[1], 3.0)), 360.0);
 				pHLRasi[0] = (byte)Math.Floor(d / 30);
-				pHLDeg[0] = Astronomy.zy(d, 30.0);
+				pHLDeg[0] = Astronomy.Modulo(d, 30.0);
 
 				d = 0;
 				for (i = 1; i <= 8; i++) {
-					if (Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0) > d) {
-						d = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
+					if (Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0) > d) {
+						d = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30.0);
 						h = GlobalFunction.ActiveSet.PlanetDegree[i];
 					}
 				}
 
-				d = Astronomy.zy(h * 9, 360.0);
+				d = Astronomy.Modulo(h * 9, 360.0);
 				pHLRasi[3] = (byte)Math.Floor(d / 30);
-				pHLDeg[3] = Astronomy.zy(d, 30.0);
+				pHLDeg[3] = Astronomy.Modulo(d, 30.0);
 			} catch (System.Exception ee) { }
 		}
 
@@ -329,11 +329,11 @@ namespace DallaRa
 				}
 
 				PD[0] = GlobalFunction.ActiveSet.PlanetDegree[0];
-				PD[6] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360.0);
-				PD[7] = Astronomy.zy(360 - PD[6], 360.0);
-				PD[8] = Astronomy.zy(180 + PD[7], 360.0);
-				PD[9] = Astronomy.zy(360 - PD[8], 360.0);
-				PD[10] = Astronomy.zy(16.66666666 + PD[9], 360.0);
+				PD[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360.0);
+				PD[7] = Astronomy.Modulo(360 - PD[6], 360.0);
+				PD[8] = Astronomy.Modulo(180 + PD[7], 360.0);
+				PD[9] = Astronomy.Modulo(360 - PD[8], 360.0);
+				PD[10] = Astronomy.Modulo(16.66666666 + PD[9], 360.0);
 
 				for (i = 0; i <= 5; i++) {
 					Mate1[i] = 99;
@@ -378,11 +378,11 @@ namespace DallaRa
 				}
 
 				HlFactor = RashiFactor / 8;
-				DayLordNUm = (short)Astronomy.zy(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7.0);
+				DayLordNUm = (short)Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7.0);
 				DowAddition = DayLordNUm;
 
 				if (UPAddition == 1) {
-					DowAddition = (short)Astronomy.zy(DayLordNUm + 4, 7.0);
+					DowAddition = (short)Astronomy.Modulo(DayLordNUm + 4, 7.0);
 				}
 
 				tm2 = tStRiseGLeng;
@@ -397,40 +397,40 @@ namespace DallaRa
 				PlanetOrder[5] = 3;
 
 				for (i = 1; i <= 5; i++) {
-					Mandi = (Astronomy.zy(PlanetOrder[i] - DowAddition, 7.0) + 1) * HlFactor + tm2;
+					Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) + 1) * HlFactor + tm2;
 
 					tr.NumToTmType(Mandi);
 
 					Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
-					GlobalFunction.afe.hour = tr.Hour;
-					GlobalFunction.afe.min = tr.Minute;
-					GlobalFunction.afe.sec = tr.Second;
+					GlobalFunction.pd1.hour = tr.Hour;
+					GlobalFunction.pd1.min = tr.Minute;
+					GlobalFunction.pd1.sec = tr.Second;
 
 					if (GlobalFunction.OptAyanamsaIndex > 0) {
-						PD[i] = ClsAstro.yw(Kala) + ClsAstro.yx(Kala) + ClsAstro.yz(Kala) - ClsAstro.yy(Kala, GlobalFunction.OptAyanamsaIndex);
+						PD[i] = ClsAstro.CalcAscendant(Kala) + ClsAstro.LahiriAyanamsa(Kala) + ClsAstro.Nutation(Kala) - ClsAstro.SelectedAyanamsa(Kala, GlobalFunction.OptAyanamsaIndex);
 					} else {
-						PD[i] = ClsAstro.yw(Kala);
+						PD[i] = ClsAstro.CalcAscendant(Kala);
 					}
 				}
 
 				HlFactor = RashiFactor / 30;
-				Mandi = (Astronomy.zy(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
+				Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
                 tr.NumToTmType(Mandi);
 				Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
-				GlobalFunction.afe.hour = tr.Hour;
-				GlobalFunction.afe.min = tr.Minute;
-				GlobalFunction.afe.sec = tr.Second;
+				GlobalFunction.pd1.hour = tr.Hour;
+				GlobalFunction.pd1.min = tr.Minute;
+				GlobalFunction.pd1.sec = tr.Second;
 
 				if (GlobalFunction.OptAyanamsaIndex > 0) {
-					PD[11] = ClsAstro.yw(Kala) + ClsAstro.yx(Kala) + ClsAstro.yz(Kala) - ClsAstro.yy(Kala, GlobalFunction.OptAyanamsaIndex);
+					PD[11] = ClsAstro.CalcAscendant(Kala) + ClsAstro.LahiriAyanamsa(Kala) + ClsAstro.Nutation(Kala) - ClsAstro.SelectedAyanamsa(Kala, GlobalFunction.OptAyanamsaIndex);
 				} else {
-					PD[11] = ClsAstro.yw(Kala);
+					PD[11] = ClsAstro.CalcAscendant(Kala);
 				}
 
 				PD[12] = 0.0;
 
 				for (i = 0; i <= 12; i++) {
-					UPDEGREE[i] = Astronomy.zy(PD[i], 30.0);
+					UPDEGREE[i] = Astronomy.Modulo(PD[i], 30.0);
 					UPPlnrashi[i] = (byte)Math.Floor(PD[i] / 30);
 				}
 
@@ -450,9 +450,9 @@ namespace DallaRa
 					}
 				}
 
-				GlobalFunction.afe.hour = GlobalFunction.ActiveSet.TOB.Hour;
-				GlobalFunction.afe.min = GlobalFunction.ActiveSet.TOB.Minute;
-				GlobalFunction.afe.sec = GlobalFunction.ActiveSet.TOB.Second;
+				GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
+				GlobalFunction.pd1.min = GlobalFunction.ActiveSet.TOB.Minute;
+				GlobalFunction.pd1.sec = GlobalFunction.ActiveSet.TOB.Second;
 			} catch (System.Exception ee) { }
 		}
 
@@ -507,11 +507,11 @@ namespace DallaRa
 				}
 
 				PD[0] = GlobalFunction.ActiveSet.PlanetDegree[0];
-				PD[6] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360.0);
-				PD[7] = Astronomy.zy(360 - PD[6], 360.0);
-				PD[8] = Astronomy.zy(180 + PD[7], 360.0);
-				PD[9] = Astronomy.zy(360 - PD[8], 360.0);
-				PD[10] = Astronomy.zy(16.66666666 + PD[9], 360.0);
+				PD[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360.0);
+				PD[7] = Astronomy.Modulo(360 - PD[6], 360.0);
+				PD[8] = Astronomy.Modulo(180 + PD[7], 360.0);
+				PD[9] = Astronomy.Modulo(360 - PD[8], 360.0);
+				PD[10] = Astronomy.Modulo(16.66666666 + PD[9], 360.0);
 
 				for (i = 0; i <= 5; i++) {
 					Mate1[i] = 99;
@@ -556,11 +556,11 @@ namespace DallaRa
 				}
 
 				HlFactor = RashiFactor / 8;
-				DayLordNUm = (short)Astronomy.zy(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7.0);
+				DayLordNUm = (short)Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7.0);
 				DowAddition = DayLordNUm;
 
 				if (UPAddition == 1) {
-					DowAddition = (short)Astronomy.zy(DayLordNUm + 4, 7.0);
+					DowAddition = (short)Astronomy.Modulo(DayLordNUm + 4, 7.0);
 				}
 
 				tm2 = tStRiseGLeng;
@@ -575,45 +575,45 @@ namespace DallaRa
 				PlanetOrder[5] = 3;
 
 				for (i = 1; i <= 5; i++) {
-					Mandi = (Astronomy.zy(PlanetOrder[i] - DowAddition, 7.0) + 1) * HlFactor + tm2;
+					Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) + 1) * HlFactor + tm2;
 
 					tr.NumToTmType(Mandi);
 
 					Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
-					GlobalFunction.afe.hour = tr.Hour;
-					GlobalFunction.afe.min = tr.Minute;
-					GlobalFunction.afe.sec = tr.Second;
+					GlobalFunction.pd1.hour = tr.Hour;
+					GlobalFunction.pd1.min = tr.Minute;
+					GlobalFunction.pd1.sec = tr.Second;
 
 					if (GlobalFunction.OptAyanamsaIndex > 0) {
-						PD[i] = ClsAstro.yw(Kala) + ClsAstro.yx(Kala) + ClsAstro.yz(Kala) - ClsAstro.yy(Kala, GlobalFunction.OptAyanamsaIndex);
+						PD[i] = ClsAstro.CalcAscendant(Kala) + ClsAstro.LahiriAyanamsa(Kala) + ClsAstro.Nutation(Kala) - ClsAstro.SelectedAyanamsa(Kala, GlobalFunction.OptAyanamsaIndex);
 					} else {
-						PD[i] = ClsAstro.yw(Kala);
+						PD[i] = ClsAstro.CalcAscendant(Kala);
 					}
 				}
 
 				HlFactor = RashiFactor / 30;
-				Mandi = (Astronomy.zy(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
+				Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
                 tr.NumToTmType(Mandi);
 				Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
-				GlobalFunction.afe.hour = tr.Hour;
-				GlobalFunction.afe.min = tr.Minute;
-				GlobalFunction.afe.sec = tr.Second;
+				GlobalFunction.pd1.hour = tr.Hour;
+				GlobalFunction.pd1.min = tr.Minute;
+				GlobalFunction.pd1.sec = tr.Second;
 
 				if (GlobalFunction.OptAyanamsaIndex > 0) {
-					PD[11] = ClsAstro.yw(Kala) + ClsAstro.yx(Kala) + ClsAstro.yz(Kala) - ClsAstro.yy(Kala, GlobalFunction.OptAyanamsaIndex);
+					PD[11] = ClsAstro.CalcAscendant(Kala) + ClsAstro.LahiriAyanamsa(Kala) + ClsAstro.Nutation(Kala) - ClsAstro.SelectedAyanamsa(Kala, GlobalFunction.OptAyanamsaIndex);
 				} else {
-					PD[11] = ClsAstro.yw(Kala);
+					PD[11] = ClsAstro.CalcAscendant(Kala);
 				}
 
 				PD[12] = 0.0;
 
 				for (i = 0; i <= 12; i++) {
-					UPDEGREE[i] = Astronomy.zy(PD[i], 30.0);
+					UPDEGREE[i] = Astronomy.Modulo(PD[i], 30.0);
 					UPPlnrashi[i] = (byte)Math.Floor(PD[i] / 30);
 					UPNak[i] = (byte)(Math.Floor(PD[i] * 3 / 40) + 1);
 
 					double UPChr = Math.Floor(PD[i] * 3 / 10);
-					UPCharan[i] = Convert.ToInt32(Astronomy.zy(UPChr, 4.0) + 1);
+					UPCharan[i] = Convert.ToInt32(Astronomy.Modulo(UPChr, 4.0) + 1);
 				}
 
 				for (i = 0; i <= 10; i++) {
@@ -632,9 +632,9 @@ namespace DallaRa
 					}
 				}
 
-				GlobalFunction.afe.hour = GlobalFunction.ActiveSet.TOB.Hour;
-				GlobalFunction.afe.min = GlobalFunction.ActiveSet.TOB.Minute;
-				GlobalFunction.afe.sec = GlobalFunction.ActiveSet.TOB.Second;
+				GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
+				GlobalFunction.pd1.min = GlobalFunction.ActiveSet.TOB.Minute;
+				GlobalFunction.pd1.sec = GlobalFunction.ActiveSet.TOB.Second;
 			} catch (System.Exception ee) { }
 		}
 	}

@@ -20,13 +20,13 @@ namespace DallaRa
                 Mah = (ushort)(Mah + 1);
                 Paksh = (ushort)(Paksh + 1);
                 Tithi = (ushort)(Tithi + 1);
-                dayNum = (Samvat - 2057) * 365.2564 + 104 + 30.5 * Astronomy.zy(Mah - 2, 12);
+                dayNum = (Samvat - 2057) * 365.2564 + 104 + 30.5 * Astronomy.Modulo(Mah - 2, 12);
                 #region First Paksha Then Month
                 if ((Mah == 1 && Paksh == 1))
                 {
                     dayNum = dayNum - 365.256;
                 }
-                double targetDeg = Astronomy.zy(Mah - 2, 12) * 30;
+                double targetDeg = Astronomy.Modulo(Mah - 2, 12) * 30;
                 SunDeg = myAstronomy.CalcDegreePanchang(1, dayNum);
                 Tdeg = SunDeg - targetDeg;
 
@@ -47,13 +47,13 @@ namespace DallaRa
                 }
 
                 MonDeg = myAstronomy.CalcDegreePanchang(2, dayNum);
-                double elongation = Astronomy.zy(SunDeg - MonDeg, 360);
+                double elongation = Astronomy.Modulo(SunDeg - MonDeg, 360);
                 double startDay = dayNum;
 
                 // Adhik : check for an Adhik month
                 if (Adhik == 0 && elongation < 30)
                 {
-                    targetDeg = Astronomy.zy(targetDeg + 30, 360);
+                    targetDeg = Astronomy.Modulo(targetDeg + 30, 360);
                     Tdeg = -30;
                     for (iteration = 1; iteration <= 10; iteration++)
                     {
@@ -71,7 +71,7 @@ namespace DallaRa
                     }
 
                     MonDeg = myAstronomy.CalcDegreePanchang(2, dayNum);
-                    Tdeg = Astronomy.zy(MonDeg - SunDeg, 360);
+                    Tdeg = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (Tdeg < 60)
                         Adhik = 1;
                 }
@@ -87,7 +87,7 @@ namespace DallaRa
                     dayNum = dayNum - Tdeg * 29.53 / 360;
                     SunDeg = myAstronomy.CalcDegreePanchang(1, dayNum);
                     MonDeg = myAstronomy.CalcDegreePanchang(2, dayNum);
-                    Tdeg = -Astronomy.zy(SunDeg - MonDeg, 360) - targetDeg;
+                    Tdeg = -Astronomy.Modulo(SunDeg - MonDeg, 360) - targetDeg;
                     if (Tdeg > 180)
                         Tdeg = 360 - Tdeg;
                     else if (Tdeg < -180)
@@ -116,15 +116,15 @@ namespace DallaRa
 
                 if ((GlobalFunction.OptAyanamsaIndex > 0))
                 {
-                    GlobalFunction.ActiveSet.Dayan = myAstronomy.yy(GlobalFunction.ActiveSet.DayNum,
+                    GlobalFunction.ActiveSet.Dayan = myAstronomy.SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum,
                                                                     GlobalFunction.OptAyanamsaIndex);
-                    AscDeg = myAstronomy.yw(MyDateTime) + myAstronomy.yx(MyDateTime) + myAstronomy.yz(MyDateTime) -
+                    AscDeg = myAstronomy.CalcAscendant(MyDateTime) + myAstronomy.LahiriAyanamsa(MyDateTime) + myAstronomy.Nutation(MyDateTime) -
                              GlobalFunction.ActiveSet.Dayan;
                 }
                 else
                 {
-                    GlobalFunction.ActiveSet.Dayan = myAstronomy.yx(MyDateTime) + myAstronomy.yz(MyDateTime);
-                    AscDeg = myAstronomy.yw(MyDateTime);
+                    GlobalFunction.ActiveSet.Dayan = myAstronomy.LahiriAyanamsa(MyDateTime) + myAstronomy.Nutation(MyDateTime);
+                    AscDeg = myAstronomy.CalcAscendant(MyDateTime);
                 }
 
                 for (short iteration = 1; iteration < 20; iteration++)
@@ -142,7 +142,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        step = Dir == 1 ? Astronomy.zy(EndDegree - AscDeg, 360)*eps : Astronomy.zy(AscDeg - EndDegree, 360)*eps*-1;
+                        step = Dir == 1 ? Astronomy.Modulo(EndDegree - AscDeg, 360)*eps : Astronomy.Modulo(AscDeg - EndDegree, 360)*eps*-1;
                         if (GlobalFunction.ActiveSet.Tr360 != 0)
                             step = GlobalFunction.ActiveSet.Tr360*eps*Dir;
                     }
@@ -150,15 +150,15 @@ namespace DallaRa
                     MyDateTime = MyDateTime + step;
                     if ((GlobalFunction.OptAyanamsaIndex > 0))
                     {
-                        GlobalFunction.ActiveSet.Dayan = myAstronomy.yy(GlobalFunction.ActiveSet.DayNum,
+                        GlobalFunction.ActiveSet.Dayan = myAstronomy.SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum,
                                                                         GlobalFunction.OptAyanamsaIndex);
-                        AscDeg = myAstronomy.yw(MyDateTime) + myAstronomy.yx(MyDateTime) + myAstronomy.yz(MyDateTime) -
+                        AscDeg = myAstronomy.CalcAscendant(MyDateTime) + myAstronomy.LahiriAyanamsa(MyDateTime) + myAstronomy.Nutation(MyDateTime) -
                                  GlobalFunction.ActiveSet.Dayan;
                     }
                     else
                     {
-                        GlobalFunction.ActiveSet.Dayan = myAstronomy.yx(MyDateTime) + myAstronomy.yz(MyDateTime);
-                        AscDeg = myAstronomy.yw(MyDateTime);
+                        GlobalFunction.ActiveSet.Dayan = myAstronomy.LahiriAyanamsa(MyDateTime) + myAstronomy.Nutation(MyDateTime);
+                        AscDeg = myAstronomy.CalcAscendant(MyDateTime);
                     }
                 }
             }
@@ -186,7 +186,7 @@ namespace DallaRa
             try
             {
                 myAstronomy.aab(piday.Year);
-                int monthDays = myAstronomy.yl[piday.Month];
+                int monthDays = myAstronomy.monthDays[piday.Month];
                 int loopStop = monthDays - piday.Day + 1;
                 double dayNum = 0;
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -199,7 +199,7 @@ namespace DallaRa
                 {
                     dayNum = myAstronomy.Days(piday, tob);
                     pDayArr.Add(i, piday.DateToStr());
-                    myAstronomy.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
+                    myAstronomy.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
                     pMoonRise.Add(i, moonRise);
                     pSunRise.Add(i, myAstronomy.SunRise(dayNum));
                     pMoonSet.Add(i, moonSet);
@@ -272,7 +272,7 @@ namespace DallaRa
                 myAstronomy.aab(piday.Year);
                 double PrevDeg;
                 double TithiNum;
-                int monthDays = myAstronomy.yl[piday.Month];
+                int monthDays = myAstronomy.monthDays[piday.Month];
                 int loopStop = monthDays - piday.Day + 1;
                 for (day = 0; day < loopStop; day++)
                 {
@@ -285,12 +285,12 @@ namespace DallaRa
                     SunDeg = myAstronomy.CalcDegreePanchang(1, aqs);
                     MonDeg = myAstronomy.CalcDegreePanchang(2, aqs);
 
-                    asrDeg = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360)/12);
-                    tilaDeg = (short)Math.Floor(Astronomy.zy(MonDeg, 360)*3/40);
-                    nakshatraDeg = (short)Math.Floor(Astronomy.zy(MonDeg + SunDeg, 360)*3/40);
-                    Deg = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360)/6);
+                    asrDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
+                    tilaDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360)*3/40);
+                    nakshatraDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360)*3/40);
+                    Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
                     ara = (short)(asrDeg%15 + 1);
-                    arb = (short)(Astronomy.zy(tilaDeg + 1, 27));
+                    arb = (short)(Astronomy.Modulo(tilaDeg + 1, 27));
                     if (arb == 0)
                         arb = 27;
                     arc = (short)(nakshatraDeg + 1);
@@ -308,7 +308,7 @@ namespace DallaRa
                         Deg = (short)((Deg - 1)%7);
                     }
                     ard = (short)(Deg + 1);
-                    Deg = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360)/6);
+                    Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
                     Deg = (short)((Deg + 1)%60);
                     if (Deg == 0)
                     {
@@ -323,8 +323,8 @@ namespace DallaRa
                         Deg = (short)((Deg - 1)%7);
                     }
                     are = (short)(Deg + 1);
-                    Deg = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360)/6);
-                    Angle = Astronomy.zy(MonDeg - SunDeg, 360);
+                    Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
+                    Angle = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (Angle > 180)
                         Angle -= 360;
                     El = aqs;
@@ -381,7 +381,7 @@ namespace DallaRa
                     arx = (short)(arx + 1);
                     ars = arr - 135;
 
-                    arz = (short)(Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
+                    arz = (short)(Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
                     pTithi.Add(jules, ara);
                     pDayArr.Add(jules, piday.Day);
                     pSunRise.Add(jules, RiseTime);
@@ -396,7 +396,7 @@ namespace DallaRa
                     arf = aqs - 0.00001;
 
                     // Tithi
-                    TempDeg = Astronomy.zy(asrDeg + 1, 30);
+                    TempDeg = Astronomy.Modulo(asrDeg + 1, 30);
                     TransitTime = CalculateTransit(arl, TempDeg * 12, 3, 1);
                     arl = auc(ref TransitTime);
                     pPaksh.Add(jules, arx - 1);
@@ -409,7 +409,7 @@ namespace DallaRa
                             pTithiEnding.Add(jules, arl);
                             aqs = TransitTime;
                             PrevDeg = TempDeg;
-                            TempDeg = Astronomy.zy(TempDeg + 1, 30);
+                            TempDeg = Astronomy.Modulo(TempDeg + 1, 30);
                             TransitTime = CalculateTransit(aqs, TempDeg * 12, 3, 1);
                             arl = auc(ref TransitTime);
                             if (!(TransitTime < aqt))
@@ -436,7 +436,7 @@ namespace DallaRa
                     // Nakshatra
                     jules = jjulesTid;
                     pNakshatra.Add(jules, arb - 1);
-                    TempDeg = Astronomy.zy(tilaDeg + 1, 27);
+                    TempDeg = Astronomy.Modulo(tilaDeg + 1, 27);
                     TransitTime = CalculateTransit(ari, TempDeg * 40.0 / 3, 2, 1);
                     ari = auc(ref TransitTime);
                     jjulesTid = jules;
@@ -447,7 +447,7 @@ namespace DallaRa
                             aub(ref ari);
                             pNEnding.Add(jules, ari);
                             aqs = TransitTime;
-                            TempDeg = Astronomy.zy(TempDeg + 1, 27);
+                            TempDeg = Astronomy.Modulo(TempDeg + 1, 27);
                             arb = (short)TempDeg;
                             if (arb == 0)
                                 arb = 27;
@@ -472,7 +472,7 @@ namespace DallaRa
 
                     // Yoga
                     jules = jjulesTid;
-                    TempDeg = Astronomy.zy(nakshatraDeg + 1, 27);
+                    TempDeg = Astronomy.Modulo(nakshatraDeg + 1, 27);
                     TransitTime = CalculateTransit(arh, TempDeg * 40.0 / 3, 4, 1);
                     arh = auc(ref TransitTime);
                     arc = (short)TempDeg;
@@ -487,7 +487,7 @@ namespace DallaRa
                             aub(ref arh);
                             pYEnding.Add(jules, arh);
                             aqs = TransitTime;
-                            TempDeg = Astronomy.zy(TempDeg + 1, 27);
+                            TempDeg = Astronomy.Modulo(TempDeg + 1, 27);
                             TransitTime = CalculateTransit(aqs, TempDeg * 40.0 / 3, 4, 1);
                             arh = auc(ref TransitTime);
                             if (!(TransitTime < aqt))
@@ -512,7 +512,7 @@ namespace DallaRa
 
                     // Karan
                     jules = jjulesTid;
-                    TempDeg = Astronomy.zy(Deg + 1, 60);
+                    TempDeg = Astronomy.Modulo(Deg + 1, 60);
                     TransitTime = CalculateTransit(arj, TempDeg * 6, 3, 1);
                     arj = auc(ref TransitTime);
                     pKaran.Add(jules, ard - 1);
@@ -530,7 +530,7 @@ namespace DallaRa
                     }
 
                     // Rashi
-                    TempDeg = Astronomy.zy(art, 12);
+                    TempDeg = Astronomy.Modulo(art, 12);
                     TransitTime = CalculateTransit(arf, TempDeg * 30, 2, 1);
                     arf = auc(ref TransitTime);
 
@@ -593,7 +593,7 @@ namespace DallaRa
             try
             {
                 myAstronomy.aab(piday.Year);
-                int monthDays = myAstronomy.yl[piday.Month];
+                int monthDays = myAstronomy.monthDays[piday.Month];
                 int loopStop = monthDays - piday.Day + 1;
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964;
@@ -615,7 +615,7 @@ namespace DallaRa
                     double sunRise = myAstronomy.SunRise(dayNum);
                     double sunSet = myAstronomy.SunSet(dayNum);
                     double dayLength = myAstronomy.TimeNum(sunSet) - myAstronomy.TimeNum(sunRise);
-                    arz = (short)(Astronomy.zy(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    arz = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
                     rahuStart = dayLength / 8 * rahuSlot[arz] + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
                     rahuEnd = rahuStart + dayLength / 8;
                     gulikStart = dayLength / 8 * (7 - arz) + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
@@ -654,7 +654,7 @@ namespace DallaRa
             double dayNum = 0;
 
             myAstronomy.aab(piday.Year);
-            int myMd = myAstronomy.yl[piday.Month];
+            int myMd = myAstronomy.monthDays[piday.Month];
             int loopStop = myMd - piday.Day + 1;
             GlobalFunction.ActiveSet.OptSunRise = false;
             GlobalFunction.Lmt1 = 10964;
@@ -666,14 +666,14 @@ namespace DallaRa
             dayNum = myAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
             pAyanIndex = myAstronomy.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             if ((GlobalFunction.OptAyanamsaIndex > 0))
-                pAyanDeg = myAstronomy.yy(dayNum, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = myAstronomy.SelectedAyanamsa(dayNum, GlobalFunction.OptAyanamsaIndex);
             else
-                pAyanDeg = myAstronomy.yx(dayNum) + myAstronomy.yz(dayNum);
+                pAyanDeg = myAstronomy.LahiriAyanamsa(dayNum) + myAstronomy.Nutation(dayNum);
 
             for (day = 0; day < loopStop; day++)
             {
                 dayNum = myAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)(Astronomy.zy(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                arz = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(day, piday.DateToStr());
                 pDay.Add(day, arz);
                 ascDegs = new double[12];

@@ -52,16 +52,16 @@ namespace DallaRa
             GlobalFunction.OptAyanamsaIndex = (byte)objAstro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
                     
                     SunDeg = objAstro.CalcDegreePanchang(1, Tmp);
-                    SunDeg = Astronomy.zy(SunDeg, 360);
-                    SakaY = (short)(Astronomy.zy(SunDeg + 90, 360) / 180 + 1);
+                    SunDeg = Astronomy.Modulo(SunDeg, 360);
+                    SakaY = (short)(Astronomy.Modulo(SunDeg + 90, 360) / 180 + 1);
                     Ghatika = (short)(SunDeg / 180 + 1);
-                    Season = (short)(Astronomy.zy(SunDeg + 90, 360) / 60 + 1);
+                    Season = (short)(Astronomy.Modulo(SunDeg + 90, 360) / 60 + 1);
                     GlobalFunction.OptAyanamsaName = AyanCode;
                     GlobalFunction.OptAyanamsaIndex = (byte)objAstro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
-                    Day = (short)(Astronomy.zy(Tmp + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
-                    objAstro.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref sr, ref ss);
-                    SunDegSY = Astronomy.zy(objAstro.CalcDegreePanchang(1, Tmp), 360);
-                    MoonNak = Astronomy.zy(objAstro.CalcDegreePanchang(2, Tmp), 360);
+                    Day = (short)(Astronomy.Modulo(Tmp + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    objAstro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref sr, ref ss);
+                    SunDegSY = Astronomy.Modulo(objAstro.CalcDegreePanchang(1, Tmp), 360);
+                    MoonNak = Astronomy.Modulo(objAstro.CalcDegreePanchang(2, Tmp), 360);
                     TmType SUNR = new TmType();
 
             string[] test;
@@ -126,7 +126,7 @@ double[] RetArray;
                             wK = Convert.ToInt32(DTBinaryFile.Rows[0]["Mah"]) + 1;
                             if (wM > 15 && wK < 13)
                             {
-                                wK = (int)(Astronomy.zy((wK), 12) + 1);
+                                wK = (int)(Astronomy.Modulo((wK), 12) + 1);
                             }
                             int YogaC = Convert.ToInt32(DTBinaryFile.Rows[0]["Yoga"]);
                             int KarnaC = Convert.ToInt32(DTBinaryFile.Rows[0]["Karan"]);
@@ -249,7 +249,7 @@ double[] RetArray;
                                                 aut(wTime, out DT1List);
                                                 if (wM > 15)
                                                 {
-                                                    wM = (int)(Astronomy.zy(wM, 15));
+                                                    wM = (int)(Astronomy.Modulo(wM, 15));
                                                     if (wM == 0)
                                                     {
                                                         wM = 30;
@@ -264,7 +264,7 @@ double[] RetArray;
                                                     break;
                                                 if (wM > 15)
                                                 {
-                                                    wM = (int)(Astronomy.zy(wM, 15));
+                                                    wM = (int)(Astronomy.Modulo(wM, 15));
                                                     if (wM == 0)
                                                     {
                                                         wM = 30;
@@ -426,17 +426,17 @@ double[] RetArray;
                                         hs.Add(pCount, st);
                                         pCount++;
                                         st = st + ",";
-                                        SunDegSY = Astronomy.zy(SunDegSY, 30);
+                                        SunDegSY = Astronomy.Modulo(SunDegSY, 30);
                                         aut(SunDegSY, out strLM);
                                     st = "SunDegNiryan$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
-                                        SunDeg = Astronomy.zy(SunDeg, 30);
+                                        SunDeg = Astronomy.Modulo(SunDeg, 30);
                                         aut(SunDeg, out strLM);
                                     st = "SunDegSayan$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
-                                        MoonNak = Astronomy.zy(MoonNak, 30);
+                                        MoonNak = Astronomy.Modulo(MoonNak, 30);
                                         aut(MoonNak, out strLM);
                                     st = "MoonDeg$" + strLM;
                                         hs.Add(pCount, st);
@@ -449,7 +449,7 @@ double[] RetArray;
                                         double wTm, wNext;
                                         wMoonRasi = (int)(Math.Floor(MoonNak / 30) + 1);
                                         wTm = Tmp - 0.00001;
-                                        wNext = Astronomy.zy(wMoonRasi, 12);
+                                        wNext = Astronomy.Modulo(wMoonRasi, 12);
                                         wTime = CalculateTransit(wTm, wNext * 30, 2, 1);
                                         wTm = auc(ref wTime);
                                         MonDeg = objAstro.CalcDegreePanchang(2, sr1);
@@ -471,8 +471,8 @@ double[] RetArray;
                                         hs.Add(pCount, st);
                                         pCount++;
                                         //Bhadra
-                                        wKaranNo = (int)Math.Floor(Astronomy.zy(MoonNak - SunDegSY, 360) / 6);
-                                        wNext = Astronomy.zy(wKaranNo + 1, 60);
+                                        wKaranNo = (int)Math.Floor(Astronomy.Modulo(MoonNak - SunDegSY, 360) / 6);
+                                        wNext = Astronomy.Modulo(wKaranNo + 1, 60);
                                         wTime = CalculateTransit(aqs, wNext * 6, 3, 1);
                                         wTm = auc(ref wTime);
                                         st = "Bhadra$";
@@ -496,7 +496,7 @@ double[] RetArray;
                                                     st = st + ",BhadraEnd@" + strLM;
                                                 }
                                             }
-                                            wNext = Astronomy.zy(wNext + 1, 60);
+                                            wNext = Astronomy.Modulo(wNext + 1, 60);
                                             wTime = CalculateTransit(wTime, wNext * 6, 3, 1);
                                             wTm = auc(ref wTime);
                                         }
@@ -505,9 +505,9 @@ double[] RetArray;
                                         //EndBhadra
 
                                         //Gandmool
-                                        wNakNo = (int)Math.Floor(Astronomy.zy(MoonNak, 360) * 3 / 40);
+                                        wNakNo = (int)Math.Floor(Astronomy.Modulo(MoonNak, 360) * 3 / 40);
                                         wTm = Tmp;
-                                        wNext = Astronomy.zy(wNakNo + 1, 27);
+                                        wNext = Astronomy.Modulo(wNakNo + 1, 27);
                                         wTime = CalculateTransit(wTm, wNext * 40 / 3, 2, 1);
                                         wTm = auc(ref wTime);
                                         st = "Gandmool$";
@@ -525,7 +525,7 @@ double[] RetArray;
                                                 st = st + "GandmoolEnd@" + strLM;
                                             }
                                             wTm = wTime;
-                                            wNext = Astronomy.zy(wNext + 1, 27);
+                                            wNext = Astronomy.Modulo(wNext + 1, 27);
                                             wTime = CalculateTransit(wTm, wNext * 40 / 3, 2, 1);
                                             wTm = auc(ref wTime);
                                         }

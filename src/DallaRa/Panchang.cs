@@ -32,7 +32,7 @@ namespace DallaRa
                     if (var_a_a < 13)
                     {
                         if (var_a_a == 0)
-                            var_Deg[0] = var_clsAstron.yw(var_pday_aa);
+                            var_Deg[0] = var_clsAstron.CalcAscendant(var_pday_aa);
                         else
                         {
                             if (var_a_a == 8 | var_a_a == 9)
@@ -40,37 +40,37 @@ namespace DallaRa
                                 if (DallaRa.GlobalFunction.OptRahu)
                                 {
                                     if (var_a_a == 8)
-                                        var_Deg[var_a_a] = var_clsAstron.yu(8, var_pday_aa, ref var_ParnAyanDeg);
+                                        var_Deg[var_a_a] = var_clsAstron.CalcValues(8, var_pday_aa, ref var_ParnAyanDeg);
                                     else
-                                        var_Deg[var_a_a] = Astronomy.zy(var_clsAstron.yu(8, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
+                                        var_Deg[var_a_a] = Astronomy.Modulo(var_clsAstron.CalcValues(8, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
                                 }
                                 else
                                 {
                                     if (var_a_a == 8)
-                                        var_Deg[var_a_a] = var_clsAstron.yu(9, var_pday_aa, ref var_ParnAyanDeg);
+                                        var_Deg[var_a_a] = var_clsAstron.CalcValues(9, var_pday_aa, ref var_ParnAyanDeg);
                                     else
-                                        var_Deg[var_a_a] = Astronomy.zy(var_clsAstron.yu(9, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
+                                        var_Deg[var_a_a] = Astronomy.Modulo(var_clsAstron.CalcValues(9, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
                                 }
                             }
                             else
-                                var_Deg[var_a_a] = var_clsAstron.yu((byte)var_a_a, var_pday_aa, ref var_ParnAyanDeg);
+                                var_Deg[var_a_a] = var_clsAstron.CalcValues((byte)var_a_a, var_pday_aa, ref var_ParnAyanDeg);
                         }
 
 
                         if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                            var_Deg[var_a_a] = var_Deg[var_a_a] + var_clsAstron.yx(var_pday_aa) + var_clsAstron.yz(var_pday_aa) - var_clsAstron.yy(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                            var_Deg[var_a_a] = var_Deg[var_a_a] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
 
                         Nakshatra[var_a_a] = (byte)(Math.Floor(var_Deg[var_a_a] * 3d / 40d) + 1d);
-                        var_Sub[var_a_a] = Astronomy.nLord((int)(Astronomy.zy(Nakshatra[var_a_a] - 1d, 9d) + 1d));
-                        Combust[var_a_a] = var_clsAstron.zd(var_pday_aa, (byte)var_a_a, ref var_ParnCombustAngle);
+                        var_Sub[var_a_a] = Astronomy.nLord((int)(Astronomy.Modulo(Nakshatra[var_a_a] - 1d, 9d) + 1d));
+                        Combust[var_a_a] = var_clsAstron.HorizonCombust(var_pday_aa, (byte)var_a_a, ref var_ParnCombustAngle);
                     }
 
                     CalcSubLords(var_Deg, Nakshatra, ref pSubLord, ref var_SubSub);
                     CalcRetro(var_pday_aa, ref Retro);
 
                     Rasi[var_a_a] = (byte)(Math.Floor(var_Deg[var_a_a] / 30d) + 1d - 1d);
-                    pPlnDeg[var_a_a] = Astronomy.zy(var_Deg[var_a_a], 30d);
-                    Charan[var_a_a] = (int)(Astronomy.zy(Math.Floor(var_Deg[var_a_a] * 3d / 10d), 4d) + 1d);
+                    pPlnDeg[var_a_a] = Astronomy.Modulo(var_Deg[var_a_a], 30d);
+                    Charan[var_a_a] = (int)(Astronomy.Modulo(Math.Floor(var_Deg[var_a_a] * 3d / 10d), 4d) + 1d);
                 }
             }
             catch
@@ -117,9 +117,9 @@ namespace DallaRa
                     {
                         if (var_k == 0)
                         {
-                            var_Deg[0] = var_clsAstron.yw(var_pday_aa);
+                            var_Deg[0] = var_clsAstron.CalcAscendant(var_pday_aa);
                             if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                                var_Deg[0] = var_Deg[0] + var_clsAstron.yx(var_pday_aa) + var_clsAstron.yz(var_pday_aa) - var_clsAstron.yy(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                                var_Deg[0] = var_Deg[0] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
                         }
                         else
                         {
@@ -128,27 +128,27 @@ namespace DallaRa
                                 if (DallaRa.GlobalFunction.OptRahu)
                                 {
                                     if (var_k == 8)
-                                        var_Deg[var_k] = var_clsAstron.yu(8, var_pday_aa, ref var_ParnAyanDeg);
+                                        var_Deg[var_k] = var_clsAstron.CalcValues(8, var_pday_aa, ref var_ParnAyanDeg);
                                     else
-                                        var_Deg[var_k] = Astronomy.zy(var_clsAstron.yu(8, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
+                                        var_Deg[var_k] = Astronomy.Modulo(var_clsAstron.CalcValues(8, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
                                 }
                                 else
                                 {
                                     if (var_k == 8)
-                                        var_Deg[var_k] = var_clsAstron.yu(9, var_pday_aa, ref var_ParnAyanDeg);
+                                        var_Deg[var_k] = var_clsAstron.CalcValues(9, var_pday_aa, ref var_ParnAyanDeg);
                                     else
-                                        var_Deg[var_k] = Astronomy.zy(var_clsAstron.yu(9, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
+                                        var_Deg[var_k] = Astronomy.Modulo(var_clsAstron.CalcValues(9, var_pday_aa, ref var_ParnAyanDeg) - 180d, 360d);
                                 }
                             }
                             else
-                                var_Deg[var_k] = var_clsAstron.yu((byte)var_k, var_pday_aa, ref var_ParnAyanDeg);
+                                var_Deg[var_k] = var_clsAstron.CalcValues((byte)var_k, var_pday_aa, ref var_ParnAyanDeg);
 
                             if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                                var_Deg[var_k] = var_Deg[var_k] + var_clsAstron.yx(var_pday_aa) + var_clsAstron.yz(var_pday_aa) - var_clsAstron.yy(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                                var_Deg[var_k] = var_Deg[var_k] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
                         }
 
                         var_Nakshatra[var_k] = (byte)(Math.Floor(var_Deg[var_k] * 3d / 40d) + 1d);
-                        var_Sub[var_k] = Astronomy.nLord((int)(Astronomy.zy(var_Nakshatra[var_k] - 1d, 9d) + 1d));
+                        var_Sub[var_k] = Astronomy.nLord((int)(Astronomy.Modulo(var_Nakshatra[var_k] - 1d, 9d) + 1d));
                     }
 
                     CalcSubLords(var_Deg, var_Nakshatra, ref var_SubLord, ref var_SubSub);
@@ -156,17 +156,17 @@ namespace DallaRa
                     if ((OptSub > 0 & OptSub < 14) & var_a_a == 0 | OptSub == 14)
                     {
                         if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                            pAyanDeg = var_clsAstron.yy(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                            pAyanDeg = var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
                         else
-                            pAyanDeg = var_clsAstron.yx(var_pday_aa) + var_clsAstron.yz(var_pday_aa);
+                            pAyanDeg = var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa);
                     }
 
                     pDate[var_a_a] = (byte)piday.Day;
-                    pDay[var_a_a] = (byte)(Astronomy.zy(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d - 1d);
+                    pDay[var_a_a] = (byte)(Astronomy.Modulo(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d - 1d);
                     Rasi[var_a_a] = (byte)(Math.Floor(var_Deg[var_k] / 30d) + 1d - 1d);
-                    pPlnDeg[var_a_a] = Astronomy.zy(var_Deg[var_k], 30d);
+                    pPlnDeg[var_a_a] = Astronomy.Modulo(var_Deg[var_k], 30d);
                     pNakshatra[var_a_a] = var_Nakshatra[var_k];
-                    Charan[var_a_a] = (int)(Astronomy.zy(Math.Floor(var_Deg[var_k] * 3d / 10d), 4d) + 1d);
+                    Charan[var_a_a] = (int)(Astronomy.Modulo(Math.Floor(var_Deg[var_k] * 3d / 10d), 4d) + 1d);
                     pSubLord[var_a_a] = var_SubLord[var_k];
 
                     piday = var_clsAstron.aaf(piday, 1);
@@ -194,12 +194,12 @@ namespace DallaRa
                 {
                     var_pday_aa = var_clsAstron.Days(piday, DallaRa.GlobalFunction.ActiveSet.TOB);
                     if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                        pAyanDeg[var_k] = var_clsAstron.yy(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                        pAyanDeg[var_k] = var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
                     else
-                        pAyanDeg[var_k] = var_clsAstron.yx(var_pday_aa) + var_clsAstron.yz(var_pday_aa);
+                        pAyanDeg[var_k] = var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa);
 
                     pDate[var_k] = (byte)piday.Day;
-                    pDay[var_k] = (byte)(Astronomy.zy(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d - 1d);
+                    pDay[var_k] = (byte)(Astronomy.Modulo(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d - 1d);
                     piday = var_clsAstron.aaf(piday, 1);
                 }
             }
@@ -239,9 +239,9 @@ namespace DallaRa
 
             pAyanIndex = clsAstron.GetAyanamsaIndex(DallaRa.GlobalFunction.OptAyanamsaName);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                pAyanDeg = clsAstron.yy(pday_aa, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = clsAstron.SelectedAyanamsa(pday_aa, GlobalFunction.OptAyanamsaIndex);
             else
-                pAyanDeg = clsAstron.yx(pday_aa) + clsAstron.yz(pday_aa);
+                pAyanDeg = clsAstron.LahiriAyanamsa(pday_aa) + clsAstron.Nutation(pday_aa);
             NextTransits(PlnNo, (short)(var_a_z - 2), pday_aa, ref MyDaysArr, ref DegArr, ref RetroArr, RetroFlag, RasiNakFlag);
             for (var_k = 0; var_k < var_a_z - 2; var_k++)
             {
@@ -252,7 +252,7 @@ namespace DallaRa
                 }
                 pSign[var_k] = Convert.ToByte(Math.Floor(DegArr[var_k] / 30d));
                 pNak[var_k] = Convert.ToByte(Math.Floor(DegArr[var_k] * 3d / 40d));
-                DegArr[var_k] = Astronomy.zy(DegArr[var_k], 30d);
+                DegArr[var_k] = Astronomy.Modulo(DegArr[var_k], 30d);
             }
             if (PlnNo > 0)
                 bakDOB.NumToDateType(MyDaysArr[var_a_z - 3] + 1);
@@ -275,10 +275,10 @@ namespace DallaRa
                 var i = 0;
                 for (i = 0; i < 13; i++)
                 {
-                    var_SubSwe = Astronomy.zy(ParnDegArr[i], 13.3333333d);
+                    var_SubSwe = Astronomy.Modulo(ParnDegArr[i], 13.3333333d);
                     for (var num = 0; num <= 8; num++)
                     {
-                        var_SubOrder = (byte)Astronomy.zy((double)(ParnNakArr[i] - 1 + num), 9d);
+                        var_SubOrder = (byte)Astronomy.Modulo((double)(ParnNakArr[i] - 1 + num), 9d);
                         if (var_SubSwe <= (double)DashaPerc[(int)var_SubOrder] / 9d)
                             num = 8;
                         else
@@ -287,7 +287,7 @@ namespace DallaRa
                     SubLordArr[i] = Astronomy.nLord(var_SubOrder + 1);
                     for (var num = 0; num <= 8; num++)
                     {
-                        var_SubSubOrder = (byte)Astronomy.zy((double)(var_SubOrder + num), 9d);
+                        var_SubSubOrder = (byte)Astronomy.Modulo((double)(var_SubOrder + num), 9d);
                         var_SubSubSwe = (DashaPerc[var_SubOrder] * DashaPerc[var_SubSubOrder]) / 9d / 120d;
                         if (var_SubSwe <= var_SubSubSwe)
                             num = 8;
@@ -314,7 +314,7 @@ namespace DallaRa
 
                 double[] var_deg1 = new double[13];
 
-                GlobalFunction.afd.swisseph_CalcSpeed(pday_aa + GlobalFunction.afh, ref var_speed_arr);
+                GlobalFunction.m_PlanetDegreeCalcForRegio.swisseph_CalcSpeed(pday_aa + GlobalFunction.JD_Epoch, ref var_speed_arr);
 
                 for (var_Index = 0; var_Index < 13; var_Index++)
                 {
@@ -365,10 +365,10 @@ namespace DallaRa
 
             short var_PlnArr = 0;
             double var_Speed = 0;
-            var_pln_aa = GlobalFunction.afd.CalcPlanetDegreeRetro(var_myax + GlobalFunction.afh, PlnNo, ref var_Speed, flag, GlobalFunction.OptRahu);
+            var_pln_aa = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(var_myax + GlobalFunction.JD_Epoch, PlnNo, ref var_Speed, flag, GlobalFunction.OptRahu);
 
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                var_pln_aa = var_pln_aa + clsAstron.yx(var_myax) + clsAstron.yz(var_myax) - clsAstron.yy(var_myax, GlobalFunction.OptAyanamsaIndex);
+                var_pln_aa = var_pln_aa + clsAstron.LahiriAyanamsa(var_myax) + clsAstron.Nutation(var_myax) - clsAstron.SelectedAyanamsa(var_myax, GlobalFunction.OptAyanamsaIndex);
 
 
             byte var_RetroIndex = 0;
@@ -377,15 +377,15 @@ namespace DallaRa
 
             if (var_Speed < 0)
             {
-                var_pln_diff_aa = Astronomy.zy(var_pln_aa + 1d, 360d);
+                var_pln_diff_aa = Astronomy.Modulo(var_pln_aa + 1d, 360d);
             }
             else
             {
-                var_pln_diff_aa = Astronomy.zy(var_pln_aa - 1d, 360d);
+                var_pln_diff_aa = Astronomy.Modulo(var_pln_aa - 1d, 360d);
             }
             while (var_PlnArr < MyDaysTimes)
             {
-                clsAstron.aah(PlnNo, var_myax + 1d, ref var_RetroIndex, ref var_myaa, ref var_ParnAyan);
+                clsAstron.FindStation(PlnNo, var_myax + 1d, ref var_RetroIndex, ref var_myaa, ref var_ParnAyan);
                 if (RetroFlag == true & RasiNakFlag > 2)
                 {
                     DegArr[var_PlnArr] = var_ParnAyan;
@@ -403,12 +403,12 @@ namespace DallaRa
                 {
                     if (var_RetroIndex == 1)
                     {
-                        var_pln_diff_aa = clsAstron.aaj(var_pln_diff_aa, RasiNakFlag);
+                        var_pln_diff_aa = clsAstron.NextBoundary(var_pln_diff_aa, RasiNakFlag);
                         while ((((var_ParnAyan - var_pln_diff_aa > 0 & var_ParnAyan - var_pln_diff_aa < 180) | (var_ParnAyan - var_pln_diff_aa < -180))
                             & (((var_pln_aa - var_pln_diff_aa < 0) & (var_pln_aa - var_pln_diff_aa > -180)) | (var_pln_aa - var_pln_diff_aa > 180)))
                             | ((PlnNo == 3 | PlnNo == 6) & (var_myaa - var_TransitDay > 90)))
                         {
-                            clsAstron.aal(var_myax, var_pln_aa, var_myaa, var_ParnAyan, ref var_TransitDay, var_pln_diff_aa, PlnNo);
+                            clsAstron.FindDayOfDegreeDamped(var_myax, var_pln_aa, var_myaa, var_ParnAyan, ref var_TransitDay, var_pln_diff_aa, PlnNo);
                             DegArr[var_PlnArr] = var_pln_diff_aa;
                             MyDaysArr[var_PlnArr] = var_TransitDay;
                             if (PlnNo == 3 | PlnNo == 6)
@@ -417,7 +417,7 @@ namespace DallaRa
                             }
                             RetroArr[var_PlnArr] = var_RetroIndex;
                             var_PlnArr++;
-                            var_pln_diff_aa = clsAstron.aaj(var_pln_diff_aa, RasiNakFlag);
+                            var_pln_diff_aa = clsAstron.NextBoundary(var_pln_diff_aa, RasiNakFlag);
                             if (var_PlnArr >= MyDaysTimes)
                                 break;
                         }
@@ -434,16 +434,16 @@ namespace DallaRa
                     }
                     else
                     {
-                        var_pln_diff_aa = clsAstron.aai(var_pln_diff_aa, RasiNakFlag);
+                        var_pln_diff_aa = clsAstron.PreviousBoundary(var_pln_diff_aa, RasiNakFlag);
                         while (((var_ParnAyan - var_pln_diff_aa < 0 & var_ParnAyan - var_pln_diff_aa > -180) | (var_ParnAyan - var_pln_diff_aa > 180))
                             & (((var_pln_aa - var_pln_diff_aa > 0) & (var_pln_aa - var_pln_diff_aa < 180)) | (var_pln_aa - var_pln_diff_aa < -180)))
                         {
-                            clsAstron.aal(var_myax, var_pln_aa, var_myaa, var_ParnAyan, ref var_TransitDay, var_pln_diff_aa, PlnNo);
+                            clsAstron.FindDayOfDegreeDamped(var_myax, var_pln_aa, var_myaa, var_ParnAyan, ref var_TransitDay, var_pln_diff_aa, PlnNo);
                             DegArr[var_PlnArr] = var_pln_diff_aa;
                             MyDaysArr[var_PlnArr] = var_TransitDay;
                             RetroArr[var_PlnArr] = var_RetroIndex;
                             var_PlnArr++;
-                            var_pln_diff_aa = clsAstron.aai(var_pln_diff_aa, RasiNakFlag);
+                            var_pln_diff_aa = clsAstron.PreviousBoundary(var_pln_diff_aa, RasiNakFlag);
                             if (var_PlnArr >= MyDaysTimes)
                                 break;
                         }
@@ -476,18 +476,18 @@ namespace DallaRa
             double var_ParnAyan = 0;
             int flag = 1;
             if (PlnNo == 0)
-                var_pln_aa = clsAstron.yw(var_myax);
+                var_pln_aa = clsAstron.CalcAscendant(var_myax);
             else
-                var_pln_aa = GlobalFunction.afd.CalcPlanetDegreeRetro(var_myax + GlobalFunction.afh, var_key, ref var_Speed, flag, GlobalFunction.OptRahu);
+                var_pln_aa = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(var_myax + GlobalFunction.JD_Epoch, var_key, ref var_Speed, flag, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                var_pln_aa = var_pln_aa + clsAstron.yx(var_myax) + clsAstron.yz(var_myax) - clsAstron.yy(var_myax, GlobalFunction.OptAyanamsaIndex);
+                var_pln_aa = var_pln_aa + clsAstron.LahiriAyanamsa(var_myax) + clsAstron.Nutation(var_myax) - clsAstron.SelectedAyanamsa(var_myax, GlobalFunction.OptAyanamsaIndex);
             short I = 0;
-            var_pln_diff_aa = Astronomy.zy(var_pln_aa - 0.1d, 360d);
+            var_pln_diff_aa = Astronomy.Modulo(var_pln_aa - 0.1d, 360d);
             while (I < MyDaysTimes)
             {
                 var_pln_diff_aa = NextDegreeForward(var_pln_diff_aa, RasiNakFlag);
                 DegArr[I] = var_pln_diff_aa;
-                clsAstron.aal(pday_aa, var_pln_aa, var_myaa, var_ParnAyan, ref var_myax, var_pln_diff_aa, var_key);
+                clsAstron.FindDayOfDegreeDamped(pday_aa, var_pln_aa, var_myaa, var_ParnAyan, ref var_myax, var_pln_diff_aa, var_key);
                 MyDaysArr[I] = var_myax;
                 pday_aa = var_myax;
                 var_pln_aa = var_pln_diff_aa;
@@ -498,12 +498,12 @@ namespace DallaRa
         private double NextDegreeForward(double d, byte e)
         {
             if (e == 3)
-                d = Astronomy.zy((Convert.ToInt32(d) + 1), 360);
+                d = Astronomy.Modulo((Convert.ToInt32(d) + 1), 360);
             else
             {
-                d = Astronomy.zy(d + 0.1, 360);
-                double ParnNakDeg = Astronomy.zy(((int)(d * 3 / 40) + 1) * 40d / 3d, 360);
-                double ParnRasiDeg = Astronomy.zy((int)(d / 30 + 1) * 30, 360);
+                d = Astronomy.Modulo(d + 0.1, 360);
+                double ParnNakDeg = Astronomy.Modulo(((int)(d * 3 / 40) + 1) * 40d / 3d, 360);
+                double ParnRasiDeg = Astronomy.Modulo((int)(d / 30 + 1) * 30, 360);
                 if (e == 0)
                     d = ParnRasiDeg;
                 if (e == 1)
@@ -531,18 +531,18 @@ namespace DallaRa
             double var_pln_diff_aa = 0;
             double var_ParnAyan = 0;
             int flag = 1;
-            var_pln_aa = GlobalFunction.afd.CalcPlanetDegreeRetro(var_myax + GlobalFunction.afh, var_key, ref var_Speed, flag, GlobalFunction.OptRahu);
+            var_pln_aa = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(var_myax + GlobalFunction.JD_Epoch, var_key, ref var_Speed, flag, GlobalFunction.OptRahu);
 
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                var_pln_aa = var_pln_aa + clsAstron.yx(var_myax) + clsAstron.yz(var_myax) - clsAstron.yy(var_myax, GlobalFunction.OptAyanamsaIndex);
+                var_pln_aa = var_pln_aa + clsAstron.LahiriAyanamsa(var_myax) + clsAstron.Nutation(var_myax) - clsAstron.SelectedAyanamsa(var_myax, GlobalFunction.OptAyanamsaIndex);
 
             short I = 0;
-            var_pln_diff_aa = Astronomy.zy(var_pln_aa + 0.1d, 360d);
+            var_pln_diff_aa = Astronomy.Modulo(var_pln_aa + 0.1d, 360d);
             while (I < MyDaysTimes)
             {
                 var_pln_diff_aa = NextDegreeBackward(var_pln_diff_aa, RasiNakFlag);
                 DegArr[I] = var_pln_diff_aa;
-                clsAstron.aal(pday_aa, var_pln_aa, var_myaa, var_ParnAyan, ref var_myax, var_pln_diff_aa, var_key);
+                clsAstron.FindDayOfDegreeDamped(pday_aa, var_pln_aa, var_myaa, var_ParnAyan, ref var_myax, var_pln_diff_aa, var_key);
                 MyDaysArr[I] = var_myax;
                 pday_aa = var_myax;
                 var_pln_aa = var_pln_diff_aa;
@@ -554,12 +554,12 @@ namespace DallaRa
         private double NextDegreeBackward(double d, byte e)
         {
             if (e == 3)
-                d = (Convert.ToInt32(Astronomy.zy(d - 1, 360)));
+                d = (Convert.ToInt32(Astronomy.Modulo(d - 1, 360)));
             else
             {
-                d = Astronomy.zy(d - 0.1, 360);
-                double ParnNakDeg = Astronomy.zy((int)(d * 3 / 40) * 40d / 3d, 360);
-                double ParnRasiDeg = Astronomy.zy((int)(d / 30) * 30, 360);
+                d = Astronomy.Modulo(d - 0.1, 360);
+                double ParnNakDeg = Astronomy.Modulo((int)(d * 3 / 40) * 40d / 3d, 360);
+                double ParnRasiDeg = Astronomy.Modulo((int)(d / 30) * 30, 360);
                 if (e == 0)
                     d = ParnRasiDeg;
                 if (e == 1)
@@ -612,7 +612,7 @@ namespace DallaRa
             pday_aa = clsAstron.Days(piday, DallaRa.GlobalFunction.ActiveSet.TOB);
             var_pday_aa = 0;
             var_gt = 0;
-            var_isretro = clsAstron.zd(pday_aa, PlnNo, ref var_ParnAngle);
+            var_isretro = clsAstron.HorizonCombust(pday_aa, PlnNo, ref var_ParnAngle);
             if (var_isretro == 1)
                 var_gt = 25d;
             var_pday_aa = clsAstron.FirstAproxDayNum(pday_aa - var_gt, PlnNo);
@@ -622,7 +622,7 @@ namespace DallaRa
             {
                 var_pday_aa = clsAstron.NextRiseSet(var_pday_aa, PlnNo);
                 pdayNum[i] = var_pday_aa;
-                pRetroFlag[i] = clsAstron.yj[PlnNo];
+                pRetroFlag[i] = clsAstron.RiseSet[PlnNo];
             }
         }
 
@@ -661,7 +661,7 @@ namespace DallaRa
                     var_SunSet = clsAstron.SunSet(var_pday_aa);
 
                     J = clsAstron.TimeNum(var_SunSet) - clsAstron.TimeNum(var_SunRise);
-                    I = (short)(Astronomy.zy(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d);
+                    I = (short)(Astronomy.Modulo(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d);
                     RahuKalStart[var_a_a] = (J / 8) * var_k[I] + clsAstron.TimeNum(clsAstron.SunRise(var_pday_aa));
 
                     RahuKalEnd[var_a_a] = RahuKalStart[var_a_a] + J / 8;
@@ -702,12 +702,12 @@ namespace DallaRa
 
                 var_t1 = clsAstron.TimeNum(clsAstron.SunRise(var_t3));
                 var_t2 = var_t1;
-                var_pday_aa = (int)(Astronomy.zy(var_t3 + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d);
+                var_pday_aa = (int)(Astronomy.Modulo(var_t3 + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d);
                 var_t4 = (var_t2 + 24 - var_t1) / 24;
                 for (I = 1; I <= 24; I++)
                 {
                     J = I;
-                    J = (short)Astronomy.zy(var_pday_aa + 5 * (J - 1), 7d);
+                    J = (short)Astronomy.Modulo(var_pday_aa + 5 * (J - 1), 7d);
                     if (J == 0)
                         J = 7;
                     pHoraNo[I] = (byte)J;
@@ -751,7 +751,7 @@ namespace DallaRa
                 var_t1 = clsAstron.TimeNum(clsAstron.SunRise(var_i));
                 var_t2 = clsAstron.TimeNum(clsAstron.SunSet(var_i));
                 var_t3 = var_t1;
-                var_myaa = (int)Astronomy.zy(var_i + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                var_myaa = (int)Astronomy.Modulo(var_i + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                 var_k = 0;
                 for (var_x1 = 0; var_x1 < 2; var_x1++)
                 {
@@ -766,7 +766,7 @@ namespace DallaRa
                         var_t5 = (var_t3 + 24 - var_t2) / 8;
                         var_t1 = var_t2;
                         var_step = 4;
-                        var_myaa = (int)Astronomy.zy(var_myaa - 3, 7d);
+                        var_myaa = (int)Astronomy.Modulo(var_myaa - 3, 7d);
                         if (var_myaa == 0)
                             var_myaa = 7;
                     }
@@ -778,7 +778,7 @@ namespace DallaRa
                         var_t1 = var_t1 + var_t5;
                         if (y == 0)
                             y = 7;
-                        y = (short)Astronomy.zy(var_myaa + var_step * (y - 1), 7d);
+                        y = (short)Astronomy.Modulo(var_myaa + var_step * (y - 1), 7d);
 
                         if (var_t1 > 24)
                             var_t1 = var_t1 - 24;

@@ -23,9 +23,9 @@ namespace DallaRa
 
         double t;
         if (GlobalFunction.OptAyanamsaIndex > 0) 
-          t = astronomy.yy(D, GlobalFunction.OptAyanamsaIndex);
+          t = astronomy.SelectedAyanamsa(D, GlobalFunction.OptAyanamsaIndex);
         else
-          t = astronomy.yx(D) + astronomy.yz(D);
+          t = astronomy.LahiriAyanamsa(D) + astronomy.Nutation(D);
 
         astronomy.zt(GlobalFunction.ActiveSet.TOB, D, t);
 			}
@@ -39,10 +39,10 @@ namespace DallaRa
 			{
         double D = astronomy.Days(cDOB, cTOB);
 
-        double t = astronomy.yy(D, GlobalFunction.OptAyanamsaIndex);
+        double t = astronomy.SelectedAyanamsa(D, GlobalFunction.OptAyanamsaIndex);
 
         astronomy.zt(cTOB, D, t );
-        pDayOfWeek = (Int16)(Astronomy.zy(D + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0,7.0));
+        pDayOfWeek = (Int16)(Astronomy.Modulo(D + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0,7.0));
 			}
 			catch(Exception){}
       pPlnDeg = astronomy.yc;

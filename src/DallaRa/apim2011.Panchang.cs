@@ -101,7 +101,7 @@ namespace DallaRa
 			num3 = 0;
 			DtType dtType = default(DtType);
 			aqs = astronomy.Days(piday, bakTOB);
-			arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+			arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 			for (int i = 0; i < num2; i++)
 			{
 				for (int j = 0; j < 8; j++)
@@ -160,7 +160,7 @@ namespace DallaRa
 							}
 							dtType = astronomy.aaf(piday, -1);
 							hashtable26.Add(num3, dtType.Day);
-							hashtable25.Add(num3, (int)Astronomy.zy(arz - 1, 7.0));
+							hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
 							hashtable27.Add(num3, piArrayLength4);
 							hashtable28.Add(num3, piArrayLength);
 							hashtable29.Add(num3, piArrayLength2);
@@ -178,7 +178,7 @@ namespace DallaRa
 								}
 								dtType = astronomy.aaf(piday, -1);
 								hashtable26.Add(num3, dtType.Day);
-								hashtable25.Add(num3, (int)Astronomy.zy(arz - 1, 7.0));
+								hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
 								hashtable27.Add(num3, num7);
 								hashtable28.Add(num3, num6);
 								hashtable29.Add(num3, piArrayLength2);
@@ -193,7 +193,7 @@ namespace DallaRa
 								}
 								dtType = astronomy.aaf(piday, -1);
 								hashtable26.Add(num3, dtType.Day);
-								hashtable25.Add(num3, (int)Astronomy.zy(arz - 1, 7.0));
+								hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
 								hashtable27.Add(num3, piArrayLength4);
 								hashtable28.Add(num3, piArrayLength);
 								hashtable29.Add(num3, piArrayLength2);
@@ -211,7 +211,7 @@ namespace DallaRa
 						hashtable28.Add(num3, piArrayLength);
 						hashtable29.Add(num3, piArrayLength2);
 						hashtable30.Add(num3, piArrayLength3);
-						num4 = (int)Astronomy.zy(piArrayLength, 15.0);
+						num4 = (int)Astronomy.Modulo(piArrayLength, 15.0);
 						if (num4 == 0)
 						{
 							num4 = 15;
@@ -267,7 +267,7 @@ namespace DallaRa
 						hashtable32.Add(num3, piArrayLength);
 						hashtable33.Add(num3, piArrayLength2);
 						hashtable34.Add(num3, piArrayLength3);
-						num5 = (int)Astronomy.zy(piArrayLength, 15.0);
+						num5 = (int)Astronomy.Modulo(piArrayLength, 15.0);
 						if (num5 == 0)
 						{
 							num5 = 15;
@@ -280,7 +280,7 @@ namespace DallaRa
 			}
 			GlobalFunction.OptCalanderMode = opt;
 			aqs = astronomy.Days(piday, bakTOB);
-			arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+			arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 			for (int k = 0; k < hashtable26.Count; k++)
 			{
 				DataRow row = dataTable.NewRow();
@@ -366,7 +366,7 @@ namespace DallaRa
 			DateTime dateTime = default(DateTime);
 			dateTime = ((!GlobalFunction.ActiveSet.BCFlag) ? new DateTime(piday.Year, piday.Month, piday.Day) : new DateTime(1 - piday.Year, piday.Month, piday.Day));
 			MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-			num3 = (short)Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3.0 / 40.0);
+			num3 = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
 			if (num3 == 0)
 			{
 				num3 = 27;
@@ -376,10 +376,10 @@ namespace DallaRa
 			double piJd = astronomy.Days(piday, TimeOfDay);
 			piJd = astronomy.SunRise(piJd);
 			MonDeg = astronomy.CalcDegreePanchang(2, piJd);
-			num4 = (short)Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3.0 / 40.0);
+			num4 = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
 			num2 = 13.333333f;
 			num5 = 2;
-			double pidDegree = Astronomy.zy(num4 + 1, 27.0);
+			double pidDegree = Astronomy.Modulo(num4 + 1, 27.0);
 			double piJd2 = CalculateTransit(piJd, pidDegree * 40.0 / 3.0, 2, 1);
 			dt = piJd2;
 			num8 = (short)pidDegree;
@@ -401,7 +401,7 @@ namespace DallaRa
 					{
 						array[num7] = dt;
 						num7++;
-						num3 = (short)Astronomy.zy(num3 + 1, 27.0);
+						num3 = (short)Astronomy.Modulo(num3 + 1, 27.0);
 						if (num3 == 0)
 						{
 							num3 = 27;
@@ -412,7 +412,7 @@ namespace DallaRa
 						}
 					}
 					piJd = piJd2;
-					pidDegree = Astronomy.zy(pidDegree + 1.0, 27.0);
+					pidDegree = Astronomy.Modulo(pidDegree + 1.0, 27.0);
 					num8 = (short)pidDegree;
 					if (num8 == 0)
 					{
@@ -455,7 +455,7 @@ namespace DallaRa
 			DateTime dateTime = default(DateTime);
 			dateTime = ((!GlobalFunction.ActiveSet.BCFlag) ? new DateTime(piday.Year, piday.Month, piday.Day) : new DateTime(1 - piday.Year, piday.Month, piday.Day));
 			MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-			num3 = (short)Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3.0 / 40.0);
+			num3 = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
 			if (num3 == 0)
 			{
 				num3 = 27;
@@ -465,10 +465,10 @@ namespace DallaRa
 			double piJd = astronomy.Days(piday, TimeOfDay);
 			piJd = astronomy.SunRise(piJd);
 			MonDeg = astronomy.CalcDegreePanchang(2, piJd);
-			num4 = (short)Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3.0 / 40.0);
+			num4 = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
 			num2 = 13.333333f;
 			num5 = 2;
-			double pidDegree = Astronomy.zy(num4 + 1, 27.0);
+			double pidDegree = Astronomy.Modulo(num4 + 1, 27.0);
 			double piJd2 = CalculateTransit(piJd, pidDegree * 40.0 / 3.0, 2, 1);
 			dt = piJd2;
 			num8 = (short)pidDegree;
@@ -490,7 +490,7 @@ namespace DallaRa
 					{
 						array[num7] = dt;
 						num7++;
-						num3 = (short)Astronomy.zy(num3 + 1, 27.0);
+						num3 = (short)Astronomy.Modulo(num3 + 1, 27.0);
 						if (num3 == 0)
 						{
 							num3 = 27;
@@ -501,7 +501,7 @@ namespace DallaRa
 						}
 					}
 					piJd = piJd2;
-					pidDegree = Astronomy.zy(pidDegree + 1.0, 27.0);
+					pidDegree = Astronomy.Modulo(pidDegree + 1.0, 27.0);
 					num8 = (short)pidDegree;
 					if (num8 == 0)
 					{
@@ -558,11 +558,11 @@ namespace DallaRa
 			num3 = astronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
-				pAyanDeg = astronomy.yy(num3, GlobalFunction.OptAyanamsaIndex);
+				pAyanDeg = astronomy.SelectedAyanamsa(num3, GlobalFunction.OptAyanamsaIndex);
 			}
 			else
 			{
-				pAyanDeg = astronomy.yx(num3) + astronomy.yz(num3);
+				pAyanDeg = astronomy.LahiriAyanamsa(num3) + astronomy.Nutation(num3);
 			}
 			double[] array = new double[4];
 			num2 = 0;
@@ -577,9 +577,9 @@ namespace DallaRa
 				astronomy.TimeNum(sunRise);
 				SunDeg = astronomy.CalcDegreePanchang(1, aqs);
 				MonDeg = astronomy.CalcDegreePanchang(2, aqs);
-				num = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.0) / 12.0);
+				num = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
 				ara = (short)(num % 15 + 1);
-				double num7 = Astronomy.zy(MonDeg - SunDeg, 360.0);
+				double num7 = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
 				if (num7 > 180.0)
 				{
 					num7 -= 360.0;
@@ -659,18 +659,18 @@ namespace DallaRa
 				thithiarr[num2] = ara.ToString();
 				Maharr[num2] = (ary - 1).ToString();
 				double piDay = astronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-				arz = (short)Astronomy.zy(piDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+				arz = (short)Astronomy.Modulo(piDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 				pDayArr[num2] = piday.Day.ToString();
 				pDay[num2] = arz.ToString();
 				Paksharr[num2] = (arx - 1).ToString();
 				dtarr[num2] = dateTime.AddDays(num2);
-				pPlanetDegArr[num2] = astronomy.yu(2, piDay, ref array);
+				pPlanetDegArr[num2] = astronomy.CalcValues(2, piDay, ref array);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					pPlanetDegArr[num2] = pPlanetDegArr[num2] + astronomy.yx(piDay) + astronomy.yz(piDay) - astronomy.yy(piDay, GlobalFunction.OptAyanamsaIndex);
+					pPlanetDegArr[num2] = pPlanetDegArr[num2] + astronomy.LahiriAyanamsa(piDay) + astronomy.Nutation(piDay) - astronomy.SelectedAyanamsa(piDay, GlobalFunction.OptAyanamsaIndex);
 				}
 				pRashiArr[num2] = (int)(Math.Floor(pPlanetDegArr[num2] / 30.0) + 1.0 - 1.0);
-				pPlanetDegArr[num2] = Astronomy.zy(pPlanetDegArr[num2], 30.0);
+				pPlanetDegArr[num2] = Astronomy.Modulo(pPlanetDegArr[num2], 30.0);
 				piday = astronomy.aaf(piday, 1);
 				num2++;
 			}
@@ -709,12 +709,12 @@ namespace DallaRa
 				astronomy.TimeNum(sunRise);
 				SunDeg = astronomy.CalcDegreePanchang(1, aqs);
 				MonDeg = astronomy.CalcDegreePanchang(2, aqs);
-				short num7 = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.0) / 12.0);
+				short num7 = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
 				arx = (short)Math.Floor((double)num7 / 15.0);
 				arx = (short)(arx + 1);
 				arl = aqs;
 				num7 = (short)((num7 < 15) ? 14 : 29);
-				double num8 = Astronomy.zy(num7 + 1, 30.0);
+				double num8 = Astronomy.Modulo(num7 + 1, 30.0);
 				double piJd = CalculateTransit(arl, num8 * 12.0, 3, 1);
 				arl = auc(ref piJd);
 				aqs = piJd;
@@ -764,7 +764,7 @@ namespace DallaRa
 							num3++;
 						}
 						aqs = piJd + 12.0;
-						num8 = Astronomy.zy(num8 + 15.0, 30.0);
+						num8 = Astronomy.Modulo(num8 + 15.0, 30.0);
 						piJd = CalculateTransit(aqs, num8 * 12.0, 3, 1);
 						arl = auc(ref piJd);
 						aqs = piJd;

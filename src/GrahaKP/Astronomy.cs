@@ -26,11 +26,11 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.DayNum = Days(MyDOB, MyTOB);
                     if ((GlobalFunction.OptAyanamsaIndex > 0))
                     {
-                        GlobalFunction.ActiveSet.Dayan = yy(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                        GlobalFunction.ActiveSet.Dayan = SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        GlobalFunction.ActiveSet.Dayan = yx(GlobalFunction.ActiveSet.DayNum) + yz(GlobalFunction.ActiveSet.DayNum);
+                        GlobalFunction.ActiveSet.Dayan = LahiriAyanamsa(GlobalFunction.ActiveSet.DayNum) + Nutation(GlobalFunction.ActiveSet.DayNum);
                     }
                     InitCombust();
 
@@ -38,12 +38,12 @@ namespace DallaRa
                     {
                         if ((lPno == (int)GlobalFunction.Plutoenum.Planets.cLagna))
                         {
-                            GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] = yw(GlobalFunction.ActiveSet.DayNum);
+                            GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] = CalcAscendant(GlobalFunction.ActiveSet.DayNum);
                             if ((GlobalFunction.OptAyanamsaIndex > 0))
                             {
-                                GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] += yx(GlobalFunction.ActiveSet.DayNum) + yz(GlobalFunction.ActiveSet.DayNum) - yy(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                                GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] += LahiriAyanamsa(GlobalFunction.ActiveSet.DayNum) + Nutation(GlobalFunction.ActiveSet.DayNum) - SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                             }
-                            GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] = zy(GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna], 360d);
+                            GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna] = Modulo(GlobalFunction.ActiveSet.PlanetDegree[(int)GlobalFunction.Plutoenum.Planets.cLagna], 360d);
 
                         }
                         else
@@ -54,46 +54,46 @@ namespace DallaRa
                                 {
                                     if (lPno == (int)GlobalFunction.Plutoenum.Planets.cRahu)
                                     {
-                                        GlobalFunction.ActiveSet.PlanetDegree[lPno] = yu((int)GlobalFunction.Plutoenum.Planets.cRahu, GlobalFunction.ActiveSet.DayNum, ref Res);
+                                        GlobalFunction.ActiveSet.PlanetDegree[lPno] = CalcValues((int)GlobalFunction.Plutoenum.Planets.cRahu, GlobalFunction.ActiveSet.DayNum, ref Res);
                                     }
                                     else
                                     {
-                                        GlobalFunction.ActiveSet.PlanetDegree[lPno] = zy(yu((int)GlobalFunction.Plutoenum.Planets.cRahu, GlobalFunction.ActiveSet.DayNum, ref Res) - 180, 360);
+                                        GlobalFunction.ActiveSet.PlanetDegree[lPno] = Modulo(CalcValues((int)GlobalFunction.Plutoenum.Planets.cRahu, GlobalFunction.ActiveSet.DayNum, ref Res) - 180, 360);
                                     }
                                 }
                                 else if (lPno == (int)GlobalFunction.Plutoenum.Planets.cRahu)
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[lPno] = yu((int)GlobalFunction.Plutoenum.Planets.cKetu, GlobalFunction.ActiveSet.DayNum, ref Res);
+                                    GlobalFunction.ActiveSet.PlanetDegree[lPno] = CalcValues((int)GlobalFunction.Plutoenum.Planets.cKetu, GlobalFunction.ActiveSet.DayNum, ref Res);
                                 }
                                 else
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[lPno] = zy(yu((int)GlobalFunction.Plutoenum.Planets.cKetu, GlobalFunction.ActiveSet.DayNum, ref Res) - 180, 360);
+                                    GlobalFunction.ActiveSet.PlanetDegree[lPno] = Modulo(CalcValues((int)GlobalFunction.Plutoenum.Planets.cKetu, GlobalFunction.ActiveSet.DayNum, ref Res) - 180, 360);
                                 }
                             }
                             else
                             {
-                                GlobalFunction.ActiveSet.PlanetDegree[lPno] = yu((byte)lPno, GlobalFunction.ActiveSet.DayNum, ref Res);
+                                GlobalFunction.ActiveSet.PlanetDegree[lPno] = CalcValues((byte)lPno, GlobalFunction.ActiveSet.DayNum, ref Res);
                             }
                             if ((GlobalFunction.OptAyanamsaIndex > 0))
                             {
-                                GlobalFunction.ActiveSet.PlanetDegree[lPno] += yx(GlobalFunction.ActiveSet.DayNum) + yz(GlobalFunction.ActiveSet.DayNum) - yy(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                                GlobalFunction.ActiveSet.PlanetDegree[lPno] += LahiriAyanamsa(GlobalFunction.ActiveSet.DayNum) + Nutation(GlobalFunction.ActiveSet.DayNum) - SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                             }
-                            GlobalFunction.ActiveSet.PlanetDegree[lPno] = zy(GlobalFunction.ActiveSet.PlanetDegree[lPno], 360d);
+                            GlobalFunction.ActiveSet.PlanetDegree[lPno] = Modulo(GlobalFunction.ActiveSet.PlanetDegree[lPno], 360d);
                             GlobalFunction.ActiveSet.PlanetLat[lPno] = Res[1];
                             GlobalFunction.ActiveSet.PlanetDistance[lPno] = Res[2];
                             GlobalFunction.ActiveSet.PlanetSpeed[lPno] = Res[3];
 
                         }
                     }
-                    GlobalFunction.ActiveSet.Rlst = zy((GlobalFunction.ActiveSet.DayNum +1) / 365.2422 * 24.0 - 17.401211 + this.yb, 24d);
+                    GlobalFunction.ActiveSet.Rlst = Modulo((GlobalFunction.ActiveSet.DayNum +1) / 365.2422 * 24.0 - 17.401211 + this.siderealCorrection, 24d);
                     for (lPno = (int)GlobalFunction.Plutoenum.Planets.cLagna; lPno < 13; lPno++)
                     {
                         GlobalFunction.ActiveSet.Rasi[lPno] = (byte)(System.Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[lPno] / 30d) + 1);
                         GlobalFunction.ActiveSet.Nakshatra[lPno] = (byte)(System.Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[lPno] * 3d / 40d) + 1);
                         zw(GlobalFunction.ActiveSet.PlanetDegree[lPno], out GlobalFunction.ActiveSet.RasiLord[lPno], out GlobalFunction.ActiveSet.NakshatraLord[lPno], out GlobalFunction.ActiveSet.SubLord[lPno], out GlobalFunction.ActiveSet.SubSubLord[lPno]);
                     }
-                    za(GlobalFunction.ActiveSet.DayNum);
-                    zc();
+                    SetRetro(GlobalFunction.ActiveSet.DayNum);
+                    CalcCombust();
                 }
 
             }
@@ -110,7 +110,7 @@ namespace DallaRa
             {
                 if (!(GlobalFunction.ActiveSet.PlanetDegreeCalcFlag))
                 {
-                    zk();
+                    CalcPlanets();
                     GlobalFunction.ActiveSet.ForceCalcFlag = false;
                 }
 
@@ -346,7 +346,7 @@ namespace DallaRa
                     objHouse.PlanetInCuspCal();
                     for (lPno = (int)GlobalFunction.Plutoenum.Planets.cLagna; lPno < 13; lPno++)
                     {
-                        R[lPno] = (byte)(zy(GlobalFunction.ActiveSet.PlanetIncusp[lPno] + System.Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30), 12d));
+                        R[lPno] = (byte)(Modulo(GlobalFunction.ActiveSet.PlanetIncusp[lPno] + System.Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30), 12d));
                         if (R[lPno] == 0)
                         {
                             R[lPno] = 12;

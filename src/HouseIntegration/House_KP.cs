@@ -59,8 +59,8 @@ namespace DallaRa
         {
             pBhavaStartRasi[jo] = (byte)(Math.Floor(bhavaStart[jo] / 30) + 1 - 1);
             pBhavaMiddleRasi[jo] = (byte)(Math.Floor(bhavaMiddle[jo] / 30) + 1 - 1);
-            pBhavaStart[jo] = Astronomy.zy(bhavaStart[jo], 30);
-            pBhavaMiddle[jo] = Astronomy.zy(bhavaMiddle[jo], 30);
+            pBhavaStart[jo] = Astronomy.Modulo(bhavaStart[jo], 30);
+            pBhavaMiddle[jo] = Astronomy.Modulo(bhavaMiddle[jo], 30);
         }
         
         }
@@ -77,31 +77,31 @@ namespace DallaRa
             this.bhavaStart = new double[13];
 
 
-            double houseSpan = Astronomy.zy(ascendant - midHeaven, 360) / 6;
+            double houseSpan = Astronomy.Modulo(ascendant - midHeaven, 360) / 6;
 
-            bhavaStart[1] = Astronomy.zy(ascendant - houseSpan, 360);
-            bhavaMiddle[1] = Astronomy.zy(ascendant, 360);
+            bhavaStart[1] = Astronomy.Modulo(ascendant - houseSpan, 360);
+            bhavaMiddle[1] = Astronomy.Modulo(ascendant, 360);
 
-            bhavaStart[2] = Astronomy.zy(ascendant + 30 - houseSpan, 360);
-            bhavaMiddle[2] = Astronomy.zy(bhavaStart[2] + 30 - houseSpan, 360);
-            bhavaStart[3] = Astronomy.zy(bhavaMiddle[2] + 30 - houseSpan, 360);
-            bhavaMiddle[3] = Astronomy.zy(bhavaStart[3] + 30 - houseSpan, 360);
-            bhavaStart[4] = Astronomy.zy(bhavaMiddle[3] + 30 - houseSpan, 360);
+            bhavaStart[2] = Astronomy.Modulo(ascendant + 30 - houseSpan, 360);
+            bhavaMiddle[2] = Astronomy.Modulo(bhavaStart[2] + 30 - houseSpan, 360);
+            bhavaStart[3] = Astronomy.Modulo(bhavaMiddle[2] + 30 - houseSpan, 360);
+            bhavaMiddle[3] = Astronomy.Modulo(bhavaStart[3] + 30 - houseSpan, 360);
+            bhavaStart[4] = Astronomy.Modulo(bhavaMiddle[3] + 30 - houseSpan, 360);
 
-            bhavaMiddle[4] = Astronomy.zy((midHeaven + 180), 360);
+            bhavaMiddle[4] = Astronomy.Modulo((midHeaven + 180), 360);
 
-            bhavaStart[5] = Astronomy.zy(bhavaMiddle[4] + houseSpan, 360);
-            bhavaMiddle[5] = Astronomy.zy(bhavaStart[5] + houseSpan, 360);
-            bhavaStart[6] = Astronomy.zy(bhavaMiddle[5] + houseSpan, 360);
-            bhavaMiddle[6] = Astronomy.zy(bhavaStart[6] + houseSpan, 360);
+            bhavaStart[5] = Astronomy.Modulo(bhavaMiddle[4] + houseSpan, 360);
+            bhavaMiddle[5] = Astronomy.Modulo(bhavaStart[5] + houseSpan, 360);
+            bhavaStart[6] = Astronomy.Modulo(bhavaMiddle[5] + houseSpan, 360);
+            bhavaMiddle[6] = Astronomy.Modulo(bhavaStart[6] + houseSpan, 360);
 
 
 
             for (short house = 7; house <= 12; house++)
             {
                 int index = (int)house;
-                bhavaStart[house] = Astronomy.zy(((double)bhavaStart[index - 6] + 180), 360);
-                bhavaMiddle[house] = Astronomy.zy(((double)bhavaMiddle[index - 6] + 180), 360);
+                bhavaStart[house] = Astronomy.Modulo(((double)bhavaStart[index - 6] + 180), 360);
+                bhavaMiddle[house] = Astronomy.Modulo(((double)bhavaMiddle[index - 6] + 180), 360);
             }
 
             }
@@ -126,7 +126,7 @@ namespace DallaRa
             chalitRasi[0] = ascendantRasi;
             for (int i = 1; i <= 12; i++)
             {
-                int house = (int)Astronomy.zy((GlobalFunction.ActiveSet.Rasi[i] - ascendantRasi), 12.0) + 1;
+                int house = (int)Astronomy.Modulo((GlobalFunction.ActiveSet.Rasi[i] - ascendantRasi), 12.0) + 1;
                 int startHouse = house;
                 double fromStart = GlobalFunction.ActiveSet.PlanetDegree[i] - this.bhavaStart[startHouse];
                 int nextHouse = startHouse + 1;
@@ -163,7 +163,7 @@ namespace DallaRa
                 {
                     chalitRasi[i] = (byte)GlobalFunction.ActiveSet.Rasi[i];
                 }
-                chalitHouse[i] = (byte)(Astronomy.zy((GlobalFunction.ActiveSet.PlanetIncusp[i] + GlobalFunction.ActiveSet.Rasi[0]) - 2, 12) + 1);
+                chalitHouse[i] = (byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + GlobalFunction.ActiveSet.Rasi[0]) - 2, 12) + 1);
             }
             }
             catch(Exception ex)
@@ -186,7 +186,7 @@ namespace DallaRa
            CalcBhavaChalit(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
 
            pBhavaMiddleRasi = (byte)(Math.Floor(bhavaMiddle[10] / 30) + 1 - 1);
-           pBhavaMiddle = Astronomy.zy(bhavaMiddle[10], 30);
+           pBhavaMiddle = Astronomy.Modulo(bhavaMiddle[10], 30);
 
            pBhaveNakshatra = (byte)(Math.Floor(bhavaMiddle[10] * 3 / 40) + 1 - 1);
            Astronomy astronomy = new Astronomy();
@@ -241,8 +241,8 @@ namespace DallaRa
             {
                 pBhavaStartRasi[jo] = (byte)(Math.Floor(bhavaStart[jo] / 30) + 1 - 1);
                 pBhavaMiddleRasi[jo] = (byte)(Math.Floor(bhavaMiddle[jo] / 30) + 1 - 1);
-                pBhavaStart[jo] = Astronomy.zy(bhavaStart[jo], 30);
-                pBhavaMiddle[jo] = Astronomy.zy(bhavaMiddle[jo], 30);
+                pBhavaStart[jo] = Astronomy.Modulo(bhavaStart[jo], 30);
+                pBhavaMiddle[jo] = Astronomy.Modulo(bhavaMiddle[jo], 30);
 
                 pBhaveStartNakshatra[jo] = (byte)(Math.Floor(bhavaStart[jo] * 3 / 40) + 1 - 1);
                 astronomy.zv(bhavaStart[jo], out pRaasiLord, out pNakshatraLord, out pSubLord);
@@ -390,7 +390,7 @@ namespace DallaRa
                 for (int j = 1; j <= 12; j++)
                 {
                     double planetDegree = GlobalFunction.ActiveSet.PlanetDegree[i];
-                    int nextCusp = (int)Astronomy.zy((double)j, 12) + 1;
+                    int nextCusp = (int)Astronomy.Modulo((double)j, 12) + 1;
                     double cuspStart = GlobalFunction.ActiveSet.Cusp[j];
                     double cuspEnd = GlobalFunction.ActiveSet.Cusp[nextCusp];
                     if (GlobalFunction.ActiveSet.Cusp[j] > GlobalFunction.ActiveSet.Cusp[nextCusp])
@@ -403,11 +403,11 @@ namespace DallaRa
                     }
                     if ((planetDegree >= cuspStart) && (planetDegree <= cuspEnd))
                     {
-                        GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)Astronomy.zy(((double)j) - 1 + GlobalFunction.ActiveSet.Rasi[0], 12);
+                        GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)Astronomy.Modulo(((double)j) - 1 + GlobalFunction.ActiveSet.Rasi[0], 12);
                         j = 12;
                     }
                 }
-                GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)(Astronomy.zy(GlobalFunction.ActiveSet.PlanetIncusp[i] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+                GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetIncusp[i] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
             }
             StorePlanetInCusp(KPNo);
             return;
@@ -425,7 +425,7 @@ namespace DallaRa
             double previousRightAscension = 0;
             double startDegree;
 
-            GlobalFunction.ActiveSet.Cusp[1] = Astronomy.zy(ascendant + ayanamsa, 360);
+            GlobalFunction.ActiveSet.Cusp[1] = Astronomy.Modulo(ascendant + ayanamsa, 360);
             startDegree = GlobalFunction.ActiveSet.Cusp[1];
 
             for (int step = 0; step <= 4; step++)
@@ -445,7 +445,7 @@ namespace DallaRa
                     if ((longitudeRad > 1.5707963267948966) && (longitudeRad <= 4.71238898038469))
                     {
                         rightAscension = rightAscension + 180;
-                        rightAscension = Astronomy.zy(rightAscension, 360);
+                        rightAscension = Astronomy.Modulo(rightAscension, 360);
                     }
 
                     sine = Math.Tan(latitudeRad) * Math.Tan(declination * 3.1415926535897931 / 180);
@@ -455,7 +455,7 @@ namespace DallaRa
 
                     if (step == 0)
                     {
-                        cuspRightAscension = Astronomy.zy(rightAscension - semiArc, 360);
+                        cuspRightAscension = Astronomy.Modulo(rightAscension - semiArc, 360);
                         if (cuspRightAscension == 90)
                         {
                             longitude = 2.287733E+07;
@@ -473,7 +473,7 @@ namespace DallaRa
                         {
                             longitude = longitude + 180;
                         }
-                        longitude = Astronomy.zy(longitude, 360);
+                        longitude = Astronomy.Modulo(longitude, 360);
                         ramc = cuspRightAscension;
                         break;
                     }
@@ -494,7 +494,7 @@ namespace DallaRa
                     {
                         cuspRightAscension = rightAscension - semiArc / 3 - 120;
                     }
-                    cuspRightAscension = Astronomy.zy(cuspRightAscension, 360);
+                    cuspRightAscension = Astronomy.Modulo(cuspRightAscension, 360);
                     double difference = Math.Abs(cuspRightAscension - ramc);
                     if (difference > 180)
                     {
@@ -508,7 +508,7 @@ namespace DallaRa
                     {
                         previousRightAscension = cuspRightAscension;
                         iteration = 1;
-                        longitude = Astronomy.zy(longitude + ramc - cuspRightAscension, 360);
+                        longitude = Astronomy.Modulo(longitude + ramc - cuspRightAscension, 360);
                         longitudeRad = longitude * 3.1415926535897931 / 180;
                     }
                     else
@@ -524,7 +524,7 @@ namespace DallaRa
                         {
                             stepDifference = 360 - stepDifference;
                         }
-                        longitude = Astronomy.zy(longitude + (ramc - cuspRightAscension) * previousDifference / stepDifference, 360);
+                        longitude = Astronomy.Modulo(longitude + (ramc - cuspRightAscension) * previousDifference / stepDifference, 360);
                         previousRightAscension = cuspRightAscension;
                         longitudeRad = longitude * 3.1415926535897931 / 180;
                     }
@@ -534,19 +534,19 @@ namespace DallaRa
                 {
                     case 0:
                         GlobalFunction.ActiveSet.Cusp[10] = longitude;
-                        startDegree = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[10] + 30, 360);
+                        startDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[10] + 30, 360);
                         break;
                     case 1:
                         GlobalFunction.ActiveSet.Cusp[11] = longitude;
-                        startDegree = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[11] + 30, 360);
+                        startDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[11] + 30, 360);
                         break;
                     case 2:
                         GlobalFunction.ActiveSet.Cusp[12] = longitude;
-                        startDegree = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[1] + 30, 360);
+                        startDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[1] + 30, 360);
                         break;
                     case 3:
                         GlobalFunction.ActiveSet.Cusp[2] = longitude;
-                        startDegree = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[2] + 30, 360);
+                        startDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[2] + 30, 360);
                         break;
                     case 4:
                         GlobalFunction.ActiveSet.Cusp[3] = longitude;
@@ -556,15 +556,15 @@ namespace DallaRa
 
             for (int k = 1; k <= 6; k++)
             {
-                int cusp = (int)Astronomy.zy(k + 8, 12) + 1;
-                GlobalFunction.ActiveSet.Cusp[cusp] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[cusp] - ayanamsa, 360);
+                int cusp = (int)Astronomy.Modulo(k + 8, 12) + 1;
+                GlobalFunction.ActiveSet.Cusp[cusp] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[cusp] - ayanamsa, 360);
             }
-            GlobalFunction.ActiveSet.Cusp[4] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[10] + 180, 360);
-            GlobalFunction.ActiveSet.Cusp[5] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[11] + 180, 360);
-            GlobalFunction.ActiveSet.Cusp[6] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[12] + 180, 360);
-            GlobalFunction.ActiveSet.Cusp[7] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[1] + 180, 360);
-            GlobalFunction.ActiveSet.Cusp[8] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[2] + 180, 360);
-            GlobalFunction.ActiveSet.Cusp[9] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[3] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[4] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[10] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[5] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[11] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[12] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[7] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[1] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[8] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[2] + 180, 360);
+            GlobalFunction.ActiveSet.Cusp[9] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[3] + 180, 360);
             return;
             }
             catch(Exception ex)
@@ -577,7 +577,7 @@ namespace DallaRa
             try{
             byte[] alDegreeDetails = new byte[]{0, 0, 0, 0, 46, 40, 3, 0, 0, 3, 40, 0, 4, 46, 40, 5, 33, 20, 7, 33, 20, 9, 20, 0, 11, 26, 40, 13, 20, 0, 15, 33, 20, 16, 13, 20, 17, 20, 0, 18, 6, 40, 20, 6, 40, 21, 53, 20, 24, 0, 0, 25, 53, 20, 26, 40, 0, 27, 20, 0, 28, 26, 40, 29, 13, 20, 30, 0, 0, 31, 13, 20, 33, 0, 0, 35, 6, 40, 37, 0, 0, 37, 46, 40, 40, 0, 0, 41, 6, 40, 41, 53, 20, 43, 53, 20, 45, 40, 0, 47, 46, 40, 49, 40, 0, 50, 26, 40, 52, 40, 0, 53, 20, 0, 54, 6, 40, 56, 6, 40, 57, 53, 20, 60, 0, 0, 61, 53, 20, 62, 40, 0, 64, 53, 20, 65, 33, 20, 66, 40, 0, 68, 40, 0, 70, 26, 40, 72, 33, 20, 74, 26, 40, 75, 13, 20, 77, 26, 40, 78, 6, 40, 79, 13, 20, 80, 0, 0, 81, 46, 40, 83, 53, 20, 85, 46, 40, 86, 33, 20, 88, 46, 40, 89, 26, 40, 90, 0, 0, 90, 33, 20, 91, 20, 0, 93, 20, 0, 95, 26, 40, 97, 20, 0, 98, 6, 40, 100, 20, 0, 101, 0, 0, 102, 6, 40, 102, 53, 20, 104, 53, 20, 106, 40, 0, 108, 33, 20, 109, 20, 0, 111, 33, 20, 112, 13, 20, 113, 20, 0, 114, 6, 40, 116, 6, 40, 117, 53, 20};
             short cycle = (short)Math.Floor((kpNo - 1) / 83.0);
-            int index = (int)Astronomy.zy((double)(kpNo - 1), 83);
+            int index = (int)Astronomy.Modulo((double)(kpNo - 1), 83);
             short h = (short)alDegreeDetails[(index * 3)];
             short m = (short)alDegreeDetails[(index * 3) + 1];
             short s = (short)alDegreeDetails[(index * 3) + 2];
@@ -634,7 +634,7 @@ namespace DallaRa
                 for (int jo = 1; jo <= 12; jo++)
                 {
                     pCUSPRASI[jo] = (byte)(cuspRasi[jo] - 1);
-                    pCuspDeg[jo] = Astronomy.zy(GlobalFunction.ActiveSet.Cusp[jo], 30);
+                    pCuspDeg[jo] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[jo], 30);
                     pCuspLord[jo] = cuspLord[jo];
                     pCuspNakshatraLord[jo] = cuspNakshatraLord[jo];
                     pCuspSub[jo] = cuspSubLord[jo];
@@ -1030,7 +1030,7 @@ namespace DallaRa
            for (int jo = 1; jo <= 12; jo++)
            {
               pRasi[jo] = (byte)(GlobalFunction.ActiveSet.Rasi[jo] - 1);
-              pPlnDeg[jo] = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[jo], 30);
+              pPlnDeg[jo] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[jo], 30);
               pRasiLord[jo] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[jo]);
            }
            }
@@ -1056,7 +1056,7 @@ namespace DallaRa
 
              Astronomy astronomy = new Astronomy();
 
-             pRulingPlanets[4] = (byte)(Astronomy.zy(astronomy.zx(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
+             pRulingPlanets[4] = (byte)(Astronomy.Modulo(astronomy.zx(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
 
              pRulingPlanets[5] = GlobalFunction.ActiveSet.SubLord[0];
              pRulingPlanets[6] = GlobalFunction.ActiveSet.SubLord[2];
@@ -1134,7 +1134,7 @@ namespace DallaRa
 
                 retValue = (int)(degree / 30);
                 sector = (Astronomy.RLord((byte)(degree / 30 + 1)));
-                degree = Astronomy.zy(degree, 30);
+                degree = Astronomy.Modulo(degree, 30);
 
                 pVal1[(int)i] = (int)sector;
                 pVal2[(int)i] = alLord[(int)starIndex];
@@ -1179,7 +1179,7 @@ namespace DallaRa
                 degree += (sector * 120);
                 retValue = (int)(degree / 30);
                 sector = (Astronomy.RLord((byte)(degree / 30 + 1)));
-                degree = Astronomy.zy(degree, 30);
+                degree = Astronomy.Modulo(degree, 30);
 
                 pToDeg[(int)i] = degree;
             }
@@ -1193,8 +1193,8 @@ namespace DallaRa
             fortunaDeg = 0;
             fortunaRasi = 0 ;
 
-            double deg = Astronomy.zy((GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1]), 360);
-            fortunaDeg = (Astronomy.zy((GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1]), 30));
+            double deg = Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1]), 360);
+            fortunaDeg = (Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1]), 30));
             fortunaRasi = (byte)((Int16)Math.Floor(deg / 30) + 1);
 
 

@@ -16,10 +16,10 @@ namespace DallaRa
             {
                 for (planet = 0; planet <= 12; planet++)
                 {
-                    remainder = zy(GlobalFunction.ActiveSet.PlanetDegree[planet], 13.3333333);
+                    remainder = Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 13.3333333);
                     for (i = 0; i <= 8; i++)
                     {
-                        subIndex = (int)zy(GlobalFunction.ActiveSet.Nakshatra[planet] - 1 + i, 9);
+                        subIndex = (int)Modulo(GlobalFunction.ActiveSet.Nakshatra[planet] - 1 + i, 9);
                         if (remainder <= dashaYears[subIndex] / 9.0)
                             i = 8;
                         else
@@ -28,7 +28,7 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.SubLord[planet] = nLord(subIndex + 1);
                     for (i = 0; i <= 8; i++)
                     {
-                        subSubIndex = (int)zy(subIndex + i, 9);
+                        subSubIndex = (int)Modulo(subIndex + i, 9);
                         var portion = dashaYears[subIndex] * dashaYears[subSubIndex] / 9.0 / 120;
                         if (remainder <= portion)
                             i = 8;
@@ -63,7 +63,7 @@ namespace DallaRa
                 var remainder = (d - f * 40 / 3.0) * 9.0;
                 for (g = 0; g <= 8; g++)
                 {
-                    subIndex = (int)zy(f + g, 9);
+                    subIndex = (int)Modulo(f + g, 9);
                     if (remainder <= dashaYears[subIndex])
                         g = 8;
                     else
@@ -98,7 +98,7 @@ namespace DallaRa
                 var remainder = (d - f * 40 / 3.0) * 9.0;
                 for (g = 0; g <= 8; g++)
                 {
-                    subIndex = (int)zy(f + g, 9);
+                    subIndex = (int)Modulo(f + g, 9);
                     if (remainder <= dashaYears[subIndex])
                         g = 8;
                     else
@@ -109,7 +109,7 @@ namespace DallaRa
                 remainder = remainder * 120.0 / Convert.ToDouble(dashaYears[subIndex]);
                 for (g = 0; g <= 8; g++)
                 {
-                    subSubIndex = (int)zy(subIndex + g, 9);
+                    subSubIndex = (int)Modulo(subIndex + g, 9);
                     if (remainder <= dashaYears[subSubIndex])
                         g = 8;
                     else
@@ -140,7 +140,7 @@ namespace DallaRa
             double h, m, s;
             int y, m1, d;
             var je = default(double);
-            if (GlobalFunction.afc != 500)
+            if (GlobalFunction.DemoVersionDays != 500)
                 return 250;
             try
             {
@@ -158,7 +158,7 @@ namespace DallaRa
                 m = MyTime.Minute;
                 s = MyTime.Second;
 
-                yb = h + m / 60 + s / 3600 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
+                siderealCorrection = h + m / 60 + s / 3600 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
                      GlobalFunction.ActiveSet.TCor;
                 var ut = h + m / 60 + s / 3600;
                 if (ut == 24)
@@ -170,10 +170,10 @@ namespace DallaRa
                 je = d + Math.Floor(367 * (m1 + p * 12 - 2) / 12.0) + Math.Floor(1461 * (y + 4800 - p) / 4.0) - 32113;
                 if (je > 2299172.5)
                     je = je - (Math.Floor(3 * Math.Floor((y + 100 - p) / 100) / 4.0) - 2);
-                yb = ut + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
+                siderealCorrection = ut + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
                      GlobalFunction.ActiveSet.TCor;
 
-                je = je + yb / 24 - GlobalFunction.ActiveSet.dLongitude / 360 - 2451545.0;
+                je = je + siderealCorrection / 24 - GlobalFunction.ActiveSet.dLongitude / 360 - 2451545.0;
             }
             catch
             {
@@ -187,7 +187,7 @@ namespace DallaRa
             double h, m, s;
             int y, m1, d;
             var je = default(double);
-            if (GlobalFunction.afc != 500)
+            if (GlobalFunction.DemoVersionDays != 500)
                 return 250;
             try
             {
@@ -205,7 +205,7 @@ namespace DallaRa
                 m = MyTime.Minute;
                 s = MyTime.Second;
 
-                yb = h + m / 60 + s / 3600 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
+                siderealCorrection = h + m / 60 + s / 3600 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
                      GlobalFunction.ActiveSet.TCor;
                 var ut = h + m / 60 + s / 3600;
                 if (ut == 24)
@@ -217,10 +217,10 @@ namespace DallaRa
                 je = d + Math.Floor(367 * (m1 + p * 12 - 2) / 12.0) + Math.Floor(1461 * (y + 4800 - p) / 4.0) - 32113;
                 if (je > 2299172.5)
                     je = je - (Math.Floor(3 * Math.Floor((y + 100 - p) / 100) / 4.0) - 2);
-                yb = ut + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
+                siderealCorrection = ut + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 +
                      GlobalFunction.ActiveSet.TCor + 2.4;
 
-                je = je + yb / 24 - GlobalFunction.ActiveSet.dLongitude / 360 - 2451545.0;
+                je = je + siderealCorrection / 24 - GlobalFunction.ActiveSet.dLongitude / 360 - 2451545.0;
             }
             catch
             {
@@ -274,7 +274,7 @@ namespace DallaRa
             dc = 0;
             sz = 0;
             sl = 0;
-            if (GlobalFunction.afa)
+            if (GlobalFunction.DemoFlag)
                 return Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360) + 0.25 -
                        GlobalFunction.ActiveSet.dLongitude / 360 - GlobalFunction.ActiveSet.TCor / 24;
             try
@@ -285,8 +285,8 @@ namespace DallaRa
                 ya = 0;
                 do
                 {
-                    d = 360 * zy(r, 365.2422) / 365.2422;
-                    d = zy(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
+                    d = 360 * Modulo(r, 365.2422) / 365.2422;
+                    d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
                     n = 23.6994 - 3.56263E-07 * r;
                     dc = Math.Atan(Math.Tan(d * 3.141592653589793 / 180) * Math.Cos(n * 3.141592653589793 / 180)) * 180 /
                          3.141592653589793;
@@ -307,8 +307,8 @@ namespace DallaRa
                                         3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                         3.141592653589793 / 180) / Math.Cos(sz * 3.141592653589793 / 180)))) /
                              Math.Cos(sz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
-                    t = sl + 17.3251 - 24 * zy(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
-                    t = zy(t, 24) * 0.997269566;
+                    t = sl + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
+                    t = Modulo(t, 24) * 0.997269566;
                     t = t - (6 - t) / 360;
                     if (ya != 0)
                         break;
@@ -341,8 +341,8 @@ namespace DallaRa
                 d = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24) + 0.75 -
                     GlobalFunction.ActiveSet.dLongitude / 360;
                 jd = d + 730119 + ya;
-                sa = 360 * zy(jd, 365.2422) / 365.2422;
-                ss = zy(sa + 180 + 280.128472 + 1.9157417 * Math.Sin((sa - 2.467931) * 3.141592653589793 / 180), 360);
+                sa = 360 * Modulo(jd, 365.2422) / 365.2422;
+                ss = Modulo(sa + 180 + 280.128472 + 1.9157417 * Math.Sin((sa - 2.467931) * 3.141592653589793 / 180), 360);
                 ssx = 23.6994 - 3.56263E-07 * jd;
                 sz = Math.Atan(Math.Tan(ss * 3.141592653589793 / 180) * Math.Cos(ssx * 3.141592653589793 / 180)) * 180 /
                      3.141592653589793;
@@ -363,8 +363,8 @@ namespace DallaRa
                                     3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                     3.141592653589793 / 180) / Math.Cos(sl * 3.141592653589793 / 180)))) /
                          Math.Cos(sl * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
-                st = sl + 17.3251 - 24 * zy(Math.Floor(jd) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
-                st = zy(st, 24) * 0.997269566;
+                st = sl + 17.3251 - 24 * Modulo(Math.Floor(jd) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
+                st = Modulo(st, 24) * 0.997269566;
                 st = st - (18 - st) / 360;
             }
             catch
@@ -400,12 +400,12 @@ namespace DallaRa
                     0.25 - GlobalFunction.ActiveSet.dLongitude / 360;
                 r = t + 730119;
                 ya = 0;
-                d = 360 * zy(r, 365.2422) / 365.2422;
-                d = zy(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
+                d = 360 * Modulo(r, 365.2422) / 365.2422;
+                d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
                 n = 23.6994 - 3.56263E-07 * r;
-                var x2 = yv(2, MyDate, ref s);
-                ssz = ze(n, x2, s[1]);
-                y = zf(n, x2, s[1]);
+                var x2 = CalcSayanValues(2, MyDate, ref s);
+                ssz = Declination(n, x2, s[1]);
+                y = RightAscension(n, x2, s[1]);
                 if (y < 0)
                     y = y + 180;
                 if (d >= 180)
@@ -422,8 +422,8 @@ namespace DallaRa
                                     180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 /
                                     180) / Math.Cos(ssz * 3.141592653589793 / 180)))) /
                          Math.Cos(ssz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
-                t = LM + 17.3251 - 24 * zy(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
-                t = zy(t, 24) * 0.997269566;
+                t = LM + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
+                t = Modulo(t, 24) * 0.997269566;
                 t = t - (6 - t) / 360;
                 TimeZoneValue = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360) + t / 24 -
                                 GlobalFunction.ActiveSet.dLongitude / 360 - GlobalFunction.ActiveSet.TCor / 24;

@@ -41,10 +41,10 @@ namespace DallaRa
 					jd = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(jd);
 					aqt = mAstro.SunRise(aqs + 1.5);
-					CurrWeekday = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					CurrWeekday = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					SunDeg = mAstro.CalcDegreePanchang(1, aqs);
 					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-					karana = (short) Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.0) / 6);
+					karana = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6);
 					if (karana == 0)
 					{
 						karana = 60;
@@ -62,8 +62,8 @@ namespace DallaRa
 						karana = (short) ((karana - 1) % 7);
 					}
 					ard = (short) (karana + 1);
-					karana = (short) Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.0) / 6);
-					nextKarana = Astronomy.zy(karana + 1, 60.0);
+					karana = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6);
+					nextKarana = Astronomy.Modulo(karana + 1, 60.0);
 					transit = CalculateTransit(aqs, nextKarana * 6, 3, 1);
 					arj = auc(ref transit);
 					while (true)
@@ -89,7 +89,7 @@ namespace DallaRa
 						}
 						aqs = transit;
 						karana = (short) nextKarana;
-						nextKarana = Astronomy.zy(nextKarana + 1, 60.0);
+						nextKarana = Astronomy.Modulo(nextKarana + 1, 60.0);
 						transit = CalculateTransit(aqs, nextKarana * 6, 3, 1);
 						arj = auc(ref transit);
 						if (!(transit < aqt))
@@ -165,10 +165,10 @@ namespace DallaRa
 					dtm = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(dtm);
 					sunRise = aqs;
-					arz = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					aqt = mAstro.SunRise(aqs + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-					yid = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
 					if (((arz == 0) && ((yid == 12) || (yid == 18) || (yid == 11) || (yid == 20) || (yid == 25) || (yid == 7) || (yid == 0)))
@@ -193,7 +193,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
-						yid1 = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((arz == 0) && ((yid1 == 12) || (yid1 == 18) || (yid1 == 11) || (yid1 == 20) || (yid1 == 25) || (yid1 == 7) || (yid1 == 0)))
 							|| ((arz == 1) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 4) || (yid1 == 7) || (yid1 == 16)))
 							|| ((arz == 2) && ((yid1 == 0) || (yid1 == 25) || (yid1 == 2) || (yid1 == 8)))
@@ -305,10 +305,10 @@ namespace DallaRa
 					dtm = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(dtm);
 					sunRise = aqs;
-					arz = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					aqt = mAstro.SunRise(aqs + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-					yid = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
 					if (((arz == 0) && (yid == 12)) || ((arz == 1) && (yid == 4)) || ((arz == 2) && (yid == 0)) || ((arz == 3) && (yid == 16)) || ((arz == 4) && (yid == 7)) || ((arz == 5) && (yid == 26)) || ((arz == 6) && (yid == 3)))
@@ -327,7 +327,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
-						yid1 = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((arz == 0) && (yid1 == 12)) || ((arz == 1) && (yid1 == 4)) || ((arz == 2) && (yid1 == 0)) || ((arz == 3) && (yid1 == 16)) || ((arz == 4) && (yid1 == 7)) || ((arz == 5) && (yid1 == 26)) || ((arz == 6) && (yid1 == 3)))
 						{
 							vEndTime = aqt;
@@ -426,10 +426,10 @@ namespace DallaRa
 					dtm = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(dtm);
 					sunRise = aqs;
-					arz = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					aqt = mAstro.SunRise(aqs + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-					yid = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
 					if (((((arz == 0) && (yid == 18)) || (((arz == 1) && (yid == 21)) || (((arz == 2) && (yid == 25)) || (((arz == 3) && (yid == 2)) || (((arz == 4) && (yid == 6)) || (((arz == 5) && (yid == 10)) || ((arz == 6) && (yid == 14))))))))))
@@ -448,7 +448,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
-						yid1 = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((((arz == 0) && (yid1 == 18)) || (((arz == 1) && (yid1 == 21)) || (((arz == 2) && (yid1 == 25)) || (((arz == 3) && (yid1 == 2)) || (((arz == 4) && (yid1 == 6)) || (((arz == 5) && (yid1 == 10)) || ((arz == 6) && (yid1 == 14))))))))))
 						{
 							vEndTime = aqt;
@@ -547,10 +547,10 @@ namespace DallaRa
 					dtm = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(dtm);
 					sunRise = aqs;
-					arz = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					aqt = mAstro.SunRise(aqs + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-					yid = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
 					if (((((arz == 0) && (yid == 26)) || (((arz == 1) && (yid == 12)) || (((arz == 2) && (yid == 7)) || (((arz == 3) && (yid == 3)) || (((arz == 4) && (yid == 14)) || (((arz == 5) && (yid == 11)) || ((arz == 6) && (yid == 18))))))))))
@@ -569,7 +569,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
-						yid1 = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((((arz == 0) && (yid1 == 26)) || (((arz == 1) && (yid1 == 12)) || (((arz == 2) && (yid1 == 7)) || (((arz == 3) && (yid1 == 3)) || (((arz == 4) && (yid1 == 14)) || (((arz == 5) && (yid1 == 11)) || ((arz == 6) && (yid1 == 18))))))))))
 						{
 							vEndTime = aqt;
@@ -669,12 +669,12 @@ namespace DallaRa
 					dtm = mAstro.Days(piday, mTime);
 					aqs = mAstro.SunRise(dtm);
 					sunRise = aqs;
-					arz = (short) Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					if ((arz == 0))
 					{
 						aqt = mAstro.SunRise(aqs + 1.5);
 						MonDeg = mAstro.CalcDegreePanchang(2, aqs);
-						yid = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+						yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						vStartTime = 0;
 						vEndTime = 0;
 						if ((yid == 7))
@@ -693,7 +693,7 @@ namespace DallaRa
 						else
 						{
 							MonDeg = mAstro.CalcDegreePanchang(2, aqt);
-							yid1 = (short) Math.Floor(Astronomy.zy(MonDeg, 360.0) * 3 / 40);
+							yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 							if ((yid1 == 7))
 							{
 								vEndTime = aqt;

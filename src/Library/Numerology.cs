@@ -89,7 +89,7 @@ namespace DallaRa
                 part = (ushort)(mDOB.Year % 9);
                 if (part == 0)
                     part = 9;
-                part = (ushort)(Astronomy.zy(9 - part + radicalno, 9.0) + 9.0);
+                part = (ushort)(Astronomy.Modulo(9 - part + radicalno, 9.0) + 9.0);
                 remainder = (ushort)(mDOB.Year + part);
                 for (i = 0; i <= 7; i++)
                     ShubhYears[i] = (ushort)(remainder + i * 9);
@@ -240,26 +240,26 @@ namespace DallaRa
                 case 0:
                     tagName = "Num_Redical";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(
+                        GlobalFunction.m_DBClass.adz(
                             tagName, (byte)GlobalFunction.ActiveSet.DOB.Day, 0x0, 0x0, 0x0, 0x0,
                             0x0, 0x0, 0x0, 0x0);
                     break;
                 case 1:
                     tagName = "Num_Name";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)naamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)naamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 2:
                     tagName = "Num_Bhagyank";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 3:
                     tagName = "Num_Lucky";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 4:
@@ -267,7 +267,7 @@ namespace DallaRa
                     radicalNo = nRadical;
                     luckyNo = nLucky;
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
             }
@@ -284,13 +284,13 @@ namespace DallaRa
                 case 1:
                     tagName = "Num_Name";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)NaamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)NaamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0, 0x0);
                     break;
                 case 4:
                     tagName = "Num_NameChange";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.afl.adz(tagName, (byte)radicalno, (byte)luckyno, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalno, (byte)luckyno, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
             }
@@ -303,20 +303,20 @@ namespace DallaRa
             GlobalFunction.SetLanguageChanges(currentLangCode);
             string tagName = "Num_Remedies";
             GlobalFunction.gPredictionText =
-                GlobalFunction.afl.adz(tagName, (byte)radicalno, optSub, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0);
+                GlobalFunction.m_DBClass.adz(tagName, (byte)radicalno, optSub, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0);
             GlobalFunction.PredictionFromDBFlag = true;
         }
 
         public void GraphNumerologyLife(out int[] AstroPoints)
         {
             AstroPoints = new int[101];
-            int radicalIndex = (int)Astronomy.zy((double)GlobalFunction.ActiveSet.DOB.Day, 9.0);
-            int destinyIndex = (int)Astronomy.zy(
+            int radicalIndex = (int)Astronomy.Modulo((double)GlobalFunction.ActiveSet.DOB.Day, 9.0);
+            int destinyIndex = (int)Astronomy.Modulo(
                 (double)((GlobalFunction.ActiveSet.DOB.Day + GlobalFunction.ActiveSet.DOB.Month) + GlobalFunction.ActiveSet.DOB.Year), 9.0);
-            int yearIndex = (int)Astronomy.zy((double)GlobalFunction.ActiveSet.DOB.Year, 9.0);
+            int yearIndex = (int)Astronomy.Modulo((double)GlobalFunction.ActiveSet.DOB.Year, 9.0);
             if (GlobalFunction.ActiveSet.DOB.Month < 7)
             {
-                yearIndex = (int)Astronomy.zy((double)(yearIndex + 8), 9.0);
+                yearIndex = (int)Astronomy.Modulo((double)(yearIndex + 8), 9.0);
             }
             int[] relationTable = new int[] {
 				3, 1, 1, 2, 0, 0, 1, 2, 1, 1, 3, 1, 1, 0, 1, 2, 0, 2, 1, 1, 
@@ -327,8 +327,8 @@ namespace DallaRa
 			};
             for (int age = 1; age <= 100; age++)
             {
-                int ageIndex = (int)Astronomy.zy((double)(age - 1), 9.0);
-                yearIndex = (int)Astronomy.zy((double)((yearIndex + age) - 1), 9.0);
+                int ageIndex = (int)Astronomy.Modulo((double)(age - 1), 9.0);
+                yearIndex = (int)Astronomy.Modulo((double)((yearIndex + age) - 1), 9.0);
                 int radicalAgeScore = relationTable[(radicalIndex * 9) + ageIndex];
                 int radicalYearScore = relationTable[(radicalIndex * 9) + yearIndex];
                 int destinyAgeScore = relationTable[(destinyIndex * 9) + ageIndex];
@@ -338,7 +338,7 @@ namespace DallaRa
                 int digitCount = 0;
                 do
                 {
-                    int digit = (int)Astronomy.zy((double)value, 10.0);
+                    int digit = (int)Astronomy.Modulo((double)value, 10.0);
                     if (digit != 0)
                     {
                         radicalAgeDigits += relationTable[(radicalIndex * 9) + (digit - 1)];
@@ -353,7 +353,7 @@ namespace DallaRa
                 value = GlobalFunction.ActiveSet.DOB.Year + (age - 1);
                 do
                 {
-                    int digit = (int)Astronomy.zy((double)value, 10.0);
+                    int digit = (int)Astronomy.Modulo((double)value, 10.0);
                     if (digit != 0)
                     {
                         radicalYearDigits += relationTable[(radicalIndex * 9) + (digit - 1)];
@@ -368,7 +368,7 @@ namespace DallaRa
                 value = age;
                 do
                 {
-                    int digit = (int)Astronomy.zy((double)value, 10.0);
+                    int digit = (int)Astronomy.Modulo((double)value, 10.0);
                     if (digit != 0)
                     {
                         destinyAgeDigits += relationTable[(destinyIndex * 9) + (digit - 1)];
@@ -383,7 +383,7 @@ namespace DallaRa
                 value = GlobalFunction.ActiveSet.DOB.Year + (age - 1);
                 do
                 {
-                    int digit = (int)Astronomy.zy((double)value, 10.0);
+                    int digit = (int)Astronomy.Modulo((double)value, 10.0);
                     if (digit != 0)
                     {
                         destinyYearDigits += relationTable[(destinyIndex * 9) + (digit - 1)];

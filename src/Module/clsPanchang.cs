@@ -114,7 +114,7 @@ namespace DallaRa
                 {
                     dayNum = MyDayNum;
                     int monthNumber = (int)Convert.ToInt32((double)(dayNum / 29.531)) + 9 + 17040;
-                    firstMonth = (int)Convert.ToInt32(Astronomy.zy(monthNumber, 12.0)) + 1;
+                    firstMonth = (int)Convert.ToInt32(Astronomy.Modulo(monthNumber, 12.0)) + 1;
                     double transitStart = this.CalculateTransit(dayNum, transitDegree, 3, 1);
                     dayNum = transitStart;
                     DateInfo.NumToDateType(transitStart);
@@ -137,13 +137,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(
+                            row["Vaar"] = (int)Astronomy.Modulo(
                                 objAst.SunRise(objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet.dZone /
                                                                                    360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -161,13 +161,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(
+                            row["Vaar"] = (int)Astronomy.Modulo(
                                 objAst.SunRise(objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet.dZone /
                                                                                    360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -191,13 +191,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(objAst.SunRise
+                            row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
                                                                  (objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet
                                                                      .dZone / 360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -208,12 +208,12 @@ namespace DallaRa
                 if (!FirstMonthCalc)
                 {
                     dayNum = MyDayNum + 27;
-                    nextMonth = (int)Convert.ToInt32(Astronomy.zy(StartMuslimMonth,
+                    nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(StartMuslimMonth,
                         12.0) + 1.0);
                 }
                 else
                 {
-                    nextMonth = (int) Convert.ToInt32(Astronomy.zy(firstMonth, 12.0) + 1.0);
+                    nextMonth = (int) Convert.ToInt32(Astronomy.Modulo(firstMonth, 12.0) + 1.0);
                     dayNum += 27;
                 }
                 for (month = nextMonth; month <= 12; month++)
@@ -241,13 +241,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(
+                            row["Vaar"] = (int)Astronomy.Modulo(
                                 objAst.SunRise(objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet.dZone /
                                                                                    360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -265,13 +265,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(
+                            row["Vaar"] = (int)Astronomy.Modulo(
                                 objAst.SunRise(objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet.dZone /
                                                                                    360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -295,13 +295,13 @@ namespace DallaRa
                             DataRow row = atv.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.zy(objAst.SunRise
+                            row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
                                                                  (objAst.Days(DateInfo, myTmType)) + (GlobalFunction.ActiveSet
                                                                      .dZone / 360.0) - 1.0, 7.0);
                             row["Day"] = DateInfo.Day;
                             row["Month"] = DateInfo.Month;
                             row["Year"] = DateInfo.Year;
-                            row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                            row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
                             atv.Rows.Add(row);
@@ -309,7 +309,7 @@ namespace DallaRa
                     }
                     if (month < 12)
                     {
-                        nextMonth = (int)Convert.ToInt32(Astronomy.zy(nextMonth, 12.0) +
+                        nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(nextMonth, 12.0) +
                                                         1.0);
                         dayNum += 27.0;
                         monthNumber = (int)Convert.ToInt32(dayNum / 29.531) + 9 +
@@ -469,7 +469,7 @@ namespace DallaRa
                 {
                     dayNum = MyDayNum;
                     int monthNumber = (int)Convert.ToInt32((double)(dayNum / 29.531)) + 9 + 17040;
-                    firstMonth = (int)Convert.ToInt32(Astronomy.zy(monthNumber, 12.0)) + 1;
+                    firstMonth = (int)Convert.ToInt32(Astronomy.Modulo(monthNumber, 12.0)) + 1;
                     double transit = this.CalculateTransit(dayNum, transitDegree, 3, 1);
                     dayNum = transit;
                     myDT.NumToDateType(transit);
@@ -483,9 +483,9 @@ namespace DallaRa
                     sunDegree = objAst.CalcDegreePanchang(1, sunSet);
                     moonDegree = objAst.CalcDegreePanchang(2, sunSet);
                     double correction = 0.0;
-                    if ((int)Astronomy.zy(moonDegree - sunDegree, 360.0) < 12)
+                    if ((int)Astronomy.Modulo(moonDegree - sunDegree, 360.0) < 12)
                     {
-                        correction = 12 - Convert.ToInt32(Astronomy.zy(moonDegree - sunDegree, 360.0)) * 15;
+                        correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = auc(ref sunSet);
@@ -499,14 +499,14 @@ namespace DallaRa
                         DataRow row = atv.NewRow();
                         row["GroupID"] = 1;
                         row["GroupName"] = "Muslim";
-                        row["Vaar"] = (int)Astronomy.zy(objAst.SunRise
+                        row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
                                                         (objAst.Days(myDT, myTmType)) + (GlobalFunction.ActiveSet
                                                                                              .dZone / 360.0) - 1.0,
                                                         7.0);
                         row["Day"] = myDT.Day;
                         row["Month"] = myDT.Month;
                         row["Year"] = myDT.Year;
-                        row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                        row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                         row["Rule"] = (int)(monthNumber / 12);
                         row["Type"] = 100;
                         atv.Rows.Add(row);
@@ -515,11 +515,11 @@ namespace DallaRa
                 if (!FirstMonthCalc)
                 {
                     dayNum = MyDayNum + 15.0;
-                    nextMonth = (int)Convert.ToInt32(Astronomy.zy(StartMuslimMonth, 12.0) + 1.0);
+                    nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(StartMuslimMonth, 12.0) + 1.0);
                 }
                 else
                 {
-                    nextMonth = (int)Convert.ToInt32(Astronomy.zy(firstMonth, 12.0) + 1.0);
+                    nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(firstMonth, 12.0) + 1.0);
                     dayNum += 15.0;
                 }
                 for (int month = nextMonth; month <= 12; month++)
@@ -538,9 +538,9 @@ namespace DallaRa
                     sunDegree = objAst.CalcDegreePanchang(1, sunSet);
                     moonDegree = objAst.CalcDegreePanchang(2, sunSet);
                     double correction = 0.0;
-                    if ((int)Astronomy.zy(moonDegree - sunDegree, 360.0) < 12)
+                    if ((int)Astronomy.Modulo(moonDegree - sunDegree, 360.0) < 12)
                     {
-                        correction = 12 - Convert.ToInt32(Astronomy.zy(moonDegree - sunDegree, 360.0)) * 15;
+                        correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = auc(ref sunSet);
@@ -554,20 +554,20 @@ namespace DallaRa
                         DataRow row = atv.NewRow();
                         row["GroupID"] = 1;
                         row["GroupName"] = "Muslim";
-                        row["Vaar"] = (int)Astronomy.zy(objAst.SunRise
+                        row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
                                                          (objAst.Days(myDT, myTmType)) + (GlobalFunction.ActiveSet
                                                                                               .dZone / 360.0) - 1.0,
                                                          7.0);
                         row["Day"] = myDT.Day;
                         row["Month"] = myDT.Month;
                         row["Year"] = myDT.Year;
-                        row["FestName"] = Astronomy.zy(monthNumber, 12.0);
+                        row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                         row["Rule"] = (int)(monthNumber / 12);
                         row["Type"] = 100;
                         atv.Rows.Add(row);
                     if (month < 12)
                     {
-                        nextMonth = (int)Convert.ToInt32(Astronomy.zy(nextMonth, 12.0) + 1.0);
+                        nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(nextMonth, 12.0) + 1.0);
                         dayNum += 15.0;
                     }
                 }                

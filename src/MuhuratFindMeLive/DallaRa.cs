@@ -73,7 +73,7 @@ namespace DallaRa
 
             Double Dur = Astro.TimeNum(Sunset) - Astro.TimeNum(JD);
 
-            Index = Convert.ToInt16(Math.Floor(Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)) + 1);
+            Index = Convert.ToInt16(Math.Floor(Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)) + 1);
 
             Num4 = ((Dur / 8) * ChargeHora[Index]) + Astro.TimeNum(JD);
 
@@ -131,12 +131,12 @@ namespace DallaRa
                 var = Astro.TimeNum(JD);
 
                 Num5 = var;
-                Index = Convert.ToInt16(Math.Floor(Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)) + 1);
+                Index = Convert.ToInt16(Math.Floor(Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)) + 1);
                 k = ((var + 24) - Num5) / 24;
                 for (Ind1 = 1; Ind1 <= 24; Ind1++)
                 {
                     brf = Ind1;
-                    brf = Convert.ToInt32(Math.Floor(Astronomy.zy(Index + (5 * (brf - 1)), 7))); if (brf == 0) brf = 7;
+                    brf = Convert.ToInt32(Math.Floor(Astronomy.Modulo(Index + (5 * (brf - 1)), 7))); if (brf == 0) brf = 7;
                     Num5 = Num5 + k;
                     if (Num5 > 24) Num5 = Num5 - 24;
                     aut(Num5, out sEnd);
@@ -146,7 +146,7 @@ namespace DallaRa
 
                 Num5 = Astro.TimeNum(JD);
                 Double SunSetT = Astro.TimeNum(Astro.SunSet(JD));
-                Index = Convert.ToInt16(Math.Floor(Astronomy.zy((JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24), 7)));
+                Index = Convert.ToInt16(Math.Floor(Astronomy.Modulo((JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24), 7)));
                 Int32 Dm;
                 Int16 DmX;
                 for (Dm = 0; Dm < 2; Dm++)
@@ -161,14 +161,14 @@ namespace DallaRa
                         k = (var + 24 - SunSetT) / 8;
                         Num5 = SunSetT;
                         DmX = 4;
-                        Index = Convert.ToInt16(Math.Floor(Astronomy.zy(Index - 3, 7)));
+                        Index = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Index - 3, 7)));
                         if (Index == 0) Index = 7;
                     }
                     for (Ind1 = 1; Ind1 <= 8; Ind1++)
                     {
                         brf = Ind1;
                         Num5 = Num5 + k;
-                        brf = Convert.ToInt32(Math.Floor(Astronomy.zy(Index + (DmX * (brf - 1)), 7)));
+                        brf = Convert.ToInt32(Math.Floor(Astronomy.Modulo(Index + (DmX * (brf - 1)), 7)));
                         if (Num5 > 24) Num5 = Num5 - 24;
                         aut(Num5, out sEnd);
                         row = dt.NewRow(); row["Name"] = "Chaugharia" + Convert.ToString(Convert.ToInt32(Ind1 + (Dm * 8))); row["Type"] = Convert.ToInt32(Ind1 + (Dm * 8)); row["Val"] = brf; row["Start"] = ""; row["End"] = sEnd; dt.Rows.Add(row);
@@ -183,15 +183,15 @@ namespace DallaRa
                 Deg = Astro.CalcDegreePanchang(1, JD);
                 Deg1 = Astro.CalcDegreePanchang(2, JD);
 
-                Index = Convert.ToInt16(Math.Floor(Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)));
+                Index = Convert.ToInt16(Math.Floor(Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 24.0 / 24, 7)));
                 Deg2 = Astro.CalcDegreePanchang(1, Sunrise);
                 Deg3 = Astro.CalcDegreePanchang(2, Sunrise);
                 //Nakshtra1
-                Index1 = Convert.ToInt16(Math.Floor(Astronomy.zy(Deg1, 360) * 3 / 40));
-                Index2 = Convert.ToInt16(Math.Floor(Astronomy.zy(Deg3, 360) * 3 / 40));
-                Index3 = Convert.ToInt16(Math.Floor(Astronomy.zy((Deg1 - Deg), 360) / 12));
+                Index1 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Deg1, 360) * 3 / 40));
+                Index2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Deg3, 360) * 3 / 40));
+                Index3 = Convert.ToInt16(Math.Floor(Astronomy.Modulo((Deg1 - Deg), 360) / 12));
                 Index31 = Convert.ToInt16(Index3 / 15); Index3 = Convert.ToInt16(Index3 % 15);
-                Index3a = Convert.ToInt16(Math.Floor(Astronomy.zy((Deg3 - Deg2), 360) / 12));
+                Index3a = Convert.ToInt16(Math.Floor(Astronomy.Modulo((Deg3 - Deg2), 360) / 12));
                 Index4 = Convert.ToInt16(Index3a / 15); Index3a = Convert.ToInt16(Index3a % 15);
                 //....................
                 Z7new = 0; Z5new = 0; Ttime5 = 0;
@@ -377,7 +377,7 @@ namespace DallaRa
                     {
                         Z3new = Astro.CalcDegreePanchang(1, Z5new);
                         Z4new = Astro.CalcDegreePanchang(2, Z5new);
-                        Z3aNew = Convert.ToInt16(Math.Floor(Astronomy.zy(Z4new - Z3new, 360) / 12));
+                        Z3aNew = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Z4new - Z3new, 360) / 12));
                         Z4aNew = Convert.ToInt16(Z3aNew / 15); Z3aNew = Convert.ToInt16(Z3aNew % 15);
                         switch (Z3aNew)
                         {
@@ -391,7 +391,7 @@ namespace DallaRa
                             default:
                                 Z3new = Astro.CalcDegreePanchang(1, Z7new);
                                 Z4new = Astro.CalcDegreePanchang(2, Z7new);
-                                Z8aNew = Convert.ToInt16(Math.Floor(Astronomy.zy(Z4new - Z3new, 360) / 12));
+                                Z8aNew = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Z4new - Z3new, 360) / 12));
                                 Z8new = Convert.ToInt16(Z8aNew / 15); Z8aNew = Convert.ToInt16(Z8aNew % 15);
                                 switch (Z8aNew)
                                 {
@@ -478,7 +478,7 @@ namespace DallaRa
                     {
                         Z3new = Astro.CalcDegreePanchang(1, Z5new);
                         Z4new = Astro.CalcDegreePanchang(2, Z5new);
-                        Z3aNew = Convert.ToInt16(Math.Floor(Astronomy.zy(Z4new - Z3new, 360) / 12));
+                        Z3aNew = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Z4new - Z3new, 360) / 12));
                         Z4aNew = Convert.ToInt16(Z3aNew / 15); Z3aNew = Convert.ToInt16(Z3aNew % 15);
                         switch (Z3aNew)
                         {
@@ -492,7 +492,7 @@ namespace DallaRa
                             default:
                                 Z3new = Astro.CalcDegreePanchang(1, Z7new);
                                 Z4new = Astro.CalcDegreePanchang(2, Z7new);
-                                Z8aNew = Convert.ToInt16(Math.Floor(Astronomy.zy(Z4new - Z3new, 360) / 12));
+                                Z8aNew = Convert.ToInt16(Math.Floor(Astronomy.Modulo(Z4new - Z3new, 360) / 12));
                                 Z8new = Convert.ToInt16(Z8aNew / 15); Z8aNew = Convert.ToInt16(Z8aNew % 15);
                                 switch (Z8aNew)
                                 {

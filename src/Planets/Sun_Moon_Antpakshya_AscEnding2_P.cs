@@ -15,7 +15,7 @@ namespace DallaRa
             int plngI = 0;
             double JD = 0;
             pobjAstro.aab(piday.Year);
-            int Day = pobjAstro.yl[piday.Month];
+            int Day = pobjAstro.monthDays[piday.Month];
             if (piday.Month == 2)
             {
                 Day = 29;
@@ -33,16 +33,16 @@ namespace DallaRa
             pAyanIndex = (ushort)pobjAstro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                pAyanDeg = pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
             }
             else
             {
-                pAyanDeg = pobjAstro.yx(JD) + pobjAstro.yz(JD);
+                pAyanDeg = pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD);
             }
             for (plngI = 0; plngI < Days; plngI++)
             {
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(plngI, piday.DateToStr());
                 pDay.Add(plngI, arz);      //'Key
                 plstPosition = null;
@@ -69,7 +69,7 @@ namespace DallaRa
             System.Boolean TmpBln = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-            arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+            arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
             for (int i = 0; i < 12; ++i)
             {
                 pAscDeg[i] = pobjAstro.aae(piday, (ushort)(i + 1));
@@ -125,12 +125,12 @@ namespace DallaRa
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
-                TithiIndex = (int)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 12);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                TithiIndex = (int)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 auu(piday);
                 pDayArr.Add(plngDays, piday);
                 arl = aqs;
-                TithiNo = Astronomy.zy((TithiIndex + 1), 30);
+                TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
                 double TransitTime = CalculateTransit(arl, TithiNo * 12, 3, 1);
                 arl = auc(ref TransitTime);
                 while (TransitTime < aqt)
@@ -138,7 +138,7 @@ namespace DallaRa
                     aub(ref arl);
                     aqs = TransitTime;
                     PrevTithiNo = TithiNo;
-                    TithiNo = Astronomy.zy(TithiNo + 1, 30);
+                    TithiNo = Astronomy.Modulo(TithiNo + 1, 30);
                     TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
                     arl = auc(ref TransitTime);
 
@@ -148,15 +148,15 @@ namespace DallaRa
                         break;
                 }
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
-                Deg = pobjAstro.yu((byte)PanchConst.Moon, JD, ref Speed);
+                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                Deg = pobjAstro.CalcValues((byte)PanchConst.Moon, JD, ref Speed);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Deg = Deg + pobjAstro.yx(JD) + pobjAstro.yz(JD) -
-                            pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                    Deg = Deg + pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD) -
+                            pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
                 }
                 intRashiIndex = (int)(Math.Floor(Deg / 30) + 1 - 1);
-                Deg = Astronomy.zy(Deg, 30);
+                Deg = Astronomy.Modulo(Deg, 30);
                 pRashiArr.Add(plngDays, intRashiIndex);
                 pPlanetDegArr.Add(plngDays, Deg);
                 tithiarr.Add(plngDays, ase);
@@ -219,8 +219,8 @@ namespace DallaRa
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
-                TithiIndex = (int)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 12);
-                arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                TithiIndex = (int)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
+                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
 
                 //NEPALI
                 GlobalFunction.OptCalanderMode = (byte)PanchConst.NepaliCalender;
@@ -231,7 +231,7 @@ namespace DallaRa
                 auu(piday);
                 pDayArr.Add(plngDays, piday);
                 arl = aqs;
-                TithiNo = Astronomy.zy((TithiIndex + 1), 30);
+                TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
                 double TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
                 arl = auc(ref TransitTime);
                 while (TransitTime < aqt)
@@ -239,7 +239,7 @@ namespace DallaRa
                     aub(ref arl);
                     aqs = TransitTime;
                     PrevTithiNo = TithiNo;
-                    TithiNo = Astronomy.zy(TithiNo + 1, 30);
+                    TithiNo = Astronomy.Modulo(TithiNo + 1, 30);
                     TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
                     arl = auc(ref TransitTime);
 
@@ -250,15 +250,15 @@ namespace DallaRa
 
                 }
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
-                Deg = pobjAstro.yu((byte)PanchConst.Moon, JD, ref Speed);
+                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                Deg = pobjAstro.CalcValues((byte)PanchConst.Moon, JD, ref Speed);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Deg = Deg + pobjAstro.yx(JD) + pobjAstro.yz(JD) -
-                            pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                    Deg = Deg + pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD) -
+                            pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
                 }
                 intRashiIndex = (int)(Math.Floor(Deg / 30) + 1 - 1);
-                Deg = Astronomy.zy(Deg, 30);
+                Deg = Astronomy.Modulo(Deg, 30);
                 pRashiArr.Add(plngDays, intRashiIndex);
                 pPlanetDegArr.Add(plngDays, Deg);
 
@@ -311,11 +311,11 @@ namespace DallaRa
             JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                pAyanDeg = pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
             }
             else
             {
-                pAyanDeg = pobjAstro.yx(JD) + pobjAstro.yz(JD);
+                pAyanDeg = pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD);
             }
             double[] Speed = new double[4];
             int paksha, tithi, tithi1, mah1, Mah, extra;
@@ -341,7 +341,7 @@ namespace DallaRa
 
                 dtarr[dd] = new DateTime(piday.Year, piday.Month, piday.Day);
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(dd, piday.Day);
                 pDay.Add(dd,arz);      //'Key
                 dblDeg = null;
@@ -360,37 +360,37 @@ namespace DallaRa
                             {
                                 if (i == (int)PanchConst.Rahu)
                                 {
-                                    dblDeg[i] = pobjAstro.yu((byte)PanchConst.Rahu, JD, ref Speed);
+                                    dblDeg[i] = pobjAstro.CalcValues((byte)PanchConst.Rahu, JD, ref Speed);
                                 }
                                 else
                                 {
-                                    dblDeg[i] = Astronomy.zy(pobjAstro.yu((byte)PanchConst.Rahu, JD, ref Speed) - 180, 360);
+                                    dblDeg[i] = Astronomy.Modulo(pobjAstro.CalcValues((byte)PanchConst.Rahu, JD, ref Speed) - 180, 360);
                                 }
                             }
                             else
                             {
                                 if (i == (int)PanchConst.Rahu)
                                 {
-                                    dblDeg[i] = pobjAstro.yu((byte)PanchConst.Ketu, JD, ref Speed);
+                                    dblDeg[i] = pobjAstro.CalcValues((byte)PanchConst.Ketu, JD, ref Speed);
                                 }
                                 else
                                 {
-                                    dblDeg[i] = Astronomy.zy(pobjAstro.yu((byte)PanchConst.Ketu, JD, ref Speed) - 180, 360);
+                                    dblDeg[i] = Astronomy.Modulo(pobjAstro.CalcValues((byte)PanchConst.Ketu, JD, ref Speed) - 180, 360);
                                 }
                             }
                         }
                         else
                         {
-                            dblDeg[i] = pobjAstro.yu((Byte)i, JD, ref Speed);
+                            dblDeg[i] = pobjAstro.CalcValues((Byte)i, JD, ref Speed);
                         }
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            dblDeg[i] = dblDeg[i] + pobjAstro.yx(JD) + pobjAstro.yz(JD) -
-                                    pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                            dblDeg[i] = dblDeg[i] + pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD) -
+                                    pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
                         }
                     }
                     intRashi[i] = (int)(Math.Floor(dblDeg[i] / 30) + 1 - 1);
-                    dblDegInSign[i] = Astronomy.zy(dblDeg[i], 30);
+                    dblDegInSign[i] = Astronomy.Modulo(dblDeg[i], 30);
                 }
                 pPlanetDegArr.Add(dd,dblDegInSign);
                 pRashiArr.Add(dd,intRashi);
@@ -456,14 +456,14 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    aynamsaval = pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                    aynamsaval = pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    aynamsaval = pobjAstro.yx(JD) + pobjAstro.yz(JD);
+                    aynamsaval = pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD);
                 }
                 pAyanDeg.Add(dd,aynamsaval);
-                arz = (short)Astronomy.zy(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(dd, piday.Day);
                 pDay.Add(dd,arz);      //'Key
                 dblDeg = null;
@@ -481,25 +481,25 @@ namespace DallaRa
                         {
                             GlobalFunction.OptRahu = true;
 
-                            dblDeg[i] = pobjAstro.yu((byte)PanchConst.Rahu, JD, ref Speed);
+                            dblDeg[i] = pobjAstro.CalcValues((byte)PanchConst.Rahu, JD, ref Speed);
                         }
                         if (i == (int)PanchConst.Ketu)
                         {
                             GlobalFunction.OptRahu = false;
-                            dblDeg[i] = pobjAstro.yu((byte)PanchConst.Ketu, JD, ref Speed);
+                            dblDeg[i] = pobjAstro.CalcValues((byte)PanchConst.Ketu, JD, ref Speed);
                         }
                         else
                         {
-                            dblDeg[i] = pobjAstro.yu((Byte)i, JD, ref Speed);
+                            dblDeg[i] = pobjAstro.CalcValues((Byte)i, JD, ref Speed);
                         }
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            dblDeg[i] = dblDeg[i] + pobjAstro.yx(JD) + pobjAstro.yz(JD) -
-                                    pobjAstro.yy(JD, GlobalFunction.OptAyanamsaIndex);
+                            dblDeg[i] = dblDeg[i] + pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD) -
+                                    pobjAstro.SelectedAyanamsa(JD, GlobalFunction.OptAyanamsaIndex);
                         }
                     }
                     intRashi[i] = (int)(Math.Floor(dblDeg[i] / 30) + 1 - 1);
-                    dblDegInSign[i] = Astronomy.zy(dblDeg[i], 30);
+                    dblDegInSign[i] = Astronomy.Modulo(dblDeg[i], 30);
                 }
                 GlobalFunction.OptRahu = Newrashi;
 
@@ -519,7 +519,7 @@ namespace DallaRa
             int i = 0;
             TmType lstTime = new TmType();
             pobjAstro.aab(piday.Year);
-            int Day = pobjAstro.yl[piday.Month];
+            int Day = pobjAstro.monthDays[piday.Month];
             int Days = Day - piday.Day + 1;
             pDayArr = new System.Collections.Hashtable();
             pRiseSet = new double[Days][];

@@ -24,7 +24,7 @@ namespace DallaRa
 			int day = 0;
 			double dayFloat = 0;
 			obj.filopt_new(piday.Year);
-			int maxDay = obj.MaxDay[piday.Month];
+			int maxDay = obj.monthDays[piday.Month];
 			int iMaxDay = maxDay - piday.Day + 1;
 
 			GlobalFunction.ActiveSet.OptSunRise = false;
@@ -41,13 +41,13 @@ namespace DallaRa
 			}
 			else
 			{
-				pAyanDeg = obj.Ayanamsa1(dayFloat) + obj.DiffCorrect(dayFloat);
+				pAyanDeg = obj.LahiriAyanamsa(dayFloat) + obj.Nutation(dayFloat);
 			}
 			double[] tD = new double[4];
 			for (day = 0; day < iMaxDay; day++)
 			{
 				dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
-				arz = (short) Astronomy.Calc360To(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+				arz = (short) Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 				pDayArr.Add(day, piday.Day);
 				pDay.Add(day, arz);
 
@@ -67,38 +67,38 @@ namespace DallaRa
 						{
 							if (i == 8)
 							{
-								pDeg[i] = obj.Degree(8, dayFloat, ref tD);
+								pDeg[i] = obj.CalcValues(8, dayFloat, ref tD);
 							}
 							else
 							{
-								pDeg[i] = Astronomy.Calc360To(obj.Degree(8, dayFloat, ref tD) - 180, (double) (360));
+								pDeg[i] = Astronomy.Modulo(obj.CalcValues(8, dayFloat, ref tD) - 180, (double) (360));
 							}
 						}
 						else
 						{
 							if (i == 8)
 							{
-								pDeg[i] = obj.Degree(9, dayFloat, ref tD);
+								pDeg[i] = obj.CalcValues(9, dayFloat, ref tD);
 							}
 							else
 							{
-								pDeg[i] = Astronomy.Calc360To(obj.Degree(9, dayFloat, ref tD) - 180, (double) (360));
+								pDeg[i] = Astronomy.Modulo(obj.CalcValues(9, dayFloat, ref tD) - 180, (double) (360));
 							}
 						}
 					}
 					else
 					{
-						pDeg[i] = obj.Degree(Convert.ToByte(i), dayFloat, ref tD);
+						pDeg[i] = obj.CalcValues(Convert.ToByte(i), dayFloat, ref tD);
 					}
 
 					if (GlobalFunction.OptAyanamsaIndex > 0)
 					{
-						pDeg[i] = pDeg[i] + obj.Ayanamsa1(Convert.ToDouble(dayFloat)) + obj.DiffCorrect(dayFloat) - obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+						pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
 					}
 					pRashiNum[i] = (byte)(((int) Math.Floor(pDeg[i] / 30) + 1) - 1);
 					pNakshNum[i] = (byte) (Math.Floor(pDeg[i] * 3/ 40) + 1);
-					pNakLord[i] = Astronomy.nLord((int) (Astronomy.Calc360To(pNakshNum[i] - 1, 9) + 1));
-					pDegr[i] = Astronomy.Calc360To(pDeg[i], 30);
+					pNakLord[i] = Astronomy.nLord((int) (Astronomy.Modulo(pNakshNum[i] - 1, 9) + 1));
+					pDegr[i] = Astronomy.Modulo(pDeg[i], 30);
 				}
 				GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
 				pPlanetDegArr.Add(day, pDegr);
@@ -129,7 +129,7 @@ namespace DallaRa
             int day = 0;
             double dayFloat = 0;
             obj.filopt_new(piday.Year);
-            int maxDay = obj.MaxDay[piday.Month];
+            int maxDay = obj.monthDays[piday.Month];
             int iMaxDay = maxDay - piday.Day + 1;
             GlobalFunction.ActiveSet.OptSunRise = false;
             GlobalFunction.Lmt1 = 10964;
@@ -147,13 +147,13 @@ namespace DallaRa
             }
             else
             {
-                pAyanDeg = obj.Ayanamsa1(dayFloat) + obj.DiffCorrect(dayFloat);
+                pAyanDeg = obj.LahiriAyanamsa(dayFloat) + obj.Nutation(dayFloat);
             }
             double[] tD = new double[4];
             for (day = 0; day < iMaxDay; day++)
             {
                 dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Calc360To(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+                arz = (short)Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
                 pDayArr.Add(day, piday.Day);
                 pDay.Add(day, arz);
 
@@ -173,38 +173,38 @@ namespace DallaRa
                         {
                             if (i == 8)
                             {
-                                pDeg[i] = obj.Degree(8, dayFloat, ref tD);
+                                pDeg[i] = obj.CalcValues(8, dayFloat, ref tD);
                             }
                             else
                             {
-                                pDeg[i] = Astronomy.Calc360To(obj.Degree(8, dayFloat, ref tD) - 180, (double)360);
+                                pDeg[i] = Astronomy.Modulo(obj.CalcValues(8, dayFloat, ref tD) - 180, (double)360);
                             }
                         }
                         else
                         {
                             if (i == 8)
                             {
-                                pDeg[i] = obj.Degree(9, dayFloat, ref tD);
+                                pDeg[i] = obj.CalcValues(9, dayFloat, ref tD);
                             }
                             else
                             {
-                                pDeg[i] = Astronomy.Calc360To(obj.Degree(9, dayFloat, ref tD) - 180, (double)360);
+                                pDeg[i] = Astronomy.Modulo(obj.CalcValues(9, dayFloat, ref tD) - 180, (double)360);
                             }
                         }
                     }
                     else
                     {
-                        pDeg[i] = obj.Degree(Convert.ToByte(i), dayFloat, ref tD);
+                        pDeg[i] = obj.CalcValues(Convert.ToByte(i), dayFloat, ref tD);
                     }
 
                     if (optAyanamshaIndex > 0)
                     {
-                        pDeg[i] = pDeg[i] + obj.Ayanamsa1(Convert.ToDouble(dayFloat)) + obj.DiffCorrect(dayFloat) - obj.Ayanamsa(dayFloat, optAyanamshaIndex);
+                        pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.Ayanamsa(dayFloat, optAyanamshaIndex);
                     }
                     pRashiNum[i] = (byte)(((int)Math.Floor(pDeg[i] / 30) + 1) - 1);
                     pNakshNum[i] = (byte)(Math.Floor(pDeg[i] * 3 / 40) + 1);
-                    pNakLord[i] = Astronomy.nLord((int)(Astronomy.Calc360To(pNakshNum[i] - 1, 9) + 1));
-                    pDegr[i] = Astronomy.Calc360To(pDeg[i], 30);
+                    pNakLord[i] = Astronomy.nLord((int)(Astronomy.Modulo(pNakshNum[i] - 1, 9) + 1));
+                    pDegr[i] = Astronomy.Modulo(pDeg[i], 30);
                 }
                 GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
                 pPlanetDegArr.Add(day, pDegr);
@@ -227,7 +227,7 @@ namespace DallaRa
 			
 			obj.filopt_new(piday.Year);
 			double TimeFloat;
-			int maxDay = obj.MaxDay[piday.Month];
+			int maxDay = obj.monthDays[piday.Month];
 			int iMaxDay = maxDay - piday.Day + 1;
 			pDates = new string[iMaxDay];
 			pVal1 = new double[iMaxDay];
@@ -243,11 +243,11 @@ namespace DallaRa
 			{
 		        pDates[i] = Convert.ToString(piday.Day);
 				TimeFloat = (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-				pVal1[i] = Astronomy.Calc360To((TOP + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+				pVal1[i] = Astronomy.Modulo((TOP + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
 		        TimeFloat = (12 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.TCor;
-		        pVal2[i] = Astronomy.Calc360To((TOP2 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+		        pVal2[i] = Astronomy.Modulo((TOP2 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
 				TimeFloat = (TimeSet.Hour + TimeSet.Minute / 60.0 + TimeSet.Second / 3600.0) + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-				pVal3[i] = Astronomy.Calc360To((TOP1 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
+				pVal3[i] = Astronomy.Modulo((TOP1 + i + 1) / 365.2422 * 24 - 17.401211 + TimeFloat, 24);
 				piday = (DtType)obj.DatePlus(piday, 1);
 			}
 		}
@@ -272,7 +272,7 @@ namespace DallaRa
 			pMin5 = SidTmBack;
 			for (int j = 0; j < CNT; j++)
 			{
-				pMin5 = Astronomy.Calc360To(pMin5, 24);
+				pMin5 = Astronomy.Modulo(pMin5, 24);
 				pSidTime[j] = pMin5;
 				pDegValue = pMin5 * 15;
 				pVar = pDegValue * Math.PI / 180;
@@ -290,9 +290,9 @@ namespace DallaRa
 				}
 				else
 				{
-					pAyanamsa = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+					pAyanamsa = obj.LahiriAyanamsa(pDay) + obj.Nutation(pDay);
 				}
-				pDeg[j] = Astronomy.Calc360To(pQ - pAyanamsa, 360);
+				pDeg[j] = Astronomy.Modulo(pQ - pAyanamsa, 360);
 				pMin5 = pMin5 + (1.0 / 60) * MinNextSet;
 			}
 		}
@@ -322,7 +322,7 @@ namespace DallaRa
 			int k = 0;
 			for (k = 0; k < CNT; k++)
 			{
-				pMin5 = Astronomy.Calc360To(pMin5, 24);
+				pMin5 = Astronomy.Modulo(pMin5, 24);
 				pSidTime[k] = pMin5;
 				pDegValue = pMin5 * 15;
 				pV2 = pDay / 36525 + 1;
@@ -346,9 +346,9 @@ namespace DallaRa
 				}
 				else
 				{
-					pAyanamsa = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+					pAyanamsa = obj.LahiriAyanamsa(pDay) + obj.Nutation(pDay);
 				}
-				pDeg[k] = Astronomy.Calc360To((pVar + pQ2) * 180 / Math.PI - pAyanamsa, 360);
+				pDeg[k] = Astronomy.Modulo((pVar + pQ2) * 180 / Math.PI - pAyanamsa, 360);
 				SidTmBack = pMin5;
 				pMin5 = pMin5 + (1.0 / 60) * MinNextSet;
 			}
@@ -378,7 +378,7 @@ namespace DallaRa
 			int i = 0;
 			for (i = 0; i < pSidTime.Length; i++)
 			{
-				min10 = Astronomy.Calc360To(min10, 24);
+				min10 = Astronomy.Modulo(min10, 24);
 				pSidTime[i] = min10;
 				pDegValue = min10 * 15;
 				pV2 = pDay / 36525 + 1;
@@ -402,9 +402,9 @@ namespace DallaRa
                 }
                 else
                 {
-                    ayanamsaValue = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+                    ayanamsaValue = obj.LahiriAyanamsa(pDay) + obj.Nutation(pDay);
                 }
-				pDeg[i] = Astronomy.Calc360To((pVar + pAscm) * 180 / Math.PI - ayanamsaValue, 360);
+				pDeg[i] = Astronomy.Modulo((pVar + pAscm) * 180 / Math.PI - ayanamsaValue, 360);
 				SidTmBack = min10;
 				min10 = min10 + (10.0 / 60);
 			}
@@ -433,7 +433,7 @@ namespace DallaRa
 			int i = 0;
 			for (i = 0; i < pSidTime.Length; i++)
 			{
-				pMin10 = Astronomy.Calc360To(pMin10, 24);
+				pMin10 = Astronomy.Modulo(pMin10, 24);
 				pSidTime[i] = pMin10;
 				pDegValue = pMin10 * 15;
 				var = pDegValue * Math.PI / 180;
@@ -451,10 +451,10 @@ namespace DallaRa
                 }
                 else
                 {
-                    ayanamsaValue = obj.Ayanamsa1(pDay) + obj.DiffCorrect(pDay);
+                    ayanamsaValue = obj.LahiriAyanamsa(pDay) + obj.Nutation(pDay);
                 }
 
-				pDeg[i] = Astronomy.Calc360To(pQ - ayanamsaValue, 360);
+				pDeg[i] = Astronomy.Modulo(pQ - ayanamsaValue, 360);
 				pMin10 = pMin10 + (10.0 / 60);
 			}
 		}
@@ -465,7 +465,7 @@ namespace DallaRa
 			short i;
 			
 			obj.filopt_new(piday.Year);
-			int maxDay = obj.MaxDay[piday.Month];
+			int maxDay = obj.monthDays[piday.Month];
 			int iMaxDay = maxDay - piday.Day + 1;
 			pDayArr = new short[iMaxDay][];
 			pRiseSet = new double[iMaxDay][];
@@ -491,7 +491,7 @@ namespace DallaRa
 				{
 					pDay = obj.Days(piday, tm);
 					pDayArr[i][0] = Convert.ToInt16(piday.Day);
-					pDayArr[i][1] = (short) Astronomy.Calc360To(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					pDayArr[i][1] = (short) Astronomy.Modulo(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 					pRiseSet[i][0] = obj.SunRise(pDay);
 					pRiseSet[i][1] = obj.SunSet(pDay);
 					piday = (DtType)obj.DatePlus(piday, 1);
@@ -511,7 +511,7 @@ namespace DallaRa
 			string Min = string.Empty;
 			
 			obj.filopt_new(piday.Year);
-			int maxDay = obj.MaxDay[piday.Month];
+			int maxDay = obj.monthDays[piday.Month];
 			int iMaxDay = maxDay - piday.Day + 1;
 			pDayArr = new short[iMaxDay][];
 			pRiseSet = new string[iMaxDay][];
@@ -537,8 +537,8 @@ namespace DallaRa
 				{
 					pDay = obj.Days(piday, tm);
 					pDayArr[i][0] = Convert.ToInt16(piday.Day);
-					pDayArr[i][1] = (short) Astronomy.Calc360To(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
-					obj.MoonRisetSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref Hr, ref Min);
+					pDayArr[i][1] = (short) Astronomy.Modulo(pDay + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					obj.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref Hr, ref Min);
 					pRiseSet[i][0] = Hr;
 					pRiseSet[i][1] = Min;
 					piday = (DtType)obj.DatePlus(piday, 1);
@@ -588,7 +588,7 @@ namespace DallaRa
 			try
 			{
 				obj.filopt_new(piday.Year);
-				int maxDay = obj.MaxDay[piday.Month];
+				int maxDay = obj.monthDays[piday.Month];
 				int iMaxDay = maxDay - piday.Day + 1;
 				for (i = 0; i < iMaxDay; i++)
 				{
@@ -606,10 +606,10 @@ namespace DallaRa
 					SunDeg = obj.CalcDegreePanchang(1, aqs);
 					MonDeg = obj.CalcDegreePanchang(2, aqs);
 
-					TithiNumber = (short) Math.Floor(Astronomy.Calc360To(MonDeg - SunDeg, (double) (360)) / 12);
+					TithiNumber = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, (double) (360)) / 12);
 					ara = (short) (TithiNumber % 15 + 1);
 
-					Var = Astronomy.Calc360To(MonDeg - SunDeg, (double) (360));
+					Var = Astronomy.Modulo(MonDeg - SunDeg, (double) (360));
 					if (Var > 180)
 					{
                         Var -= 360;
@@ -688,14 +688,14 @@ namespace DallaRa
 					arx++;
 					ars = arr - 135;
 					
-					arz = (short) Astronomy.Calc360To(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					arz = (short) Astronomy.Modulo(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 
 					pChMah.Add(add, ary - 1);
 					pTithi.Add(add, ara);
 					pDayArr.Add(add, piday.Day);
 					pDay.Add(add, arz);
 					arl = aqs;
-					BaseDegree = Astronomy.Calc360To(TithiNumber + 1, 30);
+					BaseDegree = Astronomy.Modulo(TithiNumber + 1, 30);
 					TmBaseDegree = CalculateTransit(arl, BaseDegree * 12, 3, 1);
 					arl = GetTimeFromFloat(ref TmBaseDegree);
 					pPaksh.Add(add, arx - 1);
@@ -713,7 +713,7 @@ namespace DallaRa
 						aqs = TmBaseDegree;
 						var5 = BaseDegree;
 						
-						BaseDegree = Astronomy.Calc360To(BaseDegree + 1, 30);
+						BaseDegree = Astronomy.Modulo(BaseDegree + 1, 30);
 						
 						TmBaseDegree = this.CalculateTransit(aqs, BaseDegree * 12, 3, 1);
 						
@@ -788,7 +788,7 @@ namespace DallaRa
 			try
 			{
 				obj.filopt_new(piday.Year);
-				int maxDay = obj.MaxDay[piday.Month];
+				int maxDay = obj.monthDays[piday.Month];
 				int iMaxDay = maxDay - piday.Day + 1;
 				for (i = iMaxDay - iMaxDay; i < iMaxDay; i++)
 				{
@@ -807,21 +807,21 @@ namespace DallaRa
 					SunDeg = obj.CalcDegreePanchang(1, aqs);
 					MonDeg = obj.CalcDegreePanchang(2, aqs);
 					
-					NakTemp = (short) Math.Floor(Astronomy.Calc360To(MonDeg, 360) * 3 / 40);
-					arb = (short) Astronomy.Calc360To(NakTemp + 1, 27);
+					NakTemp = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
+					arb = (short) Astronomy.Modulo(NakTemp + 1, 27);
 					if (arb == 0)
 					{
 						arb = 27;
 					}
 
-                    arz = (short) Astronomy.Calc360To(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+                    arz = (short) Astronomy.Modulo(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 					
 					pDayArr.Add(add, piday.Day);
 					pDay.Add(add, arz);
 					ari = aqs;
 					pNakshatra.Add(add, arb - 1);
                     
-					EndDegree = Astronomy.Calc360To(NakTemp + 1, 27);
+					EndDegree = Astronomy.Modulo(NakTemp + 1, 27);
 					dTemp = this.CalculateTransit(ari, EndDegree * 40 / 3, 2, 1);
 					ari = GetTimeFromFloat(ref dTemp);
 					
@@ -836,7 +836,7 @@ namespace DallaRa
 						pNEnding.Add(add, ari);
 						
 						aqs = dTemp;
-						EndDegree = Astronomy.Calc360To(EndDegree + 1, 27);
+						EndDegree = Astronomy.Modulo(EndDegree + 1, 27);
 						arb = (short) EndDegree;
 						if (arb == 0)
 						{

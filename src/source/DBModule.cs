@@ -32,9 +32,9 @@ namespace DallaRa
                 string[] testarr2;
                 int i = 0;
 
-                GlobalFunction.ayandeg = new short[resultTable.Rows.Count * 3];
-                GlobalFunction.ayandegpaid = new double[resultTable.Rows.Count];
-                GlobalFunction.ayanminpaid = new double[resultTable.Rows.Count];
+                GlobalFunction.ic = new short[resultTable.Rows.Count * 3];
+                GlobalFunction.TDiff = new double[resultTable.Rows.Count];
+                GlobalFunction.TDiff1 = new double[resultTable.Rows.Count];
                 for (int j = 0; j < resultTable.Rows.Count; j++)
                 {
                     string val = resultTable.Rows[j][0].ToString();
@@ -43,15 +43,15 @@ namespace DallaRa
                     string val1 = testarr1[1];
                     testarr2 = val1.Split('/');
 
-                    GlobalFunction.ayandeg[i] = Convert.ToInt16(testarr2[2]);
+                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[2]);
                     i++;
-                    GlobalFunction.ayandeg[i] = Convert.ToInt16(testarr2[1]);
+                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[1]);
                     i++;
-                    GlobalFunction.ayandeg[i] = Convert.ToInt16(testarr2[0]);
+                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[0]);
                     i++;
 
-                    GlobalFunction.ayandegpaid[j] = Convert.ToDouble(testarr1[2]);
-                    GlobalFunction.ayanminpaid[j] = Convert.ToDouble(testarr1[3]);
+                    GlobalFunction.TDiff[j] = Convert.ToDouble(testarr1[2]);
+                    GlobalFunction.TDiff1[j] = Convert.ToDouble(testarr1[3]);
                 }
             }
             catch (Exception)

@@ -312,13 +312,13 @@ namespace DallaRa
         {
             try
             {
-                DtType[] EpochDay = new DtType[GlobalFunction.afi.Length / 3];
+                DtType[] EpochDay = new DtType[GlobalFunction.ic.Length / 3];
                 byte n;
-                for (n = 0; n < GlobalFunction.afi.Length / 3; n++)
+                for (n = 0; n < GlobalFunction.ic.Length / 3; n++)
                 {
-                    EpochDay[n].Year = GlobalFunction.afi[n * 3];
-                    EpochDay[n].Month = GlobalFunction.afi[n * 3 + 1];
-                    EpochDay[n].Day = GlobalFunction.afi[n * 3 + 2];
+                    EpochDay[n].Year = GlobalFunction.ic[n * 3];
+                    EpochDay[n].Month = GlobalFunction.ic[n * 3 + 1];
+                    EpochDay[n].Day = GlobalFunction.ic[n * 3 + 2];
                 }
 
                 DtType DefaultEpoch = new DtType();
@@ -337,10 +337,10 @@ namespace DallaRa
                     if (AType == 'L')
                     {
                         double T = DayNum / 36525 + 1;
-                        double D = zy(36000.768925 * T, 360);
+                        double D = Modulo(36000.768925 * T, 360);
                         double L0 = 279.01334444444444 + D + 0.0003025 * T * T;
                         double P = 281 + 1.719175 * T + 1.63 * T * T / 3600 + 0.012 * T * T * T / 3600;
-                        D = zy(481267.88314166665 * T, 360);
+                        D = Modulo(481267.88314166665 * T, 360);
                         double lp = 270.0008305555556 + D - 4.08 * T * T / 3600 + 0.0068 * T * T * T / 3600;
                         D = 4069.0340333333334 * T - Math.Floor(4069.0340333333334 * T / 360) * 360;
                         double l = 334.0128888888889 + D - 0.010325 * T * T - 0.045 * T * T * T / 3600;
@@ -377,7 +377,7 @@ namespace DallaRa
                         var x = GetAyanamsaIndex(AType);
                         if (x > 0)
                         {
-                            GlobalFunction.ActiveSet.Dayan = (DayNum - zx(EpochDay[x])) * GlobalFunction.afk[x] + GlobalFunction.afj[x];
+                            GlobalFunction.ActiveSet.Dayan = (DayNum - zx(EpochDay[x])) * GlobalFunction.TDiff1[x] + GlobalFunction.TDiff[x];
                         }
                         else
                         {
@@ -567,10 +567,10 @@ namespace DallaRa
             else
                 xg = 90;
 
-            Degree = GlobalFunction.afd.CalcPlanetDegreeRetro(Day + GlobalFunction.afh, ri, ref Rd, f, GlobalFunction.OptRahu);
+            Degree = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Day + GlobalFunction.JD_Epoch, ri, ref Rd, f, GlobalFunction.OptRahu);
 
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                Degree = Degree + yx(Day) + yz(Day) - yy(Day, GlobalFunction.OptAyanamsaIndex);
+                Degree = Degree + LahiriAyanamsa(Day) + Nutation(Day) - SelectedAyanamsa(Day, GlobalFunction.OptAyanamsaIndex);
 
             af = Rd;
             Rdp = Day;
@@ -579,18 +579,18 @@ namespace DallaRa
             {
                 Day = Rdp;
                 Rdp = xg + Day;
-                Diff = GlobalFunction.afd.CalcPlanetDegreeRetro(Rdp + GlobalFunction.afh, ri, ref af, f, GlobalFunction.OptRahu);
+                Diff = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Rdp + GlobalFunction.JD_Epoch, ri, ref af, f, GlobalFunction.OptRahu);
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
-                    Diff = Diff + yx(Rdp) + yz(Rdp) - yy(Rdp, GlobalFunction.OptAyanamsaIndex);
+                    Diff = Diff + LahiriAyanamsa(Rdp) + Nutation(Rdp) - SelectedAyanamsa(Rdp, GlobalFunction.OptAyanamsaIndex);
             }
             while (Rdp - Day > 0.0001)
             {
                 Rdt = (Day + Rdp) / 2;
-                Ld = GlobalFunction.afd.CalcPlanetDegreeRetro(Rdt + GlobalFunction.afh, ri, ref hd, f, GlobalFunction.OptRahu);
+                Ld = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Rdt + GlobalFunction.JD_Epoch, ri, ref hd, f, GlobalFunction.OptRahu);
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
-                    Ld = Ld + yx(Rdt) + yz(Rdt) - yy(Rdt, GlobalFunction.OptAyanamsaIndex);
+                    Ld = Ld + LahiriAyanamsa(Rdt) + Nutation(Rdt) - SelectedAyanamsa(Rdt, GlobalFunction.OptAyanamsaIndex);
 
                 if (Rd * hd >= 0)
                 {
@@ -613,22 +613,22 @@ namespace DallaRa
 
             double Slm = Math.Abs(Rd) / (Math.Abs(Rd) + Math.Abs(af));
             Day = Day + (Rdp - Day) * Slm;
-            Degree = GlobalFunction.afd.CalcPlanetDegreeRetro(Day + GlobalFunction.afh, ri, ref Rd, pe, GlobalFunction.OptRahu);
+            Degree = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Day + GlobalFunction.JD_Epoch, ri, ref Rd, pe, GlobalFunction.OptRahu);
 
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                Degree = Degree + yx(Day) + yz(Day) - yy(Day, GlobalFunction.OptAyanamsaIndex);
+                Degree = Degree + LahiriAyanamsa(Day) + Nutation(Day) - SelectedAyanamsa(Day, GlobalFunction.OptAyanamsaIndex);
         }
 
         internal double PreviousBoundary(double Degree, byte Mode)
         {
             double h;
             if (Mode == 3)
-                Degree = Convert.ToInt32(zy(Degree - 1, 360));
+                Degree = Convert.ToInt32(Modulo(Degree - 1, 360));
             else
             {
-                Degree = zy(Degree - 1, 360);
-                h = zy((int)(Degree * 3 / 40) * 40d / 3d, 360);
-                double hh = zy((int)(Degree / 30) * 30, 360);
+                Degree = Modulo(Degree - 1, 360);
+                h = Modulo((int)(Degree * 3 / 40) * 40d / 3d, 360);
+                double hh = Modulo((int)(Degree / 30) * 30, 360);
                 if (Mode == 0)
                     Degree = hh;
                 if (Mode == 1)
@@ -648,12 +648,12 @@ namespace DallaRa
         {
             double h;
             if (Mode == 3)
-                Degree = Convert.ToInt32(zy(Degree + 1, 360));
+                Degree = Convert.ToInt32(Modulo(Degree + 1, 360));
             else
             {
-                Degree = zy(Degree + 1, 360);
-                h = zy(((int)(Degree * 3 / 40) + 1) * 40d / 3d, 360);
-                double hh = zy(((int)(Degree / 30) + 1) * 30, 360);
+                Degree = Modulo(Degree + 1, 360);
+                h = Modulo(((int)(Degree * 3 / 40) + 1) * 40d / 3d, 360);
+                double hh = Modulo(((int)(Degree / 30) + 1) * 30, 360);
                 if (Mode == 0)
                     Degree = hh;
                 if (Mode == 1)
@@ -719,13 +719,13 @@ namespace DallaRa
                     Day = Day + d1;
 
                     if (Planet == 0)  //lagna
-                        Deg = za.yw(Day);
+                        Deg = za.CalcAscendant(Day);
                     else
                     {
-                        Deg = GlobalFunction.afd.CalcPlanetDegreeRetro(Day + GlobalFunction.afh, Planet, ref ddd, 1, GlobalFunction.OptRahu);
+                        Deg = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Day + GlobalFunction.JD_Epoch, Planet, ref ddd, 1, GlobalFunction.OptRahu);
 
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            Deg = Deg + yx(Day) + yz(Day) - yy(Day, GlobalFunction.OptAyanamsaIndex);
+                            Deg = Deg + LahiriAyanamsa(Day) + Nutation(Day) - SelectedAyanamsa(Day, GlobalFunction.OptAyanamsaIndex);
 
                         if (Planet == 8 || Planet == 9)
                             Xx = -0.053;
@@ -794,13 +794,13 @@ namespace DallaRa
                     Day = Day + Step;
 
                     if (Planet == 0)  //lagna
-                        Deg = Calc.yw(Day);
+                        Deg = Calc.CalcAscendant(Day);
                     else
                     {
-                        Deg = GlobalFunction.afd.CalcPlanetDegreeRetro(Day + GlobalFunction.afh, Planet, ref NewSpeed, 1, GlobalFunction.OptRahu);
+                        Deg = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(Day + GlobalFunction.JD_Epoch, Planet, ref NewSpeed, 1, GlobalFunction.OptRahu);
 
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            Deg = Deg + yx(Day) + yz(Day) - yy(Day, GlobalFunction.OptAyanamsaIndex);
+                            Deg = Deg + LahiriAyanamsa(Day) + Nutation(Day) - SelectedAyanamsa(Day, GlobalFunction.OptAyanamsaIndex);
 
                         if (Planet == 8 || Planet == 9)
                         {
@@ -831,9 +831,9 @@ namespace DallaRa
             {
                 if (i == 0)
                 {
-                    MyPlanetDeg[0] = yw(MyDayNum);
+                    MyPlanetDeg[0] = CalcAscendant(MyDayNum);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
-                        MyPlanetDeg[0] = MyPlanetDeg[0] + yx(MyDayNum) + yz(MyDayNum) - yy(MyDayNum, GlobalFunction.OptAyanamsaIndex);
+                        MyPlanetDeg[0] = MyPlanetDeg[0] + LahiriAyanamsa(MyDayNum) + Nutation(MyDayNum) - SelectedAyanamsa(MyDayNum, GlobalFunction.OptAyanamsaIndex);
                     // Lagna calculated
                 }
                 else
@@ -843,24 +843,24 @@ namespace DallaRa
                         if (GlobalFunction.OptRahu)
                         {
                             if (i == 8)
-                                MyPlanetDeg[i] = yu(8, MyDayNum, ref d);
+                                MyPlanetDeg[i] = CalcValues(8, MyDayNum, ref d);
                             else
-                                MyPlanetDeg[i] = zy((yu(8, MyDayNum, ref d) - 180), 360);
+                                MyPlanetDeg[i] = Modulo((CalcValues(8, MyDayNum, ref d) - 180), 360);
                         }
                         else
                         {
                             if (i == 8)
-                                MyPlanetDeg[i] = yu(9, MyDayNum, ref d);
+                                MyPlanetDeg[i] = CalcValues(9, MyDayNum, ref d);
                             else
-                                MyPlanetDeg[i] = zy((yu(9, MyDayNum, ref d) - 180), 360);
+                                MyPlanetDeg[i] = Modulo((CalcValues(9, MyDayNum, ref d) - 180), 360);
                         }
                     }
                     else
-                        MyPlanetDeg[i] = yu((byte)i, MyDayNum, ref d);
+                        MyPlanetDeg[i] = CalcValues((byte)i, MyDayNum, ref d);
                     //'8=RAHU,9=KETU
                     if (GlobalFunction.OptAyanamsaIndex > 0)
-                        MyPlanetDeg[i] = MyPlanetDeg[i] + yx(MyDayNum) + yz(MyDayNum) - yy(MyDayNum, GlobalFunction.OptAyanamsaIndex);
-                    MyPlanetDeg[i] = zy(MyPlanetDeg[i], 360); // 'Limit the values between 0-360
+                        MyPlanetDeg[i] = MyPlanetDeg[i] + LahiriAyanamsa(MyDayNum) + Nutation(MyDayNum) - SelectedAyanamsa(MyDayNum, GlobalFunction.OptAyanamsaIndex);
+                    MyPlanetDeg[i] = Modulo(MyPlanetDeg[i], 360); // 'Limit the values between 0-360
                 }
             }
 

@@ -44,27 +44,27 @@ namespace DallaRa
                 }
 
             }
-            double targetDeg = GlobalFunction.afd.CalcPlanetDegreeRetro(transitDay + GlobalFunction.afh, planet, ref speed, retroOption, GlobalFunction.OptRahu);
+            double targetDeg = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(transitDay + GlobalFunction.JD_Epoch, planet, ref speed, retroOption, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                targetDeg = targetDeg + astro.yx(transitDay) + astro.yz(transitDay) - astro.yy(transitDay, GlobalFunction.OptAyanamsaIndex);
+                targetDeg = targetDeg + astro.LahiriAyanamsa(transitDay) + astro.Nutation(transitDay) - astro.SelectedAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
             }
             byte direction = 0;
             day -= 1;
             prevDeg = targetDeg;
             if (speed < 0.0d)
             {
-                targetDeg = Astronomy.zy(targetDeg + 1.0d, 360.0d);
+                targetDeg = Astronomy.Modulo(targetDeg + 1.0d, 360.0d);
             }
 
             else
             {
-                targetDeg = Astronomy.zy(targetDeg - 1.0d, 360.0d);
+                targetDeg = Astronomy.Modulo(targetDeg - 1.0d, 360.0d);
             }
 
             while (day < endDay)
             {
-                astro.aah(planet, day + 1.0d, ref direction, ref stationDay, ref stationDeg);
+                astro.FindStation(planet, day + 1.0d, ref direction, ref stationDay, ref stationDeg);
 
                 if (withStations && step > 2)
                 {
@@ -108,12 +108,12 @@ namespace DallaRa
                 {
                     if (direction == 1)
                     {
-                        targetDeg = astro.aaj(targetDeg, step);
+                        targetDeg = astro.NextBoundary(targetDeg, step);
                         while (day < endDay && (((stationDeg - targetDeg > 0.0d && stationDeg - targetDeg < 180.0d) || (stationDeg - targetDeg < -180.0d)) &&
                                             ((prevDeg - targetDeg < 0.0d && prevDeg - targetDeg > -180.0d) || prevDeg - targetDeg > 180.0d) ||
                                      ((planet == 3 || planet == 6) && (stationDay - transitDay) > 90.0d)))
                         {
-                            astro.aal(day, prevDeg, stationDay, stationDeg, ref transitDay, targetDeg
+                            astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay, targetDeg
                                 , planet);
                             if (!degrees.Contains(count))
                             {
@@ -145,7 +145,7 @@ namespace DallaRa
                                 day = transitDay;
                             }
                             count += 1;
-                            targetDeg = astro.aaj(targetDeg, step);
+                            targetDeg = astro.NextBoundary(targetDeg, step);
                             if (day >= endDay)
                             {
                                 break;
@@ -186,11 +186,11 @@ namespace DallaRa
 
                     else
                     {
-                        targetDeg = astro.aai(targetDeg, step);
+                        targetDeg = astro.PreviousBoundary(targetDeg, step);
                         while (day < endDay && (((stationDeg - targetDeg) < 0.0d && (stationDeg - targetDeg) > -180.0d || ((stationDeg - targetDeg) > 180.0d)) &&
                                             (((prevDeg - targetDeg) > 0.0d && (prevDeg - targetDeg) < 180.0d) || ((prevDeg - targetDeg) < -180.0d))))
                         {
-                            astro.aal(day, prevDeg, stationDay, stationDeg, ref transitDay, targetDeg, planet);
+                            astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay, targetDeg, planet);
                             if (!degrees.Contains(count))
                             {
                                 degrees.Add(count, targetDeg);
@@ -216,7 +216,7 @@ namespace DallaRa
                                 directions[count] = direction;
                             }
                             count += 1;
-                            targetDeg = astro.aai(targetDeg, step);
+                            targetDeg = astro.PreviousBoundary(targetDeg, step);
                             if (day >= endDay)
                             {
                                 break;
@@ -280,23 +280,23 @@ namespace DallaRa
             double prevDeg = 0.0d;
             if (planetNo == 0)
             {
-                prevDeg = astro.yw(transitDay);
+                prevDeg = astro.CalcAscendant(transitDay);
             }
             else
             {
-                prevDeg = GlobalFunction.afd.CalcPlanetDegreeRetro(transitDay + GlobalFunction.afh, planet, ref speed, retroOption, GlobalFunction.OptRahu);
+                prevDeg = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(transitDay + GlobalFunction.JD_Epoch, planet, ref speed, retroOption, GlobalFunction.OptRahu);
             }
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                prevDeg = prevDeg + astro.yx(transitDay) + astro.yz(transitDay) - astro.yy(transitDay, GlobalFunction.OptAyanamsaIndex);
+                prevDeg = prevDeg + astro.LahiriAyanamsa(transitDay) + astro.Nutation(transitDay) - astro.SelectedAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
             }
             int count = 0;
-            nextDeg = Astronomy.zy(prevDeg - 0.1d, 360.0d);
+            nextDeg = Astronomy.Modulo(prevDeg - 0.1d, 360.0d);
             while (day < endDay)
             {
                 nextDeg = this.auh(nextDeg, step);
                 degrees.Add(count, nextDeg);
-                astro.aal(day, prevDeg, stationDay, stationDeg, ref transitDay,
+                astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay,
                     nextDeg, planet);
                 dayNums.Add(count, transitDay);
                 day = transitDay;
@@ -320,18 +320,18 @@ namespace DallaRa
             double nextDeg = 0.0d;
             int retroOption = 1;
             double prevDeg = 0.0d;
-            prevDeg = GlobalFunction.afd.CalcPlanetDegreeRetro(transitDay + GlobalFunction.afh, planet, ref speed, retroOption, GlobalFunction.OptRahu);
+            prevDeg = GlobalFunction.m_PlanetDegreeCalcForRegio.CalcPlanetDegreeRetro(transitDay + GlobalFunction.JD_Epoch, planet, ref speed, retroOption, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                prevDeg = prevDeg + astro.yx(transitDay) + astro.yz(transitDay) - astro.yy(transitDay, GlobalFunction.OptAyanamsaIndex);
+                prevDeg = prevDeg + astro.LahiriAyanamsa(transitDay) + astro.Nutation(transitDay) - astro.SelectedAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
             }
             int count = 0;
-            nextDeg = Astronomy.zy(prevDeg + 0.1d, 360.0d);
+            nextDeg = Astronomy.Modulo(prevDeg + 0.1d, 360.0d);
             while (day < endDay)
             {
                 nextDeg = this.auj(nextDeg, step);
                 degrees.Add(count, nextDeg);
-                astro.aal(day, prevDeg, stationDay, stationDeg, ref transitDay
+                astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay
                     , nextDeg, planet);
                 if (transitDay > endDay)
                 {
@@ -361,7 +361,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
             double d = 0d;
             double dt = 0;
 
-            byte PlanetOrSun = Suryastha.zd(jd, PlnNo, ref d);
+            byte PlanetOrSun = Suryastha.HorizonCombust(jd, PlnNo, ref d);
             if (PlanetOrSun == 1) dt = (25d);
 
             jd = Suryastha.FirstAproxDayNum(jd - dt, PlnNo);
@@ -381,7 +381,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
             {
                 jd = Suryastha.NextRiseSet(jd, PlnNo);
                 pdayNum.Add(i, jd);
-                pRetroFlag.Add(i, Suryastha.yj[PlnNo]);
+                pRetroFlag.Add(i, Suryastha.RiseSet[PlnNo]);
                 i++;
                 if (jd < d2 && (d2 - jd) > 100) break;
 
@@ -440,12 +440,12 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     ard = dt.Days(piday, tm);
                     aqs = dt.SunRise(ard);
                     d21 = aqs;
-                    arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
+                    arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
                     if (arz == 0 || arz == 2 || arz == 6)
                     {
                         aqt = dt.SunRise(aqs + 1.5d);
                         MonDeg = dt.CalcDegreePanchang(2, aqs);
-                        MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360.0d) * 3.000000d / 40.000000d);
+                        MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
                         Ystart = 0;
                         Yend = 0;
@@ -472,7 +472,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                                 break;
                             default:
                                 MonDeg = dt.CalcDegreePanchang(2, aqt);// 'Moon Nakshatra at sunrise
-                                MooonTithiDeg = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
+                                MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
                                     case 4:
@@ -516,7 +516,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                             SunDeg = dt.CalcDegreePanchang(1, Ystart);
                             MonDeg = dt.CalcDegreePanchang(2, Ystart);
-                            SunTithiDeg = ((short)System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.000000d) / 12.000000d));
+                            SunTithiDeg = ((short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.000000d) / 12.000000d));
                             MooonTithiDeg1 = (short)(SunTithiDeg / 15);
                             SunTithiDeg %= 15;
                             switch (SunTithiDeg)
@@ -533,7 +533,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                                 default:
                                     SunDeg = dt.CalcDegreePanchang(1, Yend);
                                     MonDeg = dt.CalcDegreePanchang(2, Yend);
-                                    SunTithiDeg1 = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.000000d) / 12.000000d);
+                                    SunTithiDeg1 = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.000000d) / 12.000000d);
                                     MooonTithiDeg = (short)(SunTithiDeg1 / 15);
                                     SunTithiDeg1 %= 15;
                                     switch (SunTithiDeg1)
@@ -657,12 +657,12 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     ard = dt.Days(piday, tm);
                     aqs = dt.SunRise(ard);
                     d21 = aqs;
-                    arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
+                    arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
                     if (arz == 0 || arz == 2 || arz == 6)
                     {
                         aqt = dt.SunRise(aqs + 1.5d);
                         MonDeg = dt.CalcDegreePanchang(2, aqs);
-                        MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360.0d) * 3.000000d / 40.000000d);
+                        MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
                         Ystart = 0;
                         Yend = 0;
@@ -693,7 +693,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             default:
 
                                 MonDeg = dt.CalcDegreePanchang(2, aqt);// 'Moon Nakshatra at sunrise
-                                MooonTithiDeg = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
+                                MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
                                     case 2:
@@ -746,7 +746,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                             SunDeg = dt.CalcDegreePanchang(1, Ystart);
                             MonDeg = dt.CalcDegreePanchang(2, Ystart);
-                            SunTithiDeg = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.000000d) / 12.000000d);
+                            SunTithiDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.000000d) / 12.000000d);
                             MooonTithiDeg1 = (short)(SunTithiDeg / 15);
                             SunTithiDeg %= 15;
                             switch (SunTithiDeg)
@@ -763,7 +763,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                                 default:
                                     SunDeg = dt.CalcDegreePanchang(1, Yend);
                                     MonDeg = dt.CalcDegreePanchang(2, Yend);
-                                    SunTithiDeg1 = (short)Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360.000000d) / 12.000000d);
+                                    SunTithiDeg1 = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.000000d) / 12.000000d);
                                     MooonTithiDeg = (short)(SunTithiDeg1 / 15);
                                     SunTithiDeg1 %= 15;
                                     switch (SunTithiDeg1)
@@ -876,17 +876,17 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     ard = dt.Days(piday, tm);
                     aqs = dt.SunRise(ard);
                     aqt = dt.SunRise(aqs + 1.5d);
-                    dayOfWeek = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
+                    dayOfWeek = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
                     SunDeg = dt.CalcDegreePanchang(1, aqs);
                     MonDeg = dt.CalcDegreePanchang(2, aqs);
 
-                    MooonTithiDeg = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360.0d) * 3.000000d / 40.000000d);
+                    MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
-                    arb = (short)Astronomy.zy(MooonTithiDeg + 1.00000d, 27.00000d);
+                    arb = (short)Astronomy.Modulo(MooonTithiDeg + 1.00000d, 27.00000d);
                     if (arb == 0) arb = 27;
                     ari = aqs;
-                    startHr = Astronomy.zy(MooonTithiDeg + 1.00000d, 27.00000d);
+                    startHr = Astronomy.Modulo(MooonTithiDeg + 1.00000d, 27.00000d);
                     endHr = CalculateTransit(ari, startHr * 40.000000d / 3d, 2, 1);
                     ari = auc(ref endHr);
 
@@ -910,7 +910,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                         }
 
                         ari = endHr;
-                        startHr = Astronomy.zy(startHr + 1.00000d, 27.00000d);
+                        startHr = Astronomy.Modulo(startHr + 1.00000d, 27.00000d);
 
                         arb = (short)startHr;
                         if (arb == 0) arb = 27;
@@ -971,7 +971,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     ard = dt.Days(piday, tm);
                     aqs = dt.SunRise(ard);
                     aqt = dt.SunRise(aqs + 1.5d);
-                    dayOfWeek = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
+                    dayOfWeek = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
                     SunDeg = dt.CalcDegreePanchang(1, aqs);
                     MonDeg = dt.CalcDegreePanchang(2, aqs);
@@ -979,7 +979,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     art = (short)System.Math.Floor(MonDeg / 30.000000d) + 1;
 
                     arf = aqs - 0.00001d;
-                    startHr = Astronomy.zy(art, 12);
+                    startHr = Astronomy.Modulo(art, 12);
                     endHr = CalculateTransit(arf, startHr * 30.000000d, 2, 1);
                     arf = auc(ref endHr);
                     MonDeg = dt.CalcDegreePanchang(2, aqt);

@@ -60,7 +60,7 @@ namespace DallaRa
 							pHOUSE.ajq();
 							for (int i = 0; (i < 13); i++)
 							{
-								ptemp[i] = ((Byte)(Astronomy.zy((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
+								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
 								if ((ptemp[i] == 0))
 								{
 									ptemp[i] = 12;
@@ -76,95 +76,95 @@ namespace DallaRa
 						case 3:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (4 * (int)((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30) / 10))))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (4 * (int)((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30) / 10))))), 12) + 1)));
 							}
 							break;
 						case 4:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (3 * (int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 4) / 30))))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (3 * (int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 4) / 30))))), 12) + 1)));
 							}
 							break;
 						case 5:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 5) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 6 : 1))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 5) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 6 : 1))), 12) + 1)));
 							}
 							break;
 						case 6:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 6) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 6) / 30))), 12) + 1)));
 							}
 							break;
 						case 7:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 7) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 7) / 30))), 12) + 1)));
 							}
 							break;
 						case 8:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 8) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 8) / 30))), 12) + 1)));
 							}
 							break;
 						case 9:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 9) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 9) / 30))), 12) + 1)));
 							}
 							if ((((GlobalFunction.gPackageType == 6) && (GlobalFunction.ActiveSet.KPNo != 0))))
 							{
-								ptemp[0] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.Cusp[1] * 9) / 30))), 12) + 1)));
+								ptemp[0] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.Cusp[1] * 9) / 30))), 12) + 1)));
 							}
 							break;
 						case 10:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 10) / 30) + ((((RASI[i] - 1) % 2) * 8) + (RASI[i] - 1))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 10) / 30) + ((((RASI[i] - 1) % 2) * 8) + (RASI[i] - 1))), 12) + 1)));
 							}
 							break;
 						case 11:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 11) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 11) / 30))), 12) + 1)));
 							}
 							break;
 						case 12:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 12) / 30)))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 12) / 30)))), 12) + 1)));
 							}
 							break;
 						case 13:
 							for (int i = 0; i <= 12; i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 16) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 16) / 30))), 12) + 1)));
 							}
 							break;
 						case 14:
 							for (int i = 0; i <= 12; i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 20) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 20) / 30))), 12) + 1)));
 							}
 							break;
 						case 15:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 24) / 30) + ((((RASI[i] - 1) % 2) == 0) ? 4 : 3)), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 24) / 30) + ((((RASI[i] - 1) % 2) == 0) ? 4 : 3)), 12) + 1)));
 							}
 							break;
 						case 16:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 27) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 27) / 30))), 12) + 1)));
 							}
 							break;
 						case 17:
 							for (int i = 0; (i <= 12); i++)
 							{
-								Double DEG = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
+								Double DEG = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
 								int sign = (RASI[i] - 1);
 								if (((sign % 2) == 0))
 								{
@@ -218,25 +218,25 @@ namespace DallaRa
 						case 18:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 40) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 0 : 6))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 40) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 0 : 6))), 12) + 1)));
 							}
 							break;
 						case 19:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 45) / 30)) + ((((RASI[i] - 1) % 3) * 4))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 45) / 30)) + ((((RASI[i] - 1) % 3) * 4))), 12) + 1)));
 							}
 							break;
 						case 20:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (int)((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 2))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (int)((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 2))), 12) + 1)));
 							}
 							break;
 						case 31:
 							for (int i = 0; (i <= 9); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((RASI[i] - RASI[0]), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((RASI[i] - RASI[0]), 12) + 1)));
 							}
 							for (int i = 10; (i <= 12); i++)
 							{
@@ -244,11 +244,11 @@ namespace DallaRa
 							}
 							break;
 						case 32:
-							int offset = (int)Astronomy.zy((RASI[0] - RASI[2]), 12);
+							int offset = (int)Astronomy.Modulo((RASI[0] - RASI[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
-								int house = (int)Astronomy.zy((RASI[i] + offset), 12);
+								int house = (int)Astronomy.Modulo((RASI[i] + offset), 12);
 								if ((house == 0))
 								{
 									house = 12;
@@ -274,11 +274,11 @@ namespace DallaRa
 							break;
 						case 34:
                             lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
-							int jaiminiOffset = (int)Astronomy.zy((Jaimini[0] - Jaimini[2]), 12);
+							int jaiminiOffset = (int)Astronomy.Modulo((Jaimini[0] - Jaimini[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
-								int house = (int)Astronomy.zy((Jaimini[i] + jaiminiOffset), 12);
+								int house = (int)Astronomy.Modulo((Jaimini[i] + jaiminiOffset), 12);
 								if ((house == 0))
 								{
 									house = 12;
@@ -317,10 +317,10 @@ namespace DallaRa
 							ptemp[0] = RASI[0];
 							for (int i = 1; (i <= 12); i++)
 							{
-								ind = ((Byte)(Astronomy.zy((RASI[0] - 1 + i - 1), 12)));
+								ind = ((Byte)(Astronomy.Modulo((RASI[0] - 1 + i - 1), 12)));
                                 ind = (Byte)Astronomy.RLord((Byte)(ind + 1));
-								temp = ((Byte)(Astronomy.zy((RASI[ind] - (RASI[0] + i - 1)), 12)));
-								ptemp[i] = ((Byte)((Astronomy.zy((RASI[ind] - 1 + temp), 12) + 1)));
+								temp = ((Byte)(Astronomy.Modulo((RASI[ind] - (RASI[0] + i - 1)), 12)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((RASI[ind] - 1 + temp), 12) + 1)));
 							}
 							break;
 						case 82://jamini nauvansh
@@ -466,7 +466,7 @@ namespace DallaRa
 							pHOUSE.ajq();
 							for (int i = 0; (i < 13); i++)
 							{
-								ptemp[i] = ((Byte)(Astronomy.zy((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
+								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
 								if ((ptemp[i] == 0))
 								{
 									ptemp[i] = 12;
@@ -496,95 +496,95 @@ namespace DallaRa
 						case 3:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (4 * (int)((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30) / 10))))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (4 * (int)((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30) / 10))))), 12) + 1)));
 							}
 							break;
 						case 4:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (3 * (int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 4) / 30))))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (3 * (int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 4) / 30))))), 12) + 1)));
 							}
 							break;
 						case 5:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 5) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 6 : 1))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 5) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 6 : 1))), 12) + 1)));
 							}
 							break;
 						case 6:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 6) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 6) / 30))), 12) + 1)));
 							}
 							break;
 						case 7:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 7) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 7) / 30))), 12) + 1)));
 							}
 							break;
 						case 8:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 8) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 8) / 30))), 12) + 1)));
 							}
 							break;
 						case 9:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 9) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 9) / 30))), 12) + 1)));
 							}
 							if ((((GlobalFunction.gPackageType == 6) && (GlobalFunction.ActiveSet.KPNo != 0))))
 							{
-								ptemp[0] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.Cusp[1] * 9) / 30))), 12) + 1)));
+								ptemp[0] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.Cusp[1] * 9) / 30))), 12) + 1)));
 							}
 							break;
 						case 10:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 10) / 30) + ((((RASI[i] - 1) % 2) * 8) + (RASI[i] - 1))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 10) / 30) + ((((RASI[i] - 1) % 2) * 8) + (RASI[i] - 1))), 12) + 1)));
 							}
 							break;
 						case 11:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 11) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 11) / 30))), 12) + 1)));
 							}
 							break;
 						case 12:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 12) / 30)))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 12) / 30)))), 12) + 1)));
 							}
 							break;
 						case 13:
 							for (int i = 0; i <= 12; i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 16) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 16) / 30))), 12) + 1)));
 							}
 							break;
 						case 14:
 							for (int i = 0; i <= 12; i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 20) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 20) / 30))), 12) + 1)));
 							}
 							break;
 						case 15:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 24) / 30) + ((((RASI[i] - 1) % 2) == 0) ? 4 : 3)), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 24) / 30) + ((((RASI[i] - 1) % 2) == 0) ? 4 : 3)), 12) + 1)));
 							}
 							break;
 						case 16:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 27) / 30))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)(((GlobalFunction.ActiveSet.PlanetDegree[i] * 27) / 30))), 12) + 1)));
 							}
 							break;
 						case 17:
 							for (int i = 0; (i <= 12); i++)
 							{
-								Double DEG = Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
+								Double DEG = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
 								int sign = (RASI[i] - 1);
 								if (((sign % 2) == 0))
 								{
@@ -638,25 +638,25 @@ namespace DallaRa
 						case 18:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 40) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 0 : 6))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 40) / 30)) + (((((RASI[i] - 1) % 2) == 0) ? 0 : 6))), 12) + 1)));
 							}
 							break;
 						case 19:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy(((int)((((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 45) / 30)) + ((((RASI[i] - 1) % 3) * 4))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo(((int)((((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 45) / 30)) + ((((RASI[i] - 1) % 3) * 4))), 12) + 1)));
 							}
 							break;
 						case 20:
 							for (int i = 0; (i <= 12); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((((RASI[i] - 1) + (int)((Astronomy.zy(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 2))), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((((RASI[i] - 1) + (int)((Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30)) * 2))), 12) + 1)));
 							}
 							break;
 						case 31:
 							for (int i = 0; (i <= 9); i++)
 							{
-								ptemp[i] = ((Byte)((Astronomy.zy((RASI[i] - RASI[0]), 12) + 1)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((RASI[i] - RASI[0]), 12) + 1)));
 							}
 							for (int i = 10; (i <= 12); i++)
 							{
@@ -664,11 +664,11 @@ namespace DallaRa
 							}
 							break;
 						case 32:
-							int offset = (int)Astronomy.zy((RASI[0] - RASI[2]), 12);
+							int offset = (int)Astronomy.Modulo((RASI[0] - RASI[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
-								int house = (int)Astronomy.zy((RASI[i] + offset), 12);
+								int house = (int)Astronomy.Modulo((RASI[i] + offset), 12);
 								if ((house == 0))
 								{
 									house = 12;
@@ -694,11 +694,11 @@ namespace DallaRa
 							break;
 						case 34:
                             lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
-							int jaiminiOffset = (int)Astronomy.zy((Jaimini[0] - Jaimini[2]), 12);
+							int jaiminiOffset = (int)Astronomy.Modulo((Jaimini[0] - Jaimini[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
-								int house = (int)Astronomy.zy((Jaimini[i] + jaiminiOffset), 12);
+								int house = (int)Astronomy.Modulo((Jaimini[i] + jaiminiOffset), 12);
 								if ((house == 0))
 								{
 									house = 12;
@@ -712,10 +712,10 @@ namespace DallaRa
 							ptemp[0] = RASI[0];
 							for (int i = 1; (i <= 12); i++)
 							{
-								ind = ((Byte)(Astronomy.zy((RASI[0] - 1 + i - 1), 12)));
+								ind = ((Byte)(Astronomy.Modulo((RASI[0] - 1 + i - 1), 12)));
                                 ind = (Byte)Astronomy.RLord((Byte)(ind + 1));
-								temp = ((Byte)(Astronomy.zy((RASI[ind] - (RASI[0] + i - 1)), 12)));
-								ptemp[i] = ((Byte)((Astronomy.zy((RASI[ind] - 1 + temp), 12) + 1)));
+								temp = ((Byte)(Astronomy.Modulo((RASI[ind] - (RASI[0] + i - 1)), 12)));
+								ptemp[i] = ((Byte)((Astronomy.Modulo((RASI[ind] - 1 + temp), 12) + 1)));
 							}
 							break;
 						case 82:

@@ -66,7 +66,7 @@ namespace DallaRa
       try
       {
         lCPanchang.aab(piday.Year);
-        int lCEndDay = lCPanchang.yl[piday.Month];
+        int lCEndDay = lCPanchang.monthDays[piday.Month];
         for (i = 0; i < lCEndDay - piday.Day + 1; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
@@ -78,10 +78,10 @@ namespace DallaRa
 
           SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
           MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
-          lCK = (short)System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360d) / 12d);
+          lCK = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
           // 'calculation Tithi        
           ara = (short)((lCK % 15) + 1);
-          lCTempD = Astronomy.zy(MonDeg - SunDeg, 360d);
+          lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
           if (lCTempD > 180)
           {
             lCTempD = lCTempD - 360;
@@ -132,7 +132,7 @@ namespace DallaRa
 
           SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
           MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
-          lCTempD = Astronomy.zy(MonDeg - SunDeg, 360d);
+          lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
           lCD = aqs;
           for (j = 1; j <= 10; j++)
           {
@@ -175,7 +175,7 @@ namespace DallaRa
           asa += 1;
           arv = (aru - 135);
 
-          arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           
           pChSamvat.Add(lCDayCount, arr);
           pChSaka.Add(lCDayCount, ars);
@@ -190,15 +190,15 @@ namespace DallaRa
 
           pDay.Add(lCDayCount, arz);
           arl = aqs;
-          double lFTemp = Astronomy.zy(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
-          int lEAyan = Convert.ToInt32(System.Math.Floor(Astronomy.zy(lFTemp + 90d, 360d) / 180.0 + 1d - 1d)); // Ayan
+          double lFTemp = Astronomy.Modulo(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
+          int lEAyan = Convert.ToInt32(System.Math.Floor(Astronomy.Modulo(lFTemp + 90d, 360d) / 180.0 + 1d - 1d)); // Ayan
           int lEGola = Convert.ToInt32(System.Math.Floor(lFTemp / 180.0 + 1d - 1d)); // Gola
-          int lESeason = Convert.ToInt32(System.Math.Floor(Astronomy.zy(lFTemp + 90d, 360d) / 60.0 + 1d - 1d)); // Season
+          int lESeason = Convert.ToInt32(System.Math.Floor(Astronomy.Modulo(lFTemp + 90d, 360d) / 60.0 + 1d - 1d)); // Season
           pAyan.Add(lCDayCount, lEAyan);
           pGola.Add(lCDayCount, lEGola);
           pSeason.Add(lCDayCount, lESeason);
 
-          lCTempS = Astronomy.zy(lCK + 1, 30d);
+          lCTempS = Astronomy.Modulo(lCK + 1, 30d);
           lCTempD = CalculateTransit(arl, lCTempS * 12, 3, 1);
           arl = auc(ref lCTempD);
 
@@ -213,7 +213,7 @@ namespace DallaRa
             pTithiEnding.Add(lCDayCount, arl);
             aqs = lCTempD;
             lCt = lCTempS;
-            lCTempS = Astronomy.zy(lCTempS + 1d, 30d);
+            lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
             lCTempD = CalculateTransit(aqs, lCTempS * 12, 3, 1);
             arl = auc(ref lCTempD);
             if (lCTempD < aqt)
@@ -340,7 +340,7 @@ namespace DallaRa
       try
       {
         lCPanchang.aab(piday.Year);
-        int lCEndDay = lCPanchang.yl[piday.Month];
+        int lCEndDay = lCPanchang.monthDays[piday.Month];
         for (i = 0; i < lCEndDay - piday.Day + 1; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
@@ -354,13 +354,13 @@ namespace DallaRa
 
           SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
           MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
-          lCN = (short)System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360d) / 12d);
-          lCT = (short)System.Math.Floor(Astronomy.zy(MonDeg, 360d) * 3 / 40);
-          lCK = (short)System.Math.Floor(Astronomy.zy(MonDeg + SunDeg, 360d) * 3 / 40);
-          lCP = (short)(System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360d) / 6d));
+          lCN = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
+          lCT = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
+          lCK = (short)System.Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360d) * 3 / 40);
+          lCP = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d));
 
           ara = (short)((lCN % 15) + 1);
-          arb = (short)Astronomy.zy(lCT + 1, 27d);
+          arb = (short)Astronomy.Modulo(lCT + 1, 27d);
           if (arb == 0)
           {
             arb = 27;
@@ -380,7 +380,7 @@ namespace DallaRa
             lCP = (short)((lCP - 1) % 7);
           }
           ard = (short)(lCP + 1);
-          lCP = (short)System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360d) / 6d);
+          lCP = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
           lCP = (short)((lCP + 1) % 60);
           if (lCP == 0)
           {
@@ -395,10 +395,10 @@ namespace DallaRa
             lCP = (short)((lCP - 1) % 7);
           }
           are = (short)(lCP + 1);
-          lCP = (short)System.Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360d) / 6d);
+          lCP = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
 
           // calculationt Tithi
-          lCTempD = Astronomy.zy(MonDeg - SunDeg, 360d);
+          lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
           if (lCTempD > 180) { lCTempD -= 360; }
           lCD = aqs;
           for (j = 1; j <= 10; j++)
@@ -445,7 +445,7 @@ namespace DallaRa
           ars = (arr - 135);
           SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
           MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
-          lCTempD = Astronomy.zy((MonDeg - SunDeg), 360d);
+          lCTempD = Astronomy.Modulo((MonDeg - SunDeg), 360d);
           lCD = aqs;
           for (j = 1; j <= 10; j++)
           {
@@ -489,7 +489,7 @@ namespace DallaRa
           asa += 1;
           arv = (aru - 135);
 
-          arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
+          arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
 
           pChSamvat.Add(lCDayCount, arr);
           pChSaka.Add(lCDayCount, ars); 
@@ -504,7 +504,7 @@ namespace DallaRa
           pDay.Add(lCDayCount, arz); 
           pDayDuration.Add(lCDayCount, lCTempSR);
 
-          lCPanchang.aag(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref lCSunRiseTime, ref lCSunSetTime);
+          lCPanchang.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref lCSunRiseTime, ref lCSunSetTime);
 
           pMoonRise.Add(lCDayCount, lCSunRiseTime);
           pMoonSet.Add(lCDayCount, lCSunSetTime);
@@ -515,16 +515,16 @@ namespace DallaRa
           arf = aqs - 0.00001;
 
 
-          double lFTemp = Astronomy.zy(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
-          int lEAyan = Convert.ToInt32(System.Math.Floor(Astronomy.zy(lFTemp + 90d, 360d) / 180.0 + 1d - 1d)); // Ayan
+          double lFTemp = Astronomy.Modulo(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
+          int lEAyan = Convert.ToInt32(System.Math.Floor(Astronomy.Modulo(lFTemp + 90d, 360d) / 180.0 + 1d - 1d)); // Ayan
           int lEGola = Convert.ToInt32(System.Math.Floor(lFTemp / 180.0 + 1d - 1d)); // Gola
-          int lESeason = Convert.ToInt32(System.Math.Floor(Astronomy.zy(lFTemp + 90d, 360d) / 60.0 + 1d - 1d)); // Season
+          int lESeason = Convert.ToInt32(System.Math.Floor(Astronomy.Modulo(lFTemp + 90d, 360d) / 60.0 + 1d - 1d)); // Season
           pAyan.Add(lCDayCount, lEAyan);
           pGola.Add(lCDayCount, lEGola);
           pSeason.Add(lCDayCount, lESeason);
 
           // fix for Tithi
-          lCTempS = Astronomy.zy(lCN + 1, 30d);
+          lCTempS = Astronomy.Modulo(lCN + 1, 30d);
           lCTempD = CalculateTransit(arl, lCTempS * 12, 3, 1);
           arl = auc(ref lCTempD);
           pPaksh.Add(lCDayCount, (arx - 1));
@@ -537,7 +537,7 @@ namespace DallaRa
             pTithiEnding.Add(lCDayCount, arl);
             aqs = lCTempD;
             lCt = lCTempS;
-            lCTempS = Astronomy.zy(lCTempS + 1d, 30d);
+            lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
             lCTempD = CalculateTransit(aqs, lCTempS * 12, 3, 1);
             arl = auc(ref lCTempD);
             if (lCTempD < aqt)
@@ -571,7 +571,7 @@ namespace DallaRa
 
           //Nakshatra
           pNakshatra.Add(lCDayCount, (arb - 1));
-          lCTempS = Astronomy.zy(lCT + 1d, 27d);
+          lCTempS = Astronomy.Modulo(lCT + 1d, 27d);
           lCTempD = CalculateTransit(ari, lCTempS * 40 / 3, 2, 1);
           ari = auc(ref lCTempD);
           lCSDay = lCDayCount;
@@ -582,7 +582,7 @@ namespace DallaRa
             aub(ref ari);
             pNEnding.Add(lCDayCount, ari);
             aqs = lCTempD;
-            lCTempS = Astronomy.zy(lCTempS + 1d, 27d);
+            lCTempS = Astronomy.Modulo(lCTempS + 1d, 27d);
             arb = (short)lCTempS;
             if (arb == 0)
             {
@@ -616,7 +616,7 @@ namespace DallaRa
 
           lCDayCount = lCSDay; 
           //Yoga
-          lCTempS = Astronomy.zy(lCK + 1d, 27d);
+          lCTempS = Astronomy.Modulo(lCK + 1d, 27d);
           lCTempD = CalculateTransit(arh, lCTempS * 40 / 3, 4, 1);
           arh = auc(ref lCTempD);
           arc = (short)lCTempS;
@@ -633,7 +633,7 @@ namespace DallaRa
             aub(ref arh);
             pYEnding.Add(lCDayCount, arh);
             aqs = lCTempD;
-            lCTempS = Astronomy.zy(lCTempS + 1d, 27d);
+            lCTempS = Astronomy.Modulo(lCTempS + 1d, 27d);
             lCTempD = CalculateTransit(aqs, lCTempS * 40 / 3, 4, 1);
             arh = auc(ref lCTempD);
             if (lCTempD < aqt)
@@ -665,7 +665,7 @@ namespace DallaRa
 
           lCDayCount = lCSDay; 
           //Karan
-          lCTempS = Astronomy.zy(lCP + 1d, 60d);
+          lCTempS = Astronomy.Modulo(lCP + 1d, 60d);
           lCTempD = CalculateTransit(arj, lCTempS * 6, 3, 1);
           arj = auc(ref lCTempD);
           pKaran.Add(lCDayCount, (ard - 1));
@@ -686,7 +686,7 @@ namespace DallaRa
             pKEnding.Add(lCDayCount, 0);
           }
           //Rashi
-          lCTempS = Astronomy.zy(art, 12d);
+          lCTempS = Astronomy.Modulo(art, 12d);
           lCTempD = CalculateTransit(arf, lCTempS * 30, 2, 1);
           arf = auc(ref lCTempD);
 
@@ -742,7 +742,7 @@ namespace DallaRa
       double lXTemp = 0;
 
       lCPanchang.aab(piday.Year);
-      int lCEndDay = lCPanchang.yl[piday.Month];
+      int lCEndDay = lCPanchang.monthDays[piday.Month];
       int lCDays = lCEndDay - piday.Day + 1;
 
       GlobalFunction.ActiveSet.OptSunRise = false;
@@ -755,11 +755,11 @@ namespace DallaRa
       lXTemp = lCPanchang.Days(piday, GlobalFunction.ActiveSet.TOB);
       if (GlobalFunction.OptAyanamsaIndex > 0)
       {
-        pAyanDeg = lCPanchang.yy(lXTemp, GlobalFunction.OptAyanamsaIndex);
+        pAyanDeg = lCPanchang.SelectedAyanamsa(lXTemp, GlobalFunction.OptAyanamsaIndex);
       }
       else
       {
-        pAyanDeg = lCPanchang.yx(lXTemp) + lCPanchang.yz(lXTemp);
+        pAyanDeg = lCPanchang.LahiriAyanamsa(lXTemp) + lCPanchang.Nutation(lXTemp);
       }
 
       double[] lCRashiPhaseAlPlanet = new double[4];
@@ -768,7 +768,7 @@ namespace DallaRa
       {
         lXTemp = lCPanchang.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-        arz = (short)Astronomy.zy(lXTemp + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
+        arz = (short)Astronomy.Modulo(lXTemp + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
 
         pDayArr.Add(i, piday.Day);
         pDay.Add(i, arz);
@@ -792,33 +792,33 @@ namespace DallaRa
               {
                 if (j == 8)
                 {
-                  lCRashiDegree[j] = lCPanchang.yu((byte)8, lXTemp, ref lCRashiPhaseAlPlanet);
+                  lCRashiDegree[j] = lCPanchang.CalcValues((byte)8, lXTemp, ref lCRashiPhaseAlPlanet);
                 }
                 else
                 {
-                  lCRashiDegree[j] = Astronomy.zy(lCPanchang.yu((byte)0x8, lXTemp, ref lCRashiPhaseAlPlanet) - 180.0, 360.0);
+                  lCRashiDegree[j] = Astronomy.Modulo(lCPanchang.CalcValues((byte)0x8, lXTemp, ref lCRashiPhaseAlPlanet) - 180.0, 360.0);
                 }
               }
               else if (j == 8)
               {
-                lCRashiDegree[j] = lCPanchang.yu((byte)0x9, lXTemp, ref lCRashiPhaseAlPlanet);
+                lCRashiDegree[j] = lCPanchang.CalcValues((byte)0x9, lXTemp, ref lCRashiPhaseAlPlanet);
               }
               else
               {
-                lCRashiDegree[j] = Astronomy.zy(lCPanchang.yu((byte)0x9, lXTemp, ref lCRashiPhaseAlPlanet) - 180.0, 360.0);
+                lCRashiDegree[j] = Astronomy.Modulo(lCPanchang.CalcValues((byte)0x9, lXTemp, ref lCRashiPhaseAlPlanet) - 180.0, 360.0);
               }
             }
             else
             {
-              lCRashiDegree[j] = lCPanchang.yu((byte)j, lXTemp, ref lCRashiPhaseAlPlanet);
+              lCRashiDegree[j] = lCPanchang.CalcValues((byte)j, lXTemp, ref lCRashiPhaseAlPlanet);
             }
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-              lCRashiDegree[j] = ((lCRashiDegree[j] + lCPanchang.yx(lXTemp)) + lCPanchang.yz(lXTemp)) - lCPanchang.yy(lXTemp, GlobalFunction.OptAyanamsaIndex);
+              lCRashiDegree[j] = ((lCRashiDegree[j] + lCPanchang.LahiriAyanamsa(lXTemp)) + lCPanchang.Nutation(lXTemp)) - lCPanchang.SelectedAyanamsa(lXTemp, GlobalFunction.OptAyanamsaIndex);
             }
           }
           lCRashi[j] = (int)(System.Math.Floor(lCRashiDegree[j] / 30.0) + 1 - 1);
-          lCRashiDeg[j] = Astronomy.zy(lCRashiDegree[j], 30.0);
+          lCRashiDeg[j] = Astronomy.Modulo(lCRashiDegree[j], 30.0);
         }
 
         pPlanetDegArr.Add(i, lCRashiDeg);

@@ -64,7 +64,7 @@ namespace DallaRa
 				{
 					num2 = Convert.ToDouble(this.ato.Rows[num4]["Date"]);
 					this.atm = astronomy.SunRise(num2);
-					num = Convert.ToInt32(Astronomy.zy(this.atm + 0.25, 7.0));
+					num = Convert.ToInt32(Astronomy.Modulo(this.atm + 0.25, 7.0));
 					string text2 = this.ato.Rows[num4]["Value"].ToString();
 					char[] separator = new char[]
 					{
@@ -470,11 +470,11 @@ namespace DallaRa
 					asg = d.Year + 57;
 					if (GlobalFunction.OptCalanderMode == 3 || GlobalFunction.OptCalanderMode == 4)
 					{
-						this.asd = Convert.ToInt32(Astronomy.zy(ask, 12.0) + 1.0);
+						this.asd = Convert.ToInt32(Astronomy.Modulo(ask, 12.0) + 1.0);
 					}
 					else
 					{
-						this.asd = Convert.ToInt32(Astronomy.zy(this.ask + 1.0, 12.0) + 1.0);
+						this.asd = Convert.ToInt32(Astronomy.Modulo(this.ask + 1.0, 12.0) + 1.0);
 						if (asd == 1)
 						{
 							this.asg--;
@@ -623,7 +623,7 @@ namespace DallaRa
 					this.asl = 0;
 					double num = astronomy.Days(d, e);
 					double num2 = astronomy.SunRise(num);
-					double num3 = Astronomy.zy(astronomy.CalcDegree(2, num2) - astronomy.CalcDegree(1, num2), 360.0);
+					double num3 = Astronomy.Modulo(astronomy.CalcDegree(2, num2) - astronomy.CalcDegree(1, num2), 360.0);
 					double num4 = num2;
 					double num5;
 					double num6;
@@ -633,7 +633,7 @@ namespace DallaRa
 					if (this.ask - (double)this.ase < 0.2)
 					{
 						num5 = astronomy.SunRise(num + 1.0);
-						num6 = Astronomy.zy(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
+						num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 						b = Convert.ToInt32(Math.Floor(num6));
 						if (this.ase == b)
 						{
@@ -645,7 +645,7 @@ namespace DallaRa
 						if (this.ask - (double)this.ase > 0.8)
 						{
 							num5 = astronomy.SunRise(num - 1.0);
-							num6 = Astronomy.zy(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
+							num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 							b = Convert.ToInt32(Math.Floor(num6));
 							if (this.ase == b)
 							{
@@ -654,13 +654,13 @@ namespace DallaRa
 							else
 							{
 								num5 = astronomy.SunRise(num + 1.0);
-								num6 = Astronomy.zy(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
+								num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 								b = Convert.ToInt32(Math.Floor(num6));
-								if (this.ase == Astronomy.zy(b - 2, 30.0))
+								if (this.ase == Astronomy.Modulo(b - 2, 30.0))
 								{
 									this.asl = 3;
 									num4 += 0.5;
-									num6 = Astronomy.zy(astronomy.CalcDegree(2, num4) - astronomy.CalcDegree(1, num4), 360.0);
+									num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num4) - astronomy.CalcDegree(1, num4), 360.0);
 								}
 							}
 						}
@@ -672,7 +672,7 @@ namespace DallaRa
 					}
 					this.FindNewMoon(ref num2, ref this.ask);
 					date.NumToDateType(num2);
-					double num7 = Astronomy.zy(this.ask, 30.0);
+					double num7 = Astronomy.Modulo(this.ask, 30.0);
 					this.ask = Math.Floor(this.ask / 30.0);
 					this.asi = 0;
 					if (num7 < 3.0)
@@ -680,7 +680,7 @@ namespace DallaRa
 						num6 = -360.0;
 						num5 = num2;
 						this.FindNewMoon(ref num2, ref num6);
-						if (Astronomy.zy(num6, 30.0) > 27.0)
+						if (Astronomy.Modulo(num6, 30.0) > 27.0)
 						{
 							this.asi = 1;
 						}
@@ -689,7 +689,7 @@ namespace DallaRa
 							num2 = num5;
 							num6 = 360.0;
 							this.FindNewMoon(ref num2, ref num6);
-							if (Astronomy.zy(num6, 30.0) > 27.0)
+							if (Astronomy.Modulo(num6, 30.0) > 27.0)
 							{
 								this.asi += 3;
 							}
@@ -702,7 +702,7 @@ namespace DallaRa
 							num6 = 360.0;
 							num5 = num2;
 							this.FindNewMoon(ref num2, ref num6);
-							if (Astronomy.zy(num6, 30.0) < 3.0)
+							if (Astronomy.Modulo(num6, 30.0) < 3.0)
 							{
 								this.asi = 2;
 							}
@@ -711,7 +711,7 @@ namespace DallaRa
 								num2 = num5;
 								num6 = -360.0;
 								this.FindNewMoon(ref num2, ref num6);
-								if (Astronomy.zy(num6, 30.0) < 3.0)
+								if (Astronomy.Modulo(num6, 30.0) < 3.0)
 								{
 									this.asi += 3;
 								}

@@ -70,11 +70,11 @@ namespace DallaRa
 				dayCount = astronomy.Days(date, time);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					ayanamsa = astronomy.yy(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+					ayanamsa = astronomy.SelectedAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
 				}
 				else
 				{
-					ayanamsa = astronomy.yx(dayCount) + astronomy.yz(dayCount);
+					ayanamsa = astronomy.LahiriAyanamsa(dayCount) + astronomy.Nutation(dayCount);
 				}
 				astronomy.zt(time, dayCount, ayanamsa);
 			} //End Try
@@ -278,7 +278,7 @@ namespace DallaRa
 						{
 							position = Convert.ToSingle(1 + (index - 1) * 2);
 							signOffset = ownedSigns[Convert.ToInt32(position)] - natalSigns[0];
-							pointIndex = (int)Astronomy.zy(signOffset, 12) + 1;
+							pointIndex = (int)Astronomy.Modulo(signOffset, 12) + 1;
 							if (ownedSigns[Convert.ToInt32(position + 1)] == 0)
 							{
 								score += lagnaPoints[pointIndex] * (firstWeight / 20);
@@ -287,7 +287,7 @@ namespace DallaRa
 							{
 								score += lagnaPoints[pointIndex] * (firstWeight / 40);
 								signOffset = ownedSigns[Convert.ToInt32(position + 1)] - natalSigns[0];
-								signOffset = (int)Astronomy.zy(signOffset, 12);
+								signOffset = (int)Astronomy.Modulo(signOffset, 12);
 								score += lagnaPoints[signOffset + 1] * (firstWeight / 40);
 							}
 							break;
@@ -300,7 +300,7 @@ namespace DallaRa
 				}
 				previousScore = score;
 				signOffset = natalSigns[firstLord] - natalSigns[0];
-				score += lagnaPoints[(int)Astronomy.zy(signOffset, 12) + 1] * firstWeight / divisor;
+				score += lagnaPoints[(int)Astronomy.Modulo(signOffset, 12) + 1] * firstWeight / divisor;
 
 				if (secondLord <= 7)
 				{
@@ -312,7 +312,7 @@ namespace DallaRa
 						{
 							position = Convert.ToSingle(1 + (index - 1) * 2);
 							signOffset = ownedSigns[Convert.ToInt32(position)] - natalSigns[0];
-							pointIndex = (int)Astronomy.zy(signOffset, 12) + 1;
+							pointIndex = (int)Astronomy.Modulo(signOffset, 12) + 1;
 							if (ownedSigns[Convert.ToInt32(position + 1)] == 0)
 							{
 								score += lagnaPoints[pointIndex] * (secondWeight / 20);
@@ -321,7 +321,7 @@ namespace DallaRa
 							{
 								score += lagnaPoints[pointIndex] * (secondWeight / 40);
 								signOffset = ownedSigns[Convert.ToInt32(position + 1)] - natalSigns[0];
-								score += lagnaPoints[(int)Astronomy.zy(signOffset, 12) + 1] * (secondWeight / 40);
+								score += lagnaPoints[(int)Astronomy.Modulo(signOffset, 12) + 1] * (secondWeight / 40);
 							}
 							break;
 						}
@@ -332,7 +332,7 @@ namespace DallaRa
 					divisor = 10;
 				}
 				previousScore = score;
-				score += lagnaPoints[(int)Astronomy.zy(natalSigns[secondLord] - natalSigns[0], 12) + 1] * secondWeight / divisor;
+				score += lagnaPoints[(int)Astronomy.Modulo(natalSigns[secondLord] - natalSigns[0], 12) + 1] * secondWeight / divisor;
 
 				if (thirdLord <= 7)
 				{
@@ -344,7 +344,7 @@ namespace DallaRa
 						{
 							position = Convert.ToSingle(1 + (index - 1) * 2);
 							signOffset = ownedSigns[Convert.ToInt32(position)] - natalSigns[0];
-							pointIndex = (int)(Astronomy.zy(signOffset, 12) + 1);
+							pointIndex = (int)(Astronomy.Modulo(signOffset, 12) + 1);
 							if (ownedSigns[Convert.ToInt32(position + 1)] == 0)
 							{
 								score += lagnaPoints[pointIndex] * (thirdWeight / 20);
@@ -352,7 +352,7 @@ namespace DallaRa
 							else
 							{
 								score += lagnaPoints[pointIndex] * (thirdWeight / 40);
-								score += lagnaPoints[(int)Astronomy.zy(ownedSigns[Convert.ToInt32(position + 1)] - natalSigns[0], 12) + 1] * (thirdWeight / 40);
+								score += lagnaPoints[(int)Astronomy.Modulo(ownedSigns[Convert.ToInt32(position + 1)] - natalSigns[0], 12) + 1] * (thirdWeight / 40);
 							}
 							break;
 						}
@@ -364,7 +364,7 @@ namespace DallaRa
 				}
 				previousScore = score;
 				signOffset = natalSigns[thirdLord] - natalSigns[0];
-				score += lagnaPoints[(int)Astronomy.zy(signOffset, 12) + 1] * thirdWeight / divisor;
+				score += lagnaPoints[(int)Astronomy.Modulo(signOffset, 12) + 1] * thirdWeight / divisor;
 
 				int weightReplaced = 0;
 				for (index = 1; index <= 9; index++)
@@ -380,9 +380,9 @@ namespace DallaRa
 						continue;
 					}
 					previousScore = score;
-					score += lagnaPoints[(int)Astronomy.zy(transitSigns[index] - natalSigns[0], 12) + 1] * planetWeights[index] / 10;
+					score += lagnaPoints[(int)Astronomy.Modulo(transitSigns[index] - natalSigns[0], 12) + 1] * planetWeights[index] / 10;
 					previousScore = score;
-					score += moonPoints[(int)Astronomy.zy(transitSigns[index] - natalSigns[2], 12) + 1] * planetWeights[index] / 20;
+					score += moonPoints[(int)Astronomy.Modulo(transitSigns[index] - natalSigns[2], 12) + 1] * planetWeights[index] / 20;
 				}
 
 				if (weightReplaced == 1)
@@ -404,7 +404,7 @@ namespace DallaRa
 					{
 						continue;
 					}
-					navamsaIndex = (int)(Astronomy.zy(transitNavamsas[index] - natalNavamsas[2], 9) + 1);
+					navamsaIndex = (int)(Astronomy.Modulo(transitNavamsas[index] - natalNavamsas[2], 9) + 1);
 					previousScore = score;
 					score += navamsaPoints[navamsaIndex] * planetWeights[index] / 10;
 				}
@@ -420,7 +420,7 @@ namespace DallaRa
 					if (planetActive[index] != 0)
 					{
 						previousScore = score;
-						score += signBonus[(int)Astronomy.zy(transitSigns[index] - natalSigns[0], 12) + 1] * 10;
+						score += signBonus[(int)Astronomy.Modulo(transitSigns[index] - natalSigns[0], 12) + 1] * 10;
 					}
 				}
 
@@ -527,7 +527,7 @@ namespace DallaRa
 							score = 0;
 						graphPoints[index] = Convert.ToByte(Math.Ceiling(Convert.ToDouble(score)));
 						astronomy.aab(graphDate.Year);
-						int daysInMonth = astronomy.yl[graphDate.Month];
+						int daysInMonth = astronomy.monthDays[graphDate.Month];
 						graphDate = astronomy.AddDaystoDate(graphDate, daysInMonth);
 					}
 				}

@@ -361,7 +361,7 @@ namespace DallaRa
       double sunDegree = 0.0d;
       double lagnaTime = 0.0d;
       gDesiredDate = GlobalFunction.DaysToDateTime(dayNum);
-      astronomy.ys();
+      astronomy.SetEphemerisOptions();
       astronomy.Initialise(ToDtType(gDesiredDate), ToTmType(gDesiredDate), Input.lat, Input.longi, Input.zone, Convert.ToDouble(Input.TCor), 'L', false);
       sunDegree = GlobalFunction.ActiveSet.PlanetDegree[0];
 
@@ -689,7 +689,7 @@ namespace DallaRa
     {
       MuDayNum = MuhurtaArray[0].MuDayNum;
       double sunrise = astronomy.SunRise(Truncate(MuDayNum + (Zone / 360.0d)) + 0.5d);
-      double weekday = Astronomy.zy(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
+      double weekday = Astronomy.Modulo(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
       MuhurtaArray[0].Vaar = Convert.ToByte(weekday);
       weekday = (byte)((weekday + 1.0d) % 7.0d);
       sunrise = astronomy.SunRise(sunrise + (Zone / 360.0d) + 1.5d);
@@ -704,7 +704,7 @@ namespace DallaRa
         {
           MuhurtaArray[i].Vaar = Convert.ToByte(weekday);
           sunrise = astronomy.SunRise(sunrise + (Zone / 360.0d) + 1.5d);
-          weekday = Astronomy.zy(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
+          weekday = Astronomy.Modulo(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
         }
         else
         {
@@ -718,7 +718,7 @@ namespace DallaRa
           MuhurtaArray[i].MuDayNum = sunrise;
           MuhurtaArray[i].Vaar = Convert.ToByte(weekday);
           sunrise = astronomy.SunRise(sunrise + (Zone / 360.0d) + 1.5d);
-          weekday = Astronomy.zy(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
+          weekday = Astronomy.Modulo(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
         }
       }
     }

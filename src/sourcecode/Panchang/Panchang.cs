@@ -21,7 +21,7 @@ namespace DallaRa
 			double pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 			double ActualAngle=0;
 			double RollNum = 0;
-			byte func=objAstronomy.zd(pday, PlnNo, ref ActualAngle);
+			byte func=objAstronomy.HorizonCombust(pday, PlnNo, ref ActualAngle);
 			if (func == 1)
 			{
 				RollNum = 25;
@@ -42,7 +42,7 @@ namespace DallaRa
 			{
 				pday = objAstronomy.NextRiseSet(pday, PlnNo);
 				pdayNum.Add(rNum, pday);
-				pRetroFlag.Add(rNum, objAstronomy.yj[PlnNo]);
+				pRetroFlag.Add(rNum, objAstronomy.RiseSet[PlnNo]);
 				rNum = rNum + 1;
 				if (pday < dtstart && dtstart - pday > 100)
 				{
@@ -82,8 +82,8 @@ namespace DallaRa
 			}
 			if (pNum > 0 && Convert.ToDouble(MyDaysArr[0]) > pdtend)
 			{
-				pSign[0] = Convert.ToByte(Astronomy.zy((Math.Floor(Convert.ToDouble(MyFutArr[0]) / 30)-1),12));
-				pNak[0] = Convert.ToByte(Astronomy.zy((Math.Floor(Convert.ToDouble(MyFutArr[0]) * 3 / 40)-1),27));
+				pSign[0] = Convert.ToByte(Astronomy.Modulo((Math.Floor(Convert.ToDouble(MyFutArr[0]) / 30)-1),12));
+				pNak[0] = Convert.ToByte(Astronomy.Modulo((Math.Floor(Convert.ToDouble(MyFutArr[0]) * 3 / 40)-1),27));
 				pNum = 0;
 			}
 			else
@@ -96,7 +96,7 @@ namespace DallaRa
 					}
 					pSign[I] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyFutArr[I]) / 30));
 					pNak[I] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyFutArr[I]) * 3 / 40));
-					MyFutArr[I] = Astronomy.zy(Convert.ToDouble(MyFutArr[I]), 30);
+					MyFutArr[I] = Astronomy.Modulo(Convert.ToDouble(MyFutArr[I]), 30);
 				}
 			}
 			return pNum;
@@ -136,11 +136,11 @@ namespace DallaRa
 			GlobalFunction.OptCalculationMode = true;
 			pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 			if (GlobalFunction.OptAyanamsaIndex>0) {
-				pAyanDeg = objAstronomy.yy(pday, GlobalFunction.OptAyanamsaIndex);
+				pAyanDeg = objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
 			}
 			else
 			{
-				pAyanDeg = objAstronomy.yx(pday) + objAstronomy.yz(pday);
+				pAyanDeg = objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday);
 			}
 			double[] pPlLon=new double[4];
 				int adhLen;
@@ -160,7 +160,7 @@ namespace DallaRa
 					Paksharr[M]=pakshflag.ToString();
 					dtarr[M]=new DateTime(piday.Year,piday.Month,piday.Day);
 						pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-						this.arz = (short)Astronomy.zy((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
+						this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
 						pDayArr.Add(M, piday.Day);
 						pDay.Add(M, this.arz);
 						dblPlanetDeg = new double[12+1];
@@ -174,28 +174,28 @@ namespace DallaRa
 									{
 										if (GlobalFunction.OptRahu == true) {
 											if (I == 8) {
-												dblPlanetDeg[I] = objAstronomy.yu(8, pday, ref pPlLon);
+												dblPlanetDeg[I] = objAstronomy.CalcValues(8, pday, ref pPlLon);
 											} else {
-												dblPlanetDeg[I] = Astronomy.zy((objAstronomy.yu(8, pday, ref pPlLon) - 180.0), 360);
+												dblPlanetDeg[I] = Astronomy.Modulo((objAstronomy.CalcValues(8, pday, ref pPlLon) - 180.0), 360);
 											}
 										} else {
 											if (I == 8) {
-												dblPlanetDeg[I] = objAstronomy.yu(9, pday, ref pPlLon);
+												dblPlanetDeg[I] = objAstronomy.CalcValues(9, pday, ref pPlLon);
 											} else {
-												dblPlanetDeg[I] = Astronomy.zy((objAstronomy.yu(9, pday, ref pPlLon) - 180.0), 360);
+												dblPlanetDeg[I] = Astronomy.Modulo((objAstronomy.CalcValues(9, pday, ref pPlLon) - 180.0), 360);
 											}
 										}
 									}
 								else
 									{
-									 dblPlanetDeg[I] = objAstronomy.yu(Convert.ToByte(I), pday,ref pPlLon);
+									 dblPlanetDeg[I] = objAstronomy.CalcValues(Convert.ToByte(I), pday,ref pPlLon);
 									}
 									if (GlobalFunction.OptAyanamsaIndex>0) {
-										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.yx(pday) + objAstronomy.yz(pday) - objAstronomy.yy(pday, GlobalFunction.OptAyanamsaIndex);
+										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
 									}
 								}
 							pRashiEntryArr[I] = Convert.ToInt32(Math.Floor(dblPlanetDeg[I] / 30) + 1 - 1);
-							pPlanetDegArr2[I] = Astronomy.zy(dblPlanetDeg[I], 30);
+							pPlanetDegArr2[I] = Astronomy.Modulo(dblPlanetDeg[I], 30);
 							}
 						pPlanetDegArr.Add(M, pPlanetDegArr2);
 						pRashiArr.Add(M, pRashiEntryArr);
@@ -275,13 +275,13 @@ namespace DallaRa
 					dtarr[M]=new DateTime(piday.Year,piday.Month,piday.Day);
 						pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 						if (GlobalFunction.OptAyanamsaIndex>0) {
-							pAyanDeg.Add(M,objAstronomy.yy(pday, GlobalFunction.OptAyanamsaIndex));
+							pAyanDeg.Add(M,objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex));
 						}
 						else
 						{
-							pAyanDeg.Add(M,objAstronomy.yx(pday) + objAstronomy.yz(pday));
+							pAyanDeg.Add(M,objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday));
 						}
-						this.arz = (short)Astronomy.zy((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
+						this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
 						pDayArr.Add(M, piday.Day);
 						pDay.Add(M, this.arz);
 						dblPlanetDeg = new double[12+1];
@@ -295,23 +295,23 @@ namespace DallaRa
 								if (I == 8)
 									{
 									GlobalFunction.OptRahu=true;
-									dblPlanetDeg[I] = objAstronomy.yu(8, pday,ref pPlLon);
+									dblPlanetDeg[I] = objAstronomy.CalcValues(8, pday,ref pPlLon);
 									}
 								if (I == 9)
 									{
 									GlobalFunction.OptRahu=false;
-									dblPlanetDeg[I] =objAstronomy.yu(9, pday,ref pPlLon);
+									dblPlanetDeg[I] =objAstronomy.CalcValues(9, pday,ref pPlLon);
 									}
 								else
 									{
-									dblPlanetDeg[I] = objAstronomy.yu(Convert.ToByte(I), pday,ref pPlLon);
+									dblPlanetDeg[I] = objAstronomy.CalcValues(Convert.ToByte(I), pday,ref pPlLon);
 									}
 									if (GlobalFunction.OptAyanamsaIndex>0) {
-										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.yx(pday) + objAstronomy.yz(pday) - objAstronomy.yy(pday, GlobalFunction.OptAyanamsaIndex);
+										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
 									}
 								}
 								pRashiEntryArr[I] = Convert.ToInt32(Math.Floor(dblPlanetDeg[I] / 30) + 1 - 1);
-								pPlanetDegArr2[I] = Astronomy.zy(dblPlanetDeg[I], 30);
+								pPlanetDegArr2[I] = Astronomy.Modulo(dblPlanetDeg[I], 30);
 							}
 						GlobalFunction.OptRahu=lclbln;
 						pPlanetDegArr.Add(M, pPlanetDegArr2);
@@ -387,7 +387,7 @@ namespace DallaRa
 					objAstronomy.TimeNum(f);
 					SunDeg = objAstronomy.CalcDegreePanchang(1, this.aqs);
 					MonDeg = objAstronomy.CalcDegreePanchang(2, this.aqs);
-					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 12));
+					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
 					this.ara = Convert.ToInt16(UpperBound % 15 + 1);
 					this.arw = this.aul(ref ANoon,this.MonDeg, this.SunDeg, this.aqs);
 					this.arx = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
@@ -395,7 +395,7 @@ namespace DallaRa
 					this.ary = Convert.ToInt16(this.ary + 1);
 					this.arx = Convert.ToInt16(this.arx + 1);
 					ars = this.arr - 135;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
 					this.ase = this.aun(pday);
 					
 					Maharr.Add(M, this.ary -1);
@@ -403,7 +403,7 @@ namespace DallaRa
 					tithiarr.Add(M, this.ara);
 					pDayArr.Add(M, piday);
 					arl = this.aqs;
-					yearsmonth = Astronomy.zy(UpperBound + 1, 30);
+					yearsmonth = Astronomy.Modulo(UpperBound + 1, 30);
 					ANoon = CalculateTransit(arl, (yearsmonth * 12), 3, 1);
 					arl = this.auc(ref ANoon);
 					Paksharr.Add(M, this.arx -1);
@@ -413,7 +413,7 @@ namespace DallaRa
 						this.aub(ref arl);
 						 this.aqs = ANoon;
 						RNCycle = yearsmonth;
-						yearsmonth = Astronomy.zy(yearsmonth + 1, 30);
+						yearsmonth = Astronomy.Modulo(yearsmonth + 1, 30);
 						ANoon= CalculateTransit(this.aqs, (yearsmonth * 12), 3, 1);
 						arl = this.auc(ref ANoon);
 						if (ANoon >= this.aqt)
@@ -432,13 +432,13 @@ namespace DallaRa
 						RKaran = this.arx;
 						}
 					pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-					this.arz = (short)Astronomy.zy((pday + GlobalFunction.ActiveSet.dZone / 360 - 1.0), 7.0);
-					dCAngle = objAstronomy.yu(2, pday,ref pPlLon);
+					this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 - 1.0), 7.0);
+					dCAngle = objAstronomy.CalcValues(2, pday,ref pPlLon);
 					if (GlobalFunction.OptAyanamsaIndex>0) {
-						dCAngle = dCAngle + objAstronomy.yx(pday) + objAstronomy.yz(pday) - objAstronomy.yy(pday, GlobalFunction.OptAyanamsaIndex);
+						dCAngle = dCAngle + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
 					}
 					yearWork = Convert.ToInt32(Math.Floor(dCAngle / 30) + 1 - 1);
-					dCAngle = Astronomy.zy(dCAngle, 30);
+					dCAngle = Astronomy.Modulo(dCAngle, 30);
 					pRashiArr.Add(M, yearWork);
 					pPlanetDegArr.Add(M, dCAngle);
 					piday = objAstronomy.aaf(piday, (short)1);
@@ -500,7 +500,7 @@ namespace DallaRa
             try
 			{
 				objAstronomy.aab(piday.Year);
-				int mona = objAstronomy.yl[piday.Month];
+				int mona = objAstronomy.monthDays[piday.Month];
 				int fbal = Convert.ToInt32(mona + 1 - piday.Day);
 				short dshtmiPaksh = 0;
 				short fshtmiMah = 0;
@@ -517,12 +517,12 @@ namespace DallaRa
 					objAstronomy.TimeNum(f);
 					SunDeg = objAstronomy.CalcDegreePanchang(1, aqs);
 					MonDeg = objAstronomy.CalcDegreePanchang(2, aqs);
-					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 12));
-					NakNum = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg , 360) * 3 / 40));
-					UpperBound1 = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg + SunDeg, 360) * 3 / 40));
-					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6));
+					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
+					NakNum = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg , 360) * 3 / 40));
+					UpperBound1 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40));
+					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 					ara = Convert.ToInt16(UpperBound % 15 + 1);
-					arb = Convert.ToInt16(Astronomy.zy(NakNum + 1, 27));
+					arb = Convert.ToInt16(Astronomy.Modulo(NakNum + 1, 27));
 					if (arb == 0)
 					{
 						arb = 27;
@@ -542,7 +542,7 @@ namespace DallaRa
 						UpperBound2 = Convert.ToInt16((UpperBound2 - 1) % 7);
 					}
 					ard = Convert.ToInt16(UpperBound2 + 1);
-					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6));
+					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 					UpperBound2 = Convert.ToInt16((UpperBound2 + 1) % 60);
 					if (UpperBound2 == 0)
 					{
@@ -557,7 +557,7 @@ namespace DallaRa
 						UpperBound2 = Convert.ToInt16((UpperBound2 - 1) % 7);
 					}
 					are = Convert.ToInt16(UpperBound2 + 1);
-					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.zy(MonDeg - SunDeg, 360) / 6));
+					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 					arw = aul(ref ANoon,this.MonDeg, this.SunDeg, this.aqs);
 					arx = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
 					ary = (short)((ANoon + 1) % 12);
@@ -572,7 +572,7 @@ namespace DallaRa
 					kmonthAdhik = Convert.ToInt16(kmonthAdhik + 1);
 					SunDeg = objAstronomy.CalcDegreePanchang(1, aqs);
 					MonDeg = objAstronomy.CalcDegreePanchang(2, aqs);
-					this.arz = (short)Astronomy.zy(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
 					pChMah.Add(l, this.ary -1);
 					pAdhik.Add(l, this.arw);
 					pTithi.Add(l, this.ara);
@@ -585,7 +585,7 @@ namespace DallaRa
 					arh = this.aqs;
                     arj = this.aqs;
 					arf = aqs - 0.00001;
-					dCAngle = Astronomy.zy(UpperBound + 1, 30);
+					dCAngle = Astronomy.Modulo(UpperBound + 1, 30);
 					ANoon = this.CalculateTransit(arl, (dCAngle * 12), 3, 1);
 					arl = this.auc(ref ANoon);
 					pPaksh.Add(l, this.arx -1);
@@ -599,7 +599,7 @@ namespace DallaRa
 						pTithiEnding.Add(l, arl);
 						this.aqs = ANoon;
 						degreesPerday = dCAngle;
-						dCAngle = Astronomy.zy(dCAngle + 1, 30);
+						dCAngle = Astronomy.Modulo(dCAngle + 1, 30);
 						ANoon = this.CalculateTransit(aqs, (dCAngle * 12), 3, 1);
 						arl = this.auc(ref ANoon);
 						if (ANoon >= this.aqt)
@@ -655,7 +655,7 @@ namespace DallaRa
 					}
                     l = A; ic = A;
 					pNakshatra.Add(l, (arb - 1));
-					dCAngle = Astronomy.zy((NakNum + 1), 27);
+					dCAngle = Astronomy.Modulo((NakNum + 1), 27);
 					ANoon = CalculateTransit(ari, (dCAngle * 40 / 3), 2, 1);
 					ari = auc(ref ANoon);
 					while (ANoon < aqt)
@@ -663,7 +663,7 @@ namespace DallaRa
 						aub(ref ari);
 						pNEnding.Add(l, ari);
 						aqs = ANoon;
-						dCAngle = Astronomy.zy((dCAngle + 1), 27);
+						dCAngle = Astronomy.Modulo((dCAngle + 1), 27);
 						arb = Convert.ToInt16(dCAngle);
 						if (arb == 0)
 							arb = 27;
@@ -685,7 +685,7 @@ namespace DallaRa
 						pNEnding.Add(l, 0);
 					}
 					l = ic;
-					dCAngle = Astronomy.zy(UpperBound1 + 1, 27) ;
+					dCAngle = Astronomy.Modulo(UpperBound1 + 1, 27) ;
 					ANoon = this.CalculateTransit(arh, (dCAngle * 40 / 3), 4, 1);
 					arh = auc(ref ANoon);
 					arc = Convert.ToInt16(dCAngle);
@@ -699,7 +699,7 @@ namespace DallaRa
 						aub(ref arh);
 						pYEnding.Add(l, arh);
 						aqs = ANoon;
-						dCAngle = Astronomy.zy((dCAngle + 1), 27);
+						dCAngle = Astronomy.Modulo((dCAngle + 1), 27);
 						ANoon = CalculateTransit(aqs,(dCAngle * 40 / 3), 4, 1);
 						arh = auc(ref ANoon);
 						if (ANoon >= aqt)
@@ -723,7 +723,7 @@ namespace DallaRa
 						pYEnding.Add(l, 0);
 					}
 					l = ic;
-					dCAngle = Astronomy.zy(UpperBound2 + 1, 60);
+					dCAngle = Astronomy.Modulo(UpperBound2 + 1, 60);
 					ANoon = CalculateTransit(arj, (dCAngle * 6), 3, 1);
 					arj = auc(ref ANoon);
 					pKaran.Add(l, ard - 1);

@@ -34,7 +34,7 @@ namespace DallaRa
             }
             if(TransitCount>0 && Convert.ToDouble(MyDaysArr[0])>JD1)
             {
-                pSign[0] = Convert.ToByte(Astronomy.zy(Math.Floor(Convert.ToDouble(MysignArr[0]) / 30) - 1, 12));
+                pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(MysignArr[0]) / 30) - 1, 12));
                 TransitCount = 0;
             }
             else
@@ -46,7 +46,7 @@ namespace DallaRa
                         MysignArr[i] = Convert.ToDouble(MysignArr[i]) - .0001;
                     }
                     pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(MysignArr[i]) / 30));
-                    MysignArr[i] = Astronomy.zy(Convert.ToDouble(MysignArr[i]), 30);
+                    MysignArr[i] = Astronomy.Modulo(Convert.ToDouble(MysignArr[i]), 30);
                 }
 
             }
@@ -89,7 +89,7 @@ namespace DallaRa
 
             double JD = objAstro.Days(pidayStart, GlobalFunction.ActiveSet.TOB);
             double PlDD = 0, OffSet = 0;
-            byte retro = objAstro.zd(JD, PlnNo, ref PlDD);
+            byte retro = objAstro.HorizonCombust(JD, PlnNo, ref PlDD);
             if (retro == 1)
             {
                 OffSet = 25;
@@ -104,7 +104,7 @@ namespace DallaRa
                 if (JD >= JD2 && JD <= JD1)
                 {
                     pdayNum.Add(Count1, JD);
-                    pRetroFlag.Add(Count1, objAstro.yj[(int)PlnNo]);
+                    pRetroFlag.Add(Count1, objAstro.RiseSet[(int)PlnNo]);
                     Count1 = Count1 + 1;
                     if (JD < JD2 && (JD2 - JD) > 100)
                     {

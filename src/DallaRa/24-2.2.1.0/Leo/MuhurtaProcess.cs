@@ -160,7 +160,7 @@ namespace DallaRa
                     {
                         if (d1 != MuhurtaArray[i].Vaar)
                         {
-                            if (Astronomy.zy(MuhurtaArray[i - 1].Tithi - v1,30) > 1)
+                            if (Astronomy.Modulo(MuhurtaArray[i - 1].Tithi - v1,30) > 1)
                             {
                                 h1 = amd;
                                 while (h1 < i)
@@ -418,7 +418,7 @@ namespace DallaRa
                     byte aa = 0;
                     for (int i = 0; i <= Cntr; i++)
                     {
-                        if ((byte)(Astronomy.zy(MuhurtaArray[i].Nakshatra[1] + MuhurtaArray[i].Nakshatra[2], 27)) == 8)
+                        if ((byte)(Astronomy.Modulo(MuhurtaArray[i].Nakshatra[1] + MuhurtaArray[i].Nakshatra[2], 27)) == 8)
                         {
                             aa = MuhurtaArray[i].Nakshatra[2];
                             while (aa == MuhurtaArray[i].Nakshatra[2] && i < Cntr)

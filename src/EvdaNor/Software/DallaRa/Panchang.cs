@@ -33,7 +33,7 @@ namespace DallaRa
 					double julianDays = astronomy.Days(piday, noon);
 					this.aqs = astronomy.SunRise(julianDays);
 					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					if (this.arz == 6 || this.arz == 2)
 					{
 						this.aqt = astronomy.SunRise(this.aqs + 1.5);
@@ -41,7 +41,7 @@ namespace DallaRa
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
 						double yogaEnd = 0.0;
 						double yogaStart = 0.0;
-						short tithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+						short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short paksha = (short)(tithi / 15);
 						tithi = (short)(tithi % 15);
 						if (tithi == 3 || tithi == 8 || tithi == 13)
@@ -61,7 +61,7 @@ namespace DallaRa
 						{
 							this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
 							this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
-							short nextTithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+							short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 							short nextPaksha = (short)(nextTithi / 15);
 							nextTithi = (short)(nextTithi % 15);
 							if (nextTithi == 3 || nextTithi == 8 || nextTithi == 13)
@@ -147,13 +147,13 @@ namespace DallaRa
 					double julianDays = astronomy.Days(piday, noon);
 					this.aqs = astronomy.SunRise(julianDays);
 					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					this.aqt = astronomy.SunRise(this.aqs + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
-					short tithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
 					if ((this.arz == 0 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 1 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.arz == 2 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 3 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.arz == 4 && (tithi == 3 || tithi == 8 || tithi == 13)) || (this.arz == 5 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.arz == 6 && (tithi == 4 || tithi == 9 || tithi == 14)))
@@ -173,7 +173,7 @@ namespace DallaRa
 					{
 						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
-						short nextTithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
 						if ((this.arz == 0 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.arz == 1 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.arz == 2 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.arz == 3 && (nextTithi == 2 || nextTithi == 7 || nextTithi == 12)) || (this.arz == 4 && (nextTithi == 3 || nextTithi == 8 || nextTithi == 13)) || (this.arz == 5 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.arz == 6 && (nextTithi == 4 || nextTithi == 9 || nextTithi == 14)))
@@ -258,13 +258,13 @@ namespace DallaRa
 					double julianDays = astronomy.Days(piday, noon);
 					this.aqs = astronomy.SunRise(julianDays);
 					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					this.aqt = astronomy.SunRise(this.aqs + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
-					short tithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
 					if ((this.arz == 0 && tithi == 11) || (this.arz == 1 && tithi == 10) || (this.arz == 2 && tithi == 4) || (this.arz == 3 && tithi == 2) || (this.arz == 4 && tithi == 5) || (this.arz == 5 && tithi == 7) || (this.arz == 6 && tithi == 8))
@@ -284,7 +284,7 @@ namespace DallaRa
 					{
 						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
-						short nextTithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
 						if ((this.arz == 0 && nextTithi == 11) || (this.arz == 1 && nextTithi == 10) || (this.arz == 2 && nextTithi == 4) || (this.arz == 3 && nextTithi == 2) || (this.arz == 4 && nextTithi == 5) || (this.arz == 5 && nextTithi == 7) || (this.arz == 6 && nextTithi == 8))
@@ -369,13 +369,13 @@ namespace DallaRa
 					double julianDays = astronomy.Days(piday, noon);
 					this.aqs = astronomy.SunRise(julianDays);
 					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					this.aqt = astronomy.SunRise(this.aqs + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
-					short tithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
 					if ((this.arz == 0 && tithi == 4) || (this.arz == 1 && tithi == 5) || (this.arz == 2 && tithi == 6) || (this.arz == 3 && tithi == 7) || (this.arz == 4 && tithi == 8) || (this.arz == 5 && tithi == 9) || (this.arz == 6 && tithi == 10))
@@ -395,7 +395,7 @@ namespace DallaRa
 					{
 						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
-						short nextTithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
 						if ((this.arz == 0 && nextTithi == 4) || (this.arz == 1 && nextTithi == 5) || (this.arz == 2 && nextTithi == 6) || (this.arz == 3 && nextTithi == 7) || (this.arz == 4 && nextTithi == 8) || (this.arz == 5 && nextTithi == 9) || (this.arz == 6 && nextTithi == 10))
@@ -483,13 +483,13 @@ namespace DallaRa
 					julianDays = astronomy.Days(piday, noon);
 					this.aqs = astronomy.SunRise(julianDays);
 					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.zy(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					this.aqt = astronomy.SunRise(this.aqs + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
-					tithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+					tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
 					if ((this.arz == 0 && tithi == 11) || (this.arz == 1 && tithi == 5) || (this.arz == 2 && tithi == 6) || (this.arz == 3 && tithi == 7) || (this.arz == 4 && tithi == 8) || (this.arz == 5 && tithi == 9) || (this.arz == 6 && tithi == 10))
@@ -509,7 +509,7 @@ namespace DallaRa
 					{
 						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
-						short nextTithi = (short)Math.Floor(Astronomy.zy(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
 						if ((this.arz == 0 && nextTithi == 11) || (this.arz == 1 && nextTithi == 5) || (this.arz == 2 && nextTithi == 6) || (this.arz == 3 && nextTithi == 7) || (this.arz == 4 && nextTithi == 8) || (this.arz == 5 && nextTithi == 9) || (this.arz == 6 && nextTithi == 10))
@@ -599,8 +599,8 @@ namespace DallaRa
 			}
 			if (entryCount > 0 && Convert.ToDouble(MyDaysArr[0]) > yearEndDays)
 			{
-				pSign[0] = Convert.ToByte(Astronomy.zy(Math.Floor(Convert.ToDouble(degrees[0]) / 30.0) - 1.0, 12.0));
-				pNak[0] = Convert.ToByte(Astronomy.zy(Math.Floor(Convert.ToDouble(degrees[0]) * 3.0 / 40.0) - 1.0, 27.0));
+				pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(degrees[0]) / 30.0) - 1.0, 12.0));
+				pNak[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(degrees[0]) * 3.0 / 40.0) - 1.0, 27.0));
 				entryCount = 0;
 			}
 			else
@@ -609,7 +609,7 @@ namespace DallaRa
 				{
 					pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(degrees[i]) / 30.0));
 					pNak[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(degrees[i]) * 3.0 / 40.0));
-					degrees[i] = Astronomy.zy(Convert.ToDouble(degrees[i]), 30.0);
+					degrees[i] = Astronomy.Modulo(Convert.ToDouble(degrees[i]), 30.0);
 				}
 			}
 			return entryCount;

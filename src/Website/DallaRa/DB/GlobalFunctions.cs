@@ -837,16 +837,16 @@ namespace DallaRa
             }
             else if (strVar == "Charan")
             {
-                    retVal = (Byte)(Astronomy.zy(Math.Floor(ActiveSet.PlanetDegree[2] * 3.0 / 10.0), 4) + 1);
+                    retVal = (Byte)(Astronomy.Modulo(Math.Floor(ActiveSet.PlanetDegree[2] * 3.0 / 10.0), 4) + 1);
             }
             else if (strVar == "Yoga")
             {
-                    retVal = (Byte)(Math.Floor((Astronomy.zy(ActiveSet.PlanetDegree[1] + ActiveSet.PlanetDegree[2], 360.0) * 3.0 / 40.0) + 1));
+                    retVal = (Byte)(Math.Floor((Astronomy.Modulo(ActiveSet.PlanetDegree[1] + ActiveSet.PlanetDegree[2], 360.0) * 3.0 / 40.0) + 1));
                 return;
             }
             else if (strVar == "Karan") // 180/6 = 30
             {
-                y = (Byte)(Math.Floor(Astronomy.zy(ActiveSet.PlanetDegree[2] - ActiveSet.PlanetDegree[1], 360.0) / 6.0));
+                y = (Byte)(Math.Floor(Astronomy.Modulo(ActiveSet.PlanetDegree[2] - ActiveSet.PlanetDegree[1], 360.0) / 6.0));
                 w = (byte)((y - 1) % 7);
                 if (y == 0)
                 {
@@ -910,7 +910,7 @@ namespace DallaRa
 	                                                7,7,7,7,6,6,6,5,6,4,6,6,3,3,2,2,2,2,2,2,2,2,2,8,8,
 	                                                8,8,8,5,5,5,5,3,3,5,5,3,3};
 
-                y = (Byte)(Math.Floor(Astronomy.zy(ActiveSet.PlanetDegree[2] * 3.0 / 10.0, 108)));
+                y = (Byte)(Math.Floor(Astronomy.Modulo(ActiveSet.PlanetDegree[2] * 3.0 / 10.0, 108)));
                 x = ((byte)((VArr[y] - 1) % 8 + 1));
                 retVal = (Byte)(x);
             }
@@ -968,7 +968,7 @@ namespace DallaRa
             }
             else if (strVar == "DayOfBirth") // Sun - 1 	Mon - 2 	Tue - 3 	Wed - 4 	Thu - 5 	Fri - 6 	Sat - 7 
             {
-                retVal = (Byte)(Astronomy.zy(ActiveSet.DayNum + (ActiveSet.dZone / 360.0) - (ActiveSet.TCor / 24.0) - 1, 7) + 1);
+                retVal = (Byte)(Astronomy.Modulo(ActiveSet.DayNum + (ActiveSet.dZone / 360.0) - (ActiveSet.TCor / 24.0) - 1, 7) + 1);
 
             }
             else if (strVar == "TimeOfBirth")
@@ -993,13 +993,13 @@ namespace DallaRa
             {
                 double dd = ActiveSet.PlanetDegree[1];
                 double dd1 = ActiveSet.PlanetDegree[2];
-                retVal = (Byte)((Byte)(Math.Floor(Astronomy.zy(dd1 - dd, 360.0) / 12.0)) % 15 + 1);
+                retVal = (Byte)((Byte)(Math.Floor(Astronomy.Modulo(dd1 - dd, 360.0) / 12.0)) % 15 + 1);
             }
             else if (strVar == "PakshaOfBirth")
             {
                 double dd = ActiveSet.PlanetDegree[1];
                 double dd1 = ActiveSet.PlanetDegree[2];
-                retVal = (Byte)(Math.Floor((Byte)(Math.Floor(Astronomy.zy(dd1 - dd, 360.0) / 12.0)) / 15.0) + 1);
+                retVal = (Byte)(Math.Floor((Byte)(Math.Floor(Astronomy.Modulo(dd1 - dd, 360.0) / 12.0)) / 15.0) + 1);
             }
             else if(strVar == "RadicalNo")
             {
@@ -1077,8 +1077,8 @@ namespace DallaRa
                 SB1 = (Byte)FemaleSet.Nakshatra[2];
                 Byte A1 = (Byte)(SB - 1);
                 Byte A2 = (Byte)(SB1 - 1);
-                retVal = (Byte)Astronomy.zy(A2 - A1, 27);
-                retVal = (Byte)Astronomy.zy(retVal, 9);
+                retVal = (Byte)Astronomy.Modulo(A2 - A1, 27);
+                retVal = (Byte)Astronomy.Modulo(retVal, 9);
             }
             #endregion
             else if (strVar == "PlanetNo" || strVar == "HouseNo" || strVar == "Number")
@@ -1088,11 +1088,11 @@ namespace DallaRa
             }
             else if (strVar == "PlanetInHouse")
             {
-                retVal = ((Byte) (Astronomy.zy(ActiveSet.Rasi[index1] - ActiveSet.Rasi[0], 12) + 1) );
+                retVal = ((Byte) (Astronomy.Modulo(ActiveSet.Rasi[index1] - ActiveSet.Rasi[0], 12) + 1) );
             }
             else if (strVar == "HouseContainsPlanet")
             {
-                w = (Byte)(Astronomy.zy(ActiveSet.Rasi[0] + (index1 - 1), 12));
+                w = (Byte)(Astronomy.Modulo(ActiveSet.Rasi[0] + (index1 - 1), 12));
                 if (w == 0) { w = 12; }
                 count = 0;
                 for (int u = 1; u < 10; u++)
@@ -1115,7 +1115,7 @@ namespace DallaRa
             }
             else if (strVar == "RasiInHouse")
             {
-                retVal = ((Byte)(Astronomy.zy(index1 - ActiveSet.Rasi[0], 12) + 1));
+                retVal = ((Byte)(Astronomy.Modulo(index1 - ActiveSet.Rasi[0], 12) + 1));
 
             }
             else if (strVar == "PlanetInRasi")
@@ -1125,10 +1125,10 @@ namespace DallaRa
             }
             else if (strVar == "LordOfHouseInHouse")
             {
-                w = (Byte)(Astronomy.zy(ActiveSet.Rasi[0] + (index1 - 1), 12));
+                w = (Byte)(Astronomy.Modulo(ActiveSet.Rasi[0] + (index1 - 1), 12));
                 if (w == 0) { w = 12; }
                 y = Astronomy.RLord(w);
-                retVal = ((Byte)(Astronomy.zy(ActiveSet.Rasi[y] - ActiveSet.Rasi[0], 12) + 1));
+                retVal = ((Byte)(Astronomy.Modulo(ActiveSet.Rasi[y] - ActiveSet.Rasi[0], 12) + 1));
 
             }
             else if (strVar == "TransitPlanetStrength")
@@ -1185,7 +1185,7 @@ namespace DallaRa
             }
             else if (strVar == "HouseForMDAD")
             {
-                retVal = (Convert.ToByte(Astronomy.zy(ActiveSet.Rasi[(int)(pDashaPlanet[index1])] - ActiveSet.Rasi[0], 12) + 1));
+                retVal = (Convert.ToByte(Astronomy.Modulo(ActiveSet.Rasi[(int)(pDashaPlanet[index1])] - ActiveSet.Rasi[0], 12) + 1));
             }
             else if (strVar == "MDPlanetForAD")
             {

@@ -260,7 +260,7 @@ namespace DallaRa
             {
                 lDaysNumber = Convert.ToDouble(lLocalTableForNG.Rows[lLocalI]["Date"]);
 
-                Convert.ToInt32(Astronomy.zy(atm + 0.25, 7));
+                Convert.ToInt32(Astronomy.Modulo(atm + 0.25, 7));
 
                 string[] TransitStrings = lLocalTableForNG.Rows[lLocalI]["Value"].ToString().Split(',');
                 asr = Convert.ToByte(TransitStrings[0]);

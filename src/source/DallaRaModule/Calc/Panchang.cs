@@ -421,7 +421,7 @@ namespace DallaRa
                             break;
 
                           srcnt = Convert.ToInt32(oAstro.Days(ichkday, oRise)/29.531) + 9 + 17040;
-                          if (Convert.ToInt32(Astronomy.zy(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
+                          if (Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
                           {
                             IsNeemeshat_Mahu_Occur = true;
 
@@ -459,12 +459,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
+                              (Astronomy.Modulo(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
                                             7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
@@ -473,7 +473,7 @@ namespace DallaRa
                             IsRestart = true;
                             break;
                           }
-                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.zy(srcnt, 12)) > 0)
+                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
                             dr = atv.NewRow();
 
@@ -481,12 +481,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
+                              (Astronomy.Modulo(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
                                             7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
@@ -645,7 +645,7 @@ namespace DallaRa
                             break;
 
                           srcnt = Convert.ToInt32(oAstro.Days(ichkday, oRise)/29.531) + 9 + 17040;
-                          if (Convert.ToInt32(Astronomy.zy(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
+                          if (Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
                           {
                             IsNeemeshat_Mahu_Occur = true;
 
@@ -683,12 +683,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
+                              (Astronomy.Modulo(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
                                             7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
@@ -696,7 +696,7 @@ namespace DallaRa
                             IsRestart = true;
                             break;
                           }
-                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.zy(srcnt, 12)) > 0)
+                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
                             dr = atv.NewRow();
 
@@ -704,12 +704,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
+                              (Astronomy.Modulo(oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1,
                                             7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
@@ -744,7 +744,7 @@ namespace DallaRa
                         if (pntst_date.CompareTo(end_Date) <= 0 && pntend_date.CompareTo(end_Date) >= 0)
                         {
                           srcnt = Convert.ToInt32(oAstro.Days(ichkday, oRise)/29.531) + 9 + 17040;
-                          if (Convert.ToInt32(Astronomy.zy(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
+                          if (Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) == 0 && !IsNeemeshat_Mahu_Occur)
                           {
                             IsNeemeshat_Mahu_Occur = true;
                             strart_Date = new DateTime(ichkday.Year, ichkday.Month, ichkday.Day).AddDays(-2);
@@ -780,12 +780,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(
+                              (Astronomy.Modulo(
                                 oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
@@ -794,7 +794,7 @@ namespace DallaRa
                             IsRestart = true;
                             break;
                           }
-                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.zy(srcnt, 12)) > 0)
+                          else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
                             dr = atv.NewRow();
 
@@ -802,12 +802,12 @@ namespace DallaRa
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
                             dr["Vaar"] =
                               (int)
-                              (Astronomy.zy(
+                              (Astronomy.Modulo(
                                 oAstro.SunRise(oAstro.Days(ichkday, oRise)) + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
                             dr["Day"] = ichkday.Day;
                             dr["Month"] = ichkday.Month;
                             dr["Year"] = ichkday.Year;
-                            dr["FestName"] = Astronomy.zy(srcnt, 12);
+                            dr["FestName"] = Astronomy.Modulo(srcnt, 12);
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 

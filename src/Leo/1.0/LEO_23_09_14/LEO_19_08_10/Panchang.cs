@@ -60,7 +60,7 @@ namespace DallaRa
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.zy((double)(asd - 2), (double)12.0);
+                    ld = ((asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(asd - 2), (double)12.0);
                     if (asd == 1 && asj == 1)
                     {
                         ld = ld - 365.256;
@@ -68,10 +68,10 @@ namespace DallaRa
                 }
                 else
                 {
-                    ld = ((asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.zy((double)(asd - 8), (double)12.0);
+                    ld = ((asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(asd - 8), (double)12.0);
                 }
 
-                this.ask = Astronomy.zy((double)(asd - 2), (double)12.0) * 30;
+                this.ask = Astronomy.Modulo((double)(asd - 2), (double)12.0) * 30;
                 SunDeg = oAstro.CalcDegree(1, ld);
                 diff = (double)((SunDeg - this.ask));
                 for (int iii = 1; iii <= 10; iii++)
@@ -94,11 +94,11 @@ namespace DallaRa
                     }
                 }
                 MonDeg = oAstro.CalcDegree(2, ld);
-                double apr = Astronomy.zy((double)(MonDeg - SunDeg), 360.0);
+                double apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
                 if ((this.asi == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.zy((double)(this.ask + 30.0), 360.0);
+                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
@@ -120,7 +120,7 @@ namespace DallaRa
                         }
                     }
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = Astronomy.zy((double)(MonDeg - SunDeg), 360.0);
+                    diff = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                     if (diff < 60)
                     {
                         this.asi = 1;
@@ -144,7 +144,7 @@ namespace DallaRa
                     ld = (double)(ld - ((diff * 29.53) / 360.0));
                     SunDeg = oAstro.CalcDegree(1, ld);
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(-Astronomy.zy((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
                     if (diff > 180.0)
                     {
                         diff = 360d - diff;
@@ -189,7 +189,7 @@ namespace DallaRa
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.zy((double)(this.asd - 2), (double)12.0);
+                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 2), (double)12.0);
                     if (this.asd == 1 && asj == 1)
                     {
                         ld = ld - 365.256;
@@ -197,11 +197,11 @@ namespace DallaRa
                 }
                 else
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.zy((double)(this.asd - 8), (double)12.0);
+                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 8), (double)12.0);
                 }
 
 
-                this.ask = Astronomy.zy((double)(this.asd - 2), (double)12.0) * 30;
+                this.ask = Astronomy.Modulo((double)(this.asd - 2), (double)12.0) * 30;
                 SunDeg = oAstro.CalcDegree(1, ld);
                 diff = (double)((SunDeg - this.ask));
                 for (int iii = 1; iii <= 10; iii++)
@@ -224,11 +224,11 @@ namespace DallaRa
                     }
                 }
                 MonDeg = oAstro.CalcDegree(2, ld);
-                double apr = Astronomy.zy((double)(MonDeg - SunDeg), 360.0);
+                double apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
                 if ((this.asi == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.zy((double)(this.ask + 30.0), 360.0);
+                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
@@ -250,7 +250,7 @@ namespace DallaRa
                         }
                     }
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(Astronomy.zy((double)(MonDeg - SunDeg), 360.0));
+                    diff = (double)(Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0));
                     if (diff < 60)
                     {
                         this.asi = 1;
@@ -273,7 +273,7 @@ namespace DallaRa
                     ld = (double)(ld - ((diff * 29.53) / 360.0));
                     SunDeg = oAstro.CalcDegree(1, ld);
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(-Astronomy.zy(SunDeg - MonDeg, 360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo(SunDeg - MonDeg, 360.0) - this.ask);
                     if (diff > 180.0)
                     {
                         diff = 360.0 - diff;
@@ -318,7 +318,7 @@ namespace DallaRa
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.zy((double)(this.asd - 2), (double)12.0);
+                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 2), (double)12.0);
                     if (this.asd == 1 && asj == 1)
                     {
                         ld = ld - 365.256;
@@ -326,10 +326,10 @@ namespace DallaRa
                 }
                 else
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.zy((double)(this.asd - 8), (double)12.0);
+                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 8), (double)12.0);
                 }
 
-                this.ask = Astronomy.zy((double)(this.asd - 2), (double)12.0) * 30;
+                this.ask = Astronomy.Modulo((double)(this.asd - 2), (double)12.0) * 30;
 
                 SunDeg = oAstro.CalcDegree(1, ld);
 
@@ -354,11 +354,11 @@ namespace DallaRa
                     }
                 }
                 MonDeg = oAstro.CalcDegree(2, ld);
-                apr = Astronomy.zy((double)(MonDeg - SunDeg), 360.0);
+                apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
                 if ((this.asi == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.zy((double)(this.ask + 30.0), 360.0);
+                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
@@ -381,7 +381,7 @@ namespace DallaRa
                         }
                     }
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(Astronomy.zy((double)(MonDeg - SunDeg), 360.0));
+                    diff = (double)(Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0));
                     if (diff < 60.0)
                     {
                         this.asi = 1;
@@ -406,7 +406,7 @@ namespace DallaRa
 
                     MonDeg = oAstro.CalcDegree(2, ld);
 
-                    diff = (double)(-Astronomy.zy((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
 
                     if (diff > 180.0)
                     {
@@ -530,8 +530,8 @@ namespace DallaRa
                     pCalendarTithi = 15 - ase;
                     datacount = oAstro.Days(pDt1, pTm);
                     lday = oAstro.SunRise(datacount + pCalendarTithi);
-                    ask = (int)(Astronomy.zy(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
-                    ask = Astronomy.zy(ase - 1 + pCalendarTithi - ask, 15.0);
+                    ask = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
+                    ask = Astronomy.Modulo(ase - 1 + pCalendarTithi - ask, 15.0);
                     if (ask > 7)
                     {
                         ask -= 15;
@@ -541,8 +541,8 @@ namespace DallaRa
                     {
                         datacount = oAstro.Days(pDt1, pTm);
                         lday = oAstro.SunRise(datacount);
-                        ask = (int)(Astronomy.zy(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
-                        ask = Astronomy.zy(ase - 1 + pCalendarTithi - ask, 15.0);
+                        ask = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
+                        ask = Astronomy.Modulo(ase - 1 + pCalendarTithi - ask, 15.0);
                         if (ask > 0)
                         {
                             pDt1.Day--;

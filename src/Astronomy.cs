@@ -10,6 +10,11 @@ namespace DallaRa
     {
         short webOption;
 
+        /// <summary>
+        /// Day shift (0 or -1) found by SunRise when the time lies before that day's sunrise; SunSet and MoonRise_New use it
+        /// </summary>
+        internal short ya;
+
         internal double siderealCorrection;
         internal static double combustLongitude;
         internal static double combustLatitude;
@@ -60,6 +65,33 @@ namespace DallaRa
         /// Month lengths
         /// </summary>
         internal int[] monthDays = new int[] { 0, 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+
+        /// <summary>
+        /// Non-negative remainder of a by m (a - m * floor(a / m)); m may be fractional
+        /// </summary>
+        /// <param name="a">Value</param>
+        /// <param name="m">Modulus</param>
+        /// <returns>Remainder in [0, m)</returns>
+        internal static double Modulo(double a, double m)
+        {
+            return a - m * Math.Floor(a / m);
+        }
+
+        /// <summary>
+        /// Arc sine in radians
+        /// </summary>
+        internal double zz(double x)
+        {
+            return Math.Asin(x);
+        }
+
+        /// <summary>
+        /// Arc cosine in radians
+        /// </summary>
+        internal double aaa(double x)
+        {
+            return Math.Acos(x);
+        }
 
         /// <summary>
         /// Sets local Longitude, Latitude, ayanamsha type, etc.
@@ -288,11 +320,11 @@ namespace DallaRa
                     GlobalFunction.m_PlanetDegreeCalcForRegio.swe_houses_ex(ref GlobalFunction.pd1, (dayNum + GlobalFunction.JD_Epoch), "P", ref GlobalFunction.ActiveSet.Cusp, ref cusps, 3);
                     if (GlobalFunction.gPackageType == 6)
                     {
-                        new House_KP().aju(GlobalFunction.ActiveSet.KPNo);
+                        new House_KP().CuspCal(GlobalFunction.ActiveSet.KPNo);
                     }
                     else
                     {
-                        new House_KP().aju(0);
+                        new House_KP().CuspCal(0);
                     }
                 }
                 else
@@ -640,6 +672,28 @@ namespace DallaRa
                 Zenith = Math.Abs(Depression);
                 GlobalFunction.ActiveSet.Combust[i] = IsCombust(i, Zenith, GlobalFunction.ActiveSet.PlanetSpeed[i], Azim, SunAzim);
                 GlobalFunction.ActiveSet.plnZen[i] = Depression;
+            }
+        }
+
+        /// <summary>
+        /// Calculates combust planets for the current chart by their distance in longitude from the sun
+        /// (Moon 12, Mars 17, Mercury 14 or 12 when retrograde, Jupiter 11, Venus 10 or 8 when retrograde, Saturn 15 degrees);
+        /// used instead of CalcCombust when OptCombustionMode is not 0
+        /// </summary>
+        internal void CalcCombustion()
+        {
+            double[] orb = new double[] { 0, 0, 12, 17, 14, 11, 10, 15 };
+            double[] retroOrb = new double[] { 0, 0, 12, 17, 12, 11, 8, 15 };
+            GlobalFunction.ActiveSet.Combust[0] = 0;
+            GlobalFunction.ActiveSet.Combust[1] = 0;
+            for (int i = 2; i < 13; i++)
+            {
+                GlobalFunction.ActiveSet.Combust[i] = 0;
+                if (i > 7) continue;
+                double diff = Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - GlobalFunction.ActiveSet.PlanetDegree[1], 360);
+                if (diff > 180) diff = 360 - diff;
+                double limit = GlobalFunction.ActiveSet.PlanetSpeed[i] < 0 ? retroOrb[i] : orb[i];
+                if (diff < limit) GlobalFunction.ActiveSet.Combust[i] = 1;
             }
         }
 

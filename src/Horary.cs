@@ -85,7 +85,7 @@ namespace DallaRa
                 GlobalFunction.SetLanguageChanges(langCode);
                 CalculateHorary();
 
-                string posStr = GlobalFunction.m_DBClass.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
+                string posStr = GlobalFunction.m_DBClass.Getprediction("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
                 strFormat = posStr;
             }
             catch (Exception) { }
@@ -106,7 +106,7 @@ namespace DallaRa
             {
                 GlobalFunction.SetLanguageChanges(langCode);
                 CalculateHorary();
-                string posStr = GlobalFunction.m_DBClass.adz("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
+                string posStr = GlobalFunction.m_DBClass.Getprediction("Horary", (byte)(predictionIndex - 10 + 1), 0, 0, 0, 0, 0, 0, 0, 0);
                 strFormat = posStr;
             }
             catch (Exception) { }

@@ -823,7 +823,7 @@ namespace DallaRa
                         planet = (byte)(optSub + 1);
                         house = d[optSub + 1];
                         flag = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         FillVarshHouses(d, pLkVarshYear);
@@ -834,7 +834,7 @@ namespace DallaRa
                             planet = b;
                             house = d[b];
                             flag = 0;
-                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         }
                         else
                         {
@@ -851,7 +851,7 @@ namespace DallaRa
                             {
                                 flag = 0;
                             }
-                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, flag, house, planet, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, flag, house, planet, 0, 0, 0, 0, 0, 0);
                         }
                         break;
                 }
@@ -878,7 +878,7 @@ namespace DallaRa
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         FillVarshHouses(d, pLkVarshYear);
@@ -886,19 +886,19 @@ namespace DallaRa
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = d[optSubSub];
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 3:
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         text = "LkVarshPredictSpecial";
                         planet = optSubSub;
                         house = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(text, 0, house, planet, 0, 0, 0, 0, 0, 0);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -923,7 +923,7 @@ namespace DallaRa
         public void CallGetLKDebtsPrediction(byte debtNo, byte tCase, byte currentLangCode)
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
-            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
         }
     }
 }

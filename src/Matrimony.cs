@@ -901,10 +901,10 @@ namespace DallaRa
                 GlobalFunction.ActiveSet = null;
                 GlobalFunction.ActiveSet = GlobalFunction.MaleSet;
 
-                hKP.ajn();
+                hKP.CalcChalitPositions();
 
-                short maleChalitAsc = (short)(hKP.ajc[0]);
-                short maleChalitMars = (short)(hKP.ajc[3]);
+                short maleChalitAsc = (short)(hKP.chalitRasi[0]);
+                short maleChalitMars = (short)(hKP.chalitRasi[3]);
 
                 for (index = 0; index <= 12; index++)
                 {
@@ -922,10 +922,10 @@ namespace DallaRa
                 GlobalFunction.ActiveSet = null;
                 GlobalFunction.ActiveSet = GlobalFunction.FemaleSet;
 
-                hKP.ajn();
+                hKP.CalcChalitPositions();
 
-                short femaleChalitAsc = (short)(hKP.ajc[0]);
-                short femaleChalitMars = (short)(hKP.ajc[3]);
+                short femaleChalitAsc = (short)(hKP.chalitRasi[0]);
+                short femaleChalitMars = (short)(hKP.chalitRasi[3]);
 
                 GlobalFunction.ActiveSet = null;
                 GlobalFunction.ActiveSet = ActiveSet;
@@ -2091,7 +2091,7 @@ namespace DallaRa
         public string GetLovePred(short SrNo, byte currentLangCode, int MRashi, int FRashi)
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
-            return GlobalFunction.m_DBClass.adz("Matching1", (ushort)MRashi, (ushort)FRashi, 0, 0, 0, 0, 0, 0, 0);
+            return GlobalFunction.m_DBClass.Getprediction("Matching1", (ushort)MRashi, (ushort)FRashi, 0, 0, 0, 0, 0, 0, 0);
         }
 
         public void GetMatchingPred(short SrNo, byte currentLangCode)
@@ -2117,44 +2117,44 @@ namespace DallaRa
                         b2 = (byte)GlobalFunction.MaleSet.MaleArr[6];
                         by = (byte)GlobalFunction.MaleSet.FemaleArr[6];
                         p4 = "Matching1";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, b2, by, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, b2, by, 0, 0, 0, 0, 0, 0, 0);
                         break;
                     case 1:
                         CalcMarsMoonFactors(out p2);
                         p4 = "Matching3";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], 0, 0, 0, 0, 0, 0);
                         break;
                     case 2:
                         CalcNadiFactors(out p2);
                         p4 = "Matching2";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], (ushort)p2[4], 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], (ushort)p2[4], 0, 0, 0, 0);
                         break;
                     case 3:
                         CalcProgenyFactors(out p2);
                         p4 = "Matching4";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         CalcFemaleLordFactors(out p2);
                         p4 = "Matching5";
                         b2 = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
                         break;
                     case 5:
                         CalcMaleLordFactors(out p2);
                         p4 = "Matching5";
                         b2 = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, (ushort)p2[0], (ushort)p2[1], (ushort)p2[2], (ushort)p2[3], b2, 0, 0, 0, 0);
                         break;
                     case 6:
                         p3 = 33;
                         p4 = "Matching";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
                         break;
                     case 7:
                         p3 = 34;
                         p4 = "Matching";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(p4, p3, 0, 0, 0, 0, 0, 0, 0, 0);
                         break;
                 }
 
@@ -2781,7 +2781,7 @@ namespace DallaRa
             string @string = "";
             try
             {
-                @string = GlobalFunction.m_DBClass.adz("Matching", (ushort)ShlokaNo, 0, 0, 0, 0, 0, 0, 0, 0);
+                @string = GlobalFunction.m_DBClass.Getprediction("Matching", (ushort)ShlokaNo, 0, 0, 0, 0, 0, 0, 0, 0);
             }
             catch (Exception)
             {

@@ -24,23 +24,23 @@ namespace DallaRa
             byte remainder;
             int i = 0;
 
-            if (amj.ReadForward(3, MuFromDate, MuToDate))
+            if (binaryFile.ReadForward(3, MuFromDate, MuToDate))
             {
                 for (int k = 3; k <= 9; k++)
                 {
                     MuhurtaArray[i].CombustFromTable[k] = 0;
                     MuhurtaArray[i].Retro[k] = 0;
-                    if (amj.N3TD.SRNP[k] >= 72)
+                    if (binaryFile.N3TD.SRNP[k] >= 72)
                     {
                         MuhurtaArray[i].CombustFromTable[k] = 1;
-                        amj.N3TD.SRNP[k] = (byte)(amj.N3TD.SRNP[k] - 72);
+                        binaryFile.N3TD.SRNP[k] = (byte)(binaryFile.N3TD.SRNP[k] - 72);
                     }
-                    if (amj.N3TD.SRNP[k] >= 36)
+                    if (binaryFile.N3TD.SRNP[k] >= 36)
                     {
                         MuhurtaArray[i].Retro[k] = 1;
                     }
 
-                    remainder = (byte)(amj.N3TD.SRNP[k] % 36);
+                    remainder = (byte)(binaryFile.N3TD.SRNP[k] % 36);
                     degree = (byte)(remainder / 3); // this is giving rasi no.
                     Nakshatraa = (byte)(remainder - degree + (degree / 4)); // this is giving the Nakshatra number
                     MuhurtaArray[i].Nakshatra[k] = Nakshatraa;
@@ -49,30 +49,30 @@ namespace DallaRa
                 i = 0;
                 while (i <= Cntr)
                 {
-                    if (amj.N3TD.Date <= MuhurtaArray[i].MuDayNum)
+                    if (binaryFile.N3TD.Date <= MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = amj.N3TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFile.N3TD.Date;
                         i++;
                         Cntr++;
 
-                        if (!amj.ReadForward(3))
+                        if (!binaryFile.ReadForward(3))
                         { return; }
 
                         for (int k = 3; k <= 9; k++)
                         {
                             MuhurtaArray[i].CombustFromTable[k] = 0;
                             MuhurtaArray[i].Retro[k] = 0;
-                            if (amj.N3TD.SRNP[k] >= 72)
+                            if (binaryFile.N3TD.SRNP[k] >= 72)
                             {
                                 MuhurtaArray[i].CombustFromTable[k] = 1;
-                                amj.N3TD.SRNP[k] = (byte)(amj.N3TD.SRNP[k] - 72);
+                                binaryFile.N3TD.SRNP[k] = (byte)(binaryFile.N3TD.SRNP[k] - 72);
                             }
-                            if (amj.N3TD.SRNP[k] >= 36)
+                            if (binaryFile.N3TD.SRNP[k] >= 36)
                             {
                                 MuhurtaArray[i].Retro[k] = 1;
                             }
-                            remainder = (byte)(amj.N3TD.SRNP[k] % 36);
+                            remainder = (byte)(binaryFile.N3TD.SRNP[k] % 36);
                             degree = (byte)(remainder / 3);
                             Nakshatraa = (byte)(remainder - degree + (degree / 4));
                             MuhurtaArray[i].Nakshatra[k] = Nakshatraa;
@@ -112,11 +112,11 @@ namespace DallaRa
                 zz = 0;
                 i = 0;
 
-                if (amj.ReadForward(4, MuFromDate, MuToDate))
+                if (binaryFile.ReadForward(4, MuFromDate, MuToDate))
                 {
                     for (byte p = 1; p < 10; p++)
                     {
-                        zz = Astronomy.Modulo(amj.N4TD.SunDeg, 360);
+                        zz = Astronomy.Modulo(binaryFile.N4TD.SunDeg, 360);
                         Rasiint = (int)(System.Math.Floor(zz / 30) - 1);
 
                         if (Rasiint < 0)
@@ -128,19 +128,19 @@ namespace DallaRa
                     i = 0;
                     while (i <= Cntr)
                     {
-                        if (amj.N4TD.Date <= MuhurtaArray[i].MuDayNum)
+                        if (binaryFile.N4TD.Date <= MuhurtaArray[i].MuDayNum)
                         {
                             MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                            MuhurtaArray[i].MuDayNum = amj.N4TD.Date;
+                            MuhurtaArray[i].MuDayNum = binaryFile.N4TD.Date;
                             i++;
                             Cntr++;
 
-                            if (!amj.ReadForward(4))
+                            if (!binaryFile.ReadForward(4))
                             { return; }
 
                             for (byte p = 1; p < 10; p++)
                             {
-                                zz = Astronomy.Modulo(amj.N4TD.SunDeg, 360);
+                                zz = Astronomy.Modulo(binaryFile.N4TD.SunDeg, 360);
                                 Rasiint = (int)(System.Math.Floor(zz / 30) - 1);
 
                                 if (Rasiint < 0)
@@ -180,9 +180,9 @@ namespace DallaRa
         {
             byte TempFacter=0;
 
-            amd = 0;
-            ama = 0;
-            amb = 0;
+            auxInt1 = 0;
+            auxByte1 = 0;
+            auxByte2 = 0;
 
 
             //make VivahArray of the NO OF CNT DAYS
@@ -343,17 +343,17 @@ namespace DallaRa
 
             if (mmVivahSpecial[4] == 4)
             {
-                amj.ReadForward(2, MuFromDate, MuToDate);
+                binaryFile.ReadForward(2, MuFromDate, MuToDate);
 
                 long getbackto;
-                getbackto = amj.CurrRec;
+                getbackto = binaryFile.CurrRec;
 
                 s = 0;
                 BoundedlyTeertitoori = MuhurtaArray[Cntr].MuDayNum;
 
-                if (((amj.N2TD.SunDeg % 30) % 9) == 2)
+                if (((binaryFile.N2TD.SunDeg % 30) % 9) == 2)
                 {
-                    while ((s <= Cntr) && (amj.N2TD.Date > MuhurtaArray[s].MuDayNum))
+                    while ((s <= Cntr) && (binaryFile.N2TD.Date > MuhurtaArray[s].MuDayNum))
                     {
                         VivahArray[s].Rekhaye[5] = 1;
                         VivahArray[s].RekhaTotal = (byte)(VivahArray[s].RekhaTotal + 1);
@@ -363,7 +363,7 @@ namespace DallaRa
                     if (s < Cntr + 1)
                     {
                         MuhurtaArray.Insert(s, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[s]));
-                        MuhurtaArray[s].MuDayNum = amj.N2TD.Date;
+                        MuhurtaArray[s].MuDayNum = binaryFile.N2TD.Date;
 
                         VivahArray.Insert(s, AccessingBinaryFile.CopyVivahArrayObject(VivahArray[s]));
                         VivahArray[s].Rekhaye[5] = 1;
@@ -373,26 +373,26 @@ namespace DallaRa
                     }
                 }
 
-                while (amj.N2TD.Date < BoundedlyTeertitoori)
+                while (binaryFile.N2TD.Date < BoundedlyTeertitoori)
                 {
-                    if (((amj.N2TD.SunDeg % 30) % 9) == 1)
+                    if (((binaryFile.N2TD.SunDeg % 30) % 9) == 1)
                     {
-                        while (amj.N2TD.Date > MuhurtaArray[s].MuDayNum)
+                        while (binaryFile.N2TD.Date > MuhurtaArray[s].MuDayNum)
                         {
                             s++;
                         }
 
                         MuhurtaArray.Insert(s, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[s]));
-                        MuhurtaArray[s].MuDayNum = amj.N2TD.Date;
+                        MuhurtaArray[s].MuDayNum = binaryFile.N2TD.Date;
                         VivahArray.Insert(s, AccessingBinaryFile.CopyVivahArrayObject(VivahArray[s]));
                         s++;
                         Cntr++;
 
                         //else until  got to next mrityu bana
-                        if (!amj.ReadForward(2))
+                        if (!binaryFile.ReadForward(2))
                         { break; }
 
-                        while ((s <= Cntr) && (amj.N2TD.Date > MuhurtaArray[s].MuDayNum))
+                        while ((s <= Cntr) && (binaryFile.N2TD.Date > MuhurtaArray[s].MuDayNum))
                         {
                             VivahArray[s].Rekhaye[5] = 1;
                             VivahArray[s].RekhaTotal += 1;
@@ -402,7 +402,7 @@ namespace DallaRa
                         if (s < Cntr + 1)
                         {
                             MuhurtaArray.Insert(s, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[s]));
-                            MuhurtaArray[s].MuDayNum = amj.N2TD.Date;
+                            MuhurtaArray[s].MuDayNum = binaryFile.N2TD.Date;
                             VivahArray.Insert(s, AccessingBinaryFile.CopyVivahArrayObject(VivahArray[s]));
                             VivahArray[s].Rekhaye[5] = 1;
                             VivahArray[s].RekhaTotal += 1;
@@ -411,10 +411,10 @@ namespace DallaRa
                         }
                     }
 
-                    if (!amj.ReadForward(2))
+                    if (!binaryFile.ReadForward(2))
                     { break; }
                 }//end of while
-                amj.SetPosToRecordNo(getbackto, 2);
+                binaryFile.SetPosToRecordNo(getbackto, 2);
             }
             else if (mmVivahSpecial[3] != 4)
             {
@@ -488,14 +488,14 @@ namespace DallaRa
         //*****************************************
         void RA_Vedh(byte ms1, byte ms2, int i)
         {
-            if (ama != ms1)
+            if (auxByte1 != ms1)
             {
-                ama = ms1;
-                amd = i;
-                amc = false;
+                auxByte1 = ms1;
+                auxInt1 = i;
+                auxFlag = false;
             }
             //first check the vedh and set the 'f' accordingly
-            else if (amc == true)
+            else if (auxFlag == true)
             {
                 VivahArray[i].RekhaTotal++;
                 VivahArray[i].Rekhaye[1] = 1;
@@ -504,19 +504,19 @@ namespace DallaRa
             //bool flage is for seperate vedh where both the element are in q prosess. movingg up and down..
 
 
-            if (amb != ms2)
+            if (auxByte2 != ms2)
             {
 
-                if ((amb == 14) || (amb == 22) || (amb == 9) || (amb == 10) || (amb == 17) || (amb == 27))
+                if ((auxByte2 == 14) || (auxByte2 == 22) || (auxByte2 == 9) || (auxByte2 == 10) || (auxByte2 == 17) || (auxByte2 == 27))
                 {
-                    for (int Cou = amd; Cou <= i; Cou++)
+                    for (int Cou = auxInt1; Cou <= i; Cou++)
                     {
                         VivahArray[Cou].RekhaTotal++;
                         VivahArray[Cou].Rekhaye[1] = 1;
-                        amc = true;
+                        auxFlag = true;
                     }
                 }
-                amb = ms2;
+                auxByte2 = ms2;
             }
         }
 
@@ -853,7 +853,7 @@ namespace DallaRa
                         DtRw[1] = LKjunk1;
                         TmTy.NumToTimeType(LKPre);
 
-                        if (((LKPre - (alx.SunRise(LKPre + 0.0001)) > 0.5) & (TmTy.Hour < 12)))
+                        if (((LKPre - (astronomy.SunRise(LKPre + 0.0001)) > 0.5) & (TmTy.Hour < 12)))
                         {
                             TmTy.Hour = TmTy.Hour + 24;
                         }
@@ -862,7 +862,7 @@ namespace DallaRa
                         TmTy.NumToTimeType(LKAftr);
 
                         //if there is a change of sunrise then
-                        if (((LKAftr - (alx.SunRise(LKAftr - 0.0001)) > 0.5) & (TmTy.Hour < 12)))
+                        if (((LKAftr - (astronomy.SunRise(LKAftr - 0.0001)) > 0.5) & (TmTy.Hour < 12)))
                         {
                             TmTy.Hour = TmTy.Hour + 24;
                         }
@@ -905,7 +905,7 @@ namespace DallaRa
                 DtRw[1] = LKjunk1;
 
                 TmTy.NumToTimeType(LKPre);
-                if (((LKPre - alx.SunRise(LKPre + 0.0001)) > 0.5) && (TmTy.Hour < 12))
+                if (((LKPre - astronomy.SunRise(LKPre + 0.0001)) > 0.5) && (TmTy.Hour < 12))
                 {
                     TmTy.Hour = TmTy.Hour + 24;
                 }
@@ -913,7 +913,7 @@ namespace DallaRa
                 TmTy.NumToTimeType(LKAftr);
 
                 //if there is a change of sunrise then
-                if (((LKAftr - alx.SunRise(LKAftr - 0.0001)) > 0.5) && (TmTy.Hour < 12))
+                if (((LKAftr - astronomy.SunRise(LKAftr - 0.0001)) > 0.5) && (TmTy.Hour < 12))
                 {
                     TmTy.Hour = TmTy.Hour + 24;
                 }

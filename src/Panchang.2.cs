@@ -26,40 +26,40 @@ namespace DallaRa
                 tm.Second = 0;
                 GlobalFunction.Lmt1 = 10964;
                 jdt = astro.Days(piday, tm);
-                aqs = astro.SunRise(jdt);
+                sunRiseDays = astro.SunRise(jdt);
 
-                double st = astro.SunRise(aqs);
-                aqt = astro.SunRise(aqs + 1.5);
-                double been = astro.SunSet(aqs);
+                double st = astro.SunRise(sunRiseDays);
+                workDays = astro.SunRise(sunRiseDays + 1.5);
+                double been = astro.SunSet(sunRiseDays);
 
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
                 short p = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / (360.0 / 30)));
                 short q = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3.0 / 40.0));
                 short r = (short)(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3.0 / 40.0));
                 d = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0));
 
-                ara = (short)(p % 15 + 1);
-                arb = (short)(q + 1);
-                arc = (short)(r + 1);
-                art = (short)Math.Floor(MonDeg / 30.0) + 1;
+                tithiAtSunrise = (short)(p % 15 + 1);
+                nakshatraAtSunrise = (short)(q + 1);
+                yogaAtSunrise = (short)(r + 1);
+                moonSign = (short)Math.Floor(MonDeg / 30.0) + 1;
                 if (d == 0) d = 10;
                 else if (d > 56) d = (short)(d - 50);
                 else d = (short)((d - 1) % 7);
-                ard = (short)(d + 1);
+                karanaAtSunrise = (short)(d + 1);
 
                 d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
                 d = (short)((d + 1) % 60);
                 if (d == 0) d = 10;
                 else if (d > 56) d = (short)(d - 50);
                 else d = (short)((d - 1) % 7);
-                are = (short)(d + 1);
+                workShort1 = (short)(d + 1);
 
                 d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
                 short i;
                 double delta = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 if (delta > 180.0) delta -= 360.0;
-                jdt = aqs;
+                jdt = sunRiseDays;
                 for (i = 1; i <= 10; i++)
                 {
                     jdt -= delta * 29.5 / 360.0;
@@ -73,7 +73,7 @@ namespace DallaRa
                 }
 
                 delta = Math.Floor(SunDeg / 30.0);
-                arw = 0;
+                adhikFlag = 0;
                 double cadd = SunDeg - delta * 30.0;
                 if (cadd > 27.0)
                 {
@@ -93,23 +93,23 @@ namespace DallaRa
                     }
                     delta2 = Math.Floor(SunDeg / 30.0);
                     if (delta == delta2)
-                        arw = 1;
+                        adhikFlag = 1;
                 }
-                arx = (short)Math.Floor(p / 15.0);
-                ary = (short)((delta + 1.0) % 12);
+                paksha = (short)Math.Floor(p / 15.0);
+                lunarMonth = (short)((delta + 1.0) % 12);
 
                 double deta = (short)piday.Month;
-                arr = piday.Year + 57;
-                if (deta < 6 && ary > 6) arr--;
-                if (ary == 0 && arx == 1)
-                    arr--;
+                vikramYear = piday.Year + 57;
+                if (deta < 6 && lunarMonth > 6) vikramYear--;
+                if (lunarMonth == 0 && paksha == 1)
+                    vikramYear--;
 
-                if (ary == 0 && arx == 1 && arw == 1)
-                    arr++;
+                if (lunarMonth == 0 && paksha == 1 && adhikFlag == 1)
+                    vikramYear++;
 
-                ary = (short)(ary + 1);
-                arx = (short)(arx + 1);
-                ars = arr - 135;
+                lunarMonth = (short)(lunarMonth + 1);
+                paksha = (short)(paksha + 1);
+                shakaYear = vikramYear - 135;
 
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 delta = astro.TimeNum(been) - astro.TimeNum(st);
@@ -118,123 +118,123 @@ namespace DallaRa
                 pTithi = new double[12];
                 pMoonRise = "";
                 pMoonSet = "";
-                pVal1[0] = (short)Math.Abs(arr);
-                pVal1[1] = (short)Math.Abs(ars);
-                pVal1[2] = (short)(ary - 1);
-                pVal1[3] = (short)(arx - 1);
-                pVal1[4] = (short)(ara);
+                pVal1[0] = (short)Math.Abs(vikramYear);
+                pVal1[1] = (short)Math.Abs(shakaYear);
+                pVal1[2] = (short)(lunarMonth - 1);
+                pVal1[3] = (short)(paksha - 1);
+                pVal1[4] = (short)(tithiAtSunrise);
                 jdt = astro.Days(piday, tm);
-                arz = (short)Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1), 7.0);
+                weekDay = (short)Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1), 7.0);
 
                 //******************************CHANDRA************************************
 
-                arl = aqs;
-                ari = aqs;
-                arh = aqs;
-                arj = aqs;
-                arf = aqs - 0.00001;
+                tithiEnd = sunRiseDays;
+                nakshatraEnd = sunRiseDays;
+                yogaEnd = sunRiseDays;
+                karanaEnd = sunRiseDays;
+                moonSignEnd = sunRiseDays - 0.00001;
                 cadd = Astronomy.Modulo(p + 1, 30);
-                deta = CalculateTransit(arl, cadd * 12, (byte)3, (byte)1);
-                arl = CalcTime(ref deta);
-                if (deta < aqt)
+                deta = CalculateTransit(tithiEnd, cadd * 12, (byte)3, (byte)1);
+                tithiEnd = CalcTime(ref deta);
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref arl);
-                    pTithi[0] = arl;
+                    CheckSunRiseEvent(ref tithiEnd);
+                    pTithi[0] = tithiEnd;
                 }
                 else
                     pTithi[0] = 0.0;
 
                 pTithi[1] = st;
                 pTithi[2] = been;
-                pVal1[5] = arz;
+                pVal1[5] = weekDay;
                 pTithi[3] = delta;
                 cadd = Astronomy.Modulo(q + 1, 27);
-                deta = CalculateTransit(ari, cadd * 40d / 3d, (byte)2, (byte)1);
-                ari = CalcTime(ref deta);
+                deta = CalculateTransit(nakshatraEnd, cadd * 40d / 3d, (byte)2, (byte)1);
+                nakshatraEnd = CalcTime(ref deta);
                 astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
-                pVal1[6] = (short)(arb - 1);
-                if (deta < aqt)
+                pVal1[6] = (short)(nakshatraAtSunrise - 1);
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref ari);
-                    pTithi[4] = ari;
+                    CheckSunRiseEvent(ref nakshatraEnd);
+                    pTithi[4] = nakshatraEnd;
                 }
                 else
                     pTithi[4] = 0.0;
 
                 cadd = Astronomy.Modulo(r + 1, 27.0);
-                deta = CalculateTransit(arh, cadd * 40.0 / 3.0, (byte)4, (byte)1);
-                arh = CalcTime(ref deta);
-                pVal1[7] = (short)(arc - 1);
-                if (deta < aqt)
+                deta = CalculateTransit(yogaEnd, cadd * 40.0 / 3.0, (byte)4, (byte)1);
+                yogaEnd = CalcTime(ref deta);
+                pVal1[7] = (short)(yogaAtSunrise - 1);
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref arh);
-                    pTithi[5] = arh;
+                    CheckSunRiseEvent(ref yogaEnd);
+                    pTithi[5] = yogaEnd;
                 }
                 else
                     pTithi[5] = 0.0;
 
                 cadd = Astronomy.Modulo(d + 1.0, 60.0);
-                deta = CalculateTransit(arj, cadd * 6.0, (byte)3, (byte)1);
-                arj = CalcTime(ref deta);
-                pVal1[8] = (short)(ard - 1);
-                if (deta < aqt)
+                deta = CalculateTransit(karanaEnd, cadd * 6.0, (byte)3, (byte)1);
+                karanaEnd = CalcTime(ref deta);
+                pVal1[8] = (short)(karanaAtSunrise - 1);
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref arj);
-                    pTithi[6] = arj;
+                    CheckSunRiseEvent(ref karanaEnd);
+                    pTithi[6] = karanaEnd;
                 }
                 else
                     pTithi[6] = 0.0;
 
                 cadd = Astronomy.Modulo(d + 2.0, 60.0);
                 deta = CalculateTransit(deta, cadd * 6.0, (byte)3, (byte)1);
-                ark = CalcTime(ref deta);
-                pVal1[9] = (short)(are - 1);
-                if (deta < aqt)
+                workEnd = CalcTime(ref deta);
+                pVal1[9] = (short)(workShort1 - 1);
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref ark);
-                    pTithi[7] = ark;
+                    CheckSunRiseEvent(ref workEnd);
+                    pTithi[7] = workEnd;
                 }
                 else
                     pTithi[7] = 0.0;
 
-                cadd = Astronomy.Modulo(art, 12.0);
-                deta = CalculateTransit(arf, cadd * 30f, (byte)2, (byte)1);
-                arf = CalcTime(ref deta);
-                if (deta < aqt)
-                    pVal1[10] = (short)(art % 12);
+                cadd = Astronomy.Modulo(moonSign, 12.0);
+                deta = CalculateTransit(moonSignEnd, cadd * 30f, (byte)2, (byte)1);
+                moonSignEnd = CalcTime(ref deta);
+                if (deta < workDays)
+                    pVal1[10] = (short)(moonSign % 12);
                 else
-                    pVal1[10] = (short)(art - 1);
+                    pVal1[10] = (short)(moonSign - 1);
 
-                if (deta < aqt)
+                if (deta < workDays)
                 {
-                    CheckSunRiseEvent(ref arf);
-                    pTithi[8] = arf;
+                    CheckSunRiseEvent(ref moonSignEnd);
+                    pTithi[8] = moonSignEnd;
                 }
                 else
                     pTithi[8] = 0.0;
 
-                SunDeg = astro.CalcDegreePanchang(1, aqt);
-                MonDeg = astro.CalcDegreePanchang(2, aqt);
+                SunDeg = astro.CalcDegreePanchang(1, workDays);
+                MonDeg = astro.CalcDegreePanchang(2, workDays);
                 d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
 
                 if (d == 0) d = 10;
                 else if (d > 56) d = (short)(d - 50);
                 else d = (short)((d - 1) % 7);
-                are = (short)(d + 1);
-                if (ard == 7)
+                workShort1 = (short)(d + 1);
+                if (karanaAtSunrise == 7)
                 {
-                    pTithi[9] = arj;
+                    pTithi[9] = karanaEnd;
                     pTithi[10] = 0.0;
                 }
-                else if (are == 7)
+                else if (workShort1 == 7)
                 {
                     pTithi[9] = 0.0;
-                    pTithi[10] = ark;
+                    pTithi[10] = workEnd;
                 }
-                else if ((ard < 7) && (are > 7 || are < ard))
+                else if ((karanaAtSunrise < 7) && (workShort1 > 7 || workShort1 < karanaAtSunrise))
                 {
-                    pTithi[9] = arj;
-                    pTithi[10] = ark;
+                    pTithi[9] = karanaEnd;
+                    pTithi[10] = workEnd;
                 }
                 else
                 {
@@ -244,7 +244,7 @@ namespace DallaRa
 
                 //****************************************MAASA*****************************
                 r = (short)(Math.Floor(MonDeg / 30.0) + 1.0);
-                if (art == 10 && r == 11 || art == 12 && r == 1) pTithi[11] = arf; else pTithi[11] = 0.0;
+                if (moonSign == 10 && r == 11 || moonSign == 12 && r == 1) pTithi[11] = moonSignEnd; else pTithi[11] = 0.0;
             }
             catch (Exception ex)
             {
@@ -283,7 +283,7 @@ namespace DallaRa
                     pDayArr[cnt][1] = (short)Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
                     pRiseSet[cnt][0] = astro.SunRise(jd);
                     pRiseSet[cnt][1] = astro.SunSet(jd);
-                    piday = astro.aaf(piday, (byte)1);
+                    piday = astro.DatePlus(piday, (byte)1);
                 }
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace DallaRa
                     astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref rize1, ref rize2);
                     pRiseSet[cnt][0] = rize1;
                     pRiseSet[cnt][1] = rize2;
-                    piday = astro.aaf(piday, (byte)1);
+                    piday = astro.DatePlus(piday, (byte)1);
                 }
             }
             catch (Exception ex)
@@ -359,16 +359,16 @@ namespace DallaRa
                 TrDaysToAdd = 0;
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964;
-                aqs = astro.Days(piday, PanchtxtTime);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-                aqs = astro.SunRise(aqs);
+                sunRiseDays = astro.Days(piday, PanchtxtTime);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                sunRiseDays = astro.SunRise(sunRiseDays);
 
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
                 d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0));
                 degMoon = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 if (degMoon > 180.0) degMoon -= 360.0;
-                sunDeg = aqs;
+                sunDeg = sunRiseDays;
                 for (Cnt2 = 1; Cnt2 <= 10; Cnt2++)
                 {
                     sunDeg -= degMoon * 29.5 / 360.0;
@@ -382,7 +382,7 @@ namespace DallaRa
                 }
 
                 degMoon = Math.Floor(SunDeg / 30.0);
-                arw = 0;
+                adhikFlag = 0;
                 double cadd = SunDeg - degMoon * 30.0;
 
                 if (cadd > 27.0)
@@ -400,54 +400,54 @@ namespace DallaRa
                         if (Math.Abs(degSun) < 0.0001) break;
                     }
                     degSun = Math.Floor(SunDeg / 30.0);
-                    if (degMoon == degSun) arw = 1;
+                    if (degMoon == degSun) adhikFlag = 1;
                 }
-                arx = (short)(Math.Floor(d1 / 15.0));
-                ary = (short)((degMoon + 1) % 12.0);
+                paksha = (short)(Math.Floor(d1 / 15.0));
+                lunarMonth = (short)((degMoon + 1) % 12.0);
 
                 d6 = (short)piday.Month;
-                arr = piday.Year + 57;
-                if (d6 < 6 && ary > 6) arr -= 1;
-                if (ary == 0 && arx == 1) arr -= 1;
-                if (ary == 0 && arx == 1 && arw == 1) arr += 1;
+                vikramYear = piday.Year + 57;
+                if (d6 < 6 && lunarMonth > 6) vikramYear -= 1;
+                if (lunarMonth == 0 && paksha == 1) vikramYear -= 1;
+                if (lunarMonth == 0 && paksha == 1 && adhikFlag == 1) vikramYear += 1;
 
-                ary = (short)(ary + 1);
-                arx = (short)(arx + 1);
-                ars = arr - 135;
+                lunarMonth = (short)(lunarMonth + 1);
+                paksha = (short)(paksha + 1);
+                shakaYear = vikramYear - 135;
 
                 ar30 = 12;
                 by13 = 3;
                 ar12 = d1;
                 degMoon = Astronomy.Modulo(d1 + 1, 30);
-                degSun = CalculateTransit(aqs, degMoon * 12.0, (byte)3, (byte)1);
+                degSun = CalculateTransit(sunRiseDays, degMoon * 12.0, (byte)3, (byte)1);
                 dEnd = CalcTime(ref degSun);
                 Cnt1 = 0;
                 for (Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) aqt = astro.SunRise(aqs + 1.5);
+                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
-                    pDayArr[Cnt2][1] = (short)arz;
+                    pDayArr[Cnt2][1] = (short)weekDay;
 
-                    if (Cnt2 > 0 && degMoon == 16) ary = (short)(ary % 12 + 1);
-                    pDayArr[Cnt2][2] = (short)(ary - 1);
+                    if (Cnt2 > 0 && degMoon == 16) lunarMonth = (short)(lunarMonth % 12 + 1);
+                    pDayArr[Cnt2][2] = (short)(lunarMonth - 1);
 
-                    if (degMoon > 15 || degMoon == 0) arx = 2; else arx = 1;
-                    pDayArr[Cnt2][3] = (short)(arx - 1);
+                    if (degMoon > 15 || degMoon == 0) paksha = 2; else paksha = 1;
+                    pDayArr[Cnt2][3] = (short)(paksha - 1);
 
                     ar12 = (short)((ar12 % 15) + 1);
                     pDayArr[Cnt2][4] = ar12;
 
-                    if (degSun < aqt)
+                    if (degSun < workDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
-                        aqs = degSun;
+                        sunRiseDays = degSun;
                         ar12 = (short)degMoon;
                         degMoon = Astronomy.Modulo(degMoon + 1, 30);
-                        degSun = CalculateTransit(aqs, degMoon * ar30, by13, (byte)1);
+                        degSun = CalculateTransit(sunRiseDays, degMoon * ar30, by13, (byte)1);
                         dEnd = CalcTime(ref degSun);
 
-                        if (degSun < aqt) Cnt1 = 1;
+                        if (degSun < workDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -458,10 +458,10 @@ namespace DallaRa
                     }
                     if (Cnt1 == 0)
                     {
-                        piday = astro.aaf(piday, 1);
+                        piday = astro.DatePlus(piday, 1);
                         TrDaysToAdd += 1;
-                        arz = (short)((arz + 1) % 7);
-                        aqs = aqt;
+                        weekDay = (short)((weekDay + 1) % 7);
+                        sunRiseDays = workDays;
                     }
                 }
             }
@@ -476,8 +476,8 @@ namespace DallaRa
         {
             do
             {
-                if (d < (aqt + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(aqt + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0
-                    && aqt + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(aqt + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
+                if (d < (workDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(workDays + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0
+                    && workDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(workDays + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
                     d = d + 24;
                 break;
             } while (true);
@@ -499,7 +499,7 @@ namespace DallaRa
             short d1;
             float arv = 0;
             short arr1 = 0;
-            short arx = 0;
+            short paksha = 0;
             pEnding = new double[10];
             pDayArr = new short[10][];
 
@@ -515,12 +515,12 @@ namespace DallaRa
                 TimeOfBirth.Second = 0;
 
                 GlobalFunction.Lmt1 = 10964;
-                aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-                aqs = astro.SunRise(aqs);
+                sunRiseDays = astro.Days(piday, TimeOfBirth);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                sunRiseDays = astro.SunRise(sunRiseDays);
 
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
 
                 d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3.0 / 40.0));
 
@@ -529,32 +529,32 @@ namespace DallaRa
 
                 degMoon = Astronomy.Modulo(d1 + 1, 27);
 
-                degSun = CalculateTransit(aqs, degMoon * 40.0 / 3.0, (byte)2, (byte)1);
+                degSun = CalculateTransit(sunRiseDays, degMoon * 40.0 / 3.0, (byte)2, (byte)1);
                 dEnd = CalcTime(ref degSun);
-                arx = (short)degMoon;
-                if (arx == 0) arx = 27;
+                paksha = (short)degMoon;
+                if (paksha == 0) paksha = 27;
 
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) aqt = astro.SunRise(aqs + 1.5);
+                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
-                    pDayArr[Cnt2][1] = (short)arz;
-                    pDayArr[Cnt2][2] = arx;
-                    pDayArr[Cnt2][3] = (short)(arx - 1);
+                    pDayArr[Cnt2][1] = (short)weekDay;
+                    pDayArr[Cnt2][2] = paksha;
+                    pDayArr[Cnt2][3] = (short)(paksha - 1);
 
-                    if (degSun < aqt)
+                    if (degSun < workDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
-                        aqs = degSun;
+                        sunRiseDays = degSun;
                         degMoon = Astronomy.Modulo(degMoon + 1.0, 27);
-                        arx = (short)degMoon;
-                        if (arx == 0) arx = 27;
+                        paksha = (short)degMoon;
+                        if (paksha == 0) paksha = 27;
 
-                        degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
+                        degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < aqt) Cnt1 = 1;
+                        if (degSun < workDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -565,10 +565,10 @@ namespace DallaRa
 
                     if (Cnt1 == 0)
                     {
-                        piday = astro.aaf(piday, (byte)1);
+                        piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
-                        arz = (short)((arz + 1) % 7);
-                        aqs = aqt;
+                        weekDay = (short)((weekDay + 1) % 7);
+                        sunRiseDays = workDays;
                     }
                 }//Cnt2
             }//Try
@@ -588,7 +588,7 @@ namespace DallaRa
             short d1;
             float arv = 0;
             short arr1 = 0;
-            short arx = 0;
+            short paksha = 0;
             pEnding = new double[10];
             pDayArr = new short[10][];
 
@@ -604,12 +604,12 @@ namespace DallaRa
                 TimeOfBirth.Second = 0;
 
                 GlobalFunction.Lmt1 = 10964;
-                aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-                aqs = astro.SunRise(aqs);
+                sunRiseDays = astro.Days(piday, TimeOfBirth);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                sunRiseDays = astro.SunRise(sunRiseDays);
 
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
 
                 d1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3.0 / 40.0));
 
@@ -618,32 +618,32 @@ namespace DallaRa
 
                 degMoon = Astronomy.Modulo(d1 + 1, 27);
 
-                degSun = CalculateTransit(aqs, degMoon * 40.0 / 3.0, (byte)4, (byte)1);
+                degSun = CalculateTransit(sunRiseDays, degMoon * 40.0 / 3.0, (byte)4, (byte)1);
                 dEnd = CalcTime(ref degSun);
-                arx = (short)degMoon;
-                if (arx == 0) arx = 27;
+                paksha = (short)degMoon;
+                if (paksha == 0) paksha = 27;
 
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) aqt = astro.SunRise(aqs + 1.5);
+                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
-                    pDayArr[Cnt2][1] = (short)arz;
-                    pDayArr[Cnt2][2] = arx;
-                    pDayArr[Cnt2][3] = (short)(arx - 1);
+                    pDayArr[Cnt2][1] = (short)weekDay;
+                    pDayArr[Cnt2][2] = paksha;
+                    pDayArr[Cnt2][3] = (short)(paksha - 1);
 
-                    if (degSun < aqt)
+                    if (degSun < workDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
-                        aqs = degSun;
+                        sunRiseDays = degSun;
                         degMoon = Astronomy.Modulo(degMoon + 1.0, 27);
-                        arx = (short)degMoon;
-                        if (arx == 0) arx = 27;
+                        paksha = (short)degMoon;
+                        if (paksha == 0) paksha = 27;
 
-                        degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
+                        degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < aqt) Cnt1 = 1;
+                        if (degSun < workDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -654,10 +654,10 @@ namespace DallaRa
 
                     if (Cnt1 == 0)
                     {
-                        piday = astro.aaf(piday, (byte)1);
+                        piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
-                        arz = (short)((arz + 1) % 7);
-                        aqs = aqt;
+                        weekDay = (short)((weekDay + 1) % 7);
+                        sunRiseDays = workDays;
                     }
                 }//Cnt2
             }//Try
@@ -676,7 +676,7 @@ namespace DallaRa
             double dEnd = 0.0;
             float arv = 0;
             short arr1 = 0;
-            short arx = 0;
+            short paksha = 0;
             pEnding = new double[10];
             pDayArr = new short[10][];
 
@@ -692,12 +692,12 @@ namespace DallaRa
                 TimeOfBirth.Second = 0;
 
                 GlobalFunction.Lmt1 = 10964;
-                aqs = astro.Days(piday, TimeOfBirth);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-                aqs = astro.SunRise(aqs);
+                sunRiseDays = astro.Days(piday, TimeOfBirth);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                sunRiseDays = astro.SunRise(sunRiseDays);
 
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
 
                 d = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0));
 
@@ -706,39 +706,39 @@ namespace DallaRa
 
                 degMoon = Astronomy.Modulo(d + 1, 60);
 
-                degSun = CalculateTransit(aqs, degMoon * 6f, arr1, (byte)1);
+                degSun = CalculateTransit(sunRiseDays, degMoon * 6f, arr1, (byte)1);
                 dEnd = CalcTime(ref degSun);
-                arx = d;
+                paksha = d;
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) aqt = astro.SunRise(aqs + 1.5);
+                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
-                    pDayArr[Cnt2][1] = (short)arz;
+                    pDayArr[Cnt2][1] = (short)weekDay;
 
-                    if (arx == 0) arx = 60;
-                    pDayArr[Cnt2][2] = arx;
-                    if (arx == 60)
-                        arx = 10;
-                    else if (arx > 56)
-                        arx = (short)(arx - 50);
+                    if (paksha == 0) paksha = 60;
+                    pDayArr[Cnt2][2] = paksha;
+                    if (paksha == 60)
+                        paksha = 10;
+                    else if (paksha > 56)
+                        paksha = (short)(paksha - 50);
                     else
-                        arx = (short)((arx - 1) % 7);
+                        paksha = (short)((paksha - 1) % 7);
 
-                    pDayArr[Cnt2][3] = arx;
+                    pDayArr[Cnt2][3] = paksha;
 
-                    if (degSun < aqt)
+                    if (degSun < workDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
-                        aqs = degSun;
+                        sunRiseDays = degSun;
 
-                        arx = (short)degMoon;
+                        paksha = (short)degMoon;
                         degMoon = Astronomy.Modulo(degMoon + 1.0, 60);
 
-                        degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
+                        degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < aqt) Cnt1 = 1;
+                        if (degSun < workDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -749,10 +749,10 @@ namespace DallaRa
 
                     if (Cnt1 == 0)
                     {
-                        piday = astro.aaf(piday, (byte)1);
+                        piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
-                        arz = (short)((arz + 1) % 7);
-                        aqs = aqt;
+                        weekDay = (short)((weekDay + 1) % 7);
+                        sunRiseDays = workDays;
                     }
                 }//Cnt2
             }//Try
@@ -771,7 +771,7 @@ namespace DallaRa
             double dEnd = 0.0;
             float arv = 0;
             short arr1 = 0;
-            short arx = 0;
+            short paksha = 0;
             pEnding = new double[10];
             pDayArr = new short[10][];
 
@@ -787,44 +787,44 @@ namespace DallaRa
                 TimeOfBirth.Second = 0;
 
                 GlobalFunction.Lmt1 = 10964;
-                aqs = astro.Days(piday, TimeOfBirth);
-                aqs = astro.SunRise(aqs);
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
-                MonDeg = astro.CalcDegreePanchang(2, aqs);
-                art = (short)Math.Floor(MonDeg / 30.0);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+                sunRiseDays = astro.Days(piday, TimeOfBirth);
+                sunRiseDays = astro.SunRise(sunRiseDays);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, sunRiseDays);
+                moonSign = (short)Math.Floor(MonDeg / 30.0);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 
                 arr1 = 2;
                 arv = 30;
-                arx = (short)art;
-                degMoon = Astronomy.Modulo(art + 1, 12d);
+                paksha = (short)moonSign;
+                degMoon = Astronomy.Modulo(moonSign + 1, 12d);
 
-                degSun = CalculateTransit(aqs, degMoon * 30d, arr1, (byte)1);
+                degSun = CalculateTransit(sunRiseDays, degMoon * 30d, arr1, (byte)1);
                 dEnd = CalcTime(ref degSun);
 
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) aqt = astro.SunRise(aqs + 1.5);
+                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
-                    pDayArr[Cnt2][1] = arz;
+                    pDayArr[Cnt2][1] = weekDay;
 
-                    if (degSun < aqt) arx = (short)((arx + 1) % 12);
-                    pDayArr[Cnt2][2] = (short)(arx + 1);
-                    pDayArr[Cnt2][3] = arx;
+                    if (degSun < workDays) paksha = (short)((paksha + 1) % 12);
+                    pDayArr[Cnt2][2] = (short)(paksha + 1);
+                    pDayArr[Cnt2][3] = paksha;
 
-                    if (degSun < aqt)
+                    if (degSun < workDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
-                        aqs = degSun;
+                        sunRiseDays = degSun;
 
-                        arx = (short)degMoon;
+                        paksha = (short)degMoon;
                         degMoon = Astronomy.Modulo(degMoon + 1.0, 12);
 
-                        degSun = CalculateTransit(aqs, degMoon * arv, arr1, (byte)1);
+                        degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < aqt) Cnt1 = 1;
+                        if (degSun < workDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -834,10 +834,10 @@ namespace DallaRa
                     }
                     if (Cnt1 == 0)
                     {
-                        piday = astro.aaf(piday, (byte)1);
+                        piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
-                        arz = (short)((arz + 1) % 7);
-                        aqs = aqt;
+                        weekDay = (short)((weekDay + 1) % 7);
+                        sunRiseDays = workDays;
                     }
                 }
             } //Try
@@ -871,8 +871,8 @@ namespace DallaRa
 
                 GlobalFunction.Lmt1 = 10964;
                 hnum = astro.Days(piday, TimeOfBirth);
-                aqs = astro.SunRise(hnum);
-                SunDeg = astro.CalcDegreePanchang(1, aqs);
+                sunRiseDays = astro.SunRise(hnum);
+                SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
 
                 if (OptNo == 1)
                 {
@@ -891,8 +891,8 @@ namespace DallaRa
                     rasi = (short)(Astronomy.Modulo(rasi + 1.0, divisions));
                     hnum = CalculateTransit(hnum, (double)rasi * ar30, (byte)1, (byte)1);
 
-                    aqs = astro.SunRise(hnum);
-                    dEnd = astro.TimeNum(aqs) + (hnum - aqs) * 24;
+                    sunRiseDays = astro.SunRise(hnum);
+                    dEnd = astro.TimeNum(sunRiseDays) + (hnum - sunRiseDays) * 24;
                     piday.NumToDateType(hnum - Math.Floor((double)dEnd / 24));
                     pDayArr[Cnt2][0] = (short)(rasi + 1.0);
                     pDayArr[Cnt2][1] = rasi;

@@ -45,74 +45,74 @@ namespace DallaRa
 
             try
             {
-                myAstro.aab(piday.Year);
+                myAstro.filopt_new(piday.Year);
                 int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
                 {
                     d = myAstro.Days(piday, myt);
-                    aqs = myAstro.SunRise(d);
-                    dCR = aqs;
-                    aqt = myAstro.SunRise(aqs + 1.5);
-                    dT = myAstro.SunSet(aqs);
+                    sunRiseDays = myAstro.SunRise(d);
+                    dCR = sunRiseDays;
+                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    dT = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(dT);
                     myAstro.TimeNum(dCR);
 
-                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
-                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+                    SunDeg = myAstro.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = myAstro.CalcDegreePanchang(2, sunRiseDays);
 
                     iY = (Int16)Math.Floor(Astronomy.Modulo(((MonDeg + SunDeg)), 360) * 3 / 40);
-                    arc = (short)(iY + 1);
+                    yogaAtSunrise = (short)(iY + 1);
 
-                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+                    weekDay = (Int16)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
 
                     pDayArr.Add(l, piday.Day);
-                    pDay.Add(l, arz);
+                    pDay.Add(l, weekDay);
 
-                    arh = aqs;
+                    yogaEnd = sunRiseDays;
                     d6 = Astronomy.Modulo(iY + 1, 27);
-                    d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
+                    d5 = CalculateTransit(yogaEnd, d6 * 40.0 / 3, 4, 1);
 
-                    arh = auc(ref d5);
-                    arc = (Int16)d6;
-                    if (arc == 0)
-                        arc = 27;
+                    yogaEnd = CalcTime(ref d5);
+                    yogaAtSunrise = (Int16)d6;
+                    if (yogaAtSunrise == 0)
+                        yogaAtSunrise = 27;
 
-                    pYoga.Add(l, arc - 1);
+                    pYoga.Add(l, yogaAtSunrise - 1);
                     l2 = l;
 
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref arh);
-                        pYEnding.Add(l, arh);
+                        CheckSunRiseEvent(ref yogaEnd);
+                        pYEnding.Add(l, yogaEnd);
 
-                        aqs = d5;
+                        sunRiseDays = d5;
                         d6 = Astronomy.Modulo(d6 + 1, 27);
-                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 4, 1);
 
-                        arh = auc(ref d5);
-                        if (d5 >= aqt) break;
+                        yogaEnd = CalcTime(ref d5);
+                        if (d5 >= workDays) break;
                         l1 = l + 1;
                         l++;
 
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
+                            pDay.Add(l, weekDay);
                         }
 
-                        arc = (Int16)d6;
-                        if (arc == 0)
-                            arc = 27;
-                        pYoga.Add(l, arc - 1);
+                        yogaAtSunrise = (Int16)d6;
+                        if (yogaAtSunrise == 0)
+                            yogaAtSunrise = 27;
+                        pYoga.Add(l, yogaAtSunrise - 1);
                     }
 
                     if (pYEnding.Contains(l) == false)
                         pYEnding.Add(l, 0);
                     l = l2;
 
-                    piday = myAstro.aaf(piday, 1);
+                    piday = myAstro.DatePlus(piday, 1);
 
                     if (l1 > l)
                         l = l1;
@@ -168,22 +168,22 @@ namespace DallaRa
             try
             {
 
-                myAstro.aab(piday.Year);
+                myAstro.filopt_new(piday.Year);
                 int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
                 {
                     d = myAstro.Days(piday, myt);
-                    aqs = myAstro.SunRise(d);
-                    dSun = aqs;
-                    aqt = myAstro.SunRise(aqs + 1.5);
-                    d1 = myAstro.SunSet(aqs);
+                    sunRiseDays = myAstro.SunRise(d);
+                    dSun = sunRiseDays;
+                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    d1 = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(d1);
                     myAstro.TimeNum(dSun);
 
-                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
-                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+                    SunDeg = myAstro.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = myAstro.CalcDegreePanchang(2, sunRiseDays);
 
                     iKNo = (Int16)Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 6);
 
@@ -197,43 +197,43 @@ namespace DallaRa
                     else iKNo = (Int16)((iKNo - 1) % 7);
 
 
-                    ard = (Int16)(iKNo + 1);
+                    karanaAtSunrise = (Int16)(iKNo + 1);
 
                     iKNo = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
-                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    weekDay = (Int16)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                     pDayArr.Add(l, piday.Day);
-                    pDay.Add(l, arz);
+                    pDay.Add(l, weekDay);
 
                     d6 = Astronomy.Modulo(iKNo + 1, 60);
-                    d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
-                    arj = auc(ref d5);
+                    d5 = CalculateTransit(sunRiseDays, d6 * 6, 3, 1);
+                    karanaEnd = CalcTime(ref d5);
 
-                    pKaran.Add(l, ard - 1);
+                    pKaran.Add(l, karanaAtSunrise - 1);
 
                     l2 = l;
 
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref arj);
+                        CheckSunRiseEvent(ref karanaEnd);
 
                         if (pKEnding.Contains(l) == false)
                         {
-                            pKEnding.Add(l, arj);
+                            pKEnding.Add(l, karanaEnd);
                         }
                         else
                         {
-                            pKEnding[l] = arj;
+                            pKEnding[l] = karanaEnd;
                         }
 
-                        aqs = d5;
+                        sunRiseDays = d5;
                         iKNo = (Int16)d6;
                         d6 = Astronomy.Modulo(d6 + 1, 60);
-                        d5 = CalculateTransit(aqs, d6 * 6, 3, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 6, 3, 1);
 
-                        arj = auc(ref d5);
-                        if (d5 >= aqt) break;
+                        karanaEnd = CalcTime(ref d5);
+                        if (d5 >= workDays) break;
 
                         l1 = l + 1;
                         l++;
@@ -241,7 +241,7 @@ namespace DallaRa
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
+                            pDay.Add(l, weekDay);
                         }
 
                         if (iKNo == 0)
@@ -253,16 +253,16 @@ namespace DallaRa
                         else if (iKNo > 56) iKNo = (Int16)(iKNo - 50);
                         else iKNo = (Int16)((iKNo - 1) % 7);
 
-                        ard = (Int16)(iKNo + 1);
+                        karanaAtSunrise = (Int16)(iKNo + 1);
 
-                        pKaran.Add(l, ard - 1);
+                        pKaran.Add(l, karanaAtSunrise - 1);
                     }
 
                     if (pKEnding.Contains(l) == false)
                         pKEnding.Add(l, 0);
                     l = l2;
 
-                    piday = myAstro.aaf(piday, 1);
+                    piday = myAstro.DatePlus(piday, 1);
 
                     if (l1 > l)
                         l = l1;
@@ -322,78 +322,78 @@ namespace DallaRa
             try
             {
 
-                myAstro.aab(piday.Year);
+                myAstro.filopt_new(piday.Year);
                 int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
                 for (i = 0; i < loopDay; i++)
                 {
                     d = myAstro.Days(piday, myt);
-                    aqs = myAstro.SunRise(d);
-                    dSun = aqs;
-                    aqt = myAstro.SunRise(aqs + 1.5);
-                    d1 = myAstro.SunSet(aqs);
+                    sunRiseDays = myAstro.SunRise(d);
+                    dSun = sunRiseDays;
+                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    d1 = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(d1);
                     myAstro.TimeNum(dSun);
 
-                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
-                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
-                    art = (Int16)(Math.Floor(MonDeg / 30) + 1);
+                    SunDeg = myAstro.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = myAstro.CalcDegreePanchang(2, sunRiseDays);
+                    moonSign = (Int16)(Math.Floor(MonDeg / 30) + 1);
 
-                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    weekDay = (Int16)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                     pDayArr.Add(l, piday.Day);
-                    pDay.Add(l, arz);
+                    pDay.Add(l, weekDay);
 
-                    arf = aqs - 0.00001;
+                    moonSignEnd = sunRiseDays - 0.00001;
 
-                    d6 = Astronomy.Modulo(art, 12);
-                    d5 = CalculateTransit(arf, d6 * 30, 2, 1);
-                    arf = auc(ref d5);
+                    d6 = Astronomy.Modulo(moonSign, 12);
+                    d5 = CalculateTransit(moonSignEnd, d6 * 30, 2, 1);
+                    moonSignEnd = CalcTime(ref d5);
 
                     int iii = 0;
 
-                    if (d5 < aqt)
+                    if (d5 < workDays)
                     {
-                        iii = art % 12;
+                        iii = moonSign % 12;
                     }
                     else
                     {
-                        iii = art - 1;
+                        iii = moonSign - 1;
                     }
                     pRashi.Add(l, iii);
 
                     l2 = l;
 
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref arf);
-                        pREnding.Add(l, arf);
+                        CheckSunRiseEvent(ref moonSignEnd);
+                        pREnding.Add(l, moonSignEnd);
 
-                        aqs = d5;
-                        art = (short)(d6);
+                        sunRiseDays = d5;
+                        moonSign = (short)(d6);
                         d6 = Astronomy.Modulo(d6 + 1, 12);
-                        d5 = CalculateTransit(aqs, d6 * 30, 2, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 30, 2, 1);
 
-                        arf = auc(ref d5);
+                        moonSignEnd = CalcTime(ref d5);
 
-                        if (d5 >= aqt) break;
+                        if (d5 >= workDays) break;
                         l1 = l + 1;
                         l++;
 
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
+                            pDay.Add(l, weekDay);
                         }
 
-                        if (d5 < aqt)
+                        if (d5 < workDays)
                         {
-                            iii = art % 12;
+                            iii = moonSign % 12;
                         }
                         else
                         {
-                            iii = art - 1;
+                            iii = moonSign - 1;
                         }
                         pRashi.Add(l, iii);
 
@@ -403,7 +403,7 @@ namespace DallaRa
                         pREnding.Add(l, 0);
                     l = l2;
 
-                    piday = myAstro.aaf(piday, 1);
+                    piday = myAstro.DatePlus(piday, 1);
 
                     if (l1 > l)
                         l = l1;
@@ -484,7 +484,7 @@ namespace DallaRa
             int l1 = 0;
             try
             {
-                myAstro.aab(piday.Year);
+                myAstro.filopt_new(piday.Year);
                 int MaxDay = myAstro.monthDays[piday.Month];
                 int loopDay = MaxDay - piday.Day + 1;
 
@@ -494,17 +494,17 @@ namespace DallaRa
                 for (i = 0; i < loopDay; i++)
                 {
                     d = myAstro.Days(piday, myt);
-                    aqs = myAstro.SunRise(d);
+                    sunRiseDays = myAstro.SunRise(d);
 
-                    dCR = aqs;
-                    aqt = myAstro.SunRise(aqs + 1.5);
+                    dCR = sunRiseDays;
+                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
 
-                    dT = myAstro.SunSet(aqs);
+                    dT = myAstro.SunSet(sunRiseDays);
 
                     dDur = myAstro.TimeNum(dT) - myAstro.TimeNum(dCR);
 
-                    SunDeg = myAstro.CalcDegreePanchang(1, aqs);
-                    MonDeg = myAstro.CalcDegreePanchang(2, aqs);
+                    SunDeg = myAstro.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = myAstro.CalcDegreePanchang(2, sunRiseDays);
 
                     iT = (Int16)Math.Floor((Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
                     iN = (Int16)Math.Floor((Astronomy.Modulo(MonDeg, 360) * 3 / 40));
@@ -512,16 +512,16 @@ namespace DallaRa
 
                     iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
-                    ara = (Int16)(iT % 15 + 1); // Paksha Tithi
+                    tithiAtSunrise = (Int16)(iT % 15 + 1); // Paksha Tithi
 
-                    arb = (Int16)Astronomy.Modulo(iN + 1, 27);
+                    nakshatraAtSunrise = (Int16)Astronomy.Modulo(iN + 1, 27);
 
-                    if (arb == 0)
-                        arb = 27;
+                    if (nakshatraAtSunrise == 0)
+                        nakshatraAtSunrise = 27;
 
-                    arc = (Int16)(iY + 1); // Yoga
+                    yogaAtSunrise = (Int16)(iY + 1); // Yoga
 
-                    art = (Int16)(Math.Floor(MonDeg / 30) + 1);
+                    moonSign = (Int16)(Math.Floor(MonDeg / 30) + 1);
 
                     if (iK == 0)
                         iK = 10;
@@ -530,7 +530,7 @@ namespace DallaRa
                     else
                         iK = (Int16)((iK - 1) % 7);
 
-                    ard = (Int16)(iK + 1);
+                    karanaAtSunrise = (Int16)(iK + 1);
 
                     iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     iK = (Int16)((iK + 1) % 60);
@@ -542,40 +542,40 @@ namespace DallaRa
                     else
                         iK = (Int16)((iK - 1) % 7);
 
-                    are = (Int16)(iK + 1);
+                    workShort1 = (Int16)(iK + 1);
 
                     iK = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
-                    arw = CalcAdhikMonth(ref d4, MonDeg, SunDeg, aqs);
+                    adhikFlag = CalcAdhikMonth(ref d4, MonDeg, SunDeg, sunRiseDays);
 
-                    arx = (short)Math.Floor(iT / 15.0);
-                    ary = (Int16)((d4 + 1) % 12);
+                    paksha = (short)Math.Floor(iT / 15.0);
+                    lunarMonth = (Int16)((d4 + 1) % 12);
 
                     md = (Int16)piday.Month;
 
-                    arr = piday.Year + 57;
+                    vikramYear = piday.Year + 57;
 
-                    if (md < 6 && ary > 6)
+                    if (md < 6 && lunarMonth > 6)
                     {
-                        arr--;
+                        vikramYear--;
                     }
 
-                    if (ary == 0 && arx == 1)
+                    if (lunarMonth == 0 && paksha == 1)
                     {
-                        arr--;
+                        vikramYear--;
                     }
 
-                    if (ary == 0 && arx == 1 && arw >= 1)
+                    if (lunarMonth == 0 && paksha == 1 && adhikFlag >= 1)
                     {
-                        arr++;
+                        vikramYear++;
                     }
 
-                    ary = (Int16)(ary + 1);
-                    arx = (Int16)(arx + 1);
+                    lunarMonth = (Int16)(lunarMonth + 1);
+                    paksha = (Int16)(paksha + 1);
 
-                    ars = (Int16)(arr - 135); // Shak Samvat
+                    shakaYear = (Int16)(vikramYear - 135); // Shak Samvat
 
-                    arz = (Int16)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
+                    weekDay = (Int16)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7); // week day
 
 
 
@@ -586,19 +586,19 @@ namespace DallaRa
                     }
                     else
                     {
-                        pPunjabiDate.Add(l, ara);
+                        pPunjabiDate.Add(l, tithiAtSunrise);
                     }
 
-                    pChSamvat.Add(l, arr);
-                    pChSaka.Add(l, ars);
-                    pChMah.Add(l, ary - 1);
-                    pAdhik.Add(l, arw);
-                    pTithi.Add(l, ara);
+                    pChSamvat.Add(l, vikramYear);
+                    pChSaka.Add(l, shakaYear);
+                    pChMah.Add(l, lunarMonth - 1);
+                    pAdhik.Add(l, adhikFlag);
+                    pTithi.Add(l, tithiAtSunrise);
 
                     pDayArr.Add(l, piday.Day);
                     pSunRise.Add(l, dCR);
                     pSunSet.Add(l, dT);
-                    pDay.Add(l, arz);
+                    pDay.Add(l, weekDay);
 
                     pDayDuration.Add(l, dDur);
 
@@ -608,66 +608,66 @@ namespace DallaRa
                     pMoonRise.Add(l, MoonRise);
                     pMoonSet.Add(l, MoonSet);
 
-                    ari = aqs;
-                    arj = aqs;
-                    arf = aqs;
-                    arh = aqs;
+                    nakshatraEnd = sunRiseDays;
+                    karanaEnd = sunRiseDays;
+                    moonSignEnd = sunRiseDays;
+                    yogaEnd = sunRiseDays;
 
 
-                    arl = aqs; // for multiple tithi's
-                    arf = aqs - 0.00001;
+                    tithiEnd = sunRiseDays; // for multiple tithi's
+                    moonSignEnd = sunRiseDays - 0.00001;
 
 
                     d6 = Astronomy.Modulo(iT + 1, 30);
-                    d5 = CalculateTransit(arl, d6 * 12, 3, 1);
+                    d5 = CalculateTransit(tithiEnd, d6 * 12, 3, 1);
 
-                    arl = auc(ref d5);
-                    pPaksh.Add(l, arx - 1);
+                    tithiEnd = CalcTime(ref d5);
+                    pPaksh.Add(l, paksha - 1);
 
-                    sTemp = arx;
-                    sTemp1 = (short)(ary - 1);
+                    sTemp = paksha;
+                    sTemp1 = (short)(lunarMonth - 1);
                     l3 = l;
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref arl);
-                        pTithiEnding.Add(l, arl);
+                        CheckSunRiseEvent(ref tithiEnd);
+                        pTithiEnding.Add(l, tithiEnd);
 
-                        aqs = d5;
+                        sunRiseDays = d5;
                         d2 = d6;
                         d6 = Astronomy.Modulo(d6 + 1, 30);
-                        d5 = CalculateTransit(aqs, d6 * 12, 3, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 12, 3, 1);
 
-                        arl = auc(ref d5);
-                        if (d5 >= aqt) break;
+                        tithiEnd = CalcTime(ref d5);
+                        if (d5 >= workDays) break;
                         l1 = l + 1;
                         l++;
 
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
+                            pDay.Add(l, weekDay);
                         }
 
                         d3 = (short)(d2 % 15 + 1);
-                        arx = (Int16)Math.Floor(d2 / 15.0);
-                        arx = (Int16)(arx + 1);
+                        paksha = (Int16)Math.Floor(d2 / 15.0);
+                        paksha = (Int16)(paksha + 1);
 
                         pTithi.Add(l, d3);
-                        pPaksh.Add(l, arx - 1);
+                        pPaksh.Add(l, paksha - 1);
 
-                        if (sTemp == arx)
-                            sTemp1 = (short)(ary - 1);
+                        if (sTemp == paksha)
+                            sTemp1 = (short)(lunarMonth - 1);
                         else
                         {
                             dd = myAstro.CalcDegreePanchang(1, d5);
                             dMoon = myAstro.CalcDegreePanchang(2, d5);
-                            arw = CalcAdhikMonth(ref d4, dMoon, dd, aqt);
+                            adhikFlag = CalcAdhikMonth(ref d4, dMoon, dd, workDays);
                             sTemp1 = (short)((d4 + 1) % 12);
                         }
                         pChMah.Add(l, sTemp1);
-                        pAdhik.Add(l, arw);
+                        pAdhik.Add(l, adhikFlag);
 
-                        sTemp = arx;
+                        sTemp = paksha;
                     }
 
                     if (pTithiEnding.Contains(l) == false)
@@ -676,41 +676,41 @@ namespace DallaRa
 
                     // Nakshatra part start here
 
-                    pNakshatra.Add(l, (arb - 1));
+                    pNakshatra.Add(l, (nakshatraAtSunrise - 1));
 
                     d6 = Astronomy.Modulo(iN + 1, 27);
-                    d5 = CalculateTransit(ari, d6 * 40.0 / 3, 2, 1);
-                    ari = auc(ref d5);
+                    d5 = CalculateTransit(nakshatraEnd, d6 * 40.0 / 3, 2, 1);
+                    nakshatraEnd = CalcTime(ref d5);
                     l3 = l;
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref ari);
-                        pNEnding.Add(l, ari);
+                        CheckSunRiseEvent(ref nakshatraEnd);
+                        pNEnding.Add(l, nakshatraEnd);
 
-                        aqs = d5;
+                        sunRiseDays = d5;
                         d6 = Astronomy.Modulo(d6 + 1, 27);
-                        arb = (Int16)d6;
+                        nakshatraAtSunrise = (Int16)d6;
 
-                        if (arb == 0)
-                            arb = 27;
+                        if (nakshatraAtSunrise == 0)
+                            nakshatraAtSunrise = 27;
 
-                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 2, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 2, 1);
 
-                        ari = auc(ref d5);
-                        if (d5 >= aqt) break;
+                        nakshatraEnd = CalcTime(ref d5);
+                        if (d5 >= workDays) break;
                         l1 = l + 1;
                         l++;
 
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
-                            pPaksh.Add(l, arx - 1);
+                            pDay.Add(l, weekDay);
+                            pPaksh.Add(l, paksha - 1);
                             pChMah.Add(l, sTemp1);
-                            pAdhik.Add(l, arw);
+                            pAdhik.Add(l, adhikFlag);
                         }
 
-                        pNakshatra.Add(l, (arb - 1));
+                        pNakshatra.Add(l, (nakshatraAtSunrise - 1));
                     }
 
                     if (pNEnding.Contains(l) == false)
@@ -719,43 +719,43 @@ namespace DallaRa
 
                     // Yoga starts here
                     d6 = Astronomy.Modulo(iY + 1, 27);
-                    d5 = CalculateTransit(arh, d6 * 40.0 / 3, 4, 1);
+                    d5 = CalculateTransit(yogaEnd, d6 * 40.0 / 3, 4, 1);
 
-                    arh = auc(ref d5);
-                    arc = (Int16)d6;
-                    if (arc == 0)
-                        arc = 27;
+                    yogaEnd = CalcTime(ref d5);
+                    yogaAtSunrise = (Int16)d6;
+                    if (yogaAtSunrise == 0)
+                        yogaAtSunrise = 27;
 
-                    pYoga.Add(l, (arc - 1));
+                    pYoga.Add(l, (yogaAtSunrise - 1));
 
                     l3 = l;
-                    while (d5 < aqt)
+                    while (d5 < workDays)
                     {
-                        aub(ref arh);
-                        pYEnding.Add(l, arh);
+                        CheckSunRiseEvent(ref yogaEnd);
+                        pYEnding.Add(l, yogaEnd);
 
-                        aqs = d5;
+                        sunRiseDays = d5;
                         d6 = Astronomy.Modulo(d6 + 1, 27);
-                        d5 = CalculateTransit(aqs, d6 * 40.0 / 3, 4, 1);
+                        d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 4, 1);
 
-                        arh = auc(ref d5);
-                        if (d5 >= aqt) break;
+                        yogaEnd = CalcTime(ref d5);
+                        if (d5 >= workDays) break;
                         l1 = l + 1;
                         l++;
 
                         if (pDayArr.Contains(l) == false)
                         {
                             pDayArr.Add(l, piday.Day);
-                            pDay.Add(l, arz);
-                            pPaksh.Add(l, arx - 1);
+                            pDay.Add(l, weekDay);
+                            pPaksh.Add(l, paksha - 1);
                             pChMah.Add(l, sTemp1);
-                            pAdhik.Add(l, arw);
+                            pAdhik.Add(l, adhikFlag);
                         }
 
-                        arc = (Int16)d6;
-                        if (arc == 0)
-                            arc = 27;
-                        pYoga.Add(l, arc - 1);
+                        yogaAtSunrise = (Int16)d6;
+                        if (yogaAtSunrise == 0)
+                            yogaAtSunrise = 27;
+                        pYoga.Add(l, yogaAtSunrise - 1);
                     }
 
                     if (pYEnding.Contains(l) == false)
@@ -765,23 +765,23 @@ namespace DallaRa
                     // karan starts here
 
                     d6 = Astronomy.Modulo(iK + 1, 60);
-                    d5 = CalculateTransit(arj, d6 * 6, 3, 1);
+                    d5 = CalculateTransit(karanaEnd, d6 * 6, 3, 1);
 
-                    arj = auc(ref d5);
+                    karanaEnd = CalcTime(ref d5);
 
-                    pKaran.Add(l, ard - 1);
+                    pKaran.Add(l, karanaAtSunrise - 1);
 
-                    if (d5 < aqt)
+                    if (d5 < workDays)
                     {
-                        aub(ref arj);
+                        CheckSunRiseEvent(ref karanaEnd);
 
                         if (pKEnding.Contains(l) == false)
                         {
-                            pKEnding.Add(l, arj);
+                            pKEnding.Add(l, karanaEnd);
                         }
                         else
                         {
-                            pKEnding[l] = arj;
+                            pKEnding[l] = karanaEnd;
                         }
                     }
                     else
@@ -790,34 +790,34 @@ namespace DallaRa
                     }
 
                     // Rasi Part Start Here
-                    d6 = Astronomy.Modulo(art, 12);
-                    d5 = CalculateTransit(arf, d6 * 30, 2, 1);
-                    arf = auc(ref d5);
+                    d6 = Astronomy.Modulo(moonSign, 12);
+                    d5 = CalculateTransit(moonSignEnd, d6 * 30, 2, 1);
+                    moonSignEnd = CalcTime(ref d5);
 
                     RasiNo = 0;
 
-                    if (d5 < aqt)
+                    if (d5 < workDays)
                     {
-                        RasiNo = art % 12;
+                        RasiNo = moonSign % 12;
                     }
                     else
                     {
-                        RasiNo = art - 1;
+                        RasiNo = moonSign - 1;
                     }
 
                     pRashi.Add(l, RasiNo);
 
-                    if (d5 < aqt)
+                    if (d5 < workDays)
                     {
-                        aub(ref arf);
-                        pREnding.Add(l, arf);
+                        CheckSunRiseEvent(ref moonSignEnd);
+                        pREnding.Add(l, moonSignEnd);
                     }
                     else
                     {
                         pREnding.Add(l, 0);
                     }
 
-                    piday = myAstro.aaf(piday, 1);
+                    piday = myAstro.DatePlus(piday, 1);
                     if (l1 > l)
                         l = l1;
 
@@ -842,44 +842,44 @@ namespace DallaRa
 
             d2 = x;
 
-            auz(ref d2, ref d);
+            FindNewMoon(ref d2, ref d);
 
             d1 = Astronomy.Modulo(d, 30);
 
             d = Math.Floor(d / 30);
 
-            arw = 0;
+            adhikFlag = 0;
 
             if (d1 < 3)
             {
                 double dd = -360;
                 double de = d2;
 
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) > 27)
-                    arw = 1;
+                    adhikFlag = 1;
 
                 d2 = de;
 
                 dd = 360;
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) > 27)
-                    arw = (short)(arw + 3);
+                    adhikFlag = (short)(adhikFlag + 3);
             }
             else if (d1 > 27)
             {
                 double dd = 360;
                 double de = d2;
 
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) < 3)
-                    arw = 2;
+                    adhikFlag = 2;
             }
 
-            return (arw);
+            return (adhikFlag);
         }
 
         private short CalcAdhikMonthUnwrapped(ref double d, double e, double n, double x)
@@ -892,7 +892,7 @@ namespace DallaRa
 
             d2 = x;
 
-            auz(ref d2, ref d);
+            FindNewMoon(ref d2, ref d);
 
             d1 = Astronomy.Modulo(d, 30);
 
@@ -905,7 +905,7 @@ namespace DallaRa
                 dd = -360;
                 de = d2;
 
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) > 27)
                     ret = 1;
@@ -915,7 +915,7 @@ namespace DallaRa
                 dd = 360;
                 de = d2;
 
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) < 3)
                     ret = 2;
@@ -923,7 +923,7 @@ namespace DallaRa
                 d2 = de;
 
                 dd = -360;
-                auz(ref d2, ref dd);
+                FindNewMoon(ref d2, ref dd);
 
                 if (Astronomy.Modulo(dd, 30) < 3)
                     ret = (short)(ret + 3);
@@ -1046,7 +1046,7 @@ namespace DallaRa
             pNak = new Hashtable();
             Hashtable pPln = new Hashtable();
 
-            LastIndex = auo(PlnNo, PlnDateLimit, d, out MyDaysArr, out pPln, out RetroArr, RetroFlag, RasiNakFlag);
+            LastIndex = CalcPlanetTransits(PlnNo, PlnDateLimit, d, out MyDaysArr, out pPln, out RetroArr, RetroFlag, RasiNakFlag);
 
             int l1;
             if (LastIndex == 0)

@@ -37,13 +37,13 @@ namespace DallaRa
                 for (j = 0; j < noOfDays; j++)
                 {
                     l_k = obj.Days(piday, a_tm);
-                    aqs = obj.SunRise(l_k);
-                    dt1 = aqs;
-                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    if (arz == 4)
+                    sunRiseDays = obj.SunRise(l_k);
+                    dt1 = sunRiseDays;
+                    weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    if (weekDay == 4)
                     {
-                        aqt = obj.SunRise(aqs + 1.5);
-                        MonDeg = obj.CalcDegreePanchang(2, aqs);
+                        workDays = obj.SunRise(sunRiseDays + 1.5);
+                        MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                         intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         dt3 = 0;
                         DayStartHour = 0;
@@ -51,18 +51,18 @@ namespace DallaRa
                         {
                             DayStartHour = dt1;
                             dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                            if (dtTemp > aqt)
-                                dt3 = aqt;
+                            if (dtTemp > workDays)
+                                dt3 = workDays;
                             else
                                 dt3 = dtTemp;
                         }
                         else
                         {
-                            MonDeg = obj.CalcDegreePanchang(2, aqt);
+                            MonDeg = obj.CalcDegreePanchang(2, workDays);
                             intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                             if (intPadda2 == 7)
                             {
-                                dt3 = aqt;
+                                dt3 = workDays;
                                 dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                                 DayStartHour = dtTemp;
                             }
@@ -90,13 +90,13 @@ namespace DallaRa
                                 }
                             }
                         }
-                        hr = auc(ref dt1);
+                        hr = CalcTime(ref dt1);
                         if (DayStartHour > 0)
                         {
                             pDayArr.Add(i, piday);
                             DayStartHour = (DayStartHour - dt1) * 24 + hr;
                             pYStart.Add(i, DayStartHour);
-                            pYStartDay.Add(i, arz);
+                            pYStartDay.Add(i, weekDay);
                             i++;
                         }
                         if (dt3 > 0)
@@ -104,13 +104,13 @@ namespace DallaRa
                             pDayArr.Add(i, piday);
                             dt3 = (dt3 - dt1) * 24 + hr;
                             pYEnding.Add(i, dt3);
-                            pYEndingDay.Add(i, arz);
+                            pYEndingDay.Add(i, weekDay);
                             i++;
                         }
                     }
-                    piday = obj.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = obj.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
                 }
             }
             catch (Exception)
@@ -152,32 +152,32 @@ namespace DallaRa
                 for (j = 0; j < noOfDays; j++)
                 {
                     l_k = obj.Days(piday, a_tm);
-                    aqs = obj.SunRise(l_k);
-                    dt1 = aqs;
-                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    aqt = obj.SunRise(aqs + 1.5);
-                    MonDeg = obj.CalcDegreePanchang(2, aqs);
+                    sunRiseDays = obj.SunRise(l_k);
+                    dt1 = sunRiseDays;
+                    weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
                     DayStartHour = 0;
-                    if (((arz == 0 && intPadda1 == 1) || (arz == 1 && intPadda1 == 5) || (arz == 2 && intPadda1 == 9)
-                        || (arz == 3 && intPadda1 == 13) || (arz == 4 && intPadda1 == 17) || (arz == 6 && intPadda1 == 24)))
+                    if (((weekDay == 0 && intPadda1 == 1) || (weekDay == 1 && intPadda1 == 5) || (weekDay == 2 && intPadda1 == 9)
+                        || (weekDay == 3 && intPadda1 == 13) || (weekDay == 4 && intPadda1 == 17) || (weekDay == 6 && intPadda1 == 24)))
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                        if (dtTemp > aqt)
-                            dt3 = aqt;
+                        if (dtTemp > workDays)
+                            dt3 = workDays;
                         else
                             dt3 = dtTemp;
                     }
                     else
                     {
-                        MonDeg = obj.CalcDegreePanchang(2, aqt);
+                        MonDeg = obj.CalcDegreePanchang(2, workDays);
                         intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
-                        if ((arz == 0 && intPadda2 == 1) || (arz == 1 && intPadda2 == 5) || (arz == 2 && intPadda2 == 9)
-                        || (arz == 3 && intPadda2 == 13) || (arz == 4 && intPadda2 == 17) || (arz == 6 && intPadda2 == 24))
+                        if ((weekDay == 0 && intPadda2 == 1) || (weekDay == 1 && intPadda2 == 5) || (weekDay == 2 && intPadda2 == 9)
+                        || (weekDay == 3 && intPadda2 == 13) || (weekDay == 4 && intPadda2 == 17) || (weekDay == 6 && intPadda2 == 24))
                         {
-                            dt3 = aqt;
+                            dt3 = workDays;
                             dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                             DayStartHour = dtTemp;
                         }
@@ -185,8 +185,8 @@ namespace DallaRa
                         {
                             if (((intPadda2 - intPadda1) + 27) % 27 == 2)
                             {
-                                if ((arz == 0 && intPadda2 == 2) || (arz == 1 && intPadda2 == 6) || (arz == 2 && intPadda2 == 10)
-                                    || (arz == 3 && intPadda2 == 14) || (arz == 4 && intPadda2 == 18) || (arz == 6 && intPadda2 == 25))
+                                if ((weekDay == 0 && intPadda2 == 2) || (weekDay == 1 && intPadda2 == 6) || (weekDay == 2 && intPadda2 == 10)
+                                    || (weekDay == 3 && intPadda2 == 14) || (weekDay == 4 && intPadda2 == 18) || (weekDay == 6 && intPadda2 == 25))
                                 {
                                     dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
                                     DayStartHour = dtTemp;
@@ -206,13 +206,13 @@ namespace DallaRa
                             }
                         }
                     }
-                    hr = auc(ref dt1);
+                    hr = CalcTime(ref dt1);
                     if (DayStartHour > 0)
                     {
                         pDayArr.Add(i, piday);
                         DayStartHour = (DayStartHour - dt1) * 24 + hr;
                         pYStart.Add(i, DayStartHour);
-                        pYStartDay.Add(i, arz);
+                        pYStartDay.Add(i, weekDay);
                         i++;
                     }
                     if (dt3 > 0)
@@ -220,12 +220,12 @@ namespace DallaRa
                         pDayArr.Add(i, piday);
                         dt3 = (dt3 - dt1) * 24 + hr;
                         pYEnding.Add(i, dt3);
-                        pYEndingDay.Add(i, arz);
+                        pYEndingDay.Add(i, weekDay);
                         i++;
                     }
-                    piday = obj.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = obj.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
                 }
             }
             catch (Exception)
@@ -267,34 +267,34 @@ namespace DallaRa
                 for (j = 0; j < noOfDays; j++)
                 {
                     l_k = obj.Days(piday, a_tm);
-                    aqs = obj.SunRise(l_k);
-                    dt1 = aqs;
-                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    aqt = obj.SunRise(aqs + 1.5);
-                    MonDeg = obj.CalcDegreePanchang(2, aqs);
+                    sunRiseDays = obj.SunRise(l_k);
+                    dt1 = sunRiseDays;
+                    weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
                     DayStartHour = 0;
-                    if (((arz == 0 && intPadda1 == 9) || (arz == 1 && intPadda1 == 15) || (arz == 2 && intPadda1 == 5)
-                        || (arz == 3 && intPadda1 == 18) || (arz == 4 && intPadda1 == 2) || (arz == 5 && intPadda1 == 3)
-                        || (arz == 6 && intPadda1 == 12)))
+                    if (((weekDay == 0 && intPadda1 == 9) || (weekDay == 1 && intPadda1 == 15) || (weekDay == 2 && intPadda1 == 5)
+                        || (weekDay == 3 && intPadda1 == 18) || (weekDay == 4 && intPadda1 == 2) || (weekDay == 5 && intPadda1 == 3)
+                        || (weekDay == 6 && intPadda1 == 12)))
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                        if (dtTemp > aqt)
-                            dt3 = aqt;
+                        if (dtTemp > workDays)
+                            dt3 = workDays;
                         else
                             dt3 = dtTemp;
                     }
                     else
                     {
-                        MonDeg = obj.CalcDegreePanchang(2, aqt);
+                        MonDeg = obj.CalcDegreePanchang(2, workDays);
                         intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
-                        if ((arz == 0 && intPadda2 == 9) || (arz == 1 && intPadda2 == 15) || (arz == 2 && intPadda2 == 5)
-                        || (arz == 3 && intPadda2 == 18) || (arz == 4 && intPadda2 == 2) || (arz == 5 && intPadda2 == 3)
-                        || (arz == 6 && intPadda2 == 12))
+                        if ((weekDay == 0 && intPadda2 == 9) || (weekDay == 1 && intPadda2 == 15) || (weekDay == 2 && intPadda2 == 5)
+                        || (weekDay == 3 && intPadda2 == 18) || (weekDay == 4 && intPadda2 == 2) || (weekDay == 5 && intPadda2 == 3)
+                        || (weekDay == 6 && intPadda2 == 12))
                         {
-                            dt3 = aqt;
+                            dt3 = workDays;
                             dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                             DayStartHour = dtTemp;
                         }
@@ -302,9 +302,9 @@ namespace DallaRa
                         {
                             if (((intPadda2 - intPadda1) + 27) % 27 == 2)
                             {
-                                if ((arz == 0 && intPadda2 == 10) || (arz == 1 && intPadda2 == 16) || (arz == 2 && intPadda2 == 6)
-                                    || (arz == 3 && intPadda2 == 19) || (arz == 4 && intPadda2 == 3) || (arz == 5 && intPadda2 == 4)
-                                    || (arz == 6 && intPadda2 == 13))
+                                if ((weekDay == 0 && intPadda2 == 10) || (weekDay == 1 && intPadda2 == 16) || (weekDay == 2 && intPadda2 == 6)
+                                    || (weekDay == 3 && intPadda2 == 19) || (weekDay == 4 && intPadda2 == 3) || (weekDay == 5 && intPadda2 == 4)
+                                    || (weekDay == 6 && intPadda2 == 13))
                                 {
                                     dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
                                     DayStartHour = dtTemp;
@@ -324,13 +324,13 @@ namespace DallaRa
                             }
                         }
                     }
-                    hr = auc(ref dt1);
+                    hr = CalcTime(ref dt1);
                     if (DayStartHour > 0)
                     {
                         pDayArr.Add(i, piday);
                         DayStartHour = (DayStartHour - dt1) * 24 + hr;
                         pYStart.Add(i, DayStartHour);
-                        pYStartDay.Add(i, arz);
+                        pYStartDay.Add(i, weekDay);
                         i++;
                     }
                     if (dt3 > 0)
@@ -338,12 +338,12 @@ namespace DallaRa
                         pDayArr.Add(i, piday);
                         dt3 = (dt3 - dt1) * 24 + hr;
                         pYEnding.Add(i, dt3);
-                        pYEndingDay.Add(i, arz);
+                        pYEndingDay.Add(i, weekDay);
                         i++;
                     }
-                    piday = obj.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = obj.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
                 }
             }
             catch (Exception)
@@ -385,30 +385,30 @@ namespace DallaRa
                 for (j = 0; j < noOfDays; j++)
                 {
                     l_k = obj.Days(piday, a_tm);
-                    aqs = obj.SunRise(l_k);
-                    dt1 = aqs;
-                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    aqt = obj.SunRise(aqs + 1.5);
-                    SunDeg = obj.CalcDegreePanchang(1, aqs);
-                    MonDeg = obj.CalcDegreePanchang(2, aqs);
+                    sunRiseDays = obj.SunRise(l_k);
+                    dt1 = sunRiseDays;
+                    weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     dt3 = 0;
                     DayStartHour = 0;
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                     intPadda2 = (short)(intPadda1 / 15);
                     intPadda1 = (short)(intPadda1 % 15);
-                    if (((arz == 0 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
-                            (arz == 1 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
-                             (arz == 2 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
-                              (arz == 3 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
-                              (arz == 4 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
-                               (arz == 5 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
-                               (arz == 6 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10))))
+                    if (((weekDay == 0 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
+                            (weekDay == 1 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
+                             (weekDay == 2 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
+                              (weekDay == 3 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
+                              (weekDay == 4 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
+                               (weekDay == 5 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
+                               (weekDay == 6 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10))))
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(DayStartHour, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
-                        if (dtTemp > aqt)
+                        if (dtTemp > workDays)
                         {
-                            dt3 = aqt;
+                            dt3 = workDays;
                         }
                         else
                         {
@@ -417,37 +417,37 @@ namespace DallaRa
                     }
                     else
                     {
-                        SunDeg = obj.CalcDegreePanchang(1, aqt);
-                        MonDeg = obj.CalcDegreePanchang(2, aqt);
+                        SunDeg = obj.CalcDegreePanchang(1, workDays);
+                        MonDeg = obj.CalcDegreePanchang(2, workDays);
                         intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
-                        if (((arz == 0 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
-                            (arz == 1 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
-                             (arz == 2 && (intPadda3 == 1 || intPadda3 == 6 || intPadda3 == 11)) ||
-                              (arz == 3 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
-                              (arz == 4 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
-                               (arz == 5 && (intPadda3 == 3 || intPadda3 == 8 || intPadda3 == 13)) ||
-                               (arz == 6 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10))))
+                        if (((weekDay == 0 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
+                            (weekDay == 1 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
+                             (weekDay == 2 && (intPadda3 == 1 || intPadda3 == 6 || intPadda3 == 11)) ||
+                              (weekDay == 3 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
+                              (weekDay == 4 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
+                               (weekDay == 5 && (intPadda3 == 3 || intPadda3 == 8 || intPadda3 == 13)) ||
+                               (weekDay == 6 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10))))
                         {
                             dtTemp = CalculateTransit(dt1, ((intPadda3 + intPadda4 * 15) * 12), 3, 1);
                             if (DayStartHour < dtTemp)
                             {
                                 DayStartHour = dtTemp;
                             }
-                            dt3 = aqt;
+                            dt3 = workDays;
                         }
                         else
                         {
                             if ((intPadda3 - intPadda1) == 2)
                             {
-                                if (((arz == 0 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
-                                (arz == 1 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
-                                 (arz == 2 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
-                                  (arz == 3 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
-                                  (arz == 4 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
-                                   (arz == 5 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
-                                   (arz == 6 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9))))
+                                if (((weekDay == 0 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
+                                (weekDay == 1 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
+                                 (weekDay == 2 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
+                                  (weekDay == 3 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
+                                  (weekDay == 4 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
+                                   (weekDay == 5 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
+                                   (weekDay == 6 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9))))
                                 {
                                     DayStartHour = CalculateTransit(dt1, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
                                     dt3 = CalculateTransit(DayStartHour, ((intPadda3 + intPadda4 * 15) * 12), 3, 1);
@@ -466,13 +466,13 @@ namespace DallaRa
                         }
 
                     }
-                    hr = auc(ref dt1);
+                    hr = CalcTime(ref dt1);
                     if (DayStartHour > 0)
                     {
                         pDayArr.Add(i, piday);
                         DayStartHour = (DayStartHour - dt1) * 24 + hr;
                         pYStart.Add(i, DayStartHour);
-                        pYStartDay.Add(i, arz);
+                        pYStartDay.Add(i, weekDay);
                         i++;
                     }
                     if (dt3 > 0)
@@ -480,12 +480,12 @@ namespace DallaRa
                         pDayArr.Add(i, piday);
                         dt3 = (dt3 - dt1) * 24 + hr;
                         pYEnding.Add(i, dt3);
-                        pYEndingDay.Add(i, arz);
+                        pYEndingDay.Add(i, weekDay);
                         i++;
                     }
-                    piday = obj.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = obj.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
 
                 }
 
@@ -528,30 +528,30 @@ namespace DallaRa
                 for (j = 0; j < noOfDays; j++)
                 {
                     l_k = obj.Days(piday, a_tm);
-                    aqs = obj.SunRise(l_k);
-                    dt1 = aqs;
-                    arz = (short)(Astronomy.Modulo((aqs + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    aqt = obj.SunRise(aqs + 1.5);
-                    SunDeg = obj.CalcDegreePanchang(1, aqs);
-                    MonDeg = obj.CalcDegreePanchang(2, aqs);
+                    sunRiseDays = obj.SunRise(l_k);
+                    dt1 = sunRiseDays;
+                    weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     dt3 = 0;
                     DayStartHour = 0;
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                     intPadda2 = (short)(intPadda1 / 15);
                     intPadda1 = (short)(intPadda1 % 15);
-                    if (((arz == 0 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
-                            (arz == 1 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
-                             (arz == 2 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
-                              (arz == 3 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
-                              (arz == 4 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
-                               (arz == 5 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
-                               (arz == 6 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13))))
+                    if (((weekDay == 0 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
+                            (weekDay == 1 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
+                             (weekDay == 2 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12)) ||
+                              (weekDay == 3 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
+                              (weekDay == 4 && (intPadda1 == 4 || intPadda1 == 9 || intPadda1 == 14)) ||
+                               (weekDay == 5 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
+                               (weekDay == 6 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13))))
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(DayStartHour, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
-                        if (dtTemp > aqt)
+                        if (dtTemp > workDays)
                         {
-                            dt3 = aqt;
+                            dt3 = workDays;
                         }
                         else
                         {
@@ -560,37 +560,37 @@ namespace DallaRa
                     }
                     else
                     {
-                        SunDeg = obj.CalcDegreePanchang(1, aqt);
-                        MonDeg = obj.CalcDegreePanchang(2, aqt);
+                        SunDeg = obj.CalcDegreePanchang(1, workDays);
+                        MonDeg = obj.CalcDegreePanchang(2, workDays);
                         intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
-                        if (((arz == 0 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
-                            (arz == 1 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
-                             (arz == 2 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
-                              (arz == 3 && (intPadda3 == 1 || intPadda3 == 6 || intPadda3 == 11)) ||
-                              (arz == 4 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
-                               (arz == 5 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
-                               (arz == 6 && (intPadda3 == 3 || intPadda3 == 8 || intPadda3 == 13))))
+                        if (((weekDay == 0 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
+                            (weekDay == 1 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
+                             (weekDay == 2 && (intPadda3 == 2 || intPadda3 == 7 || intPadda3 == 12)) ||
+                              (weekDay == 3 && (intPadda3 == 1 || intPadda3 == 6 || intPadda3 == 11)) ||
+                              (weekDay == 4 && (intPadda3 == 4 || intPadda3 == 9 || intPadda3 == 14)) ||
+                               (weekDay == 5 && (intPadda3 == 0 || intPadda3 == 5 || intPadda3 == 10)) ||
+                               (weekDay == 6 && (intPadda3 == 3 || intPadda3 == 8 || intPadda3 == 13))))
                         {
                             dtTemp = CalculateTransit(dt1, ((intPadda3 + intPadda4 * 15) * 12), 3, 1);
                             if (DayStartHour < dtTemp)
                             {
                                 DayStartHour = dtTemp;
                             }
-                            dt3 = aqt;
+                            dt3 = workDays;
                         }
                         else
                         {
                             if ((intPadda3 - intPadda1) == 2)
                             {
-                                if (((arz == 0 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
-                                (arz == 1 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
-                                 (arz == 2 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
-                                  (arz == 3 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
-                                  (arz == 4 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
-                                   (arz == 5 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
-                                   (arz == 6 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12))))
+                                if (((weekDay == 0 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
+                                (weekDay == 1 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
+                                 (weekDay == 2 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
+                                  (weekDay == 3 && (intPadda1 == 0 || intPadda1 == 5 || intPadda1 == 10)) ||
+                                  (weekDay == 4 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
+                                   (weekDay == 5 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||
+                                   (weekDay == 6 && (intPadda1 == 2 || intPadda1 == 7 || intPadda1 == 12))))
                                 {
                                     DayStartHour = CalculateTransit(dt1, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
                                     dt3 = CalculateTransit(DayStartHour, ((intPadda3 + intPadda4 * 15) * 12), 3, 1);
@@ -609,13 +609,13 @@ namespace DallaRa
                         }
 
                     }
-                    hr = auc(ref dt1);
+                    hr = CalcTime(ref dt1);
                     if (DayStartHour > 0)
                     {
                         pDayArr.Add(i, piday);
                         DayStartHour = (DayStartHour - dt1) * 24 + hr;
                         pYStart.Add(i, DayStartHour);
-                        pYStartDay.Add(i, arz);
+                        pYStartDay.Add(i, weekDay);
                         i++;
                     }
                     if (dt3 > 0)
@@ -623,12 +623,12 @@ namespace DallaRa
                         pDayArr.Add(i, piday);
                         dt3 = (dt3 - dt1) * 24 + hr;
                         pYEnding.Add(i, dt3);
-                        pYEndingDay.Add(i, arz);
+                        pYEndingDay.Add(i, weekDay);
                         i++;
                     }
-                    piday = obj.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = obj.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
 
                 }
 

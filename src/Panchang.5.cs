@@ -35,7 +35,7 @@ namespace DallaRa
             DataRow[] srRows;
 
             var festName = string.Empty;
-            var groupIds = atk.Split(',');
+            var groupIds = workText1.Split(',');
             int month = 0;
             int tithi = 0;
             DateTime festDate;
@@ -69,14 +69,14 @@ namespace DallaRa
             int runLength = 0;
             char ayanamsaChar = 'L';
             byte savedAyanamsaIndex = 0;
-            atl = 0;
+            workInt11 = 0;
             festName = "";
             int monthlyFlag = 0;
             try
             {
                 for (int groupIndex = 0; groupIndex < groupIds.Length; groupIndex++)
                 {
-                    festRows = atn.Select("GroupID=" + groupIds[groupIndex], "EventVal ASC");
+                    festRows = workTable1.Select("GroupID=" + groupIds[groupIndex], "EventVal ASC");
                     for (int eventIndex = 0; eventIndex < festRows.Length; eventIndex++)
                     {
                         eventVal = Convert.ToDouble(festRows[eventIndex].ItemArray[4]);
@@ -93,7 +93,7 @@ namespace DallaRa
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = festRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                avd(placeParts[2], placeParts[3], placeParts[4]);
+                                SetLocationContext(placeParts[2], placeParts[3], placeParts[4]);
                             }
                             if (festRows[eventIndex]["SpecialRule"].ToString() != "")
                             {
@@ -151,16 +151,16 @@ namespace DallaRa
                                             tithiEnd = Convert.ToDouble(srRows[0]["SRDays"]);
                                             while (true)
                                             {
-                                                atm = astro.SunRise(astro.Days(workDate, noon));
-                                                sunRise = atm;
-                                                nextSunRise = astro.SunRise(atm + 1.5);
+                                                workDouble3 = astro.SunRise(astro.Days(workDate, noon));
+                                                sunRise = workDouble3;
+                                                nextSunRise = astro.SunRise(workDouble3 + 1.5);
                                                 sunSet = astro.SunSet(astro.Days(workDate, noon));
                                                 nextSunSet = astro.SunSet(sunSet + 1.0);
                                                 dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                 nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                 nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                 nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                windowStart = atm;
+                                                windowStart = workDouble3;
                                                 if (rule.Length > 0 && rule[0] != "" && rule[0] != "Eka" && rule[0] != "Vid" && rule[0] != "PVid" && rule[0] != "Holika" && rule[0] != "Nav" && rule[0] != "Dash" && rule[0] != "Janma" && rule[0] != "Krish" && rule[0] != "Vaman" && rule[0] != "Rath" && rule[0] != "SDurga" && rule[0] != "SPuja" && rule[0] != "SAva" && rule[0] != "SBali" && rule[0] != "SVisar")
                                                 {
                                                     if (rule[0] == "SR")
@@ -174,12 +174,12 @@ namespace DallaRa
                                                     }
                                                     else if (rule[0] == "N")
                                                     {
-                                                        windowStart = atm + 0.5 - noon.NumToHours(atm) / 24.0;
+                                                        windowStart = workDouble3 + 0.5 - noon.NumToHours(workDouble3) / 24.0;
                                                         windowEnd = windowStart + 1.0;
                                                     }
                                                     else if (rule[0] == "Mid")
                                                     {
-                                                        windowStart = atm + 1.0 - noon.NumToHours(atm) / 24.0;
+                                                        windowStart = workDouble3 + 1.0 - noon.NumToHours(workDouble3) / 24.0;
                                                         windowEnd = windowStart + 1.0;
                                                     }
                                                     else if (rule[0] == "MR")
@@ -263,7 +263,7 @@ namespace DallaRa
                                                         if ((!rule[0].EndsWith("Mu")))
                                                         {
                                                             ruleParts = rule[0].Split('+');
-                                                            windowStart = atm + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
+                                                            windowStart = workDouble3 + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
                                                             windowEnd = windowStart + 1.0;
                                                         }
                                                         else if (rule[0].StartsWith("SR+"))
@@ -284,7 +284,7 @@ namespace DallaRa
                                                 }
                                                 else
                                                 {
-                                                    windowStart = atm;
+                                                    windowStart = workDouble3;
                                                     windowEnd = astro.SunRise(windowStart + 1.5);
                                                 }
                                                 if (rule.Length >= 2 && rule[1] != "")
@@ -364,7 +364,7 @@ namespace DallaRa
                                                     workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                     if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                     {
-                                                        newRow = atv.NewRow();
+                                                        newRow = workTable3.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                         newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
@@ -380,7 +380,7 @@ namespace DallaRa
                                                         }
                                                         newRow["Rule"] = month - 1;
                                                         newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                        atv.Rows.Add(newRow);
+                                                        workTable3.Rows.Add(newRow);
                                                     }
                                                     break;
                                                 }
@@ -573,7 +573,7 @@ namespace DallaRa
                                                     workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                     if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                     {
-                                                        newRow = atv.NewRow();
+                                                        newRow = workTable3.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                         newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
@@ -589,7 +589,7 @@ namespace DallaRa
                                                         }
                                                         newRow["Rule"] = month - 1;
                                                         newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                        atv.Rows.Add(newRow);
+                                                        workTable3.Rows.Add(newRow);
                                                     }
                                                     break;
                                                 }
@@ -657,7 +657,7 @@ namespace DallaRa
                                                 workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                 if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                 {
-                                                    newRow = atv.NewRow();
+                                                    newRow = workTable3.NewRow();
                                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -673,7 +673,7 @@ namespace DallaRa
                                                     }
                                                     newRow["Rule"] = month - 1;
                                                     newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                    atv.Rows.Add(newRow);
+                                                    workTable3.Rows.Add(newRow);
                                                 }
                                             }
                                             if (monthlyFlag == 0)
@@ -686,7 +686,7 @@ namespace DallaRa
                             }
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ave();
+                                RestoreLocationContext();
                             }
                         }
                         if (Convert.ToInt32(festRows[eventIndex].ItemArray[6]) == 3)
@@ -698,7 +698,7 @@ namespace DallaRa
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = festRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                avd(placeParts[2], placeParts[3], placeParts[4]);
+                                SetLocationContext(placeParts[2], placeParts[3], placeParts[4]);
                             }
                             if (festRows[eventIndex]["SpecialRule"].ToString() != "")
                             {
@@ -739,16 +739,16 @@ namespace DallaRa
                                             {
                                                 if (rule.Length > 0 && rule[0] != "")
                                                 {
-                                                    atm = astro.SunRise(astro.Days(workDate, noon));
-                                                    sunRise = atm;
-                                                    nextSunRise = astro.SunRise(atm + 1.5);
+                                                    workDouble3 = astro.SunRise(astro.Days(workDate, noon));
+                                                    sunRise = workDouble3;
+                                                    nextSunRise = astro.SunRise(workDouble3 + 1.5);
                                                     sunSet = astro.SunSet(astro.Days(workDate, noon));
                                                     nextSunSet = astro.SunSet(sunSet + 1.0);
                                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                    windowStart = atm;
+                                                    windowStart = workDouble3;
                                                     if (rule[0] == "SR")
                                                     {
                                                         windowEnd = astro.SunRise(windowStart + 1.5);
@@ -760,12 +760,12 @@ namespace DallaRa
                                                     }
                                                     else if (rule[0] == "N")
                                                     {
-                                                        windowStart = atm + 0.5 - noon.NumToHours(atm) / 24.0;
+                                                        windowStart = workDouble3 + 0.5 - noon.NumToHours(workDouble3) / 24.0;
                                                         windowEnd = windowStart + 1.0;
                                                     }
                                                     else if (rule[0] == "Mid")
                                                     {
-                                                        windowStart = atm + 1.0 - noon.NumToHours(atm) / 24.0;
+                                                        windowStart = workDouble3 + 1.0 - noon.NumToHours(workDouble3) / 24.0;
                                                         windowEnd = windowStart + 1.0;
                                                     }
                                                     else if (rule[0] == "MR")
@@ -849,7 +849,7 @@ namespace DallaRa
                                                         if (!rule[0].EndsWith("Mu"))
                                                         {
                                                             ruleParts = rule[0].Split('+');
-                                                            windowStart = atm + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
+                                                            windowStart = workDouble3 + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
                                                             windowEnd = windowStart + 1.0;
                                                         }
                                                         else if (rule[0].StartsWith("SR+"))
@@ -892,7 +892,7 @@ namespace DallaRa
                                                     workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                     if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                     {
-                                                        newRow = atv.NewRow();
+                                                        newRow = workTable3.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                         newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
@@ -915,7 +915,7 @@ namespace DallaRa
                                                             newRow["Rule"] = Convert.ToInt32(tithiRows[rowIndex]["Mah"]) - 12;
                                                         }
                                                         newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                        atv.Rows.Add(newRow);
+                                                        workTable3.Rows.Add(newRow);
                                                     }
                                                     break;
                                                 }
@@ -1052,7 +1052,7 @@ namespace DallaRa
                                                     workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                     if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                     {
-                                                        newRow = atv.NewRow();
+                                                        newRow = workTable3.NewRow();
                                                         newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                         newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                         newRow["Day"] = workDate.Day;
@@ -1075,7 +1075,7 @@ namespace DallaRa
                                                             newRow["Rule"] = Convert.ToInt32(tithiRows[rowIndex]["Mah"]) - 12;
                                                         }
                                                         newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                        atv.Rows.Add(newRow);
+                                                        workTable3.Rows.Add(newRow);
                                                     }
                                                     break;
                                                 }
@@ -1099,7 +1099,7 @@ namespace DallaRa
                                                 workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                                 if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                                 {
-                                                    newRow = atv.NewRow();
+                                                    newRow = workTable3.NewRow();
                                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -1122,7 +1122,7 @@ namespace DallaRa
                                                         newRow["Rule"] = Convert.ToInt32(tithiRows[rowIndex]["Mah"]) - 12;
                                                     }
                                                     newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                                    atv.Rows.Add(newRow);
+                                                    workTable3.Rows.Add(newRow);
                                                 }
                                             }
                                         }
@@ -1131,7 +1131,7 @@ namespace DallaRa
                             }
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ave();
+                                RestoreLocationContext();
                             }
                         }
                         if (Convert.ToInt32(festRows[eventIndex].ItemArray[6]) == 6)
@@ -1144,7 +1144,7 @@ namespace DallaRa
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = festRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                avd(placeParts[2], placeParts[3], placeParts[4]);
+                                SetLocationContext(placeParts[2], placeParts[3], placeParts[4]);
                             }
                             if (festRows[eventIndex]["SpecialRule"].ToString() != "")
                             {
@@ -1163,21 +1163,21 @@ namespace DallaRa
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(astro.GetAyanamsaIndex(ayanamsaChar));
                             GlobalFunction.OptAyanamsaName = ayanamsaChar;
-                            var eventDays = Convert.ToDouble(avc(rangeStart, rangeEnd, Convert.ToInt32(festRows[eventIndex]["EventVal"])));
-                            atm = astro.SunRise(eventDays);
-                            workDate.NumToDateType(atm);
+                            var eventDays = Convert.ToDouble(FindSignEntryDate(rangeStart, rangeEnd, Convert.ToInt32(festRows[eventIndex]["EventVal"])));
+                            workDouble3 = astro.SunRise(eventDays);
+                            workDate.NumToDateType(workDouble3);
                             if (rule.Length > 0 && rule[0] != "")
                             {
-                                atm = astro.SunRise(astro.Days(workDate, noon));
-                                sunRise = atm;
-                                nextSunRise = astro.SunRise(atm + 1.5);
+                                workDouble3 = astro.SunRise(astro.Days(workDate, noon));
+                                sunRise = workDouble3;
+                                nextSunRise = astro.SunRise(workDouble3 + 1.5);
                                 sunSet = astro.SunSet(astro.Days(workDate, noon));
                                 nextSunSet = astro.SunSet(sunSet + 1.0);
                                 dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                 nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                 nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                 nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                windowStart = atm;
+                                windowStart = workDouble3;
                                 if (rule[0] == "SR")
                                 {
                                     windowEnd = astro.SunRise(windowStart + 1.5);
@@ -1189,12 +1189,12 @@ namespace DallaRa
                                 }
                                 else if (rule[0] == "N")
                                 {
-                                    windowStart = atm + 0.5 - noon.NumToHours(atm) / 24.0;
+                                    windowStart = workDouble3 + 0.5 - noon.NumToHours(workDouble3) / 24.0;
                                     windowEnd = windowStart + 1.0;
                                 }
                                 else if (rule[0] == "Mid")
                                 {
-                                    windowStart = atm + 1.0 - noon.NumToHours(atm) / 24.0;
+                                    windowStart = workDouble3 + 1.0 - noon.NumToHours(workDouble3) / 24.0;
                                     windowEnd = windowStart + 1.0;
                                 }
                                 else if (rule[0] == "MR")
@@ -1215,7 +1215,7 @@ namespace DallaRa
                                 }
                                 else if (rule[0] == "NSR")
                                 {
-                                    windowStart = astro.SunRise(atm + 1.5);
+                                    windowStart = astro.SunRise(workDouble3 + 1.5);
                                 }
                                 else if (rule[0] == "D1")
                                 {
@@ -1282,7 +1282,7 @@ namespace DallaRa
                                     if ((!rule[0].EndsWith("Mu")))
                                     {
                                         ruleParts = rule[0].Split('+');
-                                        windowStart = atm + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
+                                        windowStart = workDouble3 + Convert.ToDouble(ruleParts[1]) * 0.4 / 24.0;
                                         windowEnd = windowStart + 1.0;
                                     }
                                     else if (rule[0].StartsWith("SR+"))
@@ -1313,7 +1313,7 @@ namespace DallaRa
                                 workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                 if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                 {
-                                    newRow = atv.NewRow();
+                                    newRow = workTable3.NewRow();
                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                     newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
@@ -1329,7 +1329,7 @@ namespace DallaRa
                                     }
                                     newRow["Rule"] = eventVal;
                                     newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                    atv.Rows.Add(newRow);
+                                    workTable3.Rows.Add(newRow);
                                 }
                             }
                             else
@@ -1340,7 +1340,7 @@ namespace DallaRa
                                 workDate.StrToDtType(festDate.ToString("dd/MM/yyyy"));
                                 if (rangeStart.CompareTo(festDate) <= 0 && rangeEnd.CompareTo(festDate) >= 0)
                                 {
-                                    newRow = atv.NewRow();
+                                    newRow = workTable3.NewRow();
                                     newRow["GroupID"] = festRows[eventIndex].ItemArray[0];
                                     newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noon)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
@@ -1356,12 +1356,12 @@ namespace DallaRa
                                     }
                                     newRow["Rule"] = eventVal;
                                     newRow["Type"] = Convert.ToInt32(festRows[eventIndex].ItemArray[6]);
-                                    atv.Rows.Add(newRow);
+                                    workTable3.Rows.Add(newRow);
                                 }
                             }
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ave();
+                                RestoreLocationContext();
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(savedAyanamsaIndex);
                             GlobalFunction.OptAyanamsaName = Astronomy.GetAyanamsaChar(GlobalFunction.OptAyanamsaIndex);
@@ -1370,7 +1370,7 @@ namespace DallaRa
                 }
                 count = 0;
                 festName = string.Empty;
-                festRows = atv.Select("Year>=" + (refDate.Year - 1), "Year ASC,Month ASC,Day ASC");
+                festRows = workTable3.Select("Year>=" + (refDate.Year - 1), "Year ASC,Month ASC,Day ASC");
                 var dateText = string.Empty;
                 for (int rowNo = 0; rowNo < festRows.Length; rowNo++)
                 {

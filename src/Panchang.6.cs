@@ -45,9 +45,9 @@ namespace DallaRa
             dSeason = (short)(Astronomy.Modulo(j + 90, 360) / 60 + 1);
             dday = (short)(Astronomy.Modulo(SunRise + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
             astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref MoonRise, ref MoonSet);   //for this day
-            s1sec = (SunRiseSetDuration / 8) * seq[arz] + astro.TimeNum(SunRise);
-            GrahanNeptune = (SunRiseSetDuration / 8) * (7 - arz) + astro.TimeNum(SunRise);
-            GrahanJupiter = (SunRiseSetDuration / 8) * (((12 - arz) % 7)) + astro.TimeNum(SunRise);
+            s1sec = (SunRiseSetDuration / 8) * seq[weekDay] + astro.TimeNum(SunRise);
+            GrahanNeptune = (SunRiseSetDuration / 8) * (7 - weekDay) + astro.TimeNum(SunRise);
+            GrahanJupiter = (SunRiseSetDuration / 8) * (((12 - weekDay) % 7)) + astro.TimeNum(SunRise);
 
             double sunDeg = astro.CalcDegreePanchang(1, SunRise);
             double MoonDeg = astro.CalcDegreePanchang(2, SunRise);

@@ -121,6 +121,10 @@ public partial class Panchang
 
   private string workText3 = "";
   private string workText4 = "";
+  /// <summary>Lunar month number worked on by the festival finder.</summary>
+  private int masaNumber;
+  /// <summary>The twelve lunar months (Amanta order from Chaitra), comma separated.</summary>
+  private string Masas = "Chaitra,Vaishakha,Jyeshtha,Ashadha,Shravana,Bhadrapada,Ashwin,Kartika,Margashirsha,Pausha,Magha,Phalguna";
   public DtType bakDOB = new DtType();
   public TmType bakTOB = new TmType();
   public TmType PanchtxtTime;
@@ -265,23 +269,23 @@ public partial class Panchang
       moonSignEnd = this.sunRiseDays - 1E-05;
       double tithiPart = Astronomy.Modulo((double) sunriseTithiIndex + 1.0, 30.0);
       double tithiTransit = this.CalculateTransit(tithiEnd, tithiPart * 12.0, (short) 3, (short) 1);
-      tithiEnd = this.auc(ref tithiTransit);
+      tithiEnd = this.CalcTime(ref tithiTransit);
       tithiEndGhati = (tithiTransit - this.sunRiseDays) * 60.0;
       double nakshatraPart = Astronomy.Modulo((double) sunriseNakshatraIndex + 1.0, 27.0);
       double nakshatraTransit = this.CalculateTransit(nakshatraEnd, nakshatraPart * 40.0 / 3.0, (short) 2, (short) 1);
-      nakshatraEnd = this.auc(ref nakshatraTransit);
+      nakshatraEnd = this.CalcTime(ref nakshatraTransit);
       nakshatraEndGhati = (nakshatraTransit - this.sunRiseDays) * 60.0;
       double yogaPart = Astronomy.Modulo((double) sunriseYogaIndex + 1.0, 27.0);
       double yogaTransit = this.CalculateTransit(yogaEnd, yogaPart * 40.0 / 3.0, (short) 4, (short) 1);
-      yogaEnd = this.auc(ref yogaTransit);
+      yogaEnd = this.CalcTime(ref yogaTransit);
       yogaEndGhati = (yogaTransit - this.sunRiseDays) * 60.0;
       double karanaPart = Astronomy.Modulo((double) karanaStart + 1.0, 60.0);
       double karanaTransit = this.CalculateTransit(karanaEnd, karanaPart * 6.0, (short) 3, (short) 1);
-      karanaEnd = this.auc(ref karanaTransit);
+      karanaEnd = this.CalcTime(ref karanaTransit);
       karanaEndGhati = (karanaTransit - this.sunRiseDays) * 60.0;
       double moonSignPart = Astronomy.Modulo((double) this.moonSign - 1.0, 12.0);
       double moonSignTransit = this.CalculateTransit(moonSignEnd, moonSignPart * 30.0, (short) 2, (short) 1);
-      moonSignEnd = this.auc(ref moonSignTransit);
+      moonSignEnd = this.CalcTime(ref moonSignTransit);
     }
     catch (Exception ex)
     {
@@ -509,7 +513,7 @@ public partial class Panchang
       pVal2[(int) index] = Astronomy.Modulo((dayNoon + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + noonCorrection, 24.0);
       double birthCorrection = (double) birthTime.Hour + (double) birthTime.Minute / 60.0 + (double) birthTime.Second / 3600.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15.0 + (double) GlobalFunction.ActiveSet.TCor;
       pVal3[(int) index] = Astronomy.Modulo((birthDays + (double) index + 1.0) / 365.2422 * 24.0 - 17.401211 + birthCorrection, 24.0);
-      piday = Astronomy.aaf(piday, 1);
+      piday = Astronomy.DatePlus(piday, 1);
     }
   }
 
@@ -584,4 +588,23 @@ public partial class Panchang
       }
     }
   }
+}
+
+/// <summary>
+/// Constants of the panchang reports: the calendar modes of GlobalFunction.OptCalanderMode
+/// and the planet codes passed to Astronomy.CalcValues.
+/// </summary>
+public enum PanchConst
+{
+  NationalCalENDER = 0,
+  IndianNational = 0,
+  PunjabCalender = 1,
+  BengalCalender = 2,
+  TamilKerala = 3,
+  TamilKeralaCalender = 4,
+  NepaliCalender = 5,
+  Sun = 1,
+  Moon = 2,
+  Rahu = 8,
+  Ketu = 9,
 }

@@ -792,7 +792,7 @@ namespace DallaRa
                 double num6;
                 this.VarshphalInit();
                 House_KP objHouse_KP = new House_KP();
-                objHouse_KP.ajm(GlobalFunction.VarshPhalSet.Cusp[1], GlobalFunction.VarshPhalSet.Cusp[10]);
+                objHouse_KP.CalcBhavaChalit(GlobalFunction.VarshPhalSet.Cusp[1], GlobalFunction.VarshPhalSet.Cusp[10]);
                 num7 = 0.0;
                 GlobalFunction.VarshPhalSet.OptSunRise = false;
                 num5 = objAstronomy.TimeNum(objAstronomy.SunRise(GlobalFunction.VarshPhalSet.DayNum)) + GlobalFunction.VarshPhalSet.TotCor;
@@ -928,22 +928,22 @@ namespace DallaRa
                 this.degreeC = GlobalFunction.VarshPhalSet.PlanetDegree[0];
                 this.CalcSaham();
                 pSAHAM[0x17] = this.degreeResult;
-                this.degreeA = objHouse_KP.aiv[8];
+                this.degreeA = objHouse_KP.bhavaMiddle[8];
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[2];
                 this.degreeC = GlobalFunction.VarshPhalSet.PlanetDegree[7];
                 this.dayBirth = 1;
                 this.CalcSaham();
                 this.dayBirth = num9;
                 pSAHAM[0x18] = this.degreeResult;
-                this.degreeA = objHouse_KP.aiv[9];
-                this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[(int)((short)Math.Floor((double)(objHouse_KP.aiv[9] / 30.0)))]];
+                this.degreeA = objHouse_KP.bhavaMiddle[9];
+                this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[(int)((short)Math.Floor((double)(objHouse_KP.bhavaMiddle[9] / 30.0)))]];
                 this.degreeC = GlobalFunction.VarshPhalSet.PlanetDegree[0];
                 this.dayBirth = 1;
                 this.CalcSaham();
                 this.dayBirth = num9;
                 pSAHAM[0x19] = this.degreeResult;
-                this.degreeA = objHouse_KP.aiv[2];
-                this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[(int)((short)Math.Floor((double)(objHouse_KP.aiv[2] / 30.0)))]];
+                this.degreeA = objHouse_KP.bhavaMiddle[2];
+                this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[(int)((short)Math.Floor((double)(objHouse_KP.bhavaMiddle[2] / 30.0)))]];
                 this.dayBirth = 1;
                 this.CalcSaham();
                 this.dayBirth = num9;
@@ -995,7 +995,7 @@ namespace DallaRa
                 pSAHAM[0x20] = this.degreeResult;
                 this.degreeA = GlobalFunction.VarshPhalSet.PlanetDegree[7];
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[2];
-                this.degreeC = objHouse_KP.aiv[6];
+                this.degreeC = objHouse_KP.bhavaMiddle[6];
                 this.dayBirth = 1;
                 this.CalcSaham();
                 this.dayBirth = num9;
@@ -1096,12 +1096,12 @@ namespace DallaRa
                 pSAHAM[0x30] = this.degreeResult;
                 this.degreeA = pSAHAM[0];
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[1];
-                this.degreeC = objHouse_KP.aiv[11];
+                this.degreeC = objHouse_KP.bhavaMiddle[11];
                 this.CalcSaham();
                 pSAHAM[0x31] = this.degreeResult;
                 this.tempDate.Day = GlobalFunction.VarshPhalSet.DOB.Day;
                 this.tempDate.Month = GlobalFunction.VarshPhalSet.DOB.Month;
-                this.tempDate.Year = GlobalFunction.VarshPhalSet.DOB.Year - GlobalFunction.afs;
+                this.tempDate.Year = GlobalFunction.VarshPhalSet.DOB.Year - GlobalFunction.DB_Epoch;
                 DateTime time = new DateTime((int)GlobalFunction.VarshPhalSet.OptPredictionYear, 1, 1);
                 DateTime time2 = new DateTime(GlobalFunction.VarshPhalSet.DOB.Year, GlobalFunction.VarshPhalSet.DOB.Month, GlobalFunction.VarshPhalSet.DOB.Day);
                 TimeSpan span = time2.Subtract(time);
@@ -1206,13 +1206,13 @@ namespace DallaRa
                 num10 = Math.Atan(num9 / Math.Sqrt(1 - (num9 * num9)));
                 num11 = (((num7 - num10) * num3) - 90.0) / 15.0;
                 num12 = GlobalFunction.VarshPhalSet.dLongitude / 15.0;
-                int num13 = (this.tempDate.Year + GlobalFunction.afs) - 0x7bc;
+                int num13 = (this.tempDate.Year + GlobalFunction.DB_Epoch) - 0x7bc;
                 int num14 = (int)Math.Floor((double)((num13 + 3.0) / 4.0));
                 if (num13 < 0)
                 {
                     num14 = (int)Math.Floor((double)(num13 / 4.0));
                 }
-                if (((this.tempDate.Year + GlobalFunction.afs) < 0x76c) || ((this.tempDate.Year + GlobalFunction.afs) == 0x76c))
+                if (((this.tempDate.Year + GlobalFunction.DB_Epoch) < 0x76c) || ((this.tempDate.Year + GlobalFunction.DB_Epoch) == 0x76c))
                 {
                     num14 += 1;
                 }
@@ -1315,22 +1315,22 @@ namespace DallaRa
                 {
                     case 0:
                         name = "Muntha";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 1:
                         name = "Munthesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 2:
                         name = "Varshesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 3:
                         name = "Varsh_Lagnesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, 0, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -1354,27 +1354,27 @@ namespace DallaRa
                     case 0:
                         this.GetMunthaReading(1, ref num, ref num3, ref num2);
                         name = "Muntha";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 1:
                         this.GetMunthaReading(2, ref num, ref num3, ref num2);
                         name = "Munthesh";
                         num = num3;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 2:
                         this.GetLordReading(3, ref num, ref num3, ref num2);
                         name = "Varshesh";
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
 
                     case 3:
                         this.GetLordReading(4, ref num, ref num3, ref num2);
                         name = "Varsh_Lagnesh";
                         num = num3;
-                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
+                        GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(name, GlobalFunction.VarshPhalSet.Sex, (ushort)num, 0, 0, 0, 0, 0, 0, (ushort)num2);
                         break;
                 }
                 GlobalFunction.PredictionFromDBFlag = true;
@@ -2019,7 +2019,7 @@ namespace DallaRa
             try
             {
                 GlobalFunction.SetLanguageChanges(currentLangCode);
-                string str2 = GlobalFunction.m_DBClass.adz(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
+                string str2 = GlobalFunction.m_DBClass.Getprediction(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
                 text2 = str2;
             }
             catch (Exception exception1)
@@ -2844,7 +2844,7 @@ namespace DallaRa
                 GlobalFunction.SetLanguageChanges(currentLangCode);
                 string str1 = "Monthly_Prediction";
                 int num = MonthNo + 1;
-                GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.adz(str1, (ushort)num, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
+                GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.Getprediction(str1, (ushort)num, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
                 GlobalFunction.PredictionFromDBFlag = true;
             }
             catch (Exception exception1)

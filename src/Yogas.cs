@@ -23,6 +23,97 @@ namespace DallaRa
 
         internal static short currentYogaCode;
 
+        public Yogas()
+        {
+            sun = 1; moon = 2; mars = 3; mercury = 4; jupiter = 5; venus = 6; saturn = 7; rahu = 8; ketu = 9;
+            aries = 1; taurus = 2; gemini = 3; cancer = 4; signLeo = 5; virgo = 6;
+            libra = 7; scorpio = 8; sagittarius = 9; capricorn = 10; aquarius = 11; pisces = 12;
+
+            kendraHouses = new SByte[] { 1, 4, 7, 10 };
+            trikonaHouses = new SByte[] { 1, 5, 9 };
+            dusthanaHouses = new SByte[] { 6, 8, 12 };
+            favourableHouses = new SByte[] { 1, 2, 3, 4, 5, 7, 9, 10, 11 };
+            malefics = new SByte[] { 1, 3, 7, 8, 9 };
+            benefics = new SByte[] { 2, 4, 5, 6 };
+
+            // Planet and house sets of the rules, by the count each rule reads (see the callers).
+            SByte[] sevenPlanets = { 1, 2, 3, 4, 5, 6, 7 };
+            SByte[] notSunMoon = { 3, 4, 5, 6, 7, 8, 9 };
+            SByte[] notSun = { 2, 3, 4, 5, 6, 7, 8, 9 };
+            SByte[] starPlanets = { 3, 4, 5, 6, 7 };
+            SByte[] kendraTrikona = { 1, 4, 5, 7, 9, 10 };
+            presetLists = new SByte[][] {
+                // 0..7: all nine planets in five houses (four houses from a kendra and the node axis)
+                new SByte[] { 1, 2, 3, 4, 7 }, new SByte[] { 4, 5, 6, 7, 10 }, new SByte[] { 7, 8, 9, 10, 1 }, new SByte[] { 10, 11, 12, 1, 4 },
+                new SByte[] { 1, 2, 3, 4, 10 }, new SByte[] { 4, 5, 6, 7, 1 }, new SByte[] { 7, 8, 9, 10, 4 }, new SByte[] { 10, 11, 12, 1, 7 },
+                new SByte[] { 1, 3, 5, 7, 9, 11 },          // 8 chakra: odd houses
+                new SByte[] { 2, 4, 6, 8, 10, 12 },         // 9 samudra: even houses
+                notSunMoon,                                 // 10 planets in the 12th from the Sun
+                new SByte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, // 11 all planets
+                new SByte[0],                               // 12 (unused)
+                new SByte[] { 1, 2, 5, 7 },                 // 13 Sun, Moon, Jupiter, Saturn of rule 23
+                new SByte[] { 2, 3, 4, 5, 7 },              // 14 Moon, Mars, Mercury, Jupiter, Saturn of rule 24
+                kendraTrikona,                              // 15
+                new SByte[] { 2, 3, 4 },                    // 16 the others round the Sun in the 3rd (Moon full in the 9th)
+                new SByte[] { 4, 5, 6 },                    // 17 in the 3rd and 5th from Mars
+                new SByte[] { 4, 5, 6 },                    // 18
+                new SByte[] { 1, 2, 3, 4, 5, 7 },           // 19 the six planets of rule 80
+                new SByte[] { 1, 2, 3, 4, 6, 7 },           // 20 the six planets of rule 88
+                new SByte[] { 2, 5, 8, 11 },                // 21 vapi: panapharas
+                new SByte[] { 1, 3, 7 },                    // 22 three malefics in the 8th
+                new SByte[] { 3, 6, 9, 12 },                // 23 vapi: apoklimas
+                new SByte[] { 1, 5, 9 },                    // 24 shringataka
+                new SByte[] { 1, 3, 5, 7, 9, 11 },          // 25 odd signs
+                new SByte[] { 4, 7, 10 },                   // 26 kendras from the Moon (gajakesari)
+                new SByte[] { 3, 6, 10, 11 },               // 27 upachayas (vasumati)
+                new SByte[] { 6, 8, 12 },                   // 28 harsha
+                new SByte[] { 6, 8, 12 },                   // 29 sarala
+                new SByte[] { 1, 3, 7, 8, 9 },              // 30 malefics
+                new SByte[] { 6, 8, 12 },                   // 31 vimala
+                new SByte[] { 2, 3, 4, 5, 6, 7 },           // 32
+                sevenPlanets,                               // 33 Sun .. Saturn; as houses 1 .. 7 (nauka)
+                sevenPlanets,                               // 34
+                new SByte[] { 1, 2, 3, 4 },                 // 35 yupa
+                new SByte[] { 4, 5, 6, 7 },                 // 36 ishu
+                new SByte[] { 7, 8, 9, 10 },                // 37 shakti
+                new SByte[] { 2, 6, 10 },                   // 38 hala
+                new SByte[] { 3, 7, 11 },                   // 39 hala
+                new SByte[] { 4, 8, 12 },                   // 40 hala
+                starPlanets,                                // 41 sunapha
+                starPlanets,                                // 42 anapha
+                notSunMoon,                                 // 43 durudhura
+                new SByte[] { 2, 4, 5, 6 },                 // 44
+                new SByte[] { 2, 4, 5, 6 },                 // 45
+                kendraTrikona,                              // 46
+                kendraTrikona,                              // 47
+                new SByte[] { 1, 2, 3, 4, 5, 6, 7, 9, 10, 11, 12 }, // 48 any house but the 8th
+                starPlanets,                                // 49
+                kendraTrikona,                              // 50
+                new SByte[] { 8 },                          // 51
+                new SByte[] { 1, 4, 7, 8, 10 },             // 52 kendras and the 8th
+                new SByte[] { 2, 4, 5, 6 },                 // 53 benefics
+                new SByte[] { 1, 4, 7, 10 },                // 54
+                new SByte[] { 1, 5, 9 },                    // 55
+                notSunMoon,                                 // 56 kemadruma: 2nd from the Moon
+                notSunMoon,                                 // 57 kemadruma: 12th from the Moon
+                notSun,                                     // 58 vasi
+                notSun,                                     // 59 vesi
+                notSun,                                     // 60 ubhayachari
+                notSun };                                   // 61 ubhayachari
+
+            planetHouse = new SByte[13];
+            navamsaSign = new SByte[10];
+            panchamsaSign = new SByte[10];
+            planetState = new SByte[10];
+            planetDignity = new byte[10];
+            listA = new SByte[9];
+            listB = new SByte[9];
+            listC = new SByte[9];
+            listD = new SByte[9];
+            matchList = new SByte[12];
+            altMatchList = new SByte[12];
+        }
+
         void FillPlanetStates(ref SByte[] states)
         {
             try
@@ -468,7 +559,7 @@ namespace DallaRa
 
             try
             {
-                listC = presetLists[11];
+                listC = (SByte[])presetLists[11].Clone();
                 while (index < count)
                 {
                     SByte planet = planets[index];
@@ -1039,7 +1130,7 @@ namespace DallaRa
 
             try
             {
-                cuspDegree = housePositions.aiv[planetHouse[planets[0]]];
+                cuspDegree = housePositions.bhavaMiddle[planetHouse[planets[0]]];
                 nearest = 360;
                 for (index = 0; (index < count); index++)
                 {
@@ -1426,7 +1517,7 @@ namespace DallaRa
             try
             {
                 Astronomy astronomy = new Astronomy();
-                if (!GlobalFunction.ActiveSet.awq)
+                if (!GlobalFunction.ActiveSet.ChartMatrixCalcFlag)
                 {
                     astronomy.zn();
                 }
@@ -1505,7 +1596,7 @@ namespace DallaRa
             {
                 SByte[] allPlanets = presetLists[11];
 
-                housePositions.ajm(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
+                housePositions.CalcBhavaChalit(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
                 for (planetIndex = 0; planetIndex <= 12; planetIndex += 1)
                     planetHouse[planetIndex] = Convert.ToSByte(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planetIndex] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
 
@@ -1514,7 +1605,7 @@ namespace DallaRa
                 dignity.aws(ref planetDignity, GlobalFunction.ActiveSet.Rasi);
 
                 Astronomy astronomy = new Astronomy();
-                if (!GlobalFunction.ActiveSet.awp)
+                if (!GlobalFunction.ActiveSet.ShadbalaCalcFlag)
                 {
                     astronomy.zm();
                 }
@@ -4552,7 +4643,7 @@ namespace DallaRa
             {
                 yogaCodeText = yogaCodeText + "," + yogaCodes[index].ToString();
             }
-            GlobalFunction.m_DBClass.aec(yogaCodeText, ref yogaNames);
+            GlobalFunction.m_DBClass.GetYogaNameFromDb(yogaCodeText, ref yogaNames);
             pYogaNameStr = new string[yogaNames.Count];
             yogaNames.CopyTo(pYogaNameStr);
         }
@@ -4562,7 +4653,7 @@ namespace DallaRa
             GlobalFunction.SetLanguageChanges(currentLangCode);
             string probability = "";
             currentYogaCode = (short)yogaCodes[YogaSerialNo];
-            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.aed(ScrNo, (ushort)currentYogaCode, YogaSerialNo, out probability);
+            GlobalFunction.gPredictionText = GlobalFunction.m_DBClass.GetcategoryDetails(ScrNo, (ushort)currentYogaCode, YogaSerialNo, out probability);
             tProbability = probability;
         }
     }

@@ -35,7 +35,7 @@ namespace DallaRa
 			{
 
 				dayNum = Convert.ToDouble(transits.Rows[i]["Date"]);
-				sunRise = alx.SunRise(dayNum);
+				sunRise = astronomy.SunRise(dayNum);
 				weekDay = Convert.ToInt32(Astronomy.Modulo(sunRise, 7.0));
 				values = transits.Rows[i]["Value"].ToString().Split(',');
 				sunRasiNx = Convert.ToByte(values[0]);
@@ -121,17 +121,17 @@ namespace DallaRa
 					double span = 0.0;
 					double startDay = 0.0;
 					double endDay = 0.0;
-					amd = 1;
+					auxInt1 = 1;
 					int srNo;
 					int lastIndex = 0;
 					int step = 0;
-					double fromDay = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					double toDay = alx.SunRise(MuhurtaArray[Cntr].MuDayNum);
+					double fromDay = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					double toDay = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
 					DataTable transits = GetTransitTable(fromDay, toDay);
 					yoga = Convert.ToByte(transits.Rows[0]["Yoga"]);
 					if (yoga == 18)
 					{
-						fromDay = alx.SunRise(MuhurtaArray[0].MuDayNum - 1.0);
+						fromDay = astronomy.SunRise(MuhurtaArray[0].MuDayNum - 1.0);
 						transits = GetTransitTable(fromDay, toDay);
 					}
 					int shift = 0;
@@ -181,27 +181,27 @@ namespace DallaRa
 											shift = 0;
 											if (!(MuhurtaArray[k].MuDayNum < startDay))
 											{
-												amd = k;
-												while (markDay > MuhurtaArray[amd].MuDayNum)
+												auxInt1 = k;
+												while (markDay > MuhurtaArray[auxInt1].MuDayNum)
 												{
-													if (amd == Cntr)
+													if (auxInt1 == Cntr)
 													{
 														k = Cntr;
 														break;
 													}
-													amd++;
-													shift = amd - k;
+													auxInt1++;
+													shift = auxInt1 - k;
 												}
-												if (markDay != MuhurtaArray[amd].MuDayNum && amd > k)
+												if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
 												{
-													MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-													MuhurtaArray[amd].MuDayNum = markDay;
+													MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+													MuhurtaArray[auxInt1].MuDayNum = markDay;
 													Cntr++;
 												}
-												while (amd > k)
+												while (auxInt1 > k)
 												{
-													MuhurtaArray[amd].Parigh_VishkumbhYoga = 1;
-													amd--;
+													MuhurtaArray[auxInt1].Parigh_VishkumbhYoga = 1;
+													auxInt1--;
 												}
 												k += shift;
 											}
@@ -217,17 +217,17 @@ namespace DallaRa
 					byte yoga = MuhurtaArray[0].Yoga;
 					double startDay = 0.0;
 					double endDay = 0.0;
-					amd = 1;
+					auxInt1 = 1;
 					int srNo;
 					int lastIndex = 0;
 					int step = 0;
-					double fromDay = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					double toDay = alx.SunRise(MuhurtaArray[Cntr].MuDayNum);
+					double fromDay = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					double toDay = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
 					DataTable transits = GetTransitTable(fromDay, toDay);
 					yoga = Convert.ToByte(transits.Rows[0]["Yoga"]);
 					if (yoga == 0 || yoga == 14 || yoga == 5 || yoga == 9 || yoga == 8 || yoga == 12)
 					{
-						fromDay = alx.SunRise(MuhurtaArray[0].MuDayNum - 1.0);
+						fromDay = astronomy.SunRise(MuhurtaArray[0].MuDayNum - 1.0);
 						transits = GetTransitTable(fromDay, toDay);
 					}
 					int shift = 0;
@@ -284,27 +284,27 @@ namespace DallaRa
 											shift = 0;
 											if (!(MuhurtaArray[k].MuDayNum < startDay))
 											{
-												amd = k;
-												while (markDay > MuhurtaArray[amd].MuDayNum)
+												auxInt1 = k;
+												while (markDay > MuhurtaArray[auxInt1].MuDayNum)
 												{
-													if (amd == Cntr)
+													if (auxInt1 == Cntr)
 													{
 														k = Cntr;
 														break;
 													}
-													amd++;
-													shift = amd - k;
+													auxInt1++;
+													shift = auxInt1 - k;
 												}
-												if (markDay != MuhurtaArray[amd].MuDayNum && amd > k)
+												if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
 												{
-													MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-													MuhurtaArray[amd].MuDayNum = markDay;
+													MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+													MuhurtaArray[auxInt1].MuDayNum = markDay;
 													Cntr++;
 												}
-												while (amd > k)
+												while (auxInt1 > k)
 												{
-													MuhurtaArray[amd].Parigh_VishkumbhYoga = 2;
-													amd--;
+													MuhurtaArray[auxInt1].Parigh_VishkumbhYoga = 2;
+													auxInt1--;
 												}
 												k += shift;
 											}
@@ -322,8 +322,8 @@ namespace DallaRa
 		{
 			if (mmMahPaksh[26] != 4)
 			{
-				double fromDay = alx.SunRise(MuhurtaArray[0].MuDayNum);
-				double toDay = alx.SunRise(MuhurtaArray[Cntr].MuDayNum);
+				double fromDay = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+				double toDay = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
 				DataTable transits = GetTransitTable(fromDay, toDay);
 				for (int paksh = 0 ; paksh < mmMahPaksh.Length - 3 ; paksh++)
 				{
@@ -351,7 +351,7 @@ namespace DallaRa
 						}
 						double startDay = 0.0;
 						double endDay = 0.0;
-						amd = 1;
+						auxInt1 = 1;
 						int srNo;
 						int lastIndex = 0;
 						int step = 0;
@@ -463,27 +463,27 @@ namespace DallaRa
 												shift = 0;
 												if (!(MuhurtaArray[k].MuDayNum < startDay))
 												{
-													amd = k;
-													while (markDay > MuhurtaArray[amd].MuDayNum)
+													auxInt1 = k;
+													while (markDay > MuhurtaArray[auxInt1].MuDayNum)
 													{
-														if (amd == Cntr)
+														if (auxInt1 == Cntr)
 														{
 															k = Cntr;
 															break;
 														}
-														amd++;
-														shift = amd - k;
+														auxInt1++;
+														shift = auxInt1 - k;
 													}
-													if (markDay != MuhurtaArray[amd].MuDayNum && amd > k)
+													if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
 													{
-														MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-														MuhurtaArray[amd].MuDayNum = markDay;
+														MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+														MuhurtaArray[auxInt1].MuDayNum = markDay;
 														Cntr++;
 													}
-													while (amd > k)
+													while (auxInt1 > k)
 													{
-														MuhurtaArray[amd].MahPakshFlag = 1;
-														amd--;
+														MuhurtaArray[auxInt1].MahPakshFlag = 1;
+														auxInt1--;
 													}
 													k += shift;
 												}
@@ -518,63 +518,63 @@ namespace DallaRa
 					byte[] rahuParts = new byte[8] {
 						2, 7, 1, 6, 4, 5, 3, 2
 					};
-					sunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-					sunSet = alx.SunSet(sunRise);
-					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
+					sunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+					sunSet = astronomy.SunSet(sunRise);
+					dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
 					weekDay = (byte)Astronomy.Modulo(sunRise + this.Zone / 360.0, 7.0);
 					rahuStart = dayLength / 8.0 * (double)rahuParts[(int)weekDay] / 24.0 + sunRise;
 					rahuEnd = rahuStart + dayLength / 8.0 / 24.0;
-					this.amd = 0;
+					this.auxInt1 = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (rahuStart > MuhurtaArray[this.amd].MuDayNum && this.amd < i)
+							while (rahuStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
 							{
-								this.amd++;
+								this.auxInt1++;
 							}
-							if (rahuStart < MuhurtaArray[this.amd].MuDayNum)
+							if (rahuStart < MuhurtaArray[this.auxInt1].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-								MuhurtaArray[this.amd].MuDayNum = rahuStart;
+								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+								MuhurtaArray[this.auxInt1].MuDayNum = rahuStart;
 								Cntr++;
 								i++;
-								this.amd++;
+								this.auxInt1++;
 							}
-							while (MuhurtaArray[this.amd].MuDayNum <= rahuEnd)
+							while (MuhurtaArray[this.auxInt1].MuDayNum <= rahuEnd)
 							{
-								MuhurtaArray[this.amd].RahuKaal = 1;
-								this.amd++;
+								MuhurtaArray[this.auxInt1].RahuKaal = 1;
+								this.auxInt1++;
 							}
-							if (this.amd > 0)
+							if (this.auxInt1 > 0)
 							{
-								if (rahuEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - rahuEnd < 1E-06 && rahuEnd > MuhurtaArray[this.amd - 1].MuDayNum && rahuEnd - MuhurtaArray[this.amd - 1].MuDayNum < 1E-06)
+								if (rahuEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - rahuEnd < 1E-06 && rahuEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && rahuEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = rahuEnd;
-									MuhurtaArray[this.amd].RahuKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = rahuEnd;
+									MuhurtaArray[this.auxInt1].RahuKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (rahuEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - rahuEnd < 1E-06)
+								if (rahuEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - rahuEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = rahuEnd;
-									MuhurtaArray[this.amd].RahuKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = rahuEnd;
+									MuhurtaArray[this.auxInt1].RahuKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.amd = i;
-							sunRise = alx.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-							sunSet = alx.SunSet(sunRise);
-							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
+							this.auxInt1 = i;
+							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+							sunSet = astronomy.SunSet(sunRise);
+							dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
 							weekDay = (byte)Astronomy.Modulo(sunRise + this.Zone / 360.0, 7.0);
 							rahuStart = dayLength / 8.0 * (double)rahuParts[(int)weekDay] / 24.0 + sunRise;
 							rahuEnd = rahuStart + dayLength / 8.0 / 24.0;
@@ -583,64 +583,64 @@ namespace DallaRa
 				}
 				if (mmChaugharia[8] != 4)
 				{
-					sunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-					sunSet = alx.SunSet(sunRise);
-					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					sunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+					sunSet = astronomy.SunSet(sunRise);
+					dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
+					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
 					gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
-					this.amd = 0;
+					this.auxInt1 = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (gulikStart > MuhurtaArray[this.amd].MuDayNum && this.amd < i)
+							while (gulikStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
 							{
-								this.amd++;
+								this.auxInt1++;
 							}
-							if (gulikStart < MuhurtaArray[this.amd].MuDayNum)
+							if (gulikStart < MuhurtaArray[this.auxInt1].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-								MuhurtaArray[this.amd].MuDayNum = gulikStart;
+								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+								MuhurtaArray[this.auxInt1].MuDayNum = gulikStart;
 								Cntr++;
 								i++;
-								this.amd++;
+								this.auxInt1++;
 							}
-							while (MuhurtaArray[this.amd].MuDayNum <= gulikEnd)
+							while (MuhurtaArray[this.auxInt1].MuDayNum <= gulikEnd)
 							{
-								MuhurtaArray[this.amd].GulikKaal = 1;
-								this.amd++;
+								MuhurtaArray[this.auxInt1].GulikKaal = 1;
+								this.auxInt1++;
 							}
-							if (this.amd > 0)
+							if (this.auxInt1 > 0)
 							{
-								if (gulikEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - gulikEnd < 1E-06 && gulikEnd > MuhurtaArray[this.amd - 1].MuDayNum && gulikEnd - MuhurtaArray[this.amd - 1].MuDayNum < 1E-06)
+								if (gulikEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - gulikEnd < 1E-06 && gulikEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && gulikEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = gulikEnd;
-									MuhurtaArray[this.amd].GulikKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = gulikEnd;
+									MuhurtaArray[this.auxInt1].GulikKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (gulikEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - gulikEnd < 1E-06)
+								if (gulikEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - gulikEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = gulikEnd;
-									MuhurtaArray[this.amd].GulikKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = gulikEnd;
+									MuhurtaArray[this.auxInt1].GulikKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.amd = i;
-							sunRise = alx.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-							sunSet = alx.SunSet(sunRise);
-							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							this.auxInt1 = i;
+							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+							sunSet = astronomy.SunSet(sunRise);
+							dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
+							weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 							gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
 							gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
 						}
@@ -648,64 +648,64 @@ namespace DallaRa
 				}
 				if (mmChaugharia[9] != 4)
 				{
-					sunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-					sunSet = alx.SunSet(sunRise);
-					dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					sunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+					sunSet = astronomy.SunSet(sunRise);
+					dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
+					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					yamStart = dayLength / 8.0 * (double)((12 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 					yamEnd = yamStart + dayLength / 8.0 / 24.0;
-					this.amd = 0;
+					this.auxInt1 = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (yamStart > MuhurtaArray[this.amd].MuDayNum && this.amd < i)
+							while (yamStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
 							{
-								this.amd++;
+								this.auxInt1++;
 							}
-							if (yamStart < MuhurtaArray[this.amd].MuDayNum)
+							if (yamStart < MuhurtaArray[this.auxInt1].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-								MuhurtaArray[this.amd].MuDayNum = yamStart;
+								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+								MuhurtaArray[this.auxInt1].MuDayNum = yamStart;
 								Cntr++;
 								i++;
-								this.amd++;
+								this.auxInt1++;
 							}
-							while (MuhurtaArray[this.amd].MuDayNum <= yamEnd)
+							while (MuhurtaArray[this.auxInt1].MuDayNum <= yamEnd)
 							{
-								MuhurtaArray[this.amd].YumghantakKaal = 1;
-								this.amd++;
+								MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
+								this.auxInt1++;
 							}
-							if (this.amd > 0)
+							if (this.auxInt1 > 0)
 							{
-								if (yamEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - yamEnd < 1E-06 && yamEnd > MuhurtaArray[this.amd - 1].MuDayNum && yamEnd - MuhurtaArray[this.amd - 1].MuDayNum < 1E-06)
+								if (yamEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - yamEnd < 1E-06 && yamEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && yamEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = yamEnd;
-									MuhurtaArray[this.amd].YumghantakKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = yamEnd;
+									MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (yamEnd < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - yamEnd < 1E-06)
+								if (yamEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - yamEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-									MuhurtaArray[this.amd].MuDayNum = yamEnd;
-									MuhurtaArray[this.amd].YumghantakKaal = 1;
+									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+									MuhurtaArray[this.auxInt1].MuDayNum = yamEnd;
+									MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.amd = i;
-							sunRise = alx.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
-							sunSet = alx.SunSet(sunRise);
-							dayLength = alx.TimeNum(sunSet) - alx.TimeNum(sunRise);
-							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							this.auxInt1 = i;
+							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+							sunSet = astronomy.SunSet(sunRise);
+							dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
+							weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 							yamStart = dayLength / 8.0 * (double)((12 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 							yamEnd = yamStart + dayLength / 8.0 / 24.0;
 						}
@@ -718,12 +718,12 @@ namespace DallaRa
 					byte part;
 					double partLength = 0.0;
 					double dayStart = 0.0;
-					sunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
-					sunSet = alx.SunSet(sunRise);
-					weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-					nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+					sunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+					sunSet = astronomy.SunSet(sunRise);
+					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+					nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					dayStart = sunRise;
-					this.amd = 0;
+					this.auxInt1 = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
@@ -752,42 +752,42 @@ namespace DallaRa
 									chaughariya = part;
 									sunRise += partLength;
 									chaughariya = (byte)Astronomy.Modulo((double)weekDay + (double)step * ((double)chaughariya - 1.0), 7.0);
-									while (sunRise >= MuhurtaArray[this.amd].MuDayNum && this.amd < i)
+									while (sunRise >= MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
 									{
-										MuhurtaArray[this.amd].Chaughariya = (byte)(chaughariya + 1);
-										this.amd++;
+										MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
+										this.auxInt1++;
 									}
-									if (this.amd > 0)
+									if (this.auxInt1 > 0)
 									{
-										if (sunRise < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - sunRise < 1E-06 && sunRise > MuhurtaArray[this.amd - 1].MuDayNum && sunRise - MuhurtaArray[this.amd - 1].MuDayNum < 1E-06)
+										if (sunRise < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06 && sunRise > MuhurtaArray[this.auxInt1 - 1].MuDayNum && sunRise - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
 										{
-											MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-											MuhurtaArray[this.amd].MuDayNum = sunRise;
-											MuhurtaArray[this.amd].Chaughariya = (byte)(chaughariya + 1);
+											MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+											MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
+											MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
 											Cntr++;
 											i++;
-											this.amd++;
+											this.auxInt1++;
 										}
 									}
 									else
 									{
-										if (sunRise < MuhurtaArray[this.amd].MuDayNum && MuhurtaArray[this.amd].MuDayNum - sunRise < 1E-06)
+										if (sunRise < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06)
 										{
-											MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.amd]));
-											MuhurtaArray[this.amd].MuDayNum = sunRise;
-											MuhurtaArray[this.amd].Chaughariya = (byte)(chaughariya + 1);
+											MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
+											MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
+											MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
 											Cntr++;
 											i++;
-											this.amd++;
+											this.auxInt1++;
 										}
 									}
 								}
 							}
-							this.amd = i;
-							sunRise = alx.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-							sunSet = alx.SunSet(sunRise);
-							weekDay = (byte)(Astronomy.Modulo(amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-							nextSunRise = alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+							this.auxInt1 = i;
+							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+							sunSet = astronomy.SunSet(sunRise);
+							weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							dayStart = sunRise;
 						}
 					}

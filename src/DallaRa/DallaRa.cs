@@ -16,12 +16,12 @@ namespace DallaRa
       byte horaLord = 0;
       double dayStart = 0.0;
       double horaLength = 0.0;
-      sunRise = this.alx.SunRise(this.MuhurtaArray[0].MuDayNum);
-      startLord = (byte) (Astronomy.Modulo((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-      nextSunRise = this.alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+      sunRise = this.astronomy.SunRise(this.MuhurtaArray[0].MuDayNum);
+      startLord = (byte) (Astronomy.Modulo((double) this.Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+      nextSunRise = this.astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
       dayStart = sunRise;
       horaLength = (dayStart + 1.0 - sunRise) / 24.0;
-      this.amd = 0;
+      this.auxInt1 = 0;
       for (int index = 1; index <= this.Cntr; index++)
       {
         if (this.MuhurtaArray[index].MuDayNum >= nextSunRise)
@@ -30,37 +30,37 @@ namespace DallaRa
           {
             sunRise += horaLength;
             horaLord = (byte) Astronomy.Modulo((double) (startLord + 5 * (hour - 1)), 7.0);
-            while (sunRise >= this.MuhurtaArray[this.amd].MuDayNum && this.amd < index)
+            while (sunRise >= this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < index)
             {
-              this.MuhurtaArray[this.amd].Hora = (byte) (horaLord + 1);
-              this.amd++;
+              this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
+              this.auxInt1++;
             }
-            if (this.amd > 0)
+            if (this.auxInt1 > 0)
             {
-              if (sunRise < this.MuhurtaArray[this.amd].MuDayNum && this.MuhurtaArray[this.amd].MuDayNum - sunRise < 1E-06 && (sunRise > this.MuhurtaArray[this.amd - 1].MuDayNum && sunRise - this.MuhurtaArray[this.amd - 1].MuDayNum < 1E-06))
+              if (sunRise < this.MuhurtaArray[this.auxInt1].MuDayNum && this.MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06 && (sunRise > this.MuhurtaArray[this.auxInt1 - 1].MuDayNum && sunRise - this.MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06))
               {
-                this.MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.amd]));
-                this.MuhurtaArray[this.amd].MuDayNum = sunRise;
-                this.MuhurtaArray[this.amd].Hora = (byte) (horaLord + 1);
+                this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
+                this.MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
+                this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
                 this.Cntr++;
                 index++;
-                this.amd++;
+                this.auxInt1++;
               }
             }
-            else if (sunRise < this.MuhurtaArray[this.amd].MuDayNum && this.MuhurtaArray[this.amd].MuDayNum - sunRise < 1E-06)
+            else if (sunRise < this.MuhurtaArray[this.auxInt1].MuDayNum && this.MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06)
             {
-              this.MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.amd]));
-              this.MuhurtaArray[this.amd].MuDayNum = sunRise;
-              this.MuhurtaArray[this.amd].Hora = (byte) (horaLord + 1);
+              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
+              this.MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
+              this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
               this.Cntr++;
               index++;
-              this.amd++;
+              this.auxInt1++;
             }
           }
-          this.amd = index;
-          sunRise = this.alx.SunRise(this.MuhurtaArray[index].MuDayNum + 0.001);
-          startLord = (byte) (Astronomy.Modulo((double) this.amr(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-          nextSunRise = this.alx.SunRise(sunRise + this.Zone / 360.0 + 1.5);
+          this.auxInt1 = index;
+          sunRise = this.astronomy.SunRise(this.MuhurtaArray[index].MuDayNum + 0.001);
+          startLord = (byte) (Astronomy.Modulo((double) this.Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
+          nextSunRise = this.astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
           dayStart = sunRise;
           horaLength = (dayStart + 1.0 - sunRise) / 24.0;
         }
@@ -102,7 +102,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 1;
+                  this.MuhurtaArray[index].CombustFromTable[5] = (byte) 1;
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 2;
+                  this.MuhurtaArray[index].CombustFromTable[5] = (byte) 2;
                 }
                 else
                 {
@@ -130,7 +130,7 @@ namespace DallaRa
                 {
                   if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                   {
-                    this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 2;
+                    this.MuhurtaArray[index].CombustFromTable[5] = (byte) 2;
                   }
                   else
                   {
@@ -146,7 +146,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 3;
+                  this.MuhurtaArray[index].CombustFromTable[5] = (byte) 3;
                 }
                 else
                 {
@@ -158,7 +158,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 1;
+                  this.MuhurtaArray[index].CombustFromTable[5] = (byte) 1;
                 }
                 else
                 {
@@ -174,7 +174,7 @@ namespace DallaRa
                 {
                   if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                   {
-                    this.MuhurtaArray[index].CombustFromTable[5] = (sbyte) 3;
+                    this.MuhurtaArray[index].CombustFromTable[5] = (byte) 3;
                   }
                   else
                   {
@@ -217,7 +217,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 1;
+                  this.MuhurtaArray[index].CombustFromTable[6] = (byte) 1;
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 2;
+                  this.MuhurtaArray[index].CombustFromTable[6] = (byte) 2;
                 }
                 else
                 {
@@ -245,7 +245,7 @@ namespace DallaRa
                 {
                   if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                   {
-                    this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 2;
+                    this.MuhurtaArray[index].CombustFromTable[6] = (byte) 2;
                   }
                   else
                   {
@@ -261,7 +261,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 3;
+                  this.MuhurtaArray[index].CombustFromTable[6] = (byte) 3;
                 }
                 else
                 {
@@ -273,7 +273,7 @@ namespace DallaRa
               {
                 if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                 {
-                  this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 1;
+                  this.MuhurtaArray[index].CombustFromTable[6] = (byte) 1;
                 }
                 else
                 {
@@ -289,7 +289,7 @@ namespace DallaRa
                 {
                   if ((int) weekday == (int) this.MuhurtaArray[index].Vaar)
                   {
-                    this.MuhurtaArray[index].CombustFromTable[6] = (sbyte) 3;
+                    this.MuhurtaArray[index].CombustFromTable[6] = (byte) 3;
                   }
                   else
                   {
@@ -320,34 +320,34 @@ namespace DallaRa
           int skip = 0;
           if (this.MuhurtaArray[index].MuDayNum >= startDate)
           {
-            this.amd = index;
-            if (endDate > this.MuhurtaArray[this.amd].MuDayNum && this.amd < this.Cntr && (startDate < this.MuhurtaArray[this.amd].MuDayNum && startDate > this.MuhurtaArray[this.amd - 1].MuDayNum) && this.MuhurtaArray[this.amd].MuDayNum - startDate > 0.0001)
+            this.auxInt1 = index;
+            if (endDate > this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < this.Cntr && (startDate < this.MuhurtaArray[this.auxInt1].MuDayNum && startDate > this.MuhurtaArray[this.auxInt1 - 1].MuDayNum) && this.MuhurtaArray[this.auxInt1].MuDayNum - startDate > 0.0001)
             {
-              this.MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.amd]));
-              this.MuhurtaArray[this.amd].MuDayNum = startDate;
+              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
+              this.MuhurtaArray[this.auxInt1].MuDayNum = startDate;
               this.Cntr++;
-              this.amd++;
+              this.auxInt1++;
             }
-            while (endDate > this.MuhurtaArray[this.amd].MuDayNum)
+            while (endDate > this.MuhurtaArray[this.auxInt1].MuDayNum)
             {
-              if (this.amd == this.Cntr)
+              if (this.auxInt1 == this.Cntr)
               {
                 index = this.Cntr;
                 break;
               }
-              this.amd++;
-              skip = this.amd - index;
+              this.auxInt1++;
+              skip = this.auxInt1 - index;
             }
-            if (endDate != this.MuhurtaArray[this.amd].MuDayNum && this.amd > index && this.MuhurtaArray[this.amd].MuDayNum - endDate > 0.0001)
+            if (endDate != this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 > index && this.MuhurtaArray[this.auxInt1].MuDayNum - endDate > 0.0001)
             {
-              this.MuhurtaArray.Insert(this.amd, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.amd]));
-              this.MuhurtaArray[this.amd].MuDayNum = endDate;
+              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
+              this.MuhurtaArray[this.auxInt1].MuDayNum = endDate;
               this.Cntr++;
             }
-            while (this.amd > index)
+            while (this.auxInt1 > index)
             {
-              this.MuhurtaArray[this.amd].JupInLeo = (sbyte) 1;
-              this.amd = this.amd - 1;
+              this.MuhurtaArray[this.auxInt1].JupInLeo = (byte) 1;
+              this.auxInt1 = this.auxInt1 - 1;
             }
             index = index + skip;
           }

@@ -145,11 +145,11 @@ namespace DallaRa
 				ClsAstro.SetAstroData();
 				clsTeva.aws(ref Rashi, GlobalFunction.ActiveSet.Rasi);
 
-				if ((!GlobalFunction.ActiveSet.awp)) {
+				if ((!GlobalFunction.ActiveSet.ShadbalaCalcFlag)) {
 					ClsAstro.zm();
 				}
 
-				ClsKP.ajm(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
+				ClsKP.CalcBhavaChalit(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
 
 				for (i = 0; i <= 6; i++) {
 					SHADBALSTR[i] = GlobalFunction.ActiveSet.SHAD[19][(i + 1)];
@@ -190,21 +190,21 @@ namespace DallaRa
 
 				for (i = 1; i <= 9; i++) {
 					for (j = 0; j <= 11; j++) {
-						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiw[j + 1], 360.0);
-						Diff = Astronomy.Modulo(ClsKP.aiv[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
+						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.bhavaStart[j + 1], 360.0);
+						Diff = Astronomy.Modulo(ClsKP.bhavaMiddle[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
 
 						if (MaxDeg <= 30 && Diff <= 30) {
-							IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.aiv[j + 1] - ClsKP.aiw[j + 1], 360.0));
+							IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.bhavaMiddle[j + 1] - ClsKP.bhavaStart[j + 1], 360.0));
 							break;
 						}
 
-						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.aiv[j + 1], 360.0);
+						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.bhavaMiddle[j + 1], 360.0);
 						Indx = (byte)(Astronomy.Modulo(j, 12.0) + 1);
 
 						if (Indx < 12) {
-							Diff = Astronomy.Modulo(ClsKP.aiw[Indx + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
+							Diff = Astronomy.Modulo(ClsKP.bhavaStart[Indx + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
 							if (MaxDeg <= 30 && Diff <= 30) {
-								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.aiw[Indx + 1] - ClsKP.aiv[j + 1], 360.0));
+								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.bhavaStart[Indx + 1] - ClsKP.bhavaMiddle[j + 1], 360.0));
 								break;
 							}
 						}

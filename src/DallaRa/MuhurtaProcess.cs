@@ -85,13 +85,13 @@ namespace DallaRa
                             row[0] = dateStr;
                             row[1] = vaar;
                             time.NumToTimeType(fromNum);
-                            if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                            if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                                 time.Hour += 24;
 
                             row[2] = time.TimeToStr();
 
                             time.NumToTimeType(toNum);
-                            if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                            if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                                 time.Hour += 24;
 
                             row[3] = time.TimeToStr();
@@ -121,13 +121,13 @@ namespace DallaRa
                         row[0] = dateStr;
                         row[1] = vaar;
                         time.NumToTimeType(fromNum);
-                        if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                        if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[2] = time.TimeToStr();
 
                         time.NumToTimeType(toNum);
-                        if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                        if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[3] = time.TimeToStr();
@@ -161,13 +161,13 @@ namespace DallaRa
                 row[0] = dateStr;
                 row[1] = vaar;
                 time.NumToTimeType(fromNum);
-                if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[2] = time.TimeToStr();
 
                 time.NumToTimeType(toNum);
-                if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[3] = time.TimeToStr();
@@ -248,7 +248,7 @@ namespace DallaRa
                         row[0] = dateStr;
                         row[1] = vaar;
                         time.NumToTimeType(fromNum);
-                        if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                        if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[2] = time.TimeToStr();
@@ -257,7 +257,7 @@ namespace DallaRa
                         // sunrise error by 2 minutes at a particular time
                         time.NumToTimeType(toNum);
 
-                        if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                        if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[3] = time.TimeToStr();
@@ -293,13 +293,13 @@ namespace DallaRa
                 row[0] = dateStr;
                 row[1] = vaar;
                 time.NumToTimeType(fromNum);
-                if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[2] = time.TimeToStr();
                 time.NumToTimeType(toNum);
 
-                if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[3] = time.TimeToStr();
@@ -378,8 +378,8 @@ namespace DallaRa
                 c[5] = new DataColumn("RejFlag", typeof(byte));
             }
 
-            ame = new DataTable();
-            DataColumnCollection cc = ame.Columns;
+            auxTable1 = new DataTable();
+            DataColumnCollection cc = auxTable1.Columns;
             cc.AddRange(c);
             DataColumn[] c1 = new DataColumn[5];
             {
@@ -390,8 +390,8 @@ namespace DallaRa
                 c1[4] = new DataColumn("RejFlag", typeof(byte));
             }
 
-            amf = new DataTable();
-            DataColumnCollection c1c = amf.Columns;
+            auxTable2 = new DataTable();
+            DataColumnCollection c1c = auxTable2.Columns;
             c1c.AddRange(c1);
             Convert.ToInt32(input.Substring(0, input.IndexOf(",")));
             input = input.Substring(input.IndexOf(",") + 1);
@@ -418,8 +418,8 @@ namespace DallaRa
             Input.TCor = Convert.ToDouble(arrInput[5]);
             Input.FromDt.StrToDtType(arrInput[6]);
             Input.ToDt.StrToDtType(arrInput[7]);
-            Input.FromTime = ami[Convert.ToInt32(arrInput[8])];
-            Input.ToTime = amh[Convert.ToInt32(arrInput[9])];
+            Input.FromTime = auxStrings2[Convert.ToInt32(arrInput[8])];
+            Input.ToTime = auxStrings1[Convert.ToInt32(arrInput[9])];
             // Birth details for horoscope matching
             Input.BirthRasi1 = Convert.ToSByte(arrInput[10]);
             Input.BirthNak1 = Convert.ToSByte(arrInput[11]);
@@ -428,30 +428,30 @@ namespace DallaRa
             Input.BirthNak2 = Convert.ToSByte(arrInput[14]);
             Input.Sex2 = Convert.ToByte(arrInput[15]);
 
-            if (amj == null)
-                amj = new AccessingBinaryFile();
-            amj.ReadFileHeader();
-            amq(Input.MuCategory, Input.MuSubCategory);
+            if (binaryFile == null)
+                binaryFile = new AccessingBinaryFile();
+            binaryFile.ReadFileHeader();
+            LoadMasterSettings(Input.MuCategory, Input.MuSubCategory);
             MakeMuhurtaArray();
-            amg = (int)(MuhurtaArray[MuhurtaArray.Count - 1].MuDayNum - MuhurtaArray[0].MuDayNum + 0.5);
-            return amg;
+            auxInt2 = (int)(MuhurtaArray[MuhurtaArray.Count - 1].MuDayNum - MuhurtaArray[0].MuDayNum + 0.5);
+            return auxInt2;
         }
 
         public DataTable CallFillDates(byte pSelFlag)
         {
             byte pflag = pSelFlag;
             if (pflag == 3)
-                FillSelectedDates(pSelFlag, ref ame);
+                FillSelectedDates(pSelFlag, ref auxTable1);
             else
-                anv(pSelFlag, ref ame);
+                SetRejectedArray(pSelFlag, ref auxTable1);
 
-            return ame;
+            return auxTable1;
         }
 
         public DataTable CallFillDatesForPanch(int para1, byte pSelFlag, string vCode, string weburl, int para2)
         {
-            FillPanchangDates(para1, pSelFlag, ref ame, vCode, weburl, para2);
-            return ame;
+            FillPanchangDates(para1, pSelFlag, ref auxTable1, vCode, weburl, para2);
+            return auxTable1;
         }
 
         private void FillPanchangDates(int para1, byte selFlag, ref DataTable dates, string vCode, string webUrl, int para2)
@@ -517,13 +517,13 @@ namespace DallaRa
                         row[0] = dateStr;
                         row[1] = vaar;
                         time.NumToTimeType(fromNum);
-                        if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                        if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[2] = time.TimeToStr();
 
                         time.NumToTimeType(toNum);
-                        if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                        if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                             time.Hour += 24;
 
                         row[3] = time.TimeToStr();
@@ -559,12 +559,12 @@ namespace DallaRa
                 row[0] = dateStr;
                 row[1] = vaar;
                 time.NumToTimeType(fromNum);
-                if (fromNum - alx.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
+                if (fromNum - astronomy.SunRise(fromNum + 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[2] = time.TimeToStr();
                 time.NumToTimeType(toNum);
-                if (toNum - alx.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
+                if (toNum - astronomy.SunRise(toNum - 0.0001) > 0.5 && time.Hour < 12)
                     time.Hour += 24;
 
                 row[3] = time.TimeToStr();
@@ -674,7 +674,7 @@ namespace DallaRa
             pDetailRecordNo = null;
             try
             {
-                string date = ame.Rows[pDateCntr][0].ToString();
+                string date = auxTable1.Rows[pDateCntr][0].ToString();
                 string[] AStart = date.Split('/');
                 System.DateTime mDate;
                 mDate = new System.DateTime(Convert.ToInt32(AStart[2]), Convert.ToInt32(AStart[1]), Convert.ToInt32(AStart[0]));
@@ -688,7 +688,7 @@ namespace DallaRa
                 // This arrangement is to avoid duplicate entries
                 List<int> p = new List<int>();
 
-                amf.Rows.Clear();
+                auxTable2.Rows.Clear();
 
                 // Allocated on each call because, when the details for 2nd record is worked out,
                 // values of the previous record stood because it is a global variable
@@ -703,18 +703,18 @@ namespace DallaRa
                     {
                         if (xchr == "SR")
                         {
-                            MuFt = ana(TimeStr(alx.SunRise(amr(dayn) + 0.5)));
+                            MuFt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
                         }
                         else if (xchr == "SS")
                         {
-                            MuFt = ana(TimeStr(alx.SunSet(amr(dayn) + 0.5)));
+                            MuFt = ana(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
                         }
                         if (mustartstr.Length > 2)
                             MuFt += Convert.ToInt16(mustartstr.Substring(2).Trim());
                     }
                     else
                     {
-                        MuFt = ana(TimeStr(alx.SunRise(amr(dayn) + 0.5)));
+                        MuFt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
                     }
 
                     string mustopstr = MuToTime;
@@ -723,18 +723,18 @@ namespace DallaRa
                     {
                         if (xchr == "SR")
                         {
-                            MuTt = ana(TimeStr(alx.SunRise(amr(dayn) + 1.6))) + 24;
+                            MuTt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
                         }
                         else if (xchr == "SS")
                         {
-                            MuTt = ana(TimeStr(alx.SunSet(amr(dayn) + 0.5)));
+                            MuTt = ana(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
                         }
                         if (mustopstr.Length > 2)
                             MuTt += Convert.ToInt16(mustopstr.Substring(2).Trim());
                     }
                     else
                     {
-                        MuTt = ana(TimeStr(alx.SunRise(amr(dayn) + 1.6))) + 24;
+                        MuTt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
                     }
 
                     double newval = Alf[i].ToTime;
@@ -751,23 +751,23 @@ namespace DallaRa
                         {
                             DataRow X2;
                             byte xbyte = 0;
-                            X2 = amf.NewRow();
+                            X2 = auxTable2.NewRow();
                             X2[xbyte++] = MyDegStr(newval);
                             X2[xbyte++] = MyDegStr(Alf[i].ToTime);
                             int j1 = (Alf[i].Points * 100) / AlfTotMaxMarks[i];
                             X2[xbyte++] = j1;
                             X2[xbyte++] = Alf[i].Lagna;
                             X2[xbyte++] = Alf[i].MuArr.FlagReject;
-                            if (amf.Rows.Count == 0)
+                            if (auxTable2.Rows.Count == 0)
                             {
-                                amf.Rows.Add(X2);
+                                auxTable2.Rows.Add(X2);
                                 p.Add(i);
                                 pMyFlagRej[n] = Alf[i].MuArr.FlagReject;
                                 n++;
                             }
                             else
                             {
-                                DataRow Y2 = amf.Rows[amf.Rows.Count - 1];
+                                DataRow Y2 = auxTable2.Rows[auxTable2.Rows.Count - 1];
                                 int j2;
                                 for (j2 = 2; j2 < Y2.ItemArray.Length; j2++)
                                 {
@@ -787,7 +787,7 @@ namespace DallaRa
 
                                 if (j2 != Y2.ItemArray.Length)
                                 {
-                                    amf.Rows.Add(X2);
+                                    auxTable2.Rows.Add(X2);
                                     p.Add(i);
                                     pMyFlagRej[n] = Alf[i].MuArr.FlagReject;
                                     n++;
@@ -813,7 +813,7 @@ namespace DallaRa
             {
             }
 
-            return amf;
+            return auxTable2;
         }
     }
 }

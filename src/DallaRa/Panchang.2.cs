@@ -97,7 +97,7 @@ namespace DallaRa
                         iteration = 99;
                     }
                 }
-                arq = 1;
+                transitResetFlag = 1;
                 #endregion
             }
             catch (Exception e)
@@ -185,7 +185,7 @@ namespace DallaRa
 
             try
             {
-                myAstronomy.aab(piday.Year);
+                myAstronomy.filopt_new(piday.Year);
                 int monthDays = myAstronomy.monthDays[piday.Month];
                 int loopStop = monthDays - piday.Day + 1;
                 double dayNum = 0;
@@ -205,7 +205,7 @@ namespace DallaRa
                     pMoonSet.Add(i, moonSet);
                     pSunSet.Add(i, myAstronomy.SunSet(dayNum));
 
-                    piday = myAstronomy.aaf(piday, 1);
+                    piday = myAstronomy.DatePlus(piday, 1);
                 }
             }
             catch (Exception e)
@@ -269,7 +269,7 @@ namespace DallaRa
             int jjulesTid = 0;
             try
             {
-                myAstronomy.aab(piday.Year);
+                myAstronomy.filopt_new(piday.Year);
                 double PrevDeg;
                 double TithiNum;
                 int monthDays = myAstronomy.monthDays[piday.Month];
@@ -277,24 +277,24 @@ namespace DallaRa
                 for (day = 0; day < loopStop; day++)
                 {
                     DayNum = myAstronomy.Days(piday, tob);
-                    aqs = myAstronomy.SunRise(DayNum);
-                    RiseTime = aqs;
-                    aqt = myAstronomy.SunRise(aqs + 1.5);
-                    SetTime = myAstronomy.SunSet(aqs);
+                    sunRiseDays = myAstronomy.SunRise(DayNum);
+                    RiseTime = sunRiseDays;
+                    workDays = myAstronomy.SunRise(sunRiseDays + 1.5);
+                    SetTime = myAstronomy.SunSet(sunRiseDays);
                     DayLength = myAstronomy.TimeNum(SetTime) - myAstronomy.TimeNum(RiseTime);
-                    SunDeg = myAstronomy.CalcDegreePanchang(1, aqs);
-                    MonDeg = myAstronomy.CalcDegreePanchang(2, aqs);
+                    SunDeg = myAstronomy.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = myAstronomy.CalcDegreePanchang(2, sunRiseDays);
 
                     asrDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
                     tilaDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360)*3/40);
                     nakshatraDeg = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360)*3/40);
                     Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
-                    ara = (short)(asrDeg%15 + 1);
-                    arb = (short)(Astronomy.Modulo(tilaDeg + 1, 27));
-                    if (arb == 0)
-                        arb = 27;
-                    arc = (short)(nakshatraDeg + 1);
-                    art = (short)Math.Floor(MonDeg/30) + 1;
+                    tithiAtSunrise = (short)(asrDeg%15 + 1);
+                    nakshatraAtSunrise = (short)(Astronomy.Modulo(tilaDeg + 1, 27));
+                    if (nakshatraAtSunrise == 0)
+                        nakshatraAtSunrise = 27;
+                    yogaAtSunrise = (short)(nakshatraDeg + 1);
+                    moonSign = (short)Math.Floor(MonDeg/30) + 1;
                     if (Deg == 0)
                     {
                         Deg = 10;
@@ -307,7 +307,7 @@ namespace DallaRa
                     {
                         Deg = (short)((Deg - 1)%7);
                     }
-                    ard = (short)(Deg + 1);
+                    karanaAtSunrise = (short)(Deg + 1);
                     Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
                     Deg = (short)((Deg + 1)%60);
                     if (Deg == 0)
@@ -322,12 +322,12 @@ namespace DallaRa
                     {
                         Deg = (short)((Deg - 1)%7);
                     }
-                    are = (short)(Deg + 1);
+                    workShort1 = (short)(Deg + 1);
                     Deg = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/6);
                     Angle = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (Angle > 180)
                         Angle -= 360;
-                    El = aqs;
+                    El = sunRiseDays;
 
                     for (i = 1; i <= 10; i++)
                     {
@@ -342,7 +342,7 @@ namespace DallaRa
                         if (Math.Abs(Angle) < 0.0001) break;
                     }
                     Angle = Math.Floor(SunDeg/30);
-                    arw = 0;
+                    adhikFlag = 0;
                     SignDeg = SunDeg - Angle*30;
                     if (SignDeg > 27)
                     {
@@ -361,71 +361,71 @@ namespace DallaRa
                         }
                         TempDeg = Math.Floor(SunDeg/30);
                         if (Angle == TempDeg)
-                            arw = 1;
+                            adhikFlag = 1;
                     }
 
                     // Make Vik Sambat
-                    arx = (short)Math.Floor(asrDeg/15.0);
-                    ary = (short)((Angle + 1)%12);
+                    paksha = (short)Math.Floor(asrDeg/15.0);
+                    lunarMonth = (short)((Angle + 1)%12);
                     month = (short)piday.Month;
-                    arr = piday.Year + 57;
-                    if (month < 6 && ary > 6)
-                        arr = arr - 1;
-                    if (ary == 0 && arx == 1)
-                        arr = arr - 1;
-                    if (ary == 0 && arx == 1 && arw == 1)
+                    vikramYear = piday.Year + 57;
+                    if (month < 6 && lunarMonth > 6)
+                        vikramYear = vikramYear - 1;
+                    if (lunarMonth == 0 && paksha == 1)
+                        vikramYear = vikramYear - 1;
+                    if (lunarMonth == 0 && paksha == 1 && adhikFlag == 1)
                     {
-                        arr = arr + 1;
+                        vikramYear = vikramYear + 1;
                     }
-                    ary = (short)(ary + 1);
-                    arx = (short)(arx + 1);
-                    ars = arr - 135;
+                    lunarMonth = (short)(lunarMonth + 1);
+                    paksha = (short)(paksha + 1);
+                    shakaYear = vikramYear - 135;
 
-                    arz = (short)(Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
-                    pTithi.Add(jules, ara);
+                    weekDay = (short)(Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone/360 - 1, 7));
+                    pTithi.Add(jules, tithiAtSunrise);
                     pDayArr.Add(jules, piday.Day);
                     pSunRise.Add(jules, RiseTime);
                     pSunSet.Add(jules, SetTime);
-                    pDay.Add(jules, arz);
+                    pDay.Add(jules, weekDay);
                     pDayDuration.Add(jules, DayLength);
 
-                    arl = aqs;
-                    ari = aqs;
-                    arh = aqs;
-                    arj = aqs;
-                    arf = aqs - 0.00001;
+                    tithiEnd = sunRiseDays;
+                    nakshatraEnd = sunRiseDays;
+                    yogaEnd = sunRiseDays;
+                    karanaEnd = sunRiseDays;
+                    moonSignEnd = sunRiseDays - 0.00001;
 
                     // Tithi
                     TempDeg = Astronomy.Modulo(asrDeg + 1, 30);
-                    TransitTime = CalculateTransit(arl, TempDeg * 12, 3, 1);
-                    arl = auc(ref TransitTime);
-                    pPaksh.Add(jules, arx - 1);
+                    TransitTime = CalculateTransit(tithiEnd, TempDeg * 12, 3, 1);
+                    tithiEnd = CalcTime(ref TransitTime);
+                    pPaksh.Add(jules, paksha - 1);
                     jjulesTid = jules;
-                    if (TransitTime < aqt)
+                    if (TransitTime < workDays)
                     {
                         while (true)
                         {
-                            aub(ref arl);
-                            pTithiEnding.Add(jules, arl);
-                            aqs = TransitTime;
+                            CheckSunRiseEvent(ref tithiEnd);
+                            pTithiEnding.Add(jules, tithiEnd);
+                            sunRiseDays = TransitTime;
                             PrevDeg = TempDeg;
                             TempDeg = Astronomy.Modulo(TempDeg + 1, 30);
-                            TransitTime = CalculateTransit(aqs, TempDeg * 12, 3, 1);
-                            arl = auc(ref TransitTime);
-                            if (!(TransitTime < aqt))
+                            TransitTime = CalculateTransit(sunRiseDays, TempDeg * 12, 3, 1);
+                            tithiEnd = CalcTime(ref TransitTime);
+                            if (!(TransitTime < workDays))
                                 break;
                             jjulasTime = jules + 1;
                             jules = jules + 1;
                             if (!pDayArr.Contains(jules))
                             {
                                 pDayArr.Add(jules, piday.Day);
-                                pDay.Add(jules, arz);
+                                pDay.Add(jules, weekDay);
                             }
                             TithiNum = (short)(PrevDeg % 15 + 1);
-                            arx = (short)Math.Floor(PrevDeg / 15);
-                            arx++;
+                            paksha = (short)Math.Floor(PrevDeg / 15);
+                            paksha++;
                             pTithi.Add(jules, TithiNum);
-                            pPaksh.Add(jules, arx - 1);
+                            pPaksh.Add(jules, paksha - 1);
                         }
                     }
                     else
@@ -435,34 +435,34 @@ namespace DallaRa
 
                     // Nakshatra
                     jules = jjulesTid;
-                    pNakshatra.Add(jules, arb - 1);
+                    pNakshatra.Add(jules, nakshatraAtSunrise - 1);
                     TempDeg = Astronomy.Modulo(tilaDeg + 1, 27);
-                    TransitTime = CalculateTransit(ari, TempDeg * 40.0 / 3, 2, 1);
-                    ari = auc(ref TransitTime);
+                    TransitTime = CalculateTransit(nakshatraEnd, TempDeg * 40.0 / 3, 2, 1);
+                    nakshatraEnd = CalcTime(ref TransitTime);
                     jjulesTid = jules;
-                    if (TransitTime < aqt)
+                    if (TransitTime < workDays)
                     {
                         while (true)
                         {
-                            aub(ref ari);
-                            pNEnding.Add(jules, ari);
-                            aqs = TransitTime;
+                            CheckSunRiseEvent(ref nakshatraEnd);
+                            pNEnding.Add(jules, nakshatraEnd);
+                            sunRiseDays = TransitTime;
                             TempDeg = Astronomy.Modulo(TempDeg + 1, 27);
-                            arb = (short)TempDeg;
-                            if (arb == 0)
-                                arb = 27;
-                            TransitTime = CalculateTransit(aqs, TempDeg * 40.0 / 3, 2, 1);
-                            ari = auc(ref TransitTime);
-                            if (!(TransitTime < aqt))
+                            nakshatraAtSunrise = (short)TempDeg;
+                            if (nakshatraAtSunrise == 0)
+                                nakshatraAtSunrise = 27;
+                            TransitTime = CalculateTransit(sunRiseDays, TempDeg * 40.0 / 3, 2, 1);
+                            nakshatraEnd = CalcTime(ref TransitTime);
+                            if (!(TransitTime < workDays))
                                 break;
                             jjulasTime = jules + 1;
                             jules = jules + 1;
                             if (!pDayArr.Contains(jules))
                             {
                                 pDayArr.Add(jules, piday.Day);
-                                pDay.Add(jules, arz);
+                                pDay.Add(jules, weekDay);
                             }
-                            pNakshatra.Add(jules, arb - 1);
+                            pNakshatra.Add(jules, nakshatraAtSunrise - 1);
                         }
                     }
                     else
@@ -473,36 +473,36 @@ namespace DallaRa
                     // Yoga
                     jules = jjulesTid;
                     TempDeg = Astronomy.Modulo(nakshatraDeg + 1, 27);
-                    TransitTime = CalculateTransit(arh, TempDeg * 40.0 / 3, 4, 1);
-                    arh = auc(ref TransitTime);
-                    arc = (short)TempDeg;
-                    if (arc == 0)
-                        arc = 27;
-                    pYoga.Add(jules, arc - 1);
+                    TransitTime = CalculateTransit(yogaEnd, TempDeg * 40.0 / 3, 4, 1);
+                    yogaEnd = CalcTime(ref TransitTime);
+                    yogaAtSunrise = (short)TempDeg;
+                    if (yogaAtSunrise == 0)
+                        yogaAtSunrise = 27;
+                    pYoga.Add(jules, yogaAtSunrise - 1);
                     jjulesTid = jules;
-                    if (TransitTime < aqt)
+                    if (TransitTime < workDays)
                     {
                         while (true)
                         {
-                            aub(ref arh);
-                            pYEnding.Add(jules, arh);
-                            aqs = TransitTime;
+                            CheckSunRiseEvent(ref yogaEnd);
+                            pYEnding.Add(jules, yogaEnd);
+                            sunRiseDays = TransitTime;
                             TempDeg = Astronomy.Modulo(TempDeg + 1, 27);
-                            TransitTime = CalculateTransit(aqs, TempDeg * 40.0 / 3, 4, 1);
-                            arh = auc(ref TransitTime);
-                            if (!(TransitTime < aqt))
+                            TransitTime = CalculateTransit(sunRiseDays, TempDeg * 40.0 / 3, 4, 1);
+                            yogaEnd = CalcTime(ref TransitTime);
+                            if (!(TransitTime < workDays))
                                 break;
                             jjulasTime = jules + 1;
                             jules = jules + 1;
                             if (!pDayArr.Contains(jules))
                             {
                                 pDayArr.Add(jules, piday.Day);
-                                pDay.Add(jules, arz);
+                                pDay.Add(jules, weekDay);
                             }
-                            arc = (short)TempDeg;
-                            if (arc == 0)
-                                arc = 27;
-                            pYoga.Add(jules, arc - 1);
+                            yogaAtSunrise = (short)TempDeg;
+                            if (yogaAtSunrise == 0)
+                                yogaAtSunrise = 27;
+                            pYoga.Add(jules, yogaAtSunrise - 1);
                         }
                     }
                     else
@@ -513,16 +513,16 @@ namespace DallaRa
                     // Karan
                     jules = jjulesTid;
                     TempDeg = Astronomy.Modulo(Deg + 1, 60);
-                    TransitTime = CalculateTransit(arj, TempDeg * 6, 3, 1);
-                    arj = auc(ref TransitTime);
-                    pKaran.Add(jules, ard - 1);
-                    if (TransitTime < aqt)
+                    TransitTime = CalculateTransit(karanaEnd, TempDeg * 6, 3, 1);
+                    karanaEnd = CalcTime(ref TransitTime);
+                    pKaran.Add(jules, karanaAtSunrise - 1);
+                    if (TransitTime < workDays)
                     {
-                        aub(ref arj);
+                        CheckSunRiseEvent(ref karanaEnd);
                         if (!pKEnding.Contains(jules))
-                            pKEnding.Add(jules, arj);
+                            pKEnding.Add(jules, karanaEnd);
                         else
-                            pKEnding[jules] = arj;
+                            pKEnding[jules] = karanaEnd;
                     }
                     else
                     {
@@ -530,31 +530,31 @@ namespace DallaRa
                     }
 
                     // Rashi
-                    TempDeg = Astronomy.Modulo(art, 12);
-                    TransitTime = CalculateTransit(arf, TempDeg * 30, 2, 1);
-                    arf = auc(ref TransitTime);
+                    TempDeg = Astronomy.Modulo(moonSign, 12);
+                    TransitTime = CalculateTransit(moonSignEnd, TempDeg * 30, 2, 1);
+                    moonSignEnd = CalcTime(ref TransitTime);
 
                     int rashi = 0;
-                    if (TransitTime < aqt)
+                    if (TransitTime < workDays)
                     {
-                        rashi = art % 12;
+                        rashi = moonSign % 12;
                     }
                     else
                     {
-                        rashi = art - 1;
+                        rashi = moonSign - 1;
                     }
                     pRashi.Add(jules, rashi);
-                    if (TransitTime < aqt)
+                    if (TransitTime < workDays)
                     {
-                        aub(ref arf);
-                        pREnding.Add(jules, arf);
+                        CheckSunRiseEvent(ref moonSignEnd);
+                        pREnding.Add(jules, moonSignEnd);
                     }
                     else
                     {
                         pREnding.Add(jules, 0);
                     }
 
-                    piday = myAstronomy.aaf(piday, 1);
+                    piday = myAstronomy.DatePlus(piday, 1);
                     if (jjulasTime > jules)
                         jules = jjulasTime;
                     jules = jules + 1;
@@ -592,7 +592,7 @@ namespace DallaRa
 
             try
             {
-                myAstronomy.aab(piday.Year);
+                myAstronomy.filopt_new(piday.Year);
                 int monthDays = myAstronomy.monthDays[piday.Month];
                 int loopStop = monthDays - piday.Day + 1;
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -615,15 +615,15 @@ namespace DallaRa
                     double sunRise = myAstronomy.SunRise(dayNum);
                     double sunSet = myAstronomy.SunSet(dayNum);
                     double dayLength = myAstronomy.TimeNum(sunSet) - myAstronomy.TimeNum(sunRise);
-                    arz = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
-                    rahuStart = dayLength / 8 * rahuSlot[arz] + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
+                    weekDay = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    rahuStart = dayLength / 8 * rahuSlot[weekDay] + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
                     rahuEnd = rahuStart + dayLength / 8;
-                    gulikStart = dayLength / 8 * (7 - arz) + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
+                    gulikStart = dayLength / 8 * (7 - weekDay) + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
                     gulikEnd = gulikStart + dayLength / 8;
-                    yamStart = dayLength / 8 * ((12 - arz) % 7) + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
+                    yamStart = dayLength / 8 * ((12 - weekDay) % 7) + myAstronomy.TimeNum(myAstronomy.SunRise(dayNum));
                     yamEnd = yamStart + dayLength / 8;
                     pDayArr.Add(i, piday.Day);
-                    pDay.Add(i, arz - 1);
+                    pDay.Add(i, weekDay - 1);
                     pSunRise.Add(i, sunRise);
                     pSunSet.Add(i, sunSet);
                     pDayDuration.Add(i, dayLength);
@@ -633,7 +633,7 @@ namespace DallaRa
                     pGulikKalEnd.Add(i, gulikEnd);
                     pYamKalStart.Add(i, yamStart);
                     pYamKalEnd.Add(i, yamEnd);
-                    piday = myAstronomy.aaf(piday, 1);
+                    piday = myAstronomy.DatePlus(piday, 1);
                 }
                 GlobalFunction.OptCalculationMode = init;
             }
@@ -653,7 +653,7 @@ namespace DallaRa
             int day = 0;
             double dayNum = 0;
 
-            myAstronomy.aab(piday.Year);
+            myAstronomy.filopt_new(piday.Year);
             int myMd = myAstronomy.monthDays[piday.Month];
             int loopStop = myMd - piday.Day + 1;
             GlobalFunction.ActiveSet.OptSunRise = false;
@@ -673,9 +673,9 @@ namespace DallaRa
             for (day = 0; day < loopStop; day++)
             {
                 dayNum = myAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                weekDay = (short)(Astronomy.Modulo(dayNum + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(day, piday.DateToStr());
-                pDay.Add(day, arz);
+                pDay.Add(day, weekDay);
                 ascDegs = new double[12];
                 for (int rashi = 0; rashi < 12; rashi++)
                 {
@@ -683,7 +683,7 @@ namespace DallaRa
                 }
 
                 pRashiArr.Add(day, ascDegs);
-                piday = myAstronomy.aaf(piday, 1);
+                piday = myAstronomy.DatePlus(piday, 1);
             }
             GlobalFunction.OptCalculationMode = init;
         }

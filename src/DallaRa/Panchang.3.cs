@@ -167,8 +167,8 @@ double[] RetArray;
                                     if(sr1>Convert.ToDouble(DTBinaryFile.Rows[cnt-1]["SRDays"]))
                                     {
                                         wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
-                                        wTime = auc(ref wTime);
-                                        aub(ref wTime);
+                                        wTime = CalcTime(ref wTime);
+                                        CheckSunRiseEvent(ref wTime);
                                         aut(wTime, out RasiRun);
                                         st=st+"MoonNakshatra@" + wRasiRun2 + ";";
                                         st+=RasiRun;
@@ -203,8 +203,8 @@ double[] RetArray;
                                     if (sr1 > Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]))
                                     {
                                         wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
-                                        wTime = auc(ref wTime);
-                                        aub(ref wTime);
+                                        wTime = CalcTime(ref wTime);
+                                        CheckSunRiseEvent(ref wTime);
                                         aut(wTime, out RasiRun);
                                         st = st + "MoonRasi@" + wRasi2 + ";";
                                         st += RasiRun;
@@ -244,8 +244,8 @@ double[] RetArray;
                                             {
                                                 bAdd = false;
                                                 wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
-                                                wTime = auc(ref wTime);
-                                                aub(ref wTime);
+                                                wTime = CalcTime(ref wTime);
+                                                CheckSunRiseEvent(ref wTime);
                                                 aut(wTime, out DT1List);
                                                 if (wM > 15)
                                                 {
@@ -300,8 +300,8 @@ double[] RetArray;
                                                 {
                                                     bAdd = false;
                                                     wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
-                                                    wTime = auc(ref wTime);
-                                                    aub(ref wTime);
+                                                    wTime = CalcTime(ref wTime);
+                                                    CheckSunRiseEvent(ref wTime);
                                                     aut(wTime, out DT1List);
                                                     st=st+"Yoga@" + YogaC + ";"+DT1List;
                                                     st+=",";
@@ -331,8 +331,8 @@ double[] RetArray;
                                                 if (sr1 > Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]))
                                                {
                                                     wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
-                                                    wTime = auc(ref wTime);
-                                                    aub(ref wTime);
+                                                    wTime = CalcTime(ref wTime);
+                                                    CheckSunRiseEvent(ref wTime);
                                                     aut(wTime, out DT1List);
                                                 if (KarnaC == 0)
                                                 {
@@ -451,20 +451,20 @@ double[] RetArray;
                                         wTm = Tmp - 0.00001;
                                         wNext = Astronomy.Modulo(wMoonRasi, 12);
                                         wTime = CalculateTransit(wTm, wNext * 30, 2, 1);
-                                        wTm = auc(ref wTime);
+                                        wTm = CalcTime(ref wTime);
                                         MonDeg = objAstro.CalcDegreePanchang(2, sr1);
                                         wNextRasi = (int)(Math.Floor(MonDeg / 30) + 1);
                                         st = "Panchak$";
                                         if (wMoonRasi == 10 && wNextRasi == 11)
                                         {
-                                            aub(ref wTm);
+                                            CheckSunRiseEvent(ref wTm);
                                             aut(wTm, out strLM);
                                             st = st + "PanchakStart@" + strLM;
                                         }
 
                                         if (wMoonRasi == 12 && wNextRasi == 1)
                                         {
-                                            aub(ref wTm);
+                                            CheckSunRiseEvent(ref wTm);
                                             aut(wTm, out strLM);
                                             st = st + "PanchakEnd@" + strLM;
                                         }
@@ -473,12 +473,12 @@ double[] RetArray;
                                         //Bhadra
                                         wKaranNo = (int)Math.Floor(Astronomy.Modulo(MoonNak - SunDegSY, 360) / 6);
                                         wNext = Astronomy.Modulo(wKaranNo + 1, 60);
-                                        wTime = CalculateTransit(aqs, wNext * 6, 3, 1);
-                                        wTm = auc(ref wTime);
+                                        wTime = CalculateTransit(sunRiseDays, wNext * 6, 3, 1);
+                                        wTm = CalcTime(ref wTime);
                                         st = "Bhadra$";
                                         while (wTime < sr1)
                                         {
-                                            aub(ref wTm);
+                                            CheckSunRiseEvent(ref wTm);
                                             if (wNext % 7 == 0 && wNext > 5)
                                             {
                                                 aut(wTm, out strLM);
@@ -498,7 +498,7 @@ double[] RetArray;
                                             }
                                             wNext = Astronomy.Modulo(wNext + 1, 60);
                                             wTime = CalculateTransit(wTime, wNext * 6, 3, 1);
-                                            wTm = auc(ref wTime);
+                                            wTm = CalcTime(ref wTime);
                                         }
                                         hs.Add(pCount, st);
                                         pCount++;
@@ -509,11 +509,11 @@ double[] RetArray;
                                         wTm = Tmp;
                                         wNext = Astronomy.Modulo(wNakNo + 1, 27);
                                         wTime = CalculateTransit(wTm, wNext * 40 / 3, 2, 1);
-                                        wTm = auc(ref wTime);
+                                        wTm = CalcTime(ref wTime);
                                         st = "Gandmool$";
                                         while (wTime < sr1)
                                         {
-                                            aub(ref wTm);
+                                            CheckSunRiseEvent(ref wTm);
                                             if (wNext == 26 || wNext == 8 || wNext == 17)
                                             {
                                                 aut(wTm, out strLM);
@@ -527,7 +527,7 @@ double[] RetArray;
                                             wTm = wTime;
                                             wNext = Astronomy.Modulo(wNext + 1, 27);
                                             wTime = CalculateTransit(wTm, wNext * 40 / 3, 2, 1);
-                                            wTm = auc(ref wTime);
+                                            wTm = CalcTime(ref wTime);
                                         }
                                         hs.Add(pCount, st);
                                         pCount++;

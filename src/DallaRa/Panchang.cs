@@ -169,7 +169,7 @@ namespace DallaRa
                     Charan[var_a_a] = (int)(Astronomy.Modulo(Math.Floor(var_Deg[var_k] * 3d / 10d), 4d) + 1d);
                     pSubLord[var_a_a] = var_SubLord[var_k];
 
-                    piday = var_clsAstron.aaf(piday, 1);
+                    piday = var_clsAstron.DatePlus(piday, 1);
 
                 }
             }
@@ -200,7 +200,7 @@ namespace DallaRa
 
                     pDate[var_k] = (byte)piday.Day;
                     pDay[var_k] = (byte)(Astronomy.Modulo(var_pday_aa + DallaRa.GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d - 1d);
-                    piday = var_clsAstron.aaf(piday, 1);
+                    piday = var_clsAstron.DatePlus(piday, 1);
                 }
             }
             catch
@@ -672,7 +672,7 @@ namespace DallaRa
                     pDate[var_a_a] = (byte)piday.Day;
                     pDay[var_a_a] = (byte)(I - 1);
 
-                    piday = clsAstron.aaf(piday, 1);
+                    piday = clsAstron.DatePlus(piday, 1);
                 }
             }
             catch

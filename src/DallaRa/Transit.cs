@@ -30,7 +30,7 @@ namespace DallaRa
         astronomy.zt(GlobalFunction.ActiveSet.TOB, D, t);
 			}
 			catch(Exception){}
-      pPlnDeg = astronomy.yc;
+      pPlnDeg = astronomy.planetValues;
 		}
 		public void TransitGetCurrentDegree(out double[] pPlnDeg, out short pDayOfWeek)
 		{
@@ -45,7 +45,7 @@ namespace DallaRa
         pDayOfWeek = (Int16)(Astronomy.Modulo(D + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0,7.0));
 			}
 			catch(Exception){}
-      pPlnDeg = astronomy.yc;
+      pPlnDeg = astronomy.planetValues;
 		}
     //---------------------------------------
 		public void SetCurrentDateTime()

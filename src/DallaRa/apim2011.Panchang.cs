@@ -100,8 +100,8 @@ namespace DallaRa
 			int num7 = 0;
 			num3 = 0;
 			DtType dtType = default(DtType);
-			aqs = astronomy.Days(piday, bakTOB);
-			arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+			sunRiseDays = astronomy.Days(piday, bakTOB);
+			weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 			for (int i = 0; i < num2; i++)
 			{
 				for (int j = 0; j < 8; j++)
@@ -158,9 +158,9 @@ namespace DallaRa
 							{
 								piArrayLength += 15;
 							}
-							dtType = astronomy.aaf(piday, -1);
+							dtType = astronomy.DatePlus(piday, -1);
 							hashtable26.Add(num3, dtType.Day);
-							hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
+							hashtable25.Add(num3, (int)Astronomy.Modulo(weekDay - 1, 7.0));
 							hashtable27.Add(num3, piArrayLength4);
 							hashtable28.Add(num3, piArrayLength);
 							hashtable29.Add(num3, piArrayLength2);
@@ -176,9 +176,9 @@ namespace DallaRa
 								{
 									num6 += 15;
 								}
-								dtType = astronomy.aaf(piday, -1);
+								dtType = astronomy.DatePlus(piday, -1);
 								hashtable26.Add(num3, dtType.Day);
-								hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
+								hashtable25.Add(num3, (int)Astronomy.Modulo(weekDay - 1, 7.0));
 								hashtable27.Add(num3, num7);
 								hashtable28.Add(num3, num6);
 								hashtable29.Add(num3, piArrayLength2);
@@ -191,9 +191,9 @@ namespace DallaRa
 								{
 									piArrayLength += 15;
 								}
-								dtType = astronomy.aaf(piday, -1);
+								dtType = astronomy.DatePlus(piday, -1);
 								hashtable26.Add(num3, dtType.Day);
-								hashtable25.Add(num3, (int)Astronomy.Modulo(arz - 1, 7.0));
+								hashtable25.Add(num3, (int)Astronomy.Modulo(weekDay - 1, 7.0));
 								hashtable27.Add(num3, piArrayLength4);
 								hashtable28.Add(num3, piArrayLength);
 								hashtable29.Add(num3, piArrayLength2);
@@ -206,7 +206,7 @@ namespace DallaRa
 							piArrayLength += 15;
 						}
 						hashtable26.Add(num3, piday.Day);
-						hashtable25.Add(num3, arz);
+						hashtable25.Add(num3, weekDay);
 						hashtable27.Add(num3, piArrayLength4);
 						hashtable28.Add(num3, piArrayLength);
 						hashtable29.Add(num3, piArrayLength2);
@@ -274,13 +274,13 @@ namespace DallaRa
 						}
 					}
 				}
-				piday = astronomy.aaf(piday, 1);
-				arz = (short)((arz + 1) % 7);
+				piday = astronomy.DatePlus(piday, 1);
+				weekDay = (short)((weekDay + 1) % 7);
 				num3++;
 			}
 			GlobalFunction.OptCalanderMode = opt;
-			aqs = astronomy.Days(piday, bakTOB);
-			arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+			sunRiseDays = astronomy.Days(piday, bakTOB);
+			weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 			for (int k = 0; k < hashtable26.Count; k++)
 			{
 				DataRow row = dataTable.NewRow();
@@ -343,7 +343,7 @@ namespace DallaRa
 					row["KrSaka"] = Convert.ToInt32(hashtable34[k]);
 				}
 				dataTable.Rows.Add(row);
-				arz = (short)((arz + 1) % 7);
+				weekDay = (short)((weekDay + 1) % 7);
 			}
 			return dataTable;
 		}
@@ -393,11 +393,11 @@ namespace DallaRa
 			{
 				if (num6 == 0)
 				{
-					aqt = astronomy.SunRise(piJd + 1.5);
+					workDays = astronomy.SunRise(piJd + 1.5);
 				}
-				if (piJd2 < aqt)
+				if (piJd2 < workDays)
 				{
-					if (dt < aqt && num8 == num3)
+					if (dt < workDays && num8 == num3)
 					{
 						array[num7] = dt;
 						num7++;
@@ -420,7 +420,7 @@ namespace DallaRa
 					}
 					piJd2 = CalculateTransit(piJd, pidDegree * (double)num2, num5, 1);
 					dt = piJd2;
-					num6 = ((!(piJd2 < aqt)) ? ((ushort)0) : ((ushort)1));
+					num6 = ((!(piJd2 < workDays)) ? ((ushort)0) : ((ushort)1));
 				}
 				else
 				{
@@ -428,10 +428,10 @@ namespace DallaRa
 				}
 				if (num6 == 0)
 				{
-					piday = astronomy.aaf(piday, 1);
+					piday = astronomy.DatePlus(piday, 1);
 					TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
-					arz = (short)((arz + 1) % 7);
-					piJd = aqt;
+					weekDay = (short)((weekDay + 1) % 7);
+					piJd = workDays;
 				}
 			}
 			return (array[1] - array[0]) * 60.0;
@@ -482,11 +482,11 @@ namespace DallaRa
 			{
 				if (num6 == 0)
 				{
-					aqt = astronomy.SunRise(piJd + 1.5);
+					workDays = astronomy.SunRise(piJd + 1.5);
 				}
-				if (piJd2 < aqt)
+				if (piJd2 < workDays)
 				{
-					if (dt < aqt && num8 == num3)
+					if (dt < workDays && num8 == num3)
 					{
 						array[num7] = dt;
 						num7++;
@@ -509,7 +509,7 @@ namespace DallaRa
 					}
 					piJd2 = CalculateTransit(piJd, pidDegree * (double)num2, num5, 1);
 					dt = piJd2;
-					num6 = ((!(piJd2 < aqt)) ? ((ushort)0) : ((ushort)1));
+					num6 = ((!(piJd2 < workDays)) ? ((ushort)0) : ((ushort)1));
 				}
 				else
 				{
@@ -517,10 +517,10 @@ namespace DallaRa
 				}
 				if (num6 == 0)
 				{
-					piday = astronomy.aaf(piday, 1);
+					piday = astronomy.DatePlus(piday, 1);
 					TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
-					arz = (short)((arz + 1) % 7);
-					piJd = aqt;
+					weekDay = (short)((weekDay + 1) % 7);
+					piJd = workDays;
 				}
 			}
 			return (GlobalFunction.ActiveSet.DayNum - array[0]) * 60.0;
@@ -537,7 +537,7 @@ namespace DallaRa
 			short num = 0;
 			int num2 = 0;
 			double num3 = 0.0;
-			astronomy.aab(piday.Year);
+			astronomy.filopt_new(piday.Year);
 			int num4 = DateTime.IsLeapYear(piday.Year) ? 365 : 364;
 			int num5 = num4;
 			pDay = new string[num4];
@@ -569,22 +569,22 @@ namespace DallaRa
 			while (num2 < num5)
 			{
 				num3 = astronomy.Days(piday, timeOfDay);
-				aqs = astronomy.SunRise(num3);
-				double sunRise = aqs;
-				aqt = astronomy.SunRise(aqs + 1.5);
-				double num6 = astronomy.SunSet(aqs);
+				sunRiseDays = astronomy.SunRise(num3);
+				double sunRise = sunRiseDays;
+				workDays = astronomy.SunRise(sunRiseDays + 1.5);
+				double num6 = astronomy.SunSet(sunRiseDays);
 				astronomy.TimeNum(num6);
 				astronomy.TimeNum(sunRise);
-				SunDeg = astronomy.CalcDegreePanchang(1, aqs);
-				MonDeg = astronomy.CalcDegreePanchang(2, aqs);
+				SunDeg = astronomy.CalcDegreePanchang(1, sunRiseDays);
+				MonDeg = astronomy.CalcDegreePanchang(2, sunRiseDays);
 				num = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
-				ara = (short)(num % 15 + 1);
+				tithiAtSunrise = (short)(num % 15 + 1);
 				double num7 = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
 				if (num7 > 180.0)
 				{
 					num7 -= 360.0;
 				}
-				double piJd = aqs;
+				double piJd = sunRiseDays;
 				for (int i = 1; i <= 10; i++)
 				{
 					piJd -= num7 * 29.5 / 360.0;
@@ -605,7 +605,7 @@ namespace DallaRa
 					}
 				}
 				num7 = Math.Floor(SunDeg / 30.0);
-				arw = 0;
+				adhikFlag = 0;
 				double num8 = SunDeg - num7 * 30.0;
 				if (num8 > 27.0)
 				{
@@ -632,37 +632,37 @@ namespace DallaRa
 					num9 = Math.Floor(SunDeg / 30.0);
 					if (num7 == num9)
 					{
-						arw = 1;
+						adhikFlag = 1;
 					}
 				}
-				arx = (short)Math.Floor((double)num / 15.0);
-				ary = (short)((num7 + 1.0) % 12.0);
+				paksha = (short)Math.Floor((double)num / 15.0);
+				lunarMonth = (short)((num7 + 1.0) % 12.0);
 				long num10 = piday.Month;
-				arr = piday.Year + 57;
-				if (num10 < 6 && ary > 6)
+				vikramYear = piday.Year + 57;
+				if (num10 < 6 && lunarMonth > 6)
 				{
-					arr--;
+					vikramYear--;
 				}
-				if (ary == 0 && arx == 1)
+				if (lunarMonth == 0 && paksha == 1)
 				{
-					arr--;
+					vikramYear--;
 				}
-				if (ary == 0 && arx == 1 && arw == 1)
+				if (lunarMonth == 0 && paksha == 1 && adhikFlag == 1)
 				{
-					arr++;
+					vikramYear++;
 				}
-				ary = (short)(ary + 1);
-				arx = (short)(arx + 1);
-				ars = arr - 135;
-				SunDeg = astronomy.CalcDegreePanchang(1, aqs);
-				MonDeg = astronomy.CalcDegreePanchang(2, aqs);
-				thithiarr[num2] = ara.ToString();
-				Maharr[num2] = (ary - 1).ToString();
+				lunarMonth = (short)(lunarMonth + 1);
+				paksha = (short)(paksha + 1);
+				shakaYear = vikramYear - 135;
+				SunDeg = astronomy.CalcDegreePanchang(1, sunRiseDays);
+				MonDeg = astronomy.CalcDegreePanchang(2, sunRiseDays);
+				thithiarr[num2] = tithiAtSunrise.ToString();
+				Maharr[num2] = (lunarMonth - 1).ToString();
 				double piDay = astronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-				arz = (short)Astronomy.Modulo(piDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+				weekDay = (short)Astronomy.Modulo(piDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 				pDayArr[num2] = piday.Day.ToString();
-				pDay[num2] = arz.ToString();
-				Paksharr[num2] = (arx - 1).ToString();
+				pDay[num2] = weekDay.ToString();
+				Paksharr[num2] = (paksha - 1).ToString();
 				dtarr[num2] = dateTime.AddDays(num2);
 				pPlanetDegArr[num2] = astronomy.CalcValues(2, piDay, ref array);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
@@ -671,7 +671,7 @@ namespace DallaRa
 				}
 				pRashiArr[num2] = (int)(Math.Floor(pPlanetDegArr[num2] / 30.0) + 1.0 - 1.0);
 				pPlanetDegArr[num2] = Astronomy.Modulo(pPlanetDegArr[num2], 30.0);
-				piday = astronomy.aaf(piday, 1);
+				piday = astronomy.DatePlus(piday, 1);
 				num2++;
 			}
 			GlobalFunction.OptCalculationMode = optCalculationMode;
@@ -698,26 +698,26 @@ namespace DallaRa
 			int num4 = piday.Year;
 			try
 			{
-				astronomy.aab(piday.Year);
+				astronomy.filopt_new(piday.Year);
 				int num5 = 400;
 				dt = astronomy.Days(piday, TimeOfDay);
-				aqs = astronomy.SunRise(dt);
-				double sunRise = aqs;
-				aqt = astronomy.SunRise(aqs + 1.5);
-				double num6 = astronomy.SunSet(aqs);
+				sunRiseDays = astronomy.SunRise(dt);
+				double sunRise = sunRiseDays;
+				workDays = astronomy.SunRise(sunRiseDays + 1.5);
+				double num6 = astronomy.SunSet(sunRiseDays);
 				astronomy.TimeNum(num6);
 				astronomy.TimeNum(sunRise);
-				SunDeg = astronomy.CalcDegreePanchang(1, aqs);
-				MonDeg = astronomy.CalcDegreePanchang(2, aqs);
+				SunDeg = astronomy.CalcDegreePanchang(1, sunRiseDays);
+				MonDeg = astronomy.CalcDegreePanchang(2, sunRiseDays);
 				short num7 = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
-				arx = (short)Math.Floor((double)num7 / 15.0);
-				arx = (short)(arx + 1);
-				arl = aqs;
+				paksha = (short)Math.Floor((double)num7 / 15.0);
+				paksha = (short)(paksha + 1);
+				tithiEnd = sunRiseDays;
 				num7 = (short)((num7 < 15) ? 14 : 29);
 				double num8 = Astronomy.Modulo(num7 + 1, 30.0);
-				double piJd = CalculateTransit(arl, num8 * 12.0, 3, 1);
-				arl = auc(ref piJd);
-				aqs = piJd;
+				double piJd = CalculateTransit(tithiEnd, num8 * 12.0, 3, 1);
+				tithiEnd = CalcTime(ref piJd);
+				sunRiseDays = piJd;
 				int num9 = 0;
 				for (num2 = 0; num2 < num5; num2++)
 				{
@@ -727,48 +727,48 @@ namespace DallaRa
 					}
 					if (num9 == 0)
 					{
-						aqt = astronomy.SunRise(aqs + 1.5);
+						workDays = astronomy.SunRise(sunRiseDays + 1.5);
 					}
 					if (num8 == 0.0)
 					{
-						arx = 2;
+						paksha = 2;
 					}
 					else
 					{
-						arx = 1;
+						paksha = 1;
 					}
-					ara = 15;
-					if (piJd < aqt)
+					tithiAtSunrise = 15;
+					if (piJd < workDays)
 					{
-						aub(ref arl);
-						if (arx == 1 && ara == 15)
+						CheckSunRiseEvent(ref tithiEnd);
+						if (paksha == 1 && tithiAtSunrise == 15)
 						{
 							piday.NumToDateType(astronomy.SunRise(piJd));
 							if (piday.Year > num4)
 							{
 								break;
 							}
-							pFullMoon.Add(num3, arl);
+							pFullMoon.Add(num3, tithiEnd);
 							pDayArr.Add(num3, piday);
 							num3++;
 						}
-						else if (arx == 2 && ara == 15)
+						else if (paksha == 2 && tithiAtSunrise == 15)
 						{
 							piday.NumToDateType(astronomy.SunRise(piJd));
 							if (piday.Year > num4)
 							{
 								break;
 							}
-							pNewMoon.Add(num3, arl);
+							pNewMoon.Add(num3, tithiEnd);
 							pDayArr.Add(num3, piday);
 							num3++;
 						}
-						aqs = piJd + 12.0;
+						sunRiseDays = piJd + 12.0;
 						num8 = Astronomy.Modulo(num8 + 15.0, 30.0);
-						piJd = CalculateTransit(aqs, num8 * 12.0, 3, 1);
-						arl = auc(ref piJd);
-						aqs = piJd;
-						num9 = ((!(piJd < aqt)) ? ((short)0) : ((short)1));
+						piJd = CalculateTransit(sunRiseDays, num8 * 12.0, 3, 1);
+						tithiEnd = CalcTime(ref piJd);
+						sunRiseDays = piJd;
+						num9 = ((!(piJd < workDays)) ? ((short)0) : ((short)1));
 					}
 					else
 					{

@@ -1200,5 +1200,49 @@ namespace DallaRa
 
         }
 
+        /// <summary>
+        /// Fills cuspSignLords and cuspStarLords: for each planet 1..9, the cusps (houses 1..12, comma separated)
+        /// whose sign lord, and whose star (nakshatra) lord, is that planet. Empty when it rules none.
+        /// </summary>
+        internal void ajp()
+        {
+            CalcCuspDetails();
+            for (int planet = 1; planet <= 9; planet++)
+            {
+                string signCusps = "";
+                string starCusps = "";
+                for (int cusp = 1; cusp <= 12; cusp++)
+                {
+                    if (cuspLord[cusp] == planet)
+                    {
+                        signCusps += (signCusps.Length > 0 ? "," : "") + cusp;
+                    }
+                    if (cuspNakshatraLord[cusp] == planet)
+                    {
+                        starCusps += (starCusps.Length > 0 ? "," : "") + cusp;
+                    }
+                }
+                cuspSignLords[planet] = signCusps;
+                cuspStarLords[planet] = starCusps;
+            }
+        }
+
+        /// <summary>
+        /// Cusps and the cusp each planet is in (ActiveSet.Cusp, PlanetIncusp) for the edition:
+        /// the KP number's cusps in the KP edition, else the Placidus cusps. The lagna (0) is in cusp 1.
+        /// </summary>
+        internal void PlanetInCuspCal()
+        {
+            if (GlobalFunction.gPackageType == GlobalFunction.JyotishMode.KotamicsSystem)
+            {
+                CuspCal(GlobalFunction.ActiveSet.KPNo);
+            }
+            else
+            {
+                CuspCal(0);
+            }
+            GlobalFunction.ActiveSet.PlanetIncusp[0] = 1;
+        }
+
     }
 }

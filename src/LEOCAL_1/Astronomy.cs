@@ -262,6 +262,69 @@ namespace DallaRa
             return jd0;
         }
 
+        /// <summary>
+        /// Clock time in hours (zone time, without the time correction) of a day number
+        /// </summary>
+        /// <param name="dayNum">Day number</param>
+        /// <returns>Hours 0..24</returns>
+        public double TimeNum(double dayNum)
+        {
+            return new TmType().NumToHours(dayNum);
+        }
+
+        /// <summary>
+        /// Sets the length of February in monthDays for the given year
+        /// </summary>
+        /// <param name="year">Year</param>
+        public void filopt_new(int year)
+        {
+            monthDays[2] = GlobalFunction.LeapYear(year) ? 29 : 28;
+        }
+
+        /// <summary>
+        /// Returns the date that lies the given number of days after (or, if negative, before) a date
+        /// </summary>
+        /// <param name="date">Start date</param>
+        /// <param name="days">Number of days to add</param>
+        /// <returns>New date</returns>
+        public DtType DatePlus(DtType date, int days)
+        {
+            DtType result = date;
+            try
+            {
+                result.Day += days;
+                filopt_new(result.Year);
+                while (result.Day > monthDays[result.Month])
+                {
+                    result.Day -= monthDays[result.Month];
+                    result.Month++;
+                    if (result.Month > 12)
+                    {
+                        result.Month = 1;
+                        result.Year++;
+                        filopt_new(result.Year);
+                    }
+                }
+                while (result.Day < 1)
+                {
+                    result.Month--;
+                    if (result.Month < 1)
+                    {
+                        result.Month = 12;
+                        result.Year--;
+                        filopt_new(result.Year);
+                    }
+                    result.Day += monthDays[result.Month];
+                }
+            }
+            catch
+            {
+                result = date;
+            }
+
+            return result;
+        }
+
         public double SunRise(double MyDate)
         {
             var st = default(double);
@@ -408,8 +471,8 @@ namespace DallaRa
                 y = RightAscension(n, x2, s[1]);
                 if (y < 0)
                     y = y + 180;
-                if (d >= 180)
-                    y = y + 180;
+                if (y >= 360)
+                    y = y - 360;
                 LM = (y - aaa(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
                                Math.Tan(ssz * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
                 if (!GlobalFunction.ActiveSet.OptSunRise)

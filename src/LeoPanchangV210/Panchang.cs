@@ -39,11 +39,11 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					jd = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(jd);
-					aqt = mAstro.SunRise(aqs + 1.5);
-					CurrWeekday = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					SunDeg = mAstro.CalcDegreePanchang(1, aqs);
-					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+					sunRiseDays = mAstro.SunRise(jd);
+					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					CurrWeekday = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					SunDeg = mAstro.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					karana = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6);
 					if (karana == 0)
 					{
@@ -61,38 +61,38 @@ namespace DallaRa
 					{
 						karana = (short) ((karana - 1) % 7);
 					}
-					ard = (short) (karana + 1);
+					karanaAtSunrise = (short) (karana + 1);
 					karana = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6);
 					nextKarana = Astronomy.Modulo(karana + 1, 60.0);
-					transit = CalculateTransit(aqs, nextKarana * 6, 3, 1);
-					arj = auc(ref transit);
+					transit = CalculateTransit(sunRiseDays, nextKarana * 6, 3, 1);
+					karanaEnd = CalcTime(ref transit);
 					while (true)
 					{
-						if (!(transit < aqt))
+						if (!(transit < workDays))
 						{
 							break;
 						}
-						aub(ref arj);
+						CheckSunRiseEvent(ref karanaEnd);
 						if ((nextKarana % 7 == 0) && (nextKarana > 5))
 						{
-							pYStart[vCounter] = arj;
+							pYStart[vCounter] = karanaEnd;
 							pDayArr.Add(vCounter, piday);
 							pYStartDay.Add(vCounter, CurrWeekday);
 							vCounter += 1;
 						}
 						else if ((nextKarana % 7 == 1) && (nextKarana > 5))
 						{
-							pYEnding.Add(vCounter, arj);
+							pYEnding.Add(vCounter, karanaEnd);
 							pDayArr.Add(vCounter, piday);
 							pYEndingDay.Add(vCounter, CurrWeekday);
 							vCounter += 1;
 						}
-						aqs = transit;
+						sunRiseDays = transit;
 						karana = (short) nextKarana;
 						nextKarana = Astronomy.Modulo(nextKarana + 1, 60.0);
-						transit = CalculateTransit(aqs, nextKarana * 6, 3, 1);
-						arj = auc(ref transit);
-						if (!(transit < aqt))
+						transit = CalculateTransit(sunRiseDays, nextKarana * 6, 3, 1);
+						karanaEnd = CalcTime(ref transit);
+						if (!(transit < workDays))
 						{
 							break;
 						}
@@ -112,9 +112,9 @@ namespace DallaRa
 						{
 							karana = (short) ((karana - 1) % 7);
 						}
-						ard = (short) (karana + 1);
+						karanaAtSunrise = (short) (karana + 1);
 					}
-					piday = mAstro.aaf(piday, 1);
+					piday = mAstro.DatePlus(piday, 1);
 					vCounter += 1;
 				}
 			}
@@ -163,27 +163,27 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					dtm = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(dtm);
-					sunRise = aqs;
-					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					aqt = mAstro.SunRise(aqs + 1.5);
-					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+					sunRiseDays = mAstro.SunRise(dtm);
+					sunRise = sunRiseDays;
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
-					if (((arz == 0) && ((yid == 12) || (yid == 18) || (yid == 11) || (yid == 20) || (yid == 25) || (yid == 7) || (yid == 0)))
-						|| ((arz == 1) && ((yid == 21) || (yid == 3) || (yid == 4) || (yid == 7) || (yid == 16)))
-						|| ((arz == 2) && ((yid == 0) || (yid == 25) || (yid == 2) || (yid == 8)))
-						|| ((arz == 3) && ((yid == 3) || (yid == 16) || (yid == 12) || (yid == 2) || (yid == 4)))
-						|| ((arz == 4) && ((yid == 26) || (yid == 16) || (yid == 0) || (yid == 6) || (yid == 7)))
-						|| ((arz == 5) && ((yid == 26) || (yid == 16) || (yid == 0) || (yid == 6) || (yid == 21)))
-						|| ((arz == 6) && ((yid == 21) || (yid == 3) || (yid == 14))))
+					if (((weekDay == 0) && ((yid == 12) || (yid == 18) || (yid == 11) || (yid == 20) || (yid == 25) || (yid == 7) || (yid == 0)))
+						|| ((weekDay == 1) && ((yid == 21) || (yid == 3) || (yid == 4) || (yid == 7) || (yid == 16)))
+						|| ((weekDay == 2) && ((yid == 0) || (yid == 25) || (yid == 2) || (yid == 8)))
+						|| ((weekDay == 3) && ((yid == 3) || (yid == 16) || (yid == 12) || (yid == 2) || (yid == 4)))
+						|| ((weekDay == 4) && ((yid == 26) || (yid == 16) || (yid == 0) || (yid == 6) || (yid == 7)))
+						|| ((weekDay == 5) && ((yid == 26) || (yid == 16) || (yid == 0) || (yid == 6) || (yid == 21)))
+						|| ((weekDay == 6) && ((yid == 21) || (yid == 3) || (yid == 14))))
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > aqt)
+						if (transit > workDays)
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 						}
 						else
 						{
@@ -192,17 +192,17 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
+						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
-						if (((arz == 0) && ((yid1 == 12) || (yid1 == 18) || (yid1 == 11) || (yid1 == 20) || (yid1 == 25) || (yid1 == 7) || (yid1 == 0)))
-							|| ((arz == 1) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 4) || (yid1 == 7) || (yid1 == 16)))
-							|| ((arz == 2) && ((yid1 == 0) || (yid1 == 25) || (yid1 == 2) || (yid1 == 8)))
-							|| ((arz == 3) && ((yid1 == 3) || (yid1 == 16) || (yid1 == 12) || (yid1 == 2) || (yid1 == 4)))
-							|| ((arz == 4) && ((yid1 == 26) || (yid1 == 16) || (yid1 == 0) || (yid1 == 6) || (yid1 == 7)))
-							|| ((arz == 5) && ((yid1 == 26) || (yid1 == 16) || (yid1 == 0) || (yid1 == 6) || (yid1 == 21)))
-							|| ((arz == 6) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 14))))
+						if (((weekDay == 0) && ((yid1 == 12) || (yid1 == 18) || (yid1 == 11) || (yid1 == 20) || (yid1 == 25) || (yid1 == 7) || (yid1 == 0)))
+							|| ((weekDay == 1) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 4) || (yid1 == 7) || (yid1 == 16)))
+							|| ((weekDay == 2) && ((yid1 == 0) || (yid1 == 25) || (yid1 == 2) || (yid1 == 8)))
+							|| ((weekDay == 3) && ((yid1 == 3) || (yid1 == 16) || (yid1 == 12) || (yid1 == 2) || (yid1 == 4)))
+							|| ((weekDay == 4) && ((yid1 == 26) || (yid1 == 16) || (yid1 == 0) || (yid1 == 6) || (yid1 == 7)))
+							|| ((weekDay == 5) && ((yid1 == 26) || (yid1 == 16) || (yid1 == 0) || (yid1 == 6) || (yid1 == 21)))
+							|| ((weekDay == 6) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 14))))
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -210,13 +210,13 @@ namespace DallaRa
 						{
 							if (((yid1 - yid + 27) % 27) == 2)
 							{
-								if (((arz == 0) && ((yid1 == 13) || (yid1 == 19) || (yid1 == 12) || (yid1 == 21) || (yid1 == 26) || (yid1 == 8) || (yid1 == 1)))
-									|| ((arz == 1) && ((yid1 == 22) || (yid1 == 4) || (yid1 == 5) || (yid1 == 8) || (yid1 == 17)))
-									|| ((arz == 2) && ((yid1 == 1) || (yid1 == 26) || (yid1 == 3) || (yid1 == 9)))
-									|| ((arz == 3) && ((yid1 == 4) || (yid1 == 17) || (yid1 == 13) || (yid1 == 3) || (yid1 == 5)))
-									|| ((arz == 4) && ((yid1 == 0) || (yid1 == 17) || (yid1 == 1) || (yid1 == 7) || (yid1 == 8)))
-									|| ((arz == 5) && ((yid1 == 0) || (yid1 == 17) || (yid1 == 1) || (yid1 == 7) || (yid1 == 22)))
-									|| ((arz == 6) && ((yid1 == 22) || (yid1 == 4) || (yid1 == 15))))
+								if (((weekDay == 0) && ((yid1 == 13) || (yid1 == 19) || (yid1 == 12) || (yid1 == 21) || (yid1 == 26) || (yid1 == 8) || (yid1 == 1)))
+									|| ((weekDay == 1) && ((yid1 == 22) || (yid1 == 4) || (yid1 == 5) || (yid1 == 8) || (yid1 == 17)))
+									|| ((weekDay == 2) && ((yid1 == 1) || (yid1 == 26) || (yid1 == 3) || (yid1 == 9)))
+									|| ((weekDay == 3) && ((yid1 == 4) || (yid1 == 17) || (yid1 == 13) || (yid1 == 3) || (yid1 == 5)))
+									|| ((weekDay == 4) && ((yid1 == 0) || (yid1 == 17) || (yid1 == 1) || (yid1 == 7) || (yid1 == 8)))
+									|| ((weekDay == 5) && ((yid1 == 0) || (yid1 == 17) || (yid1 == 1) || (yid1 == 7) || (yid1 == 22)))
+									|| ((weekDay == 6) && ((yid1 == 22) || (yid1 == 4) || (yid1 == 15))))
 								{
 									transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
 									vStartTime = transit;
@@ -236,13 +236,13 @@ namespace DallaRa
 							}
 						}
 					}
-					vLastTime = auc(ref sunRise);
+					vLastTime = CalcTime(ref sunRise);
 					if ((vStartTime > 0))
 					{
 						pDayArr.Add(vCounter, piday);
 						vStartTime = ((vStartTime - sunRise) * 24) + vLastTime;
 						pYStart.Add(vCounter, vStartTime);
-						pYStartDay.Add(vCounter, arz);
+						pYStartDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
 					if ((vEndTime > 0))
@@ -250,12 +250,12 @@ namespace DallaRa
 						pDayArr.Add(vCounter, piday);
 						vEndTime = ((vEndTime - sunRise) * 24) + vLastTime;
 						pYEnding.Add(vCounter, vEndTime);
-						pYEndingDay.Add(vCounter, arz);
+						pYEndingDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
-					piday = mAstro.aaf(piday, 1);
-					aqs = aqt;
-					arz = ((short) ((arz + 1) % 7));
+					piday = mAstro.DatePlus(piday, 1);
+					sunRiseDays = workDays;
+					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
 			catch (Exception)
@@ -303,21 +303,21 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					dtm = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(dtm);
-					sunRise = aqs;
-					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					aqt = mAstro.SunRise(aqs + 1.5);
-					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+					sunRiseDays = mAstro.SunRise(dtm);
+					sunRise = sunRiseDays;
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
-					if (((arz == 0) && (yid == 12)) || ((arz == 1) && (yid == 4)) || ((arz == 2) && (yid == 0)) || ((arz == 3) && (yid == 16)) || ((arz == 4) && (yid == 7)) || ((arz == 5) && (yid == 26)) || ((arz == 6) && (yid == 3)))
+					if (((weekDay == 0) && (yid == 12)) || ((weekDay == 1) && (yid == 4)) || ((weekDay == 2) && (yid == 0)) || ((weekDay == 3) && (yid == 16)) || ((weekDay == 4) && (yid == 7)) || ((weekDay == 5) && (yid == 26)) || ((weekDay == 6) && (yid == 3)))
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > aqt)
+						if (transit > workDays)
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 						}
 						else
 						{
@@ -326,11 +326,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
+						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
-						if (((arz == 0) && (yid1 == 12)) || ((arz == 1) && (yid1 == 4)) || ((arz == 2) && (yid1 == 0)) || ((arz == 3) && (yid1 == 16)) || ((arz == 4) && (yid1 == 7)) || ((arz == 5) && (yid1 == 26)) || ((arz == 6) && (yid1 == 3)))
+						if (((weekDay == 0) && (yid1 == 12)) || ((weekDay == 1) && (yid1 == 4)) || ((weekDay == 2) && (yid1 == 0)) || ((weekDay == 3) && (yid1 == 16)) || ((weekDay == 4) && (yid1 == 7)) || ((weekDay == 5) && (yid1 == 26)) || ((weekDay == 6) && (yid1 == 3)))
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -338,7 +338,7 @@ namespace DallaRa
 						{
 							if (((yid1 - yid + 27) % 27) == 2)
 							{
-								if (((arz == 0) && (yid1 == 13)) || ((arz == 1) && (yid1 == 5)) || ((arz == 2) && (yid1 == 1)) || ((arz == 3) && (yid1 == 17)) || ((arz == 4) && (yid1 == 8)) || ((arz == 5) && (yid1 == 0)) || ((arz == 6) && (yid1 == 4)))
+								if (((weekDay == 0) && (yid1 == 13)) || ((weekDay == 1) && (yid1 == 5)) || ((weekDay == 2) && (yid1 == 1)) || ((weekDay == 3) && (yid1 == 17)) || ((weekDay == 4) && (yid1 == 8)) || ((weekDay == 5) && (yid1 == 0)) || ((weekDay == 6) && (yid1 == 4)))
 								{
 									transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
 									vStartTime = transit;
@@ -358,13 +358,13 @@ namespace DallaRa
 							}
 						}
 					}
-					vLastTime = auc(ref sunRise);
+					vLastTime = CalcTime(ref sunRise);
 					if ((vStartTime > 0))
 					{
 						pDayArr.Add(vCounter, piday);
 						vStartTime = ((vStartTime - sunRise) * 24) + vLastTime;
 						pYStart.Add(vCounter, vStartTime);
-						pYStartDay.Add(vCounter, arz);
+						pYStartDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
 					if ((vEndTime > 0))
@@ -372,12 +372,12 @@ namespace DallaRa
 						pDayArr.Add(vCounter, piday);
 						vEndTime = ((vEndTime - sunRise) * 24) + vLastTime;
 						pYEnding.Add(vCounter, vEndTime);
-						pYEndingDay.Add(vCounter, arz);
+						pYEndingDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
-					piday = mAstro.aaf(piday, 1);
-					aqs = aqt;
-					arz = ((short) ((arz + 1) % 7));
+					piday = mAstro.DatePlus(piday, 1);
+					sunRiseDays = workDays;
+					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
 			catch (Exception)
@@ -424,21 +424,21 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					dtm = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(dtm);
-					sunRise = aqs;
-					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					aqt = mAstro.SunRise(aqs + 1.5);
-					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+					sunRiseDays = mAstro.SunRise(dtm);
+					sunRise = sunRiseDays;
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
-					if (((((arz == 0) && (yid == 18)) || (((arz == 1) && (yid == 21)) || (((arz == 2) && (yid == 25)) || (((arz == 3) && (yid == 2)) || (((arz == 4) && (yid == 6)) || (((arz == 5) && (yid == 10)) || ((arz == 6) && (yid == 14))))))))))
+					if (((((weekDay == 0) && (yid == 18)) || (((weekDay == 1) && (yid == 21)) || (((weekDay == 2) && (yid == 25)) || (((weekDay == 3) && (yid == 2)) || (((weekDay == 4) && (yid == 6)) || (((weekDay == 5) && (yid == 10)) || ((weekDay == 6) && (yid == 14))))))))))
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > aqt)
+						if (transit > workDays)
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 						}
 						else
 						{
@@ -447,11 +447,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
+						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
-						if (((((arz == 0) && (yid1 == 18)) || (((arz == 1) && (yid1 == 21)) || (((arz == 2) && (yid1 == 25)) || (((arz == 3) && (yid1 == 2)) || (((arz == 4) && (yid1 == 6)) || (((arz == 5) && (yid1 == 10)) || ((arz == 6) && (yid1 == 14))))))))))
+						if (((((weekDay == 0) && (yid1 == 18)) || (((weekDay == 1) && (yid1 == 21)) || (((weekDay == 2) && (yid1 == 25)) || (((weekDay == 3) && (yid1 == 2)) || (((weekDay == 4) && (yid1 == 6)) || (((weekDay == 5) && (yid1 == 10)) || ((weekDay == 6) && (yid1 == 14))))))))))
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -459,7 +459,7 @@ namespace DallaRa
 						{
 							if (((((yid1 - yid + 27) % 27) == 2)))
 							{
-								if (((((arz == 0) && (yid1 == 19)) || (((arz == 1) && (yid1 == 22)) || (((arz == 2) && (yid1 == 26)) || (((arz == 3) && (yid1 == 3)) || (((arz == 4) && (yid1 == 7)) || (((arz == 5) && (yid1 == 11)) || ((arz == 6) && (yid1 == 15))))))))))
+								if (((((weekDay == 0) && (yid1 == 19)) || (((weekDay == 1) && (yid1 == 22)) || (((weekDay == 2) && (yid1 == 26)) || (((weekDay == 3) && (yid1 == 3)) || (((weekDay == 4) && (yid1 == 7)) || (((weekDay == 5) && (yid1 == 11)) || ((weekDay == 6) && (yid1 == 15))))))))))
 								{
 									transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
 									vStartTime = transit;
@@ -479,13 +479,13 @@ namespace DallaRa
 							}
 						}
 					}
-					vLastTime = auc(ref sunRise);
+					vLastTime = CalcTime(ref sunRise);
 					if ((vStartTime > 0))
 					{
 						pDayArr.Add(vCounter, piday);
 						vStartTime = ((vStartTime - sunRise) * 24) + vLastTime;
 						pYStart.Add(vCounter, vStartTime);
-						pYStartDay.Add(vCounter, arz);
+						pYStartDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
 					if ((vEndTime > 0))
@@ -493,12 +493,12 @@ namespace DallaRa
 						pDayArr.Add(vCounter, piday);
 						vEndTime = ((vEndTime - sunRise) * 24) + vLastTime;
 						pYEnding.Add(vCounter, vEndTime);
-						pYEndingDay.Add(vCounter, arz);
+						pYEndingDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
-					piday = mAstro.aaf(piday, 1);
-					aqs = aqt;
-					arz = ((short) ((arz + 1) % 7));
+					piday = mAstro.DatePlus(piday, 1);
+					sunRiseDays = workDays;
+					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
 			catch (Exception)
@@ -545,21 +545,21 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					dtm = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(dtm);
-					sunRise = aqs;
-					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					aqt = mAstro.SunRise(aqs + 1.5);
-					MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+					sunRiseDays = mAstro.SunRise(dtm);
+					sunRise = sunRiseDays;
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
 					vEndTime = 0;
-					if (((((arz == 0) && (yid == 26)) || (((arz == 1) && (yid == 12)) || (((arz == 2) && (yid == 7)) || (((arz == 3) && (yid == 3)) || (((arz == 4) && (yid == 14)) || (((arz == 5) && (yid == 11)) || ((arz == 6) && (yid == 18))))))))))
+					if (((((weekDay == 0) && (yid == 26)) || (((weekDay == 1) && (yid == 12)) || (((weekDay == 2) && (yid == 7)) || (((weekDay == 3) && (yid == 3)) || (((weekDay == 4) && (yid == 14)) || (((weekDay == 5) && (yid == 11)) || ((weekDay == 6) && (yid == 18))))))))))
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > aqt)
+						if (transit > workDays)
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 						}
 						else
 						{
@@ -568,11 +568,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, aqt);
+						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
-						if (((((arz == 0) && (yid1 == 26)) || (((arz == 1) && (yid1 == 12)) || (((arz == 2) && (yid1 == 7)) || (((arz == 3) && (yid1 == 3)) || (((arz == 4) && (yid1 == 14)) || (((arz == 5) && (yid1 == 11)) || ((arz == 6) && (yid1 == 18))))))))))
+						if (((((weekDay == 0) && (yid1 == 26)) || (((weekDay == 1) && (yid1 == 12)) || (((weekDay == 2) && (yid1 == 7)) || (((weekDay == 3) && (yid1 == 3)) || (((weekDay == 4) && (yid1 == 14)) || (((weekDay == 5) && (yid1 == 11)) || ((weekDay == 6) && (yid1 == 18))))))))))
 						{
-							vEndTime = aqt;
+							vEndTime = workDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -580,7 +580,7 @@ namespace DallaRa
 						{
 							if (((((yid1 - yid + 27) % 27) == 2)))
 							{
-								if (((((arz == 0) && (yid1 == 0)) || (((arz == 1) && (yid1 == 13)) || (((arz == 2) && (yid1 == 8)) || (((arz == 3) && (yid1 == 4)) || (((arz == 4) && (yid1 == 15)) || (((arz == 5) && (yid1 == 12)) || ((arz == 6) && (yid1 == 19))))))))))
+								if (((((weekDay == 0) && (yid1 == 0)) || (((weekDay == 1) && (yid1 == 13)) || (((weekDay == 2) && (yid1 == 8)) || (((weekDay == 3) && (yid1 == 4)) || (((weekDay == 4) && (yid1 == 15)) || (((weekDay == 5) && (yid1 == 12)) || ((weekDay == 6) && (yid1 == 19))))))))))
 								{
 									transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
 									vStartTime = transit;
@@ -600,13 +600,13 @@ namespace DallaRa
 							}
 						}
 					}
-					vLastTime = auc(ref sunRise);
+					vLastTime = CalcTime(ref sunRise);
 					if ((vStartTime > 0))
 					{
 						pDayArr.Add(vCounter, piday);
 						vStartTime = ((vStartTime - sunRise) * 24) + vLastTime;
 						pYStart.Add(vCounter, vStartTime);
-						pYStartDay.Add(vCounter, arz);
+						pYStartDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
 					if ((vEndTime > 0))
@@ -614,12 +614,12 @@ namespace DallaRa
 						pDayArr.Add(vCounter, piday);
 						vEndTime = ((vEndTime - sunRise) * 24) + vLastTime;
 						pYEnding.Add(vCounter, vEndTime);
-						pYEndingDay.Add(vCounter, arz);
+						pYEndingDay.Add(vCounter, weekDay);
 						vCounter += 1;
 					}
-					piday = mAstro.aaf(piday, 1);
-					aqs = aqt;
-					arz = ((short) ((arz + 1) % 7));
+					piday = mAstro.DatePlus(piday, 1);
+					sunRiseDays = workDays;
+					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
 			catch (Exception)
@@ -667,13 +667,13 @@ namespace DallaRa
 				for (lp = 0; lp < tday; lp++)
 				{
 					dtm = mAstro.Days(piday, mTime);
-					aqs = mAstro.SunRise(dtm);
-					sunRise = aqs;
-					arz = (short) Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					if ((arz == 0))
+					sunRiseDays = mAstro.SunRise(dtm);
+					sunRise = sunRiseDays;
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
+					if ((weekDay == 0))
 					{
-						aqt = mAstro.SunRise(aqs + 1.5);
-						MonDeg = mAstro.CalcDegreePanchang(2, aqs);
+						workDays = mAstro.SunRise(sunRiseDays + 1.5);
+						MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 						yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						vStartTime = 0;
 						vEndTime = 0;
@@ -681,9 +681,9 @@ namespace DallaRa
 						{
 							vStartTime = sunRise;
 							transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-							if (transit > aqt)
+							if (transit > workDays)
 							{
-								vEndTime = aqt;
+								vEndTime = workDays;
 							}
 							else
 							{
@@ -692,11 +692,11 @@ namespace DallaRa
 						}
 						else
 						{
-							MonDeg = mAstro.CalcDegreePanchang(2, aqt);
+							MonDeg = mAstro.CalcDegreePanchang(2, workDays);
 							yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 							if ((yid1 == 7))
 							{
-								vEndTime = aqt;
+								vEndTime = workDays;
 								transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 								vStartTime = transit2;
 							}
@@ -716,13 +716,13 @@ namespace DallaRa
 								}
 							}
 						}
-						vLastTime = auc(ref sunRise);
+						vLastTime = CalcTime(ref sunRise);
 						if ((vStartTime > 0))
 						{
 							pDayArr.Add(vCounter, piday);
 							vStartTime = ((vStartTime - sunRise) * 24) + vLastTime;
 							pYStart.Add(vCounter, vStartTime);
-							pYStartDay.Add(vCounter, arz);
+							pYStartDay.Add(vCounter, weekDay);
 							vCounter += 1;
 						}
 						if ((vEndTime > 0))
@@ -730,13 +730,13 @@ namespace DallaRa
 							pDayArr.Add(vCounter, piday);
 							vEndTime = ((vEndTime - sunRise) * 24) + vLastTime;
 							pYEnding.Add(vCounter, vEndTime);
-							pYEndingDay.Add(vCounter, arz);
+							pYEndingDay.Add(vCounter, weekDay);
 							vCounter += 1;
 						}
 					}
-					piday = mAstro.aaf(piday, 1);
-					aqs = aqt;
-					arz = ((short) ((arz + 1) % 7));
+					piday = mAstro.DatePlus(piday, 1);
+					sunRiseDays = workDays;
+					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
 			catch (Exception)

@@ -240,26 +240,26 @@ namespace DallaRa
                 case 0:
                     tagName = "Num_Redical";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(
+                        GlobalFunction.m_DBClass.Getprediction(
                             tagName, (byte)GlobalFunction.ActiveSet.DOB.Day, 0x0, 0x0, 0x0, 0x0,
                             0x0, 0x0, 0x0, 0x0);
                     break;
                 case 1:
                     tagName = "Num_Name";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)naamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)naamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 2:
                     tagName = "Num_Bhagyank";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 3:
                     tagName = "Num_Lucky";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
                 case 4:
@@ -267,7 +267,7 @@ namespace DallaRa
                     radicalNo = nRadical;
                     luckyNo = nLucky;
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)radicalNo, (byte)luckyNo, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
             }
@@ -284,13 +284,13 @@ namespace DallaRa
                 case 1:
                     tagName = "Num_Name";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)NaamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)NaamankTotal, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0, 0x0);
                     break;
                 case 4:
                     tagName = "Num_NameChange";
                     GlobalFunction.gPredictionText =
-                        GlobalFunction.m_DBClass.adz(tagName, (byte)radicalno, (byte)luckyno, 0x0, 0x0, 0x0, 0x0, 0x0,
+                        GlobalFunction.m_DBClass.Getprediction(tagName, (byte)radicalno, (byte)luckyno, 0x0, 0x0, 0x0, 0x0, 0x0,
                                                0x0, 0x0);
                     break;
             }
@@ -303,7 +303,7 @@ namespace DallaRa
             GlobalFunction.SetLanguageChanges(currentLangCode);
             string tagName = "Num_Remedies";
             GlobalFunction.gPredictionText =
-                GlobalFunction.m_DBClass.adz(tagName, (byte)radicalno, optSub, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0);
+                GlobalFunction.m_DBClass.Getprediction(tagName, (byte)radicalno, optSub, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0);
             GlobalFunction.PredictionFromDBFlag = true;
         }
 

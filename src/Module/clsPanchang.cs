@@ -17,8 +17,8 @@ namespace DallaRa
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
 
-            atv = new DataTable();
-            DataColumnCollection columns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection columns = workTable3.Columns;
             DataColumn[] columnArray = new DataColumn[9];
             DataColumn colGroupID = new DataColumn("GroupID", typeof(int));
             columnArray[0] = colGroupID;
@@ -101,7 +101,7 @@ namespace DallaRa
                 myTmType.StrToTmType("12:00:00");
 
                 string mStAry = string.Empty;
-                atl = 0;
+                workInt11 = 0;
 
                 double monthFactor = 0.0;
                 double transitDegree = 0.0;
@@ -122,7 +122,7 @@ namespace DallaRa
                     while (true)
                     {
                         double sunRise = objAst.SunRise(objAst.Days(DateInfo, myTmType));
-                        this.atm = sunRise;
+                        this.workDouble3 = sunRise;
                         sunSet = objAst.SunSet(objAst.Days(DateInfo, myTmType));
                         nextSunSet = objAst.SunSet(sunSet + 1.0);
                         if ((transitStart < sunSet) && (transitEnd < nextSunSet))
@@ -134,7 +134,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(
@@ -146,7 +146,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                         else if ((transitStart < sunSet) && (transitEnd > nextSunSet))
                         {
@@ -158,7 +158,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(
@@ -170,7 +170,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                         else if ((transitStart > sunSet) && (transitEnd > nextSunSet))
                         {
@@ -188,7 +188,7 @@ namespace DallaRa
                         DateInfo.StrToDtType(startDate.ToString("dd/MM/yyyy"));
                         if ((FromDate.CompareTo(startDate) <= 0) && (EndDate.CompareTo(startDate) >= 0))
                         {
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
@@ -200,7 +200,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                     }
                 }      
@@ -226,7 +226,7 @@ namespace DallaRa
                     while (true)
                     {
                         double sunRise = objAst.SunRise(objAst.Days(DateInfo, myTmType));
-                        this.atm = sunRise;
+                        this.workDouble3 = sunRise;
                         sunSet = objAst.SunSet(objAst.Days(DateInfo, myTmType));
                         nextSunSet = objAst.SunSet(sunSet + 1.0);
                         if ((transitStart < sunSet) && (transitEnd < nextSunSet))
@@ -238,7 +238,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(
@@ -250,7 +250,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                         else if ((transitStart < sunSet) && (transitEnd > nextSunSet))
                         {
@@ -262,7 +262,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(
@@ -274,7 +274,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                         else if ((transitStart > sunSet) && (transitEnd > nextSunSet))
                         {
@@ -292,7 +292,7 @@ namespace DallaRa
                         DateInfo.StrToDtType(startDate.ToString("dd/MM/yyyy"));
                         if ((FromDate.CompareTo(startDate) <= 0) && (EndDate.CompareTo(startDate) >= 0))
                         {
-                            DataRow row = atv.NewRow();
+                            DataRow row = workTable3.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
@@ -304,7 +304,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                             row["Rule"] = (int)(monthNumber / 12);
                             row["Type"] = 100;
-                            atv.Rows.Add(row);
+                            workTable3.Rows.Add(row);
                         }
                     }
                     if (month < 12)
@@ -323,7 +323,7 @@ namespace DallaRa
 
                 mStAry = string.Empty;
 
-                DataRow[] rows = atv.Select("Year >=" + (date.Year - 1), "Year ASC,Month ASC,Day ASC");
+                DataRow[] rows = workTable3.Select("Year >=" + (date.Year - 1), "Year ASC,Month ASC,Day ASC");
                 string strEventName = string.Empty;
                 string strDateString = string.Empty;
                 for (int i = 0; i < rows.Length; i++)
@@ -376,8 +376,8 @@ namespace DallaRa
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
 
-            atv = new DataTable();
-            DataColumnCollection columns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection columns = workTable3.Columns;
             DataColumn[] columnArray = new DataColumn[9];
             DataColumn colGroupID = new DataColumn("GroupID", typeof(int));
             columnArray[0] = colGroupID;
@@ -456,7 +456,7 @@ namespace DallaRa
                 strFestivalType = new Hashtable();
                 myTmType.StrToTmType("12:00:00");
 
-                atl = 0;
+                workInt11 = 0;
                 string Mstart = "";
 
 
@@ -488,7 +488,7 @@ namespace DallaRa
                         correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
-                    sunSet = auc(ref sunSet);
+                    sunSet = CalcTime(ref sunSet);
                     if (moonSet - sunSet < 45.0 + (correction / 60.0))
                     {
                         startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays(1.0);
@@ -496,7 +496,7 @@ namespace DallaRa
                     }
                     startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays((double)MonthDay);
                     myDT.StrToDtType(startDate.ToString("dd/MM/yyyy"));
-                        DataRow row = atv.NewRow();
+                        DataRow row = workTable3.NewRow();
                         row["GroupID"] = 1;
                         row["GroupName"] = "Muslim";
                         row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
@@ -509,7 +509,7 @@ namespace DallaRa
                         row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                         row["Rule"] = (int)(monthNumber / 12);
                         row["Type"] = 100;
-                        atv.Rows.Add(row);
+                        workTable3.Rows.Add(row);
                 }
 
                 if (!FirstMonthCalc)
@@ -543,7 +543,7 @@ namespace DallaRa
                         correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
-                    sunSet = auc(ref sunSet);
+                    sunSet = CalcTime(ref sunSet);
                     if (moonSet - sunSet < 45.0 + (correction / 60.0))
                     {
                         startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays(1.0);
@@ -551,7 +551,7 @@ namespace DallaRa
                     }
                     startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays((double)MonthDay);
                     myDT.StrToDtType(startDate.ToString("dd/MM/yyyy"));
-                        DataRow row = atv.NewRow();
+                        DataRow row = workTable3.NewRow();
                         row["GroupID"] = 1;
                         row["GroupName"] = "Muslim";
                         row["Vaar"] = (int)Astronomy.Modulo(objAst.SunRise
@@ -564,7 +564,7 @@ namespace DallaRa
                         row["FestName"] = Astronomy.Modulo(monthNumber, 12.0);
                         row["Rule"] = (int)(monthNumber / 12);
                         row["Type"] = 100;
-                        atv.Rows.Add(row);
+                        workTable3.Rows.Add(row);
                     if (month < 12)
                     {
                         nextMonth = (int)Convert.ToInt32(Astronomy.Modulo(nextMonth, 12.0) + 1.0);
@@ -577,7 +577,7 @@ namespace DallaRa
                 index = 0;
                 Mstart = string.Empty;
 
-                DataRow[] rows = atv.Select("Year >=" + (myDT.Year - 1), "Year ASC,Month ASC,Day ASC");
+                DataRow[] rows = workTable3.Select("Year >=" + (myDT.Year - 1), "Year ASC,Month ASC,Day ASC");
                 string strEventName = string.Empty;
                 string strDateString = string.Empty;
                 for (int j = 0; j < rows.Length; j++)
@@ -652,7 +652,7 @@ namespace DallaRa
 
             double[] dDegValue = new double[(int)arraySize];
 
-            auf(myPlanetID, arraySize, LastfatData, ref dEpValue, ref dDegValue, ref bPType, false, 0);
+            NextTransits(myPlanetID, arraySize, LastfatData, ref dEpValue, ref dDegValue, ref bPType, false, 0);
 
             for (int i = 0; i < arraySize; i++)
             {

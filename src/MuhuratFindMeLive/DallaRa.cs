@@ -178,7 +178,7 @@ namespace DallaRa
 
                 Double gstMid;
 
-                gstMid = auc(ref JD);
+                gstMid = CalcTime(ref JD);
 
                 Deg = Astro.CalcDegreePanchang(1, JD);
                 Deg1 = Astro.CalcDegreePanchang(2, JD);

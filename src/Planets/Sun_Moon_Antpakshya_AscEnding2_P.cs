@@ -14,7 +14,7 @@ namespace DallaRa
             double[] plstPosition = new double[12];
             int plngI = 0;
             double JD = 0;
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
             int Day = pobjAstro.monthDays[piday.Month];
             if (piday.Month == 2)
             {
@@ -42,9 +42,9 @@ namespace DallaRa
             for (plngI = 0; plngI < Days; plngI++)
             {
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(plngI, piday.DateToStr());
-                pDay.Add(plngI, arz);      //'Key
+                pDay.Add(plngI, weekDay);      //'Key
                 plstPosition = null;
                 plstPosition = new double[12];
                 for (int i = 0; i < 12; ++i)
@@ -52,7 +52,7 @@ namespace DallaRa
                     plstPosition[i] = pobjAstro.aae(piday, (ushort)(i + 1));
                 }
                 pRashiArr.Add(plngI, plstPosition);
-                piday = pobjAstro.aaf(piday, 1);
+                piday = pobjAstro.DatePlus(piday, 1);
             }
             GlobalFunction.OptCalculationMode = TmpBln;
         }
@@ -69,7 +69,7 @@ namespace DallaRa
             System.Boolean TmpBln = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-            arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+            weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
             for (int i = 0; i < 12; ++i)
             {
                 pAscDeg[i] = pobjAstro.aae(piday, (ushort)(i + 1));
@@ -81,7 +81,7 @@ namespace DallaRa
             Astronomy pobjAstro = new Astronomy();
             int origyear = piday.Year;
             System.DateTime dt = new System.DateTime(piday.Year, piday.Month, piday.Day);
-            dt = aus(dt);
+            dt = GetSundayofCurrDate(dt);
             piday.Year = dt.Year;
             piday.Month = dt.Month;
             piday.Day = dt.Day;
@@ -94,7 +94,7 @@ namespace DallaRa
             int TithiIndex = 0;
             int intRashiIndex = 0;
             JD = 0;
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
             int Test1 = 400;
             int Test = Test1;
             pDayArr = new System.Collections.Hashtable();
@@ -114,41 +114,41 @@ namespace DallaRa
             double[] Speed = new double[4];
             for (plngDays = 0; plngDays < Test; plngDays++)
             {
-                if (piday.Year > origyear && arz == 6)
+                if (piday.Year > origyear && weekDay == 6)
                 {
                     break;
                 }
                 JD = pobjAstro.Days(piday, lstTime);
                 SunRise = pobjAstro.SunRise(JD);
-                aqs = SunRise;
-                aqt = pobjAstro.SunRise(aqs + 1.5);
+                sunRiseDays = SunRise;
+                workDays = pobjAstro.SunRise(sunRiseDays + 1.5);
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
                 TithiIndex = (int)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
-                auu(piday);
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                CalcNationalCalendar(piday);
                 pDayArr.Add(plngDays, piday);
-                arl = aqs;
+                tithiEnd = sunRiseDays;
                 TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
-                double TransitTime = CalculateTransit(arl, TithiNo * 12, 3, 1);
-                arl = auc(ref TransitTime);
-                while (TransitTime < aqt)
+                double TransitTime = CalculateTransit(tithiEnd, TithiNo * 12, 3, 1);
+                tithiEnd = CalcTime(ref TransitTime);
+                while (TransitTime < workDays)
                 {
-                    aub(ref arl);
-                    aqs = TransitTime;
+                    CheckSunRiseEvent(ref tithiEnd);
+                    sunRiseDays = TransitTime;
                     PrevTithiNo = TithiNo;
                     TithiNo = Astronomy.Modulo(TithiNo + 1, 30);
-                    TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
-                    arl = auc(ref TransitTime);
+                    TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
+                    tithiEnd = CalcTime(ref TransitTime);
 
-                    if (TransitTime < aqt)
-                        ara = (short)(PrevTithiNo % 15 + 1);
+                    if (TransitTime < workDays)
+                        tithiAtSunrise = (short)(PrevTithiNo % 15 + 1);
                     else
                         break;
                 }
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 Deg = pobjAstro.CalcValues((byte)PanchConst.Moon, JD, ref Speed);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -159,9 +159,9 @@ namespace DallaRa
                 Deg = Astronomy.Modulo(Deg, 30);
                 pRashiArr.Add(plngDays, intRashiIndex);
                 pPlanetDegArr.Add(plngDays, Deg);
-                tithiarr.Add(plngDays, ase);
-                Maharr.Add(plngDays, asd - 1);
-                piday = pobjAstro.aaf(piday, 1);
+                tithiarr.Add(plngDays, workInt4);
+                Maharr.Add(plngDays, workInt3 - 1);
+                piday = pobjAstro.DatePlus(piday, 1);
             }
             GlobalFunction.OptCalanderMode = TmpByt;
             GlobalFunction.OptCalculationMode = TmpBln;
@@ -172,7 +172,7 @@ namespace DallaRa
             Astronomy pobjAstro = new Astronomy();
             int origyear = piday.Year;
             System.DateTime dt = new System.DateTime(piday.Year, piday.Month, piday.Day);
-            dt = aus(dt);
+            dt = GetSundayofCurrDate(dt);
             piday.Year = dt.Year;
             piday.Month = dt.Month;
             piday.Day = dt.Day;
@@ -185,7 +185,7 @@ namespace DallaRa
             int TithiIndex = 0;
             int intRashiIndex = 0;
             JD = 0;
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
             int Test1 = 400;
             int Test = Test1;
             pDayArr = new System.Collections.Hashtable();
@@ -208,19 +208,19 @@ namespace DallaRa
             int nepalipaksha = 0, nepalitithi = 0, nepaliextra1 = 0, nepaliextra2 = 0, nepalimah = 0, nepaliextra3 = 0;
             for (plngDays = 0; plngDays < Test; plngDays++)
             {
-                if (piday.Year > origyear && arz == 6)
+                if (piday.Year > origyear && weekDay == 6)
                 {
                     break;
                 }
                 JD = pobjAstro.Days(piday, lstTime);
                 SunRise = pobjAstro.SunRise(JD);
-                aqs = SunRise;
-                aqt = pobjAstro.SunRise(aqs + 1.5);
+                sunRiseDays = SunRise;
+                workDays = pobjAstro.SunRise(sunRiseDays + 1.5);
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
                 TithiIndex = (int)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
-                arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
 
                 //NEPALI
                 GlobalFunction.OptCalanderMode = (byte)PanchConst.NepaliCalender;
@@ -228,29 +228,29 @@ namespace DallaRa
 
                 GlobalFunction.OptCalanderMode = (byte)PanchConst.IndianNational;
 
-                auu(piday);
+                CalcNationalCalendar(piday);
                 pDayArr.Add(plngDays, piday);
-                arl = aqs;
+                tithiEnd = sunRiseDays;
                 TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
-                double TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
-                arl = auc(ref TransitTime);
-                while (TransitTime < aqt)
+                double TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
+                tithiEnd = CalcTime(ref TransitTime);
+                while (TransitTime < workDays)
                 {
-                    aub(ref arl);
-                    aqs = TransitTime;
+                    CheckSunRiseEvent(ref tithiEnd);
+                    sunRiseDays = TransitTime;
                     PrevTithiNo = TithiNo;
                     TithiNo = Astronomy.Modulo(TithiNo + 1, 30);
-                    TransitTime = CalculateTransit(aqs, TithiNo * 12, 3, 1);
-                    arl = auc(ref TransitTime);
+                    TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
+                    tithiEnd = CalcTime(ref TransitTime);
 
-                    if (TransitTime < aqt)
-                        ara = (short)(PrevTithiNo % 15 + 1);
+                    if (TransitTime < workDays)
+                        tithiAtSunrise = (short)(PrevTithiNo % 15 + 1);
                     else
                         break;
 
                 }
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 Deg = pobjAstro.CalcValues((byte)PanchConst.Moon, JD, ref Speed);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -262,13 +262,13 @@ namespace DallaRa
                 pRashiArr.Add(plngDays, intRashiIndex);
                 pPlanetDegArr.Add(plngDays, Deg);
 
-                tithiarr.Add(plngDays, ase);
-                Maharr.Add(plngDays, asd - 1);
+                tithiarr.Add(plngDays, workInt4);
+                Maharr.Add(plngDays, workInt3 - 1);
 
                 NepaliTithi.Add(plngDays, nepalitithi);
                 NepaliMah.Add(plngDays, nepalimah - 1);
 
-                piday = pobjAstro.aaf(piday, 1);
+                piday = pobjAstro.DatePlus(piday, 1);
             }
 
             GlobalFunction.OptCalanderMode = TmpByt;
@@ -289,7 +289,7 @@ namespace DallaRa
             double[] dblDegInSign = new double[12 + 1];
             long Test1 = 76;
             long Test = Test1;
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
 
             System.DateTime langM = new System.DateTime(piday.Year, piday.Month, piday.Day);
 
@@ -341,9 +341,9 @@ namespace DallaRa
 
                 dtarr[dd] = new DateTime(piday.Year, piday.Month, piday.Day);
                 JD = pobjAstro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(dd, piday.Day);
-                pDay.Add(dd,arz);      //'Key
+                pDay.Add(dd,weekDay);      //'Key
                 dblDeg = null;
                 dblDeg = new double[12 + 1];
                 intRashi = null;
@@ -394,7 +394,7 @@ namespace DallaRa
                 }
                 pPlanetDegArr.Add(dd,dblDegInSign);
                 pRashiArr.Add(dd,intRashi);
-                piday = pobjAstro.aaf(piday, 5);
+                piday = pobjAstro.DatePlus(piday, 5);
             }
             GlobalFunction.OptCalculationMode = TmpBln;
             GlobalFunction.OptCalanderMode = TmpByt;
@@ -415,7 +415,7 @@ namespace DallaRa
             System.DateTime langM = new System.DateTime(piday.Year, piday.Month, piday.Day);
             long Test1 = 12+0;
             long Test = Test1;
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
             Paksharr = new string[Test];
             thithiarr = new string[Test];
             Maharr = new string[Test];
@@ -463,9 +463,9 @@ namespace DallaRa
                     aynamsaval = pobjAstro.LahiriAyanamsa(JD) + pobjAstro.Nutation(JD);
                 }
                 pAyanDeg.Add(dd,aynamsaval);
-                arz = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
+                weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
                 pDayArr.Add(dd, piday.Day);
-                pDay.Add(dd,arz);      //'Key
+                pDay.Add(dd,weekDay);      //'Key
                 dblDeg = null;
                 dblDeg = new double[12 + 1];
                 intRashi = null;
@@ -518,7 +518,7 @@ namespace DallaRa
 
             int i = 0;
             TmType lstTime = new TmType();
-            pobjAstro.aab(piday.Year);
+            pobjAstro.filopt_new(piday.Year);
             int Day = pobjAstro.monthDays[piday.Month];
             int Days = Day - piday.Day + 1;
             pDayArr = new System.Collections.Hashtable();
@@ -542,7 +542,7 @@ namespace DallaRa
                     pRiseSet[i][0] = pobjAstro.SunRise(JD);
                     pRiseSet[i][1] = pobjAstro.SunSet(JD);
 
-                    piday = pobjAstro.aaf(piday, 1);
+                    piday = pobjAstro.DatePlus(piday, 1);
                 }
             }
             catch (Exception)

@@ -37,7 +37,7 @@ namespace DallaRa
 			dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
-				pAyanDeg = obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+				pAyanDeg = obj.SelectedAyanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
 			}
 			else
 			{
@@ -47,9 +47,9 @@ namespace DallaRa
 			for (day = 0; day < iMaxDay; day++)
 			{
 				dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
-				arz = (short) Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+				weekDay = (short) Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 				pDayArr.Add(day, piday.Day);
-				pDay.Add(day, arz);
+				pDay.Add(day, weekDay);
 
 				pDeg = new double[13];
 				pRashiNum = new byte[13];
@@ -93,14 +93,14 @@ namespace DallaRa
 
 					if (GlobalFunction.OptAyanamsaIndex > 0)
 					{
-						pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.Ayanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+						pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
 					}
 					pRashiNum[i] = (byte)(((int) Math.Floor(pDeg[i] / 30) + 1) - 1);
 					pNakshNum[i] = (byte) (Math.Floor(pDeg[i] * 3/ 40) + 1);
 					pNakLord[i] = Astronomy.nLord((int) (Astronomy.Modulo(pNakshNum[i] - 1, 9) + 1));
 					pDegr[i] = Astronomy.Modulo(pDeg[i], 30);
 				}
-				GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
+				CalcSubLords(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
 				pPlanetDegArr.Add(day, pDegr);
 				pRashiArr.Add(day, pRashiNum);
 				pNakLordArr.Add(day, pNakLord);
@@ -143,7 +143,7 @@ namespace DallaRa
             optAyanamshaIndex = (byte)obj.GetAyanamsaIndex(pOptAyanamsaName);
             if (optAyanamshaIndex > 0)
             {
-                pAyanDeg = obj.Ayanamsa(dayFloat, optAyanamshaIndex);
+                pAyanDeg = obj.SelectedAyanamsa(dayFloat, optAyanamshaIndex);
             }
             else
             {
@@ -153,9 +153,9 @@ namespace DallaRa
             for (day = 0; day < iMaxDay; day++)
             {
                 dayFloat = obj.Days(piday, GlobalFunction.ActiveSet.TOB);
-                arz = (short)Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+                weekDay = (short)Astronomy.Modulo(dayFloat + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
                 pDayArr.Add(day, piday.Day);
-                pDay.Add(day, arz);
+                pDay.Add(day, weekDay);
 
                 pDeg = new double[13];
                 pRashiNum = new byte[13];
@@ -199,14 +199,14 @@ namespace DallaRa
 
                     if (optAyanamshaIndex > 0)
                     {
-                        pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.Ayanamsa(dayFloat, optAyanamshaIndex);
+                        pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, optAyanamshaIndex);
                     }
                     pRashiNum[i] = (byte)(((int)Math.Floor(pDeg[i] / 30) + 1) - 1);
                     pNakshNum[i] = (byte)(Math.Floor(pDeg[i] * 3 / 40) + 1);
                     pNakLord[i] = Astronomy.nLord((int)(Astronomy.Modulo(pNakshNum[i] - 1, 9) + 1));
                     pDegr[i] = Astronomy.Modulo(pDeg[i], 30);
                 }
-                GM_CalculateSubLord(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
+                CalcSubLords(pDeg, pNakshNum, ref pSubLord, ref gm_Retro);
                 pPlanetDegArr.Add(day, pDegr);
                 pRashiArr.Add(day, pRashiNum);
                 pNakLordArr.Add(day, pNakLord);
@@ -286,7 +286,7 @@ namespace DallaRa
 				double pAyanamsa = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					pAyanamsa = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+					pAyanamsa = obj.SelectedAyanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
 				}
 				else
 				{
@@ -342,7 +342,7 @@ namespace DallaRa
 				double pAyanamsa = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					pAyanamsa = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+					pAyanamsa = obj.SelectedAyanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
 				}
 				else
 				{
@@ -398,7 +398,7 @@ namespace DallaRa
                 double ayanamsaValue = 0;
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    ayanamsaValue = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+                    ayanamsaValue = obj.SelectedAyanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
@@ -447,7 +447,7 @@ namespace DallaRa
                 double ayanamsaValue = 0;
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    ayanamsaValue = obj.Ayanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
+                    ayanamsaValue = obj.SelectedAyanamsa(pDay, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
@@ -593,28 +593,28 @@ namespace DallaRa
 				for (i = 0; i < iMaxDay; i++)
 				{
 					var6 = obj.Days(piday, tm);
-					aqs = obj.SunRise(var6);
+					sunRiseDays = obj.SunRise(var6);
 					
-					double pStartTime = aqs;
+					double pStartTime = sunRiseDays;
 					
-					aqt = obj.SunRise(aqs + 1.5);
+					workDays = obj.SunRise(sunRiseDays + 1.5);
 					
-					double sunSet = obj.SunSet(aqs);
+					double sunSet = obj.SunSet(sunRiseDays);
 					obj.TimeNum(sunSet);
 					obj.TimeNum(pStartTime);
 
-					SunDeg = obj.CalcDegreePanchang(1, aqs);
-					MonDeg = obj.CalcDegreePanchang(2, aqs);
+					SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
 
 					TithiNumber = (short) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, (double) (360)) / 12);
-					ara = (short) (TithiNumber % 15 + 1);
+					tithiAtSunrise = (short) (TithiNumber % 15 + 1);
 
 					Var = Astronomy.Modulo(MonDeg - SunDeg, (double) (360));
 					if (Var > 180)
 					{
                         Var -= 360;
 					}
-					PreDegree = aqs;
+					PreDegree = sunRiseDays;
 					for (cnt = 1; cnt <= 10; cnt++)
 					{
 						PreDegree = PreDegree - Var * 29.5 / 360;
@@ -635,7 +635,7 @@ namespace DallaRa
 						}
 					}
 					Var = Math.Floor(SunDeg / 30);
-					arw = 0;
+					adhikFlag = 0;
 					Diff = (SunDeg - Var * 30);
 					if (Diff > 27)
 					{
@@ -662,78 +662,78 @@ namespace DallaRa
 						BaseDegree = Math.Floor(SunDeg / 30);
                         if (Var == BaseDegree)
 						{
-							arw = 1;
+							adhikFlag = 1;
 						}
 					}
 					
-                    arx = (short)Math.Floor(TithiNumber / 15.0);
-					ary = (short) ((Var + 1) % 12);
+                    paksha = (short)Math.Floor(TithiNumber / 15.0);
+					lunarMonth = (short) ((Var + 1) % 12);
 					MonthIdx = Convert.ToInt16(piday.Month);
 					
-					arr = piday.Year + 57;
-					if (MonthIdx < 6 && ary > 6)
+					vikramYear = piday.Year + 57;
+					if (MonthIdx < 6 && lunarMonth > 6)
 					{
-						arr--;
+						vikramYear--;
 					}
-					if (ary == 0 && arx == 1)
+					if (lunarMonth == 0 && paksha == 1)
 					{
-						arr = arr - 1;
+						vikramYear = vikramYear - 1;
 					}
-					if (ary == 0 && arx == 1 && arw == 1)
+					if (lunarMonth == 0 && paksha == 1 && adhikFlag == 1)
 					{
-						arr = arr + 1;
+						vikramYear = vikramYear + 1;
 					}
 					
-					ary++;
-					arx++;
-					ars = arr - 135;
+					lunarMonth++;
+					paksha++;
+					shakaYear = vikramYear - 135;
 					
-					arz = (short) Astronomy.Modulo(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+					weekDay = (short) Astronomy.Modulo(sunRiseDays + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 
-					pChMah.Add(add, ary - 1);
-					pTithi.Add(add, ara);
+					pChMah.Add(add, lunarMonth - 1);
+					pTithi.Add(add, tithiAtSunrise);
 					pDayArr.Add(add, piday.Day);
-					pDay.Add(add, arz);
-					arl = aqs;
+					pDay.Add(add, weekDay);
+					tithiEnd = sunRiseDays;
 					BaseDegree = Astronomy.Modulo(TithiNumber + 1, 30);
-					TmBaseDegree = CalculateTransit(arl, BaseDegree * 12, 3, 1);
-					arl = GetTimeFromFloat(ref TmBaseDegree);
-					pPaksh.Add(add, arx - 1);
+					TmBaseDegree = CalculateTransit(tithiEnd, BaseDegree * 12, 3, 1);
+					tithiEnd = CalcTime(ref TmBaseDegree);
+					pPaksh.Add(add, paksha - 1);
 					
 					saveCnt = add;
-					if (!(TmBaseDegree < aqt))
+					if (!(TmBaseDegree < workDays))
 					{
 						pTithiEnding.Add(add, 0);
 					}
-					while (TmBaseDegree < aqt)
+					while (TmBaseDegree < workDays)
 					{
-                        GetTimeString(ref arl);
-						pTithiEnding.Add(add, arl);
+                        CheckSunRiseEvent(ref tithiEnd);
+						pTithiEnding.Add(add, tithiEnd);
 						
-						aqs = TmBaseDegree;
+						sunRiseDays = TmBaseDegree;
 						var5 = BaseDegree;
 						
 						BaseDegree = Astronomy.Modulo(BaseDegree + 1, 30);
 						
-						TmBaseDegree = this.CalculateTransit(aqs, BaseDegree * 12, 3, 1);
+						TmBaseDegree = this.CalculateTransit(sunRiseDays, BaseDegree * 12, 3, 1);
 						
-						arl = GetTimeFromFloat(ref TmBaseDegree);
+						tithiEnd = CalcTime(ref TmBaseDegree);
 						
-						if (TmBaseDegree < aqt)
+						if (TmBaseDegree < workDays)
 						{
 							tmpCnt = add + 1;
 							add++;
 							if (!pDayArr.Contains(add))
 							{
 								pDayArr.Add(add, piday.Day);
-                                pDay.Add(add, arz);
+                                pDay.Add(add, weekDay);
 
 							}
                             Degree = (short)(var5 % 15 + 1);
-                            arx = (short)Math.Floor(var5 / 15);
-							arx++;
+                            paksha = (short)Math.Floor(var5 / 15);
+							paksha++;
 							pTithi.Add(add, Degree);					
-							pPaksh.Add(add, arx - 1);
+							pPaksh.Add(add, paksha - 1);
 						}
 					}
 
@@ -793,69 +793,69 @@ namespace DallaRa
 				for (i = iMaxDay - iMaxDay; i < iMaxDay; i++)
 				{
 					pPSunRiseTime = obj.Days(piday, tm);
-					aqs = obj.SunRise(pPSunRiseTime);
-					pStartTime = aqs;
+					sunRiseDays = obj.SunRise(pPSunRiseTime);
+					pStartTime = sunRiseDays;
 					
-					aqt = obj.SunRise(aqs + 1.5);
+					workDays = obj.SunRise(sunRiseDays + 1.5);
 					
-					sunSetTime = obj.SunSet(aqs);
+					sunSetTime = obj.SunSet(sunRiseDays);
 					obj.TimeNum(sunSetTime);
 
 					obj.TimeNum(pStartTime);
 
 					//Check For Exact Nakshatra Number
-					SunDeg = obj.CalcDegreePanchang(1, aqs);
-					MonDeg = obj.CalcDegreePanchang(2, aqs);
+					SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
 					
 					NakTemp = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
-					arb = (short) Astronomy.Modulo(NakTemp + 1, 27);
-					if (arb == 0)
+					nakshatraAtSunrise = (short) Astronomy.Modulo(NakTemp + 1, 27);
+					if (nakshatraAtSunrise == 0)
 					{
-						arb = 27;
+						nakshatraAtSunrise = 27;
 					}
 
-                    arz = (short) Astronomy.Modulo(aqs + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
+                    weekDay = (short) Astronomy.Modulo(sunRiseDays + Convert.ToDouble(GlobalFunction.ActiveSet.dZone) / 360 - 1, 7);
 					
 					pDayArr.Add(add, piday.Day);
-					pDay.Add(add, arz);
-					ari = aqs;
-					pNakshatra.Add(add, arb - 1);
+					pDay.Add(add, weekDay);
+					nakshatraEnd = sunRiseDays;
+					pNakshatra.Add(add, nakshatraAtSunrise - 1);
                     
 					EndDegree = Astronomy.Modulo(NakTemp + 1, 27);
-					dTemp = this.CalculateTransit(ari, EndDegree * 40 / 3, 2, 1);
-					ari = GetTimeFromFloat(ref dTemp);
+					dTemp = this.CalculateTransit(nakshatraEnd, EndDegree * 40 / 3, 2, 1);
+					nakshatraEnd = CalcTime(ref dTemp);
 					
 					saveCnt = add;
-					if (!(dTemp < aqt))
+					if (!(dTemp < workDays))
 					{
 						pNEnding.Add(add, 0);
 					}
-					while (dTemp < aqt)
+					while (dTemp < workDays)
 					{
-                        GetTimeString(ref ari);
-						pNEnding.Add(add, ari);
+                        CheckSunRiseEvent(ref nakshatraEnd);
+						pNEnding.Add(add, nakshatraEnd);
 						
-						aqs = dTemp;
+						sunRiseDays = dTemp;
 						EndDegree = Astronomy.Modulo(EndDegree + 1, 27);
-						arb = (short) EndDegree;
-						if (arb == 0)
+						nakshatraAtSunrise = (short) EndDegree;
+						if (nakshatraAtSunrise == 0)
 						{
-							arb = 27;
+							nakshatraAtSunrise = 27;
 						}
 						
-						dTemp = this.CalculateTransit(aqs, EndDegree * 40 / 3, 2, 1);
-						ari = GetTimeFromFloat(ref dTemp);
+						dTemp = this.CalculateTransit(sunRiseDays, EndDegree * 40 / 3, 2, 1);
+						nakshatraEnd = CalcTime(ref dTemp);
 						
-						if (dTemp < aqt)
+						if (dTemp < workDays)
 						{
 							tmpCnt = add + 1;
 							add++;
 							if (!pDayArr.Contains(add))
 							{
 								pDayArr.Add(add, piday.Day);
-                                pDay.Add(add, arz);
+                                pDay.Add(add, weekDay);
 							}
-							pNakshatra.Add(add, arb - 1);
+							pNakshatra.Add(add, nakshatraAtSunrise - 1);
 						}
 					}
 					

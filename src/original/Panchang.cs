@@ -29,8 +29,8 @@ namespace DallaRa
             strFestivalEventVal = new System.Collections.Hashtable();
             strFestivalType = new System.Collections.Hashtable();
             strFestivalVaar = new System.Collections.Hashtable();
-            atv = new DataTable();
-            DataColumnCollection odcc = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection odcc = workTable3.Columns;
             DataColumn[] sdc = new DataColumn[9];
             sdc[0] = new DataColumn("GroupID", typeof(Int32));
             sdc[1] = new DataColumn("GroupName", typeof(string));
@@ -127,7 +127,7 @@ namespace DallaRa
                     dte.Month = sd2.Month;
                     dte.Year = sd2.Year;
                     FillBinaryData(dtp, dte);
-                    puTithi_count = avb(ref piday, out strFestival, out strDate,
+                    puTithi_count = aur(ref piday, out strFestival, out strDate,
                         out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode,
                         ref dtp, sd1, sd2, ed1, ed2);
                     return puTithi_count;
@@ -163,7 +163,7 @@ namespace DallaRa
             System.Collections.Hashtable htsVaar = new System.Collections.Hashtable();
             System.Collections.Hashtable htsEvtVal = new System.Collections.Hashtable();
             double upTithi_date = 0;
-            i = auo(f, drCalDTime, drTimeDate, out htsDate, out htsEvtVal, out htsVaar, false, 0);
+            i = CalcPlanetTransits(f, drCalDTime, drTimeDate, out htsDate, out htsEvtVal, out htsVaar, false, 0);
             for (int upTithi_count = 0; upTithi_count < i; upTithi_count++)
             {
                 htsType[upTithi_count] = Convert.ToByte(Math.Floor(Convert.ToDouble(htsEvtVal[upTithi_count]) / 30));

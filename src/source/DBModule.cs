@@ -85,7 +85,7 @@ namespace DallaRa
 
         public static string DecodeString(string InputStr)
         {
-            string ReturnStr = Compression.Decompress(InputStr);
+            string ReturnStr = Compression.acv(InputStr);
             return ReturnStr;
         }
 
@@ -1246,6 +1246,90 @@ namespace DallaRa
             GlobalFunction.LanguageFontCode = Convert.ToByte(netset.Tables[0].Rows[0][2]);
             SetPredictionFontFamily(); // Set FontFamily 
             return prediction;
+        }
+        #endregion
+
+        #region "Template tables, prediction editing and Muhurta categories (GlobalFunction's callers)"
+        //	The template database (GlobalFunction.SetDBNameForTemplate, password SetDBPassword) is
+        //	reached through GlobalFunction.sqlConn; the server name is not used by the stand-in.
+        internal static void SetConStringForTable()
+        {
+            GlobalFunction.m_SetConStringForTable = @"Data Source=" + "sqlhost.example" + ";Initial Catalog=" + GlobalFunction.m_SetConStringForTemplate + ";User ID=sa;Password=" + GlobalFunction.SetDBPassword;
+            GlobalFunction.sqlConn = new SqlConnection(GlobalFunction.m_SetConStringForTable);
+            GlobalFunction.m_ConnectionForTable = GlobalFunction.sqlConn;
+            GlobalFunction.connForTemplate = GlobalFunction.sqlConn;
+        }
+
+        // Readies a table of the template database for editing: its header/notes/body rows
+        // (TableHeaders, TableInfo + Text, in the language chosen by SetLanguageChanges) go to
+        // GlobalFunction.dtHeaderTable, and the font text and inner-word spacing of the loaded font are read.
+        internal void GetConnectionForTable(string TableName)
+        {
+            try
+            {
+                if (GlobalFunction.sqlConn == null)
+                    SetConStringForTable();
+                GlobalFunction.dtHeaderTable = new DataTable();
+                string sqlstr = "Select TableInfo,Text from TableHeaders where TableName='" + TableName.Replace("'", "''") + "' and LangCode=" + GlobalFunction.LanguageHeaderCode;
+                SqlDataAdapter adp = new SqlDataAdapter(sqlstr, GlobalFunction.sqlConn);
+                adp.Fill(GlobalFunction.dtHeaderTable);
+                ReadFontTextFromDB();
+                GetFontInnerWordSpace();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        // The edited text is saved by the host's GlobalFunction.PredictionUpdateQueryStr (@p1 = the text).
+        internal void UpdatePrediction(string strPrediction, byte EncodeCode)
+        {
+            SaveCompressedBytesE(strPrediction, EncodeCode);   // 1 = encoded, 2 = compressed and encoded, else as it is
+        }
+        internal void UpdateYogaPrediction(string strPrediction)
+        {
+            SaveCompressedBytesA(strPrediction);   // compressed and encoded like every prediction
+        }
+        internal void UpdateYogaShloka(string strPrediction)
+        {
+            SaveCompressedBytesD(strPrediction);   // shlokas are kept uncoded
+        }
+        internal void UpdateYogaName(string strPrediction)
+        {
+            SavePredictionText(strPrediction);     // yoga names are read back as plain text
+        }
+
+        // Text of column ColName of a template table for the rows meeting strsql (an SQL condition).
+        internal string Get_GetUserPredictionWithColumnName(string strsql, string TableName, string ColName, out string fontFamilyName)
+        {
+            string prediction = string.Empty;
+            fontFamilyName = string.Empty;
+            object val = GetExecuteScalar("Select [" + ColName + "] from [" + TableName + "] where " + strsql);
+            if (val is byte[])
+                prediction = Compression.DecompressEngString((byte[])val);
+            else if (val != null)
+                prediction = val.ToString();
+            GlobalFunction.TableLangName = GlobalFunction.LanguageName;
+            SetPredictionFontFamily(); // Set FontFamily
+            if (GlobalFunction.PredictionFontFamily == 1)
+                fontFamilyName = "PMD";
+            else if (GlobalFunction.PredictionFontFamily == 2)
+                fontFamilyName = "KD";
+            return prediction;
+        }
+
+        // Muhurta categories (CategoryIndex), the sub-categories (SubIndex) of one, and the rule row of a pair.
+        internal DataTable GetCategoryFromMuhurthaAccess()
+        {
+            return GetDataTable("select distinct CategoryIndex from MuhurthaAccess order by CategoryIndex", "LeoMaster", true);
+        }
+        internal DataTable GetSubCategoryFromMuhurthaAccess(byte category)
+        {
+            return GetDataTable("select distinct SubIndex from MuhurthaAccess where CategoryIndex=" + category + " order by SubIndex", "LeoMaster", true);
+        }
+        internal DataTable GetCategorySubCategoryFromMuhurthaAccess(byte category, byte subcategory)
+        {
+            return GetDataTable("select * from MuhurthaAccess where CategoryIndex=" + category + " and SubIndex=" + subcategory, "LeoMaster", true);
         }
         #endregion
 

@@ -392,6 +392,52 @@ namespace DallaRa
             return GlobalFunction.ActiveSet.Dayan;
         }
 
+        // Ayanamsa letters of the rows of the ayanamsa table (the first field of each row), in row order,
+        // read once for each table that SetDBPath loads into GlobalFunction.ic/TDiff/TDiff1
+        private static short[] ayanamsaLettersTable;
+        private static string ayanamsaLetters = string.Empty;
+
+        private static string AyanamsaLetters()
+        {
+            if (GlobalFunction.ic != null && !ReferenceEquals(ayanamsaLettersTable, GlobalFunction.ic))
+            {
+                System.Text.StringBuilder letters = new System.Text.StringBuilder();
+                try
+                {
+                    System.Data.DataTable rows = new DallaRa.CallWebDegPaidNew.Service().GetDBAyanamsaValue().Tables[0];
+                    foreach (System.Data.DataRow row in rows.Rows)
+                    {
+                        string code = row[0].ToString().Split(';')[0].Trim();
+                        letters.Append(code.Length > 0 ? char.ToUpperInvariant(code[0]) : ' ');
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                ayanamsaLetters = letters.ToString();
+                ayanamsaLettersTable = GlobalFunction.ic;
+            }
+            return ayanamsaLetters;
+        }
+
+        /// <summary>
+        /// Row of the ayanamsa table (GlobalFunction.ic/TDiff/TDiff1) for an ayanamsa letter; 0 (Lahiri) if the letter has no row
+        /// </summary>
+        public byte GetAyanamsaIndex(char AType)
+        {
+            int index = AyanamsaLetters().IndexOf(char.ToUpperInvariant(AType));
+            return (byte)(index > 0 ? index : 0);
+        }
+
+        /// <summary>
+        /// Ayanamsa letter of a row of the ayanamsa table; 'L' (Lahiri) for row 0 or a row the table does not have
+        /// </summary>
+        public static char GetAyanamsaChar(byte index)
+        {
+            string letters = AyanamsaLetters();
+            return (index > 0 && index < letters.Length) ? letters[index] : 'L';
+        }
+
         public int GetHousePosition(byte pPlnNo, bool pIncrease)
         {
             return Mod(GlobalFunction.ActiveSet.Rasi[pPlnNo], GlobalFunction.ActiveSet.Rasi[0], 12, pIncrease);

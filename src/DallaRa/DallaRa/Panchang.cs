@@ -294,7 +294,7 @@ namespace DallaRa
             nextDeg = Astronomy.Modulo(prevDeg - 0.1d, 360.0d);
             while (day < endDay)
             {
-                nextDeg = this.auh(nextDeg, step);
+                nextDeg = this.NextDegreeForward(nextDeg, step);
                 degrees.Add(count, nextDeg);
                 astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay,
                     nextDeg, planet);
@@ -329,7 +329,7 @@ namespace DallaRa
             nextDeg = Astronomy.Modulo(prevDeg + 0.1d, 360.0d);
             while (day < endDay)
             {
-                nextDeg = this.auj(nextDeg, step);
+                nextDeg = this.NextDegreeBackward(nextDeg, step);
                 degrees.Add(count, nextDeg);
                 astro.FindDayOfDegreeDamped(day, prevDeg, stationDay, stationDeg, ref transitDay
                     , nextDeg, planet);
@@ -438,13 +438,13 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 for (i = 0; i < d3; i++)
                 {
                     ard = dt.Days(piday, tm);
-                    aqs = dt.SunRise(ard);
-                    d21 = aqs;
-                    arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
-                    if (arz == 0 || arz == 2 || arz == 6)
+                    sunRiseDays = dt.SunRise(ard);
+                    d21 = sunRiseDays;
+                    weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
+                    if (weekDay == 0 || weekDay == 2 || weekDay == 6)
                     {
-                        aqt = dt.SunRise(aqs + 1.5d);
-                        MonDeg = dt.CalcDegreePanchang(2, aqs);
+                        workDays = dt.SunRise(sunRiseDays + 1.5d);
+                        MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
                         MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
                         Ystart = 0;
@@ -458,11 +458,11 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             case 13:
                             case 22:
 
-                                Ystart = aqs;
+                                Ystart = sunRiseDays;
                                 d9 = CalculateTransit(d21, (MooonTithiDeg1 + 1) * 40.000000f / 3f, 2, 1);
-                                if (d9 > aqt)
+                                if (d9 > workDays)
                                 {
-                                    Yend = aqt;
+                                    Yend = workDays;
                                 }
                                 else
                                 {
@@ -471,14 +471,14 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                                 break;
                             default:
-                                MonDeg = dt.CalcDegreePanchang(2, aqt);// 'Moon Nakshatra at sunrise
+                                MonDeg = dt.CalcDegreePanchang(2, workDays);// 'Moon Nakshatra at sunrise
                                 MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
                                     case 4:
                                     case 13:
                                     case 22:
-                                        Yend = aqt;
+                                        Yend = workDays;
                                         d9 = CalculateTransit(d21, MooonTithiDeg * 40.000000f / 3f, 2, 1);
                                         Ystart = d9;
                                         break;
@@ -571,13 +571,13 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             }
                         }
 
-                        d9 = auc(ref d21);
+                        d9 = CalcTime(ref d21);
                         if (Ystart > 0)
                         {
                             pDayArr.Add(i1, piday);
                             Ystart = ((Ystart - d21) * 24.000000d) + (d9);
                             pYStart.Add(i1, Ystart);
-                            pYStartDay.Add(i1, arz);
+                            pYStartDay.Add(i1, weekDay);
                             i1 += 1;
                         }
                         if (Yend > 0)
@@ -585,14 +585,14 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             pDayArr.Add(i1, piday);
                             Yend = ((Yend - d21) * 24.000000d) + (d9);
                             pYEnding.Add(i1, Yend);
-                            pYEndingDay.Add(i1, arz);
+                            pYEndingDay.Add(i1, weekDay);
                             i1 += 1;
                         }
                     }
 
-                    piday = dt.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = dt.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
 
                 }
 
@@ -655,13 +655,13 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 for (i = 0; i < d3; i++)
                 {
                     ard = dt.Days(piday, tm);
-                    aqs = dt.SunRise(ard);
-                    d21 = aqs;
-                    arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
-                    if (arz == 0 || arz == 2 || arz == 6)
+                    sunRiseDays = dt.SunRise(ard);
+                    d21 = sunRiseDays;
+                    weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
+                    if (weekDay == 0 || weekDay == 2 || weekDay == 6)
                     {
-                        aqt = dt.SunRise(aqs + 1.5d);
-                        MonDeg = dt.CalcDegreePanchang(2, aqs);
+                        workDays = dt.SunRise(sunRiseDays + 1.5d);
+                        MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
                         MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
                         Ystart = 0;
@@ -677,11 +677,11 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             case 20:
                             case 24:
 
-                                Ystart = aqs;
+                                Ystart = sunRiseDays;
                                 d9 = CalculateTransit(d21, (MooonTithiDeg1 + 1) * 40.000000f / 3f, 2, 1);
-                                if (d9 > aqt)
+                                if (d9 > workDays)
                                 {
-                                    Yend = aqt;
+                                    Yend = workDays;
                                 }
                                 else
                                 {
@@ -692,7 +692,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                             default:
 
-                                MonDeg = dt.CalcDegreePanchang(2, aqt);// 'Moon Nakshatra at sunrise
+                                MonDeg = dt.CalcDegreePanchang(2, workDays);// 'Moon Nakshatra at sunrise
                                 MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
@@ -703,7 +703,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                                     case 20:
                                     case 24:
 
-                                        Yend = aqt;
+                                        Yend = workDays;
                                         d9 = CalculateTransit(d21, MooonTithiDeg * 40.000000f / 3f, 2, 1);
                                         Ystart = d9;
                                         break;
@@ -801,13 +801,13 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             }
                         }
 
-                        d9 = auc(ref d21);
+                        d9 = CalcTime(ref d21);
                         if (Ystart > 0)
                         {
                             pDayArr.Add(i1, piday);
                             Ystart = ((Ystart - d21) * 24.00000d) + (d9);
                             pYStart.Add(i1, Ystart);
-                            pYStartDay.Add(i1, arz);
+                            pYStartDay.Add(i1, weekDay);
                             i1 += 1;
                         }
                         if (Yend > 0)
@@ -815,14 +815,14 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                             pDayArr.Add(i1, piday);
                             Yend = ((Yend - d21) * 24.000000d) + (d9);
                             pYEnding.Add(i1, Yend);
-                            pYEndingDay.Add(i1, arz);
+                            pYEndingDay.Add(i1, weekDay);
                             i1 += 1;
                         }
                     }
 
-                    piday = dt.aaf(piday, 1);
-                    aqs = aqt;
-                    arz = (short)((arz + 1) % 7);
+                    piday = dt.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
+                    weekDay = (short)((weekDay + 1) % 7);
 
                 }
             }
@@ -874,52 +874,52 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 for (i = 0; i < d3; i++)
                 {
                     ard = dt.Days(piday, tm);
-                    aqs = dt.SunRise(ard);
-                    aqt = dt.SunRise(aqs + 1.5d);
-                    dayOfWeek = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
+                    sunRiseDays = dt.SunRise(ard);
+                    workDays = dt.SunRise(sunRiseDays + 1.5d);
+                    dayOfWeek = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
-                    SunDeg = dt.CalcDegreePanchang(1, aqs);
-                    MonDeg = dt.CalcDegreePanchang(2, aqs);
+                    SunDeg = dt.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
 
                     MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
-                    arb = (short)Astronomy.Modulo(MooonTithiDeg + 1.00000d, 27.00000d);
-                    if (arb == 0) arb = 27;
-                    ari = aqs;
+                    nakshatraAtSunrise = (short)Astronomy.Modulo(MooonTithiDeg + 1.00000d, 27.00000d);
+                    if (nakshatraAtSunrise == 0) nakshatraAtSunrise = 27;
+                    nakshatraEnd = sunRiseDays;
                     startHr = Astronomy.Modulo(MooonTithiDeg + 1.00000d, 27.00000d);
-                    endHr = CalculateTransit(ari, startHr * 40.000000d / 3d, 2, 1);
-                    ari = auc(ref endHr);
+                    endHr = CalculateTransit(nakshatraEnd, startHr * 40.000000d / 3d, 2, 1);
+                    nakshatraEnd = CalcTime(ref endHr);
 
-                    while (endHr < aqt)
+                    while (endHr < workDays)
                     {
-                        aub(ref ari);
+                        CheckSunRiseEvent(ref nakshatraEnd);
 
                         if (startHr == 26.00000 || (startHr == 8d || startHr == 17d))
                         {
                             pDayArr.Add(i1, piday);
-                            pYStart.Add(i1, ari);
+                            pYStart.Add(i1, nakshatraEnd);
                             pYStartDay.Add(i1, dayOfWeek);
                             i1 += 1;
                         }
                         if (startHr == 1.00000 || (startHr == 10d || startHr == 19d))
                         {
                             pDayArr.Add(i1, piday);
-                            pYEnding.Add(i1, ari);
+                            pYEnding.Add(i1, nakshatraEnd);
                             pYEndingDay.Add(i1, dayOfWeek);
                             i1 += 1;
                         }
 
-                        ari = endHr;
+                        nakshatraEnd = endHr;
                         startHr = Astronomy.Modulo(startHr + 1.00000d, 27.00000d);
 
-                        arb = (short)startHr;
-                        if (arb == 0) arb = 27;
-                        endHr = CalculateTransit(ari, startHr * 40.000000d / 3d, 2, 1);
-                        ari = auc(ref endHr);
+                        nakshatraAtSunrise = (short)startHr;
+                        if (nakshatraAtSunrise == 0) nakshatraAtSunrise = 27;
+                        endHr = CalculateTransit(nakshatraEnd, startHr * 40.000000d / 3d, 2, 1);
+                        nakshatraEnd = CalcTime(ref endHr);
                     }
 
-                    piday = dt.aaf(piday, 1);
-                    aqs = aqt;
+                    piday = dt.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
                     i1 += 1;
                 }
 
@@ -969,43 +969,43 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 for (i = 0; i < d3; i++)
                 {
                     ard = dt.Days(piday, tm);
-                    aqs = dt.SunRise(ard);
-                    aqt = dt.SunRise(aqs + 1.5d);
-                    dayOfWeek = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
+                    sunRiseDays = dt.SunRise(ard);
+                    workDays = dt.SunRise(sunRiseDays + 1.5d);
+                    dayOfWeek = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
-                    SunDeg = dt.CalcDegreePanchang(1, aqs);
-                    MonDeg = dt.CalcDegreePanchang(2, aqs);
+                    SunDeg = dt.CalcDegreePanchang(1, sunRiseDays);
+                    MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
 
-                    art = (short)System.Math.Floor(MonDeg / 30.000000d) + 1;
+                    moonSign = (short)System.Math.Floor(MonDeg / 30.000000d) + 1;
 
-                    arf = aqs - 0.00001d;
-                    startHr = Astronomy.Modulo(art, 12);
-                    endHr = CalculateTransit(arf, startHr * 30.000000d, 2, 1);
-                    arf = auc(ref endHr);
-                    MonDeg = dt.CalcDegreePanchang(2, aqt);
+                    moonSignEnd = sunRiseDays - 0.00001d;
+                    startHr = Astronomy.Modulo(moonSign, 12);
+                    endHr = CalculateTransit(moonSignEnd, startHr * 30.000000d, 2, 1);
+                    moonSignEnd = CalcTime(ref endHr);
+                    MonDeg = dt.CalcDegreePanchang(2, workDays);
                     moonSign = (short)(System.Math.Floor(MonDeg / 30d) + 1d);
 
-                    if (art == 10 && moonSign == 11)
+                    if (moonSign == 10 && moonSign == 11)
                     {
-                        aub(ref arf);
+                        CheckSunRiseEvent(ref moonSignEnd);
 
                         pDayArr.Add(result, piday);
-                        pYStart.Add(result, arf);
+                        pYStart.Add(result, moonSignEnd);
                         pYStartDay.Add(result, dayOfWeek);
                         result += 1;
                     }
-                    if (art == 12 && moonSign == 1)
+                    if (moonSign == 12 && moonSign == 1)
                     {
 
-                        aub(ref arf);
+                        CheckSunRiseEvent(ref moonSignEnd);
                         pDayArr.Add(result, piday);
-                        pYEnding.Add(result, arf);
+                        pYEnding.Add(result, moonSignEnd);
                         pYEndingDay.Add(result, dayOfWeek);
                         result += 1;
                     }
 
-                    piday = dt.aaf(piday, 1);
-                    aqs = aqt;
+                    piday = dt.DatePlus(piday, 1);
+                    sunRiseDays = workDays;
                     result++;
 
 

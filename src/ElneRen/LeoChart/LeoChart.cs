@@ -18,14 +18,14 @@ namespace DallaRa
 				Byte[] ptemp = new Byte[13];
 				if ((((ChartNo == 65) || (ChartNo == 61)) || (ChartNo == 62)))
 				{
-					pHOUSE.ajn(); //kp houses
+					pHOUSE.CalcChalitPositions(); //kp houses
 				}
 				if ((ChartNo >= 70) && (ChartNo <= 78)) //ashtakvarga chart processing
 				{
 					Astronomy lobAstronomy = new Astronomy();
 					if ((!GlobalFunction.ActiveSet.AshtakVargaCalcFlag))
 					{
-						lobAstronomy.zl(); //makeAshtakvarga
+						lobAstronomy.AshtakVargaCalc(); //makeAshtakvarga
 					}
 				}
 				if ((GlobalFunction.gPackageType == 3))
@@ -53,11 +53,11 @@ namespace DallaRa
 						case 61:
 							for (int i = 0; (i < 13); i++)
 							{
-								ptemp[i] = pHOUSE.ajc[i];
+								ptemp[i] = pHOUSE.chalitRasi[i];
 							}
 							break;
 						case 62:
-							pHOUSE.ajq();
+							pHOUSE.PlanetInCuspCal();
 							for (int i = 0; (i < 13); i++)
 							{
 								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
@@ -261,7 +261,7 @@ namespace DallaRa
 							}
 							break;
 						case 33:
-                            lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
+                            lobLalKitab.FillVarshHouses(Jaimini, GlobalFunction.LKVarshYear);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
@@ -273,7 +273,7 @@ namespace DallaRa
 							}
 							break;
 						case 34:
-                            lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
+                            lobLalKitab.FillVarshHouses(Jaimini, GlobalFunction.LKVarshYear);
 							int jaiminiOffset = (int)Astronomy.Modulo((Jaimini[0] - Jaimini[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
@@ -325,7 +325,7 @@ namespace DallaRa
 							break;
 						case 82://jamini nauvansh
                             Jamini lobJamini = new Jamini();
-                            lobJamini.ajy(out ptemp);
+                            lobJamini.GetUpagrahaRasi(out ptemp);
 							break;
 						case 70: //SAV chart
 							for (int i = 1; (i <= 12); i++)
@@ -395,8 +395,8 @@ namespace DallaRa
 					} //switch
 				} //else
 				pChartArray = ptemp;
-				pCUSPRASI = pHOUSE.ajb;
-				pPlanetBhavaRasi = pHOUSE.ajc;
+				pCUSPRASI = pHOUSE.cuspRasi;
+				pPlanetBhavaRasi = pHOUSE.chalitRasi;
 			}
 			catch (System.Exception)
 			{
@@ -417,14 +417,14 @@ namespace DallaRa
 				Byte[] ptemp = new Byte[13];
 				if ((((ChartNo == 65) || (ChartNo == 61)) || (ChartNo == 62)))
 				{
-					pHOUSE.ajn(); //kp houses
+					pHOUSE.CalcChalitPositions(); //kp houses
 				}
 				if ((ChartNo >= 70) && (ChartNo <= 78)) //ashtakvarga chart processing
 				{
 					Astronomy lobAstronomy = new Astronomy();
 					if ((!GlobalFunction.ActiveSet.AshtakVargaCalcFlag))
 					{
-						lobAstronomy.zl(); //makeAshtakvarga
+						lobAstronomy.AshtakVargaCalc(); //makeAshtakvarga
 					}
 				}
 				if ((GlobalFunction.gPackageType == 13))
@@ -459,11 +459,11 @@ namespace DallaRa
 						case 61:
 							for (int i = 0; (i < 13); i++)
 							{
-								ptemp[i] = pHOUSE.ajc[i];
+								ptemp[i] = pHOUSE.chalitRasi[i];
 							}
 							break;
 						case 62:
-							pHOUSE.ajq();
+							pHOUSE.PlanetInCuspCal();
 							for (int i = 0; (i < 13); i++)
 							{
 								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
@@ -681,7 +681,7 @@ namespace DallaRa
 							}
 							break;
 						case 33:
-                            lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
+                            lobLalKitab.FillVarshHouses(Jaimini, GlobalFunction.LKVarshYear);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
 							{
@@ -693,7 +693,7 @@ namespace DallaRa
 							}
 							break;
 						case 34:
-                            lobLalKitab.akc(Jaimini, GlobalFunction.LKVarshYear);
+                            lobLalKitab.FillVarshHouses(Jaimini, GlobalFunction.LKVarshYear);
 							int jaiminiOffset = (int)Astronomy.Modulo((Jaimini[0] - Jaimini[2]), 12);
 							ptemp[0] = 1;
 							for (int i = 1; (i <= 9); i++)
@@ -720,7 +720,7 @@ namespace DallaRa
 							break;
 						case 82:
                             Jamini lobJamini = new Jamini();
-                            lobJamini.ajy(out ptemp);
+                            lobJamini.GetUpagrahaRasi(out ptemp);
 							break;
 						case 70: //SAV chart
 							for (int i = 1; (i <= 12); i++)
@@ -790,8 +790,8 @@ namespace DallaRa
 					} //switch
 				} //else
 				pChartArray = ptemp;
-				pCUSPRASI = pHOUSE.ajb;
-				pPlanetBhavaRasi = pHOUSE.ajc;
+				pCUSPRASI = pHOUSE.cuspRasi;
+				pPlanetBhavaRasi = pHOUSE.chalitRasi;
 			}
 			catch (System.Exception)
 			{
@@ -899,7 +899,7 @@ namespace DallaRa
 				}
                 else if (ChartNo == 13)
 				{
-					short[] dasu = lobVarsh.ayv();
+					short[] dasu = lobVarsh.GetProgressedRasi();
 					for (Byte i = 0; (i <= 10); i++)
 					{
 						ptemp[i] = ((Byte)(dasu[i]));
@@ -938,19 +938,19 @@ namespace DallaRa
             Mundane lobMundane = new Mundane();
             if (ChartNo == 1)
             {
-                lobMundane.apw(); //8 rays
+                lobMundane.SetNewMoonMoment(); //8 rays
             }
             else if (ChartNo == 2)
             {
-                lobMundane.apx(); //12 rays
+                lobMundane.SetMeshaIngressMoment(); //12 rays
             }
             else if (ChartNo == 3)
             {
-                lobMundane.aqd();
+                lobMundane.SetVrischikaIngressMoment();
             }
             else if (ChartNo == 4)
             {
-                lobMundane.aqe();
+                lobMundane.SetVrishabhaIngressMoment();
             }
             for (Int16 i = 0; (i <= 12); i++)
             {

@@ -65,28 +65,28 @@ namespace DallaRa
 
       try
       {
-        lCPanchang.aab(piday.Year);
+        lCPanchang.filopt_new(piday.Year);
         int lCEndDay = lCPanchang.monthDays[piday.Month];
         for (i = 0; i < lCEndDay - piday.Day + 1; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
-          aqs = lCPanchang.SunRise(lXTemp);
-          double lCStartTime = aqs;
-          aqt = lCPanchang.SunRise(aqs + 1.5);
-          double lCEndTime = lCPanchang.SunSet(aqs);
+          sunRiseDays = lCPanchang.SunRise(lXTemp);
+          double lCStartTime = sunRiseDays;
+          workDays = lCPanchang.SunRise(sunRiseDays + 1.5);
+          double lCEndTime = lCPanchang.SunSet(sunRiseDays);
           lCTempSR = (float)(lCPanchang.TimeNum(lCEndTime) - lCPanchang.TimeNum(lCStartTime));
 
-          SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
-          MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
+          SunDeg = lCPanchang.CalcDegreePanchang(1, sunRiseDays);
+          MonDeg = lCPanchang.CalcDegreePanchang(2, sunRiseDays);
           lCK = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
           // 'calculation Tithi        
-          ara = (short)((lCK % 15) + 1);
+          tithiAtSunrise = (short)((lCK % 15) + 1);
           lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
           if (lCTempD > 180)
           {
             lCTempD = lCTempD - 360;
           }
-          lCD = aqs;
+          lCD = sunRiseDays;
           for (j = 1; j <= 10; j++)
           {
             lCD -= (lCTempD * 29.5) / 360;
@@ -99,7 +99,7 @@ namespace DallaRa
               break;
           }
           lCTempD = System.Math.Floor(SunDeg/30);
-          arw = 0;
+          adhikFlag = 0;
           lCTempS = SunDeg  - lCTempD * 30;
           if (lCTempS > 27)
           {
@@ -116,24 +116,24 @@ namespace DallaRa
                 break;
             }
             lCs = System.Math.Floor(SunDeg / 30);
-            if (lCTempD == lCs) { arw = 1; }
+            if (lCTempD == lCs) { adhikFlag = 1; }
           }
-          arx = (short)System.Math.Floor(lCK / 15d);
-          ary = (short)((lCTempD + 1) % 12);
+          paksha = (short)System.Math.Floor(lCK / 15d);
+          lunarMonth = (short)((lCTempD + 1) % 12);
           lCP = (short)piday.Month;
-          arr = piday.Year + 57;
-          if (lCP < 6 & ary > 6) { arr -= 1; }
-          if ((ary == 0) & (arx == 1)) { arr -= 1; }
-          if ((ary == 0) & (arx == 1) & (arw == 1)) { arr += 1; }
+          vikramYear = piday.Year + 57;
+          if (lCP < 6 & lunarMonth > 6) { vikramYear -= 1; }
+          if ((lunarMonth == 0) & (paksha == 1)) { vikramYear -= 1; }
+          if ((lunarMonth == 0) & (paksha == 1) & (adhikFlag == 1)) { vikramYear += 1; }
           
-          ary += 1;
-          arx += 1;
-          ars = (arr - 135);
+          lunarMonth += 1;
+          paksha += 1;
+          shakaYear = (vikramYear - 135);
 
-          SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
-          MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
+          SunDeg = lCPanchang.CalcDegreePanchang(1, sunRiseDays);
+          MonDeg = lCPanchang.CalcDegreePanchang(2, sunRiseDays);
           lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
-          lCD = aqs;
+          lCD = sunRiseDays;
           for (j = 1; j <= 10; j++)
           {
             lCD -= (lCTempD * 29.5) / 360;
@@ -146,7 +146,7 @@ namespace DallaRa
               break;
           }
           lCTempD = System.Math.Floor(SunDeg / 30);
-          arw = 0;
+          adhikFlag = 0;
           lCTempS = SunDeg  - lCTempD * 30;
           if (lCTempS > 27)
           {
@@ -163,33 +163,33 @@ namespace DallaRa
                 break;
             }
             lCs = System.Math.Floor(SunDeg/30);
-            if (lCTempD == lCs) { arw = 1; }
+            if (lCTempD == lCs) { adhikFlag = 1; }
           }
-          asa = (short)System.Math.Floor(lCK / 15d);
-          asb = (short)((lCTempD + 1) % 12);
+          workShort2 = (short)System.Math.Floor(lCK / 15d);
+          workShort3 = (short)((lCTempD + 1) % 12);
           lCP = (short)piday.Month;
-          aru = piday.Year + 56;
-          if ((lCP > 6) & (asb  > 6)) { aru += 1; }
+          workInt1 = piday.Year + 56;
+          if ((lCP > 6) & (workShort3  > 6)) { workInt1 += 1; }
 
-          asb += 1;
-          asa += 1;
-          arv = (aru - 135);
+          workShort3 += 1;
+          workShort2 += 1;
+          workInt2 = (workInt1 - 135);
 
-          arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           
-          pChSamvat.Add(lCDayCount, arr);
-          pChSaka.Add(lCDayCount, ars);
-          pChMah.Add(lCDayCount, (ary - 1));
-          pKSamvat.Add(lCDayCount, aru);
-          pKSaka.Add(lCDayCount, arv);
-          pKMah.Add(lCDayCount, (asb - 1));
-          pTithi.Add(lCDayCount, ara);
+          pChSamvat.Add(lCDayCount, vikramYear);
+          pChSaka.Add(lCDayCount, shakaYear);
+          pChMah.Add(lCDayCount, (lunarMonth - 1));
+          pKSamvat.Add(lCDayCount, workInt1);
+          pKSaka.Add(lCDayCount, workInt2);
+          pKMah.Add(lCDayCount, (workShort3 - 1));
+          pTithi.Add(lCDayCount, tithiAtSunrise);
           pDayArr.Add(lCDayCount, piday.Day);
           pSunRise.Add(lCDayCount, lCStartTime);
           pSunSet.Add(lCDayCount, lCEndTime);
 
-          pDay.Add(lCDayCount, arz);
-          arl = aqs;
+          pDay.Add(lCDayCount, weekDay);
+          tithiEnd = sunRiseDays;
           double lFTemp = Astronomy.Modulo(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
           int lEAyan = Convert.ToInt32(System.Math.Floor(Astronomy.Modulo(lFTemp + 90d, 360d) / 180.0 + 1d - 1d)); // Ayan
           int lEGola = Convert.ToInt32(System.Math.Floor(lFTemp / 180.0 + 1d - 1d)); // Gola
@@ -199,38 +199,38 @@ namespace DallaRa
           pSeason.Add(lCDayCount, lESeason);
 
           lCTempS = Astronomy.Modulo(lCK + 1, 30d);
-          lCTempD = CalculateTransit(arl, lCTempS * 12, 3, 1);
-          arl = auc(ref lCTempD);
+          lCTempD = CalculateTransit(tithiEnd, lCTempS * 12, 3, 1);
+          tithiEnd = CalcTime(ref lCTempD);
 
-          pPaksh.Add(lCDayCount, arx - 1);
+          pPaksh.Add(lCDayCount, paksha - 1);
 
           lCSDay = lCDayCount;
 
           bool lCEnded = false;
-          while (lCTempD < aqt)
+          while (lCTempD < workDays)
           {
-            aub(ref arl);
-            pTithiEnding.Add(lCDayCount, arl);
-            aqs = lCTempD;
+            CheckSunRiseEvent(ref tithiEnd);
+            pTithiEnding.Add(lCDayCount, tithiEnd);
+            sunRiseDays = lCTempD;
             lCt = lCTempS;
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
-            lCTempD = CalculateTransit(aqs, lCTempS * 12, 3, 1);
-            arl = auc(ref lCTempD);
-            if (lCTempD < aqt)
+            lCTempD = CalculateTransit(sunRiseDays, lCTempS * 12, 3, 1);
+            tithiEnd = CalcTime(ref lCTempD);
+            if (lCTempD < workDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++;
               if (!pDayArr.Contains(lCDayCount))
               {
                 pDayArr.Add(lCDayCount, piday.Day);
-                pDay.Add(lCDayCount, arz);
+                pDay.Add(lCDayCount, weekDay);
               }
               lCTempSR = (short)((lCt % 15) + 1);
-              arx = (short)System.Math.Floor(lCt / 15d);
-              arx += 1;
+              paksha = (short)System.Math.Floor(lCt / 15d);
+              paksha += 1;
               
               pTithi.Add(lCDayCount, lCTempSR);
-              pPaksh.Add(lCDayCount, (arx - 1));
+              pPaksh.Add(lCDayCount, (paksha - 1));
 
             }
             else
@@ -244,7 +244,7 @@ namespace DallaRa
             pTithiEnding.Add(lCDayCount, 0);
           }
           lCDayCount = lCSDay;
-          piday = lCPanchang.aaf(piday, 1);
+          piday = lCPanchang.DatePlus(piday, 1);
           if (lCTotal > lCDayCount)
           {
             lCDayCount = lCTotal;
@@ -339,34 +339,34 @@ namespace DallaRa
 
       try
       {
-        lCPanchang.aab(piday.Year);
+        lCPanchang.filopt_new(piday.Year);
         int lCEndDay = lCPanchang.monthDays[piday.Month];
         for (i = 0; i < lCEndDay - piday.Day + 1; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
-          aqs = lCPanchang.SunRise(lXTemp);
-          double lCStartTime = aqs;
-          aqt = lCPanchang.SunRise(aqs + 1.5);
+          sunRiseDays = lCPanchang.SunRise(lXTemp);
+          double lCStartTime = sunRiseDays;
+          workDays = lCPanchang.SunRise(sunRiseDays + 1.5);
 
-          double lCEndTime = lCPanchang.SunSet(aqs);
+          double lCEndTime = lCPanchang.SunSet(sunRiseDays);
           lCTempSR = lCPanchang.TimeNum(lCEndTime) - lCPanchang.TimeNum(lCStartTime);
 
 
-          SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
-          MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
+          SunDeg = lCPanchang.CalcDegreePanchang(1, sunRiseDays);
+          MonDeg = lCPanchang.CalcDegreePanchang(2, sunRiseDays);
           lCN = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
           lCT = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
           lCK = (short)System.Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360d) * 3 / 40);
           lCP = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d));
 
-          ara = (short)((lCN % 15) + 1);
-          arb = (short)Astronomy.Modulo(lCT + 1, 27d);
-          if (arb == 0)
+          tithiAtSunrise = (short)((lCN % 15) + 1);
+          nakshatraAtSunrise = (short)Astronomy.Modulo(lCT + 1, 27d);
+          if (nakshatraAtSunrise == 0)
           {
-            arb = 27;
+            nakshatraAtSunrise = 27;
           }
-          arc = (short)(lCK + 1);
-          art = (short)(System.Math.Floor(MonDeg / 30) + 1);
+          yogaAtSunrise = (short)(lCK + 1);
+          moonSign = (short)(System.Math.Floor(MonDeg / 30) + 1);
           if (lCP == 0)
           {
             lCP = 10;
@@ -379,7 +379,7 @@ namespace DallaRa
           {
             lCP = (short)((lCP - 1) % 7);
           }
-          ard = (short)(lCP + 1);
+          karanaAtSunrise = (short)(lCP + 1);
           lCP = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
           lCP = (short)((lCP + 1) % 60);
           if (lCP == 0)
@@ -394,13 +394,13 @@ namespace DallaRa
           {
             lCP = (short)((lCP - 1) % 7);
           }
-          are = (short)(lCP + 1);
+          workShort1 = (short)(lCP + 1);
           lCP = (short)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
 
           // calculationt Tithi
           lCTempD = Astronomy.Modulo(MonDeg - SunDeg, 360d);
           if (lCTempD > 180) { lCTempD -= 360; }
-          lCD = aqs;
+          lCD = sunRiseDays;
           for (j = 1; j <= 10; j++)
           {
             lCD -= (lCTempD * 29.5) / 360;
@@ -414,7 +414,7 @@ namespace DallaRa
           }
           lCTempD = System.Math.Floor(SunDeg / 30);
 
-          arw = 0;
+          adhikFlag = 0;
           lCTempS = SunDeg - lCTempD * 30;
           if (lCTempS > 27)
           {
@@ -431,22 +431,22 @@ namespace DallaRa
                 break;
             }
             lCs = System.Math.Floor(SunDeg / 30);
-            if (lCTempD == lCs) { arw = 1; }
+            if (lCTempD == lCs) { adhikFlag = 1; }
           }
-          arx = (short)(System.Math.Floor(lCN / 15d));
-          ary = (short)((lCTempD + 1) % 12);
+          paksha = (short)(System.Math.Floor(lCN / 15d));
+          lunarMonth = (short)((lCTempD + 1) % 12);
           lCM = (short)piday.Month;
-          arr = (piday.Year + 57);
-          if (lCM < 6 & ary > 6) { arr -= 1; }
-          if ((ary == 0) & (arx == 1)) { arr -= 1; }
-          if ((ary == 0) & (arx == 1) & (arw == 1)) { arr += 1; }
-          ary += 1; 
-          arx += 1;
-          ars = (arr - 135);
-          SunDeg = lCPanchang.CalcDegreePanchang(1, aqs);
-          MonDeg = lCPanchang.CalcDegreePanchang(2, aqs);
+          vikramYear = (piday.Year + 57);
+          if (lCM < 6 & lunarMonth > 6) { vikramYear -= 1; }
+          if ((lunarMonth == 0) & (paksha == 1)) { vikramYear -= 1; }
+          if ((lunarMonth == 0) & (paksha == 1) & (adhikFlag == 1)) { vikramYear += 1; }
+          lunarMonth += 1; 
+          paksha += 1;
+          shakaYear = (vikramYear - 135);
+          SunDeg = lCPanchang.CalcDegreePanchang(1, sunRiseDays);
+          MonDeg = lCPanchang.CalcDegreePanchang(2, sunRiseDays);
           lCTempD = Astronomy.Modulo((MonDeg - SunDeg), 360d);
-          lCD = aqs;
+          lCD = sunRiseDays;
           for (j = 1; j <= 10; j++)
           {
             lCD -= (lCTempD * 29.5) / 360;
@@ -459,7 +459,7 @@ namespace DallaRa
               break;
           }
           lCTempD = System.Math.Floor(SunDeg / 30);
-          arw = 0;
+          adhikFlag = 0;
           lCTempS = SunDeg - (lCTempD * 30);
           if (lCTempS > 27)
           {
@@ -476,43 +476,43 @@ namespace DallaRa
                 break;
             }
             lCs = System.Math.Floor(SunDeg / 30);
-            if (lCTempD == lCs) { arw = 1; }
+            if (lCTempD == lCs) { adhikFlag = 1; }
           }
-          asa = (short)(System.Math.Floor(lCN / 15d));
-          asb = (short)((lCTempD + 1) % 12);
+          workShort2 = (short)(System.Math.Floor(lCN / 15d));
+          workShort3 = (short)((lCTempD + 1) % 12);
 
           lCM = (short)piday.Month;
-          aru = piday.Year + 56;
+          workInt1 = piday.Year + 56;
 
-          if ((lCM > 6) & (asb > 6)) { aru += 1; }
-          asb += 1; 
-          asa += 1;
-          arv = (aru - 135);
+          if ((lCM > 6) & (workShort3 > 6)) { workInt1 += 1; }
+          workShort3 += 1; 
+          workShort2 += 1;
+          workInt2 = (workInt1 - 135);
 
-          arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
+          weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
 
-          pChSamvat.Add(lCDayCount, arr);
-          pChSaka.Add(lCDayCount, ars); 
-          pChMah.Add(lCDayCount, (ary - 1));
-          pKSamvat.Add(lCDayCount, aru); 
-          pKSaka.Add(lCDayCount, arv); 
-          pKMah.Add(lCDayCount, (asb - 1));
-          pTithi.Add(lCDayCount, ara); 
+          pChSamvat.Add(lCDayCount, vikramYear);
+          pChSaka.Add(lCDayCount, shakaYear); 
+          pChMah.Add(lCDayCount, (lunarMonth - 1));
+          pKSamvat.Add(lCDayCount, workInt1); 
+          pKSaka.Add(lCDayCount, workInt2); 
+          pKMah.Add(lCDayCount, (workShort3 - 1));
+          pTithi.Add(lCDayCount, tithiAtSunrise); 
           pDayArr.Add(lCDayCount, piday.Day); 
           pSunRise.Add(lCDayCount, lCStartTime); 
           pSunSet.Add(lCDayCount, lCEndTime); 
-          pDay.Add(lCDayCount, arz); 
+          pDay.Add(lCDayCount, weekDay); 
           pDayDuration.Add(lCDayCount, lCTempSR);
 
           lCPanchang.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref lCSunRiseTime, ref lCSunSetTime);
 
           pMoonRise.Add(lCDayCount, lCSunRiseTime);
           pMoonSet.Add(lCDayCount, lCSunSetTime);
-          arl = aqs;
-          ari = aqs;
-          arh = aqs;
-          arj = aqs;
-          arf = aqs - 0.00001;
+          tithiEnd = sunRiseDays;
+          nakshatraEnd = sunRiseDays;
+          yogaEnd = sunRiseDays;
+          karanaEnd = sunRiseDays;
+          moonSignEnd = sunRiseDays - 0.00001;
 
 
           double lFTemp = Astronomy.Modulo(lCPanchang.CalcDegreePanchang(1, lXTemp) + GlobalFunction.ActiveSet.Dayan, 360d);
@@ -525,35 +525,35 @@ namespace DallaRa
 
           // fix for Tithi
           lCTempS = Astronomy.Modulo(lCN + 1, 30d);
-          lCTempD = CalculateTransit(arl, lCTempS * 12, 3, 1);
-          arl = auc(ref lCTempD);
-          pPaksh.Add(lCDayCount, (arx - 1));
+          lCTempD = CalculateTransit(tithiEnd, lCTempS * 12, 3, 1);
+          tithiEnd = CalcTime(ref lCTempD);
+          pPaksh.Add(lCDayCount, (paksha - 1));
           lCSDay = lCDayCount;
 
           bool lCEnded = false;
-          while (lCTempD < aqt)
+          while (lCTempD < workDays)
           {
-            aub(ref arl);
-            pTithiEnding.Add(lCDayCount, arl);
-            aqs = lCTempD;
+            CheckSunRiseEvent(ref tithiEnd);
+            pTithiEnding.Add(lCDayCount, tithiEnd);
+            sunRiseDays = lCTempD;
             lCt = lCTempS;
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
-            lCTempD = CalculateTransit(aqs, lCTempS * 12, 3, 1);
-            arl = auc(ref lCTempD);
-            if (lCTempD < aqt)
+            lCTempD = CalculateTransit(sunRiseDays, lCTempS * 12, 3, 1);
+            tithiEnd = CalcTime(ref lCTempD);
+            if (lCTempD < workDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++;
               if (!pDayArr.Contains(lCDayCount))
               {
                 pDayArr.Add(lCDayCount, piday.Day);
-                pDay.Add(lCDayCount, arz);
+                pDay.Add(lCDayCount, weekDay);
               }
               lCTempSR = (short)((lCt % 15) + 1);
-              arx = (short)System.Math.Floor(lCt / 15d);
-              arx += 1;
+              paksha = (short)System.Math.Floor(lCt / 15d);
+              paksha += 1;
               pTithi.Add(lCDayCount, lCTempSR);
-              pPaksh.Add(lCDayCount, (arx - 1));
+              pPaksh.Add(lCDayCount, (paksha - 1));
             }
             else
             {
@@ -570,28 +570,28 @@ namespace DallaRa
           lCDayCount = lCSDay;
 
           //Nakshatra
-          pNakshatra.Add(lCDayCount, (arb - 1));
+          pNakshatra.Add(lCDayCount, (nakshatraAtSunrise - 1));
           lCTempS = Astronomy.Modulo(lCT + 1d, 27d);
-          lCTempD = CalculateTransit(ari, lCTempS * 40 / 3, 2, 1);
-          ari = auc(ref lCTempD);
+          lCTempD = CalculateTransit(nakshatraEnd, lCTempS * 40 / 3, 2, 1);
+          nakshatraEnd = CalcTime(ref lCTempD);
           lCSDay = lCDayCount;
 
           lCEnded = false;
-          while (lCTempD < aqt)
+          while (lCTempD < workDays)
           {
-            aub(ref ari);
-            pNEnding.Add(lCDayCount, ari);
-            aqs = lCTempD;
+            CheckSunRiseEvent(ref nakshatraEnd);
+            pNEnding.Add(lCDayCount, nakshatraEnd);
+            sunRiseDays = lCTempD;
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 27d);
-            arb = (short)lCTempS;
-            if (arb == 0)
+            nakshatraAtSunrise = (short)lCTempS;
+            if (nakshatraAtSunrise == 0)
             {
-              arb = 27;
+              nakshatraAtSunrise = 27;
             }
 
-            lCTempD = CalculateTransit(aqs, lCTempS * 40 / 3, 2, 1);
-            ari = auc(ref lCTempD);
-            if (lCTempD < aqt)
+            lCTempD = CalculateTransit(sunRiseDays, lCTempS * 40 / 3, 2, 1);
+            nakshatraEnd = CalcTime(ref lCTempD);
+            if (lCTempD < workDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++; 
@@ -599,9 +599,9 @@ namespace DallaRa
               if (!pDayArr.Contains(lCDayCount))
               {
                 pDayArr.Add(lCDayCount, piday.Day);
-                pDay.Add(lCDayCount, arz);
+                pDay.Add(lCDayCount, weekDay);
               }
-              pNakshatra.Add(lCDayCount, (arb - 1));
+              pNakshatra.Add(lCDayCount, (nakshatraAtSunrise - 1));
             }
             else
             {
@@ -617,40 +617,40 @@ namespace DallaRa
           lCDayCount = lCSDay; 
           //Yoga
           lCTempS = Astronomy.Modulo(lCK + 1d, 27d);
-          lCTempD = CalculateTransit(arh, lCTempS * 40 / 3, 4, 1);
-          arh = auc(ref lCTempD);
-          arc = (short)lCTempS;
-          if (arc == 0)
+          lCTempD = CalculateTransit(yogaEnd, lCTempS * 40 / 3, 4, 1);
+          yogaEnd = CalcTime(ref lCTempD);
+          yogaAtSunrise = (short)lCTempS;
+          if (yogaAtSunrise == 0)
           {
-            arc = 27;
+            yogaAtSunrise = 27;
           }
-          pYoga.Add(lCDayCount, (arc - 1));
+          pYoga.Add(lCDayCount, (yogaAtSunrise - 1));
           lCSDay = lCDayCount;
 
           lCEnded = false;
-          while (lCTempD < aqt)
+          while (lCTempD < workDays)
           {
-            aub(ref arh);
-            pYEnding.Add(lCDayCount, arh);
-            aqs = lCTempD;
+            CheckSunRiseEvent(ref yogaEnd);
+            pYEnding.Add(lCDayCount, yogaEnd);
+            sunRiseDays = lCTempD;
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 27d);
-            lCTempD = CalculateTransit(aqs, lCTempS * 40 / 3, 4, 1);
-            arh = auc(ref lCTempD);
-            if (lCTempD < aqt)
+            lCTempD = CalculateTransit(sunRiseDays, lCTempS * 40 / 3, 4, 1);
+            yogaEnd = CalcTime(ref lCTempD);
+            if (lCTempD < workDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++;
               if (!pDayArr.Contains(lCDayCount))
               {
                 pDayArr.Add(lCDayCount, piday.Day);
-                pDay.Add(lCDayCount, arz);
+                pDay.Add(lCDayCount, weekDay);
               }
-              arc = (short)lCTempS;
-              if (arc == 0)
+              yogaAtSunrise = (short)lCTempS;
+              if (yogaAtSunrise == 0)
               {
-                arc = 27;
+                yogaAtSunrise = 27;
               }
-              pYoga.Add(lCDayCount, (arc - 1));
+              pYoga.Add(lCDayCount, (yogaAtSunrise - 1));
             }
             else
             {
@@ -666,19 +666,19 @@ namespace DallaRa
           lCDayCount = lCSDay; 
           //Karan
           lCTempS = Astronomy.Modulo(lCP + 1d, 60d);
-          lCTempD = CalculateTransit(arj, lCTempS * 6, 3, 1);
-          arj = auc(ref lCTempD);
-          pKaran.Add(lCDayCount, (ard - 1));
-          if (lCTempD < aqt)
+          lCTempD = CalculateTransit(karanaEnd, lCTempS * 6, 3, 1);
+          karanaEnd = CalcTime(ref lCTempD);
+          pKaran.Add(lCDayCount, (karanaAtSunrise - 1));
+          if (lCTempD < workDays)
           {
-            aub(ref arj); 
+            CheckSunRiseEvent(ref karanaEnd); 
             if (!pKEnding.Contains(lCDayCount))
             {
-              pKEnding.Add(lCDayCount, arj);
+              pKEnding.Add(lCDayCount, karanaEnd);
             }
             else
             {
-              pKEnding[lCDayCount] = arj;
+              pKEnding[lCDayCount] = karanaEnd;
             }
           }
           else
@@ -686,33 +686,33 @@ namespace DallaRa
             pKEnding.Add(lCDayCount, 0);
           }
           //Rashi
-          lCTempS = Astronomy.Modulo(art, 12d);
-          lCTempD = CalculateTransit(arf, lCTempS * 30, 2, 1);
-          arf = auc(ref lCTempD);
+          lCTempS = Astronomy.Modulo(moonSign, 12d);
+          lCTempD = CalculateTransit(moonSignEnd, lCTempS * 30, 2, 1);
+          moonSignEnd = CalcTime(ref lCTempD);
 
           int lFTemp3 = 0;
 
-          if (lCTempD < aqt)
+          if (lCTempD < workDays)
           {
-            lFTemp3 = art % 12;
+            lFTemp3 = moonSign % 12;
           }
           else
           {
-            lFTemp3 = art - 1;
+            lFTemp3 = moonSign - 1;
           }
 
           pRashi.Add(lCDayCount, lFTemp3);
-          if (lCTempD < aqt)
+          if (lCTempD < workDays)
           {
-            aub(ref arf);
-            pREnding.Add(lCDayCount, arf);
+            CheckSunRiseEvent(ref moonSignEnd);
+            pREnding.Add(lCDayCount, moonSignEnd);
           }
           else
           {
             pREnding.Add(lCDayCount, 0);
           }
 
-          piday = lCPanchang.aaf(piday, 1);
+          piday = lCPanchang.DatePlus(piday, 1);
           if (lCTotal > lCDayCount)
           {
             lCDayCount = lCTotal;
@@ -741,7 +741,7 @@ namespace DallaRa
       int i = 0;
       double lXTemp = 0;
 
-      lCPanchang.aab(piday.Year);
+      lCPanchang.filopt_new(piday.Year);
       int lCEndDay = lCPanchang.monthDays[piday.Month];
       int lCDays = lCEndDay - piday.Day + 1;
 
@@ -768,10 +768,10 @@ namespace DallaRa
       {
         lXTemp = lCPanchang.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-        arz = (short)Astronomy.Modulo(lXTemp + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
+        weekDay = (short)Astronomy.Modulo(lXTemp + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7d);
 
         pDayArr.Add(i, piday.Day);
-        pDay.Add(i, arz);
+        pDay.Add(i, weekDay);
 
         lCRashiDegree = null;
         lCRashiDegree = new double[13];
@@ -824,7 +824,7 @@ namespace DallaRa
         pPlanetDegArr.Add(i, lCRashiDeg);
         pRashiArr.Add(i, lCRashi);
 
-        piday = lCPanchang.aaf(piday, 1);
+        piday = lCPanchang.DatePlus(piday, 1);
 
       }
 

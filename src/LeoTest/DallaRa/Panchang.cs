@@ -36,10 +36,10 @@ namespace DallaRa
 				dt.Month = piday.Month;
 				dt.Year = piday.Year;
 				num2 = astronomy.Days(dt, t);
-				this.atm = astronomy.SunRise(num2);
-				if (this.atm > num2)
+				this.workDouble3 = astronomy.SunRise(num2);
+				if (this.workDouble3 > num2)
 				{
-					this.atm = astronomy.SunRise(num2 - 1.0);
+					this.workDouble3 = astronomy.SunRise(num2 - 1.0);
 				}
 				dt.Day = pEndDate.Day;
 				dt.Month = pEndDate.Month;
@@ -49,49 +49,49 @@ namespace DallaRa
 				string text = string.Concat(new object[]
 				{
 					"Select * from TransitMasterRec1_2000  where Date>=",
-					this.atm,
+					this.workDouble3,
 					"  and Date<=",
 					num3,
 					" Order By Sno"
 				});
-				this.ato = DBModule.GetDataTable(text, "LeoMaster");
+				this.workTable2 = DBModule.GetDataTable(text, "LeoMaster");
 				dt.Day = piday.Day;
 				dt.Month = piday.Month;
 				dt.Year = piday.Year;
 				byte b = 0;
 				bool flag = false;
-				for (int num4 = 0; num4 < this.ato.Rows.Count; num4++)
+				for (int num4 = 0; num4 < this.workTable2.Rows.Count; num4++)
 				{
-					num2 = Convert.ToDouble(this.ato.Rows[num4]["Date"]);
-					this.atm = astronomy.SunRise(num2);
-					num = Convert.ToInt32(Astronomy.Modulo(this.atm + 0.25, 7.0));
-					string text2 = this.ato.Rows[num4]["Value"].ToString();
+					num2 = Convert.ToDouble(this.workTable2.Rows[num4]["Date"]);
+					this.workDouble3 = astronomy.SunRise(num2);
+					num = Convert.ToInt32(Astronomy.Modulo(this.workDouble3 + 0.25, 7.0));
+					string text2 = this.workTable2.Rows[num4]["Value"].ToString();
 					char[] separator = new char[]
 					{
 						','
 					};
 					string[] array = text2.Split(separator);
-					this.asr = Convert.ToByte(array[0]);
-					this.ass = Convert.ToByte(array[1]);
-					this.asp = Convert.ToByte(array[2]);
-					this.asm = (byte)(this.asp / 2 + 1);
-					this.aso = Convert.ToByte(array[3]);
+					this.workByte6 = Convert.ToByte(array[0]);
+					this.workByte7 = Convert.ToByte(array[1]);
+					this.workByte4 = Convert.ToByte(array[2]);
+					this.workByte1 = (byte)(this.workByte4 / 2 + 1);
+					this.workByte3 = Convert.ToByte(array[3]);
 					b = Convert.ToByte(array[4]);
-					this.asq = Convert.ToByte(array[5]);
-					this.ast = Convert.ToByte(array[6]);
-					this.asn = b;
+					this.workByte5 = Convert.ToByte(array[5]);
+					this.workByte8 = Convert.ToByte(array[6]);
+					this.workByte2 = b;
 					DataRow dataRow = this.DTBinaryFile.NewRow();
 					dataRow["SrNo"] = num4;
 					dataRow["SRDays"] = num2;
-					dataRow["Mah"] = this.asn;
-					dataRow["Tithi"] = this.asm;
+					dataRow["Mah"] = this.workByte2;
+					dataRow["Tithi"] = this.workByte1;
 					dataRow["Vaar"] = num;
-					dataRow["SunRasiNx"] = this.asr;
-					dataRow["MoonRasiNx"] = this.ass;
-					dataRow["Eclipse"] = this.asq;
-					dataRow["Yoga"] = this.aso;
-					dataRow["Karan"] = this.asp;
-					dataRow["Sansarp"] = this.ast;
+					dataRow["SunRasiNx"] = this.workByte6;
+					dataRow["MoonRasiNx"] = this.workByte7;
+					dataRow["Eclipse"] = this.workByte5;
+					dataRow["Yoga"] = this.workByte3;
+					dataRow["Karan"] = this.workByte4;
+					dataRow["Sansarp"] = this.workByte8;
 					flag = false;
 					for (int num7 = 0; num7 < this.DTBinaryFile.Rows.Count; num7++)
 					{
@@ -243,12 +243,12 @@ namespace DallaRa
 				}
 				GlobalFunction.ActiveSet = null;
 				GlobalFunction.ActiveSet = setClass;
-				pCalendarPaksh = this.asj;
-				pCalendarTithi = this.ase;
-				pCalendarSamvat = this.asg;
-				pCalendarSaka = this.asf;
-				pCalendarMah = this.asd;
-				pCalendarAdhik = this.asi;
+				pCalendarPaksh = this.workInt9;
+				pCalendarTithi = this.workInt4;
+				pCalendarSamvat = this.workInt6;
+				pCalendarSaka = this.workInt5;
+				pCalendarMah = this.workInt3;
+				pCalendarAdhik = this.workInt8;
 			}
 		}
 
@@ -280,7 +280,7 @@ namespace DallaRa
 					}
 				}
 			}
-			pCalendarSamvat = this.asg;
+			pCalendarSamvat = this.workInt6;
 		}
 
 		private void CalcNationalCalendar(DtType d)
@@ -308,32 +308,32 @@ namespace DallaRa
 					{
 						array[0]--;
 					}
-					this.asd = (d.Month + 9) % 12;
-					if (d.Day >= array[this.asd])
+					this.workInt3 = (d.Month + 9) % 12;
+					if (d.Day >= array[this.workInt3])
 					{
-						this.ase = d.Day - array[this.asd] + 1;
-						this.asd++;
+						this.workInt4 = d.Day - array[this.workInt3] + 1;
+						this.workInt3++;
 					}
 					else
 					{
 						GlobalFunction.CalcMonthDays(Math.Abs(d.Year));
-						this.ase = d.Day + GlobalFunction.MonthDays[(d.Month + 10) % 12 + 1] - array[(d.Month + 8) % 12] + 1;
-						this.asd = (this.asd + 11) % 12 + 1;
+						this.workInt4 = d.Day + GlobalFunction.MonthDays[(d.Month + 10) % 12 + 1] - array[(d.Month + 8) % 12] + 1;
+						this.workInt3 = (this.workInt3 + 11) % 12 + 1;
 					}
-					this.asg = d.Year + 57;
-					if (this.asd > 6 && d.Month < 6)
+					this.workInt6 = d.Year + 57;
+					if (this.workInt3 > 6 && d.Month < 6)
 					{
-						this.asg--;
+						this.workInt6--;
 					}
-					this.asf = this.asg - 135;
-					this.ash = 30;
-					if (this.asd < 7)
+					this.workInt5 = this.workInt6 - 135;
+					this.workInt7 = 30;
+					if (this.workInt3 < 7)
 					{
-						this.ash = 31;
+						this.workInt7 = 31;
 					}
-					if (!GlobalFunction.LeapYear(Math.Abs(d.Year)) && this.asd == 1)
+					if (!GlobalFunction.LeapYear(Math.Abs(d.Year)) && this.workInt3 == 1)
 					{
-						this.ash = 30;
+						this.workInt7 = 30;
 					}
 				}
 				catch (Exception)
@@ -382,14 +382,14 @@ namespace DallaRa
 					}
 					double num4 = num;
 					this.SunDeg = astronomy.CalcDegree(1, num4);
-					this.ask = Math.Floor(this.SunDeg / 30.0);
-					double num5 = this.SunDeg - this.ask * 30.0;
+					this.workDouble1 = Math.Floor(this.SunDeg / 30.0);
+					double num5 = this.SunDeg - this.workDouble1 * 30.0;
 					int num6 = 1;
 					while (num6 <= 10)
 					{
 						num4 -= num5 * 365.25 / 360.0;
 						this.SunDeg = astronomy.CalcDegree(1, num4);
-						num5 = this.SunDeg - this.ask * 30.0;
+						num5 = this.SunDeg - this.workDouble1 * 30.0;
 						if (num5 > 180.0)
 						{
 							num5 = 360.0 - num5;
@@ -462,56 +462,56 @@ namespace DallaRa
 					}
 					num5 = num - num4;
 					num5 = num5 + 0.5 + (double)num7;
-					this.ase = Convert.ToInt32(Math.Floor(num5));
-					if (ase == 0)
+					this.workInt4 = Convert.ToInt32(Math.Floor(num5));
+					if (workInt4 == 0)
 					{
-						ase = 1;
+						workInt4 = 1;
 					}
-					asg = d.Year + 57;
+					workInt6 = d.Year + 57;
 					if (GlobalFunction.OptCalanderMode == 3 || GlobalFunction.OptCalanderMode == 4)
 					{
-						this.asd = Convert.ToInt32(Astronomy.Modulo(ask, 12.0) + 1.0);
+						this.workInt3 = Convert.ToInt32(Astronomy.Modulo(workDouble1, 12.0) + 1.0);
 					}
 					else
 					{
-						this.asd = Convert.ToInt32(Astronomy.Modulo(this.ask + 1.0, 12.0) + 1.0);
-						if (asd == 1)
+						this.workInt3 = Convert.ToInt32(Astronomy.Modulo(this.workDouble1 + 1.0, 12.0) + 1.0);
+						if (workInt3 == 1)
 						{
-							this.asg--;
+							this.workInt6--;
 						}
 					}
-					if (d.Month < 6 && this.asd > 6)
+					if (d.Month < 6 && this.workInt3 > 6)
 					{
-						this.asg--;
+						this.workInt6--;
 					}
 					if (GlobalFunction.OptCalanderMode == 4)
 					{
-						this.asf = this.asg - 881;
-						if (this.asd < 5)
+						this.workInt5 = this.workInt6 - 881;
+						if (this.workInt3 < 5)
 						{
-							this.asf--;
+							this.workInt5--;
 						}
 					}
 					else
 					{
 						if (GlobalFunction.OptCalanderMode == 2)
 						{
-							this.asf = this.asg - 650;
+							this.workInt5 = this.workInt6 - 650;
 						}
 						else
 						{
-							this.asf = this.asg - 135;
+							this.workInt5 = this.workInt6 - 135;
 						}
 					}
 					num = num4;
-					this.ask = Math.Floor((this.SunDeg + 31.0) / 30.0);
-					num5 = this.SunDeg - this.ask * 30.0;
+					this.workDouble1 = Math.Floor((this.SunDeg + 31.0) / 30.0);
+					num5 = this.SunDeg - this.workDouble1 * 30.0;
 					num6 = 1;
 					while (num6 <= 10)
 					{
 						num4 -= num5 * 365.25 / 360.0;
 						this.SunDeg = astronomy.CalcDegree(1, num4);
-						num5 = this.SunDeg - this.ask * 30.0;
+						num5 = this.SunDeg - this.workDouble1 * 30.0;
 						if (num5 > 180.0)
 						{
 							num5 = 360.0 - num5;
@@ -581,7 +581,7 @@ namespace DallaRa
 							}
 						}
 					}
-					this.ash = (int)(num4 - num + 0.5);
+					this.workInt7 = (int)(num4 - num + 0.5);
 				}
 				catch (Exception)
 				{
@@ -596,14 +596,14 @@ namespace DallaRa
 				try
 				{
 					this.CalcAmantaCalendar(d, e);
-					if (this.asd < 8)
+					if (this.workInt3 < 8)
 					{
-						this.asg++;
-						this.asf++;
+						this.workInt6++;
+						this.workInt5++;
 					}
-					if (this.asj == 2)
+					if (this.workInt9 == 2)
 					{
-						this.asd = this.asd % 12 + 1;
+						this.workInt3 = this.workInt3 % 12 + 1;
 					}
 				}
 				catch (Exception)
@@ -620,7 +620,7 @@ namespace DallaRa
 				{
 					Astronomy astronomy = new Astronomy();
 					DtType date = d;
-					this.asl = 0;
+					this.workInt10 = 0;
 					double num = astronomy.Days(d, e);
 					double num2 = astronomy.SunRise(num);
 					double num3 = Astronomy.Modulo(astronomy.CalcDegree(2, num2) - astronomy.CalcDegree(1, num2), 360.0);
@@ -628,53 +628,53 @@ namespace DallaRa
 					double num5;
 					double num6;
 					int b;
-					this.ask = num3 / 12.0;
-					this.ase = Convert.ToInt32(Math.Floor(this.ask));
-					if (this.ask - (double)this.ase < 0.2)
+					this.workDouble1 = num3 / 12.0;
+					this.workInt4 = Convert.ToInt32(Math.Floor(this.workDouble1));
+					if (this.workDouble1 - (double)this.workInt4 < 0.2)
 					{
 						num5 = astronomy.SunRise(num + 1.0);
 						num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 						b = Convert.ToInt32(Math.Floor(num6));
-						if (this.ase == b)
+						if (this.workInt4 == b)
 						{
-							this.asl = 1;
+							this.workInt10 = 1;
 						}
 					}
 					else
 					{
-						if (this.ask - (double)this.ase > 0.8)
+						if (this.workDouble1 - (double)this.workInt4 > 0.8)
 						{
 							num5 = astronomy.SunRise(num - 1.0);
 							num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 							b = Convert.ToInt32(Math.Floor(num6));
-							if (this.ase == b)
+							if (this.workInt4 == b)
 							{
-								this.asl = 2;
+								this.workInt10 = 2;
 							}
 							else
 							{
 								num5 = astronomy.SunRise(num + 1.0);
 								num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num5) - astronomy.CalcDegree(1, num5), 360.0) / 12.0;
 								b = Convert.ToInt32(Math.Floor(num6));
-								if (this.ase == Astronomy.Modulo(b - 2, 30.0))
+								if (this.workInt4 == Astronomy.Modulo(b - 2, 30.0))
 								{
-									this.asl = 3;
+									this.workInt10 = 3;
 									num4 += 0.5;
 									num6 = Astronomy.Modulo(astronomy.CalcDegree(2, num4) - astronomy.CalcDegree(1, num4), 360.0);
 								}
 							}
 						}
 					}
-					this.ask *= 12.0;
-					if (GlobalFunction.OptCalanderMode == 6 && this.ask >= 180.0)
+					this.workDouble1 *= 12.0;
+					if (GlobalFunction.OptCalanderMode == 6 && this.workDouble1 >= 180.0)
 					{
-						this.ask -= 360.0;
+						this.workDouble1 -= 360.0;
 					}
-					this.FindNewMoon(ref num2, ref this.ask);
+					this.FindNewMoon(ref num2, ref this.workDouble1);
 					date.NumToDateType(num2);
-					double num7 = Astronomy.Modulo(this.ask, 30.0);
-					this.ask = Math.Floor(this.ask / 30.0);
-					this.asi = 0;
+					double num7 = Astronomy.Modulo(this.workDouble1, 30.0);
+					this.workDouble1 = Math.Floor(this.workDouble1 / 30.0);
+					this.workInt8 = 0;
 					if (num7 < 3.0)
 					{
 						num6 = -360.0;
@@ -682,7 +682,7 @@ namespace DallaRa
 						this.FindNewMoon(ref num2, ref num6);
 						if (Astronomy.Modulo(num6, 30.0) > 27.0)
 						{
-							this.asi = 1;
+							this.workInt8 = 1;
 						}
 						if (GlobalFunction.OptCalanderMode == 6)
 						{
@@ -691,7 +691,7 @@ namespace DallaRa
 							this.FindNewMoon(ref num2, ref num6);
 							if (Astronomy.Modulo(num6, 30.0) > 27.0)
 							{
-								this.asi += 3;
+								this.workInt8 += 3;
 							}
 						}
 					}
@@ -704,7 +704,7 @@ namespace DallaRa
 							this.FindNewMoon(ref num2, ref num6);
 							if (Astronomy.Modulo(num6, 30.0) < 3.0)
 							{
-								this.asi = 2;
+								this.workInt8 = 2;
 							}
 							if (GlobalFunction.OptCalanderMode == 7)
 							{
@@ -713,29 +713,29 @@ namespace DallaRa
 								this.FindNewMoon(ref num2, ref num6);
 								if (Astronomy.Modulo(num6, 30.0) < 3.0)
 								{
-									this.asi += 3;
+									this.workInt8 += 3;
 								}
 							}
 						}
 					}
-					this.asj = Convert.ToInt32(Math.Floor((double)this.ase / 15.0));
-					this.ase = this.ase - this.asj * 15 + 1;
-					if (GlobalFunction.OptCalanderMode == 6 && this.asj == 1)
+					this.workInt9 = Convert.ToInt32(Math.Floor((double)this.workInt4 / 15.0));
+					this.workInt4 = this.workInt4 - this.workInt9 * 15 + 1;
+					if (GlobalFunction.OptCalanderMode == 6 && this.workInt9 == 1)
 					{
-						this.asd = (int)this.ask % 12;
+						this.workInt3 = (int)this.workDouble1 % 12;
 					}
 					else
 					{
-						this.asd = ((int)this.ask + 1) % 12;
+						this.workInt3 = ((int)this.workDouble1 + 1) % 12;
 					}
-					this.asg = d.Year + 56;
-					if (this.asd > 6 && d.Month > 6)
+					this.workInt6 = d.Year + 56;
+					if (this.workInt3 > 6 && d.Month > 6)
 					{
-						this.asg++;
+						this.workInt6++;
 					}
-					this.asd++;
-					this.asj++;
-					this.asf = this.asg - 135;
+					this.workInt3++;
+					this.workInt9++;
+					this.workInt5 = this.workInt6 - 135;
 				}
 				catch (Exception)
 				{
@@ -787,10 +787,10 @@ namespace DallaRa
 			string b = string.Empty;
 			if (this.FillSubEventFlag)
 			{
-				return this.atn;
+				return this.workTable1;
 			}
-			this.atn = new DataTable();
-			DataColumnCollection dataColumnCollection = this.atn.Columns;
+			this.workTable1 = new DataTable();
+			DataColumnCollection dataColumnCollection = this.workTable1.Columns;
 			DataColumn[] columns = new DataColumn[12];
 			columns[0] = new DataColumn("GroupID", typeof(int));
 			columns[1] = new DataColumn("EventID", typeof(int));
@@ -825,7 +825,7 @@ namespace DallaRa
 						','
 					};
 					string[] array2 = text3.Split(separator2);
-					this.atk = dataTable.Rows[num]["Events"].ToString();
+					this.workText1 = dataTable.Rows[num]["Events"].ToString();
 					for (int num4 = 0; num4 < array.Length; num4++)
 					{
 						string text4 = array[num4];
@@ -843,7 +843,7 @@ namespace DallaRa
 							dataTable3 = DBModule.GetDataTable(selectCommandText, "LeoMaster", true);
 							if (dataTable3.Rows.Count > 0)
 							{
-								DataRow dataRow = this.atn.NewRow();
+								DataRow dataRow = this.workTable1.NewRow();
 								dataRow["GroupID"] = array2[num4];
 								dataRow["EventID"] = dataTable3.Rows[0]["EventID"];
 								dataRow["GroupName"] = b;
@@ -856,7 +856,7 @@ namespace DallaRa
 								dataRow["AdhikMahRule"] = dataTable3.Rows[0]["AdhikMahRule"];
 								dataRow["MasikFestivalFlag"] = dataTable3.Rows[0]["MasikFestivalFlag"];
 								dataRow["EventTextH"] = dataTable3.Rows[0]["EventTextH"];
-								this.atn.Rows.Add(dataRow);
+								this.workTable1.Rows.Add(dataRow);
 								this.FillSubEventFlag = true;
 							}
 						}
@@ -866,7 +866,7 @@ namespace DallaRa
 			catch (Exception)
 			{
 			}
-			return this.atn;
+			return this.workTable1;
 		}
 
 		private byte GetWeekdayIndex(byte d)

@@ -122,6 +122,75 @@ namespace DallaRa
         public short[] FemaleArr;
         public short[] Value;
         public double Tr360;
+
+        /// <summary>
+        /// Allocates every calculation array (13 entries per planet, 0 = lagna ... 12 = Pluto)
+        /// </summary>
+        public SetClass()
+        {
+            RetroDegree = new double[13];
+            PlanetDistance = new double[13];
+            PlanetLat = new double[13];
+            PlanetSpeed = new double[13];
+            PlanetDegree = new double[13];
+            Retro = new byte[13];
+            Speed = new double[13];
+            Rasi = new byte[13];
+            Nakshatra = new byte[13];
+            Combust = new byte[13];
+            NakshatraLord = new byte[13];
+            SubLord = new byte[13];
+            SubSubLord = new byte[13];
+            RasiLord = new byte[13];
+            plnZen = new double[13];
+            Cusp = new double[13];
+            Cusp0 = new double[13];
+            Cusp249 = new double[13];
+            PlanetIncusp = new byte[13];
+            PlanetIncusp0 = new byte[13];
+            PlanetIncusp249 = new byte[13];
+            HoraryPlanet = new byte[6];
+            HoraryHouse = new byte[6];
+            ForceX = new double[10];
+            ForceY = new double[10];
+            ForceZ = new double[10];
+            ForceR = new double[10];
+            ForceTheeta = new double[10];
+            ForcePlanetLatitude = new double[10];
+            ForcePlanetLongitude = new double[10];
+            ForceDistance = new double[10];
+            PlanetMass = new double[10];
+            SHAD = Jagged<double>(26, 8);
+            Bhava = Jagged<double>(6, 12);
+            PPOS = new short[8][][];
+            for (int i = 0; i < PPOS.Length; i++)
+                PPOS[i] = Jagged<short>(10, 14);
+            SarvAshtak = Jagged<int>(10, 14);
+            Trikona = new int[10, 14];
+            Ekadhipatya = new int[10, 14];
+            RASHIPINDA = new int[10];
+            GRAHAPINDA = new int[10];
+            SHODYAPINDA = new int[10];
+            ChartMatrix = Jagged<byte>(16, 10);
+            FriendTemporary = Jagged<int>(10, 10);
+            FriendPermanent = Jagged<int>(10, 10);
+            FriendFiveFold = Jagged<int>(10, 10);
+            ttklk = Jagged<int>(10, 10);
+            Melapak = new float[8];
+            Dosha = new string[8];
+            MaleArr = new short[9];
+            FemaleArr = new short[9];
+            Value = new short[9];
+        }
+
+        private static T[][] Jagged<T>(int rows, int columns)
+        {
+            T[][] a = new T[rows][];
+            for (int i = 0; i < rows; i++)
+                a[i] = new T[columns];
+            return a;
+        }
+
         public void CopyInputVars(ref SetClass obj)
         {
             try

@@ -54,6 +54,7 @@ namespace DallaRa
 			try
 			{
 				T1 = System.DateTime.Now;
+				cDOB.StrToDtType(T1.ToString("dd/MM/yyyy"));
 				System.DateTime T2 = System.DateTime.Now;
 				cTOB.StrToTmType(T2.ToString("hh:m:s"));
 			} //End Try
@@ -86,6 +87,18 @@ namespace DallaRa
 		{
 			CalculatePlanetSigns();
 			CalculateGraphPoints();
+		}
+		/// <summary>
+		/// Works out the graph of GraphCategory (1, 2 or 3) starting from cDOB and returns its points:
+		/// [0] = the number of points, [1..] = the scores (0..100). pGraphType: 1 a day (two-hourly from 6:00),
+		/// 2 a week, 3 a month (SetMonthlyGraphNoOfDays points, SetAddNoOfDaysInMonth days apart),
+		/// 4 twelve months, 5 ten years.
+		/// </summary>
+		public byte[] GetGraphPoints(byte pGraphType)
+		{
+			graphType = pGraphType;
+			CalculateGraph();
+			return graphPoints;
 		}
 		private void CalculatePlanetSigns()
 		{
@@ -248,7 +261,7 @@ namespace DallaRa
 				savedWeight = 0;
 				for (index = 0; index <= 9; index++)
 				{
-					transitDegrees[index] = astronomy.yc[index];
+					transitDegrees[index] = astronomy.planetValues[index];
 					transitSigns[index] = Convert.ToInt16(Math.Floor(transitDegrees[index] / 30) + 1);
 					transitNavamsas[index] = Convert.ToInt16((Math.Floor(transitDegrees[index] * 3 / 40) + 1));
 				}
@@ -495,7 +508,7 @@ namespace DallaRa
 						if (score < 0)
 							score = 0;
 						graphPoints[index] = Convert.ToByte(Math.Ceiling(Convert.ToDouble(score)));
-						graphDate = astronomy.AddDaystoDate(graphDate, 1);
+						graphDate = astronomy.DatePlus(graphDate, 1);
 					}
 				}
 				if (graphType == 3) //month graph
@@ -510,7 +523,7 @@ namespace DallaRa
 						if (score < 0)
 							score = 0;
 						graphPoints[index] = Convert.ToByte(Math.Ceiling(Convert.ToDouble(score)));
-						graphDate = astronomy.AddDaystoDate(graphDate, daysStep);
+						graphDate = astronomy.DatePlus(graphDate, daysStep);
 					}
 				}
 
@@ -526,9 +539,9 @@ namespace DallaRa
 						if (score < 0)
 							score = 0;
 						graphPoints[index] = Convert.ToByte(Math.Ceiling(Convert.ToDouble(score)));
-						astronomy.aab(graphDate.Year);
+						astronomy.filopt_new(graphDate.Year);
 						int daysInMonth = astronomy.monthDays[graphDate.Month];
-						graphDate = astronomy.AddDaystoDate(graphDate, daysInMonth);
+						graphDate = astronomy.DatePlus(graphDate, daysInMonth);
 					}
 				}
 

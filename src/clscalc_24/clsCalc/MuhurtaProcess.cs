@@ -159,25 +159,25 @@ namespace DallaRa
         subCategoryGroupCopy = subCategoryGroup;
       }
       ReadDailyRecords();
-      anz();
-      aog();
-      aon();
-      aop();
+      SpecialWork();
+      VivahSpecialWork();
+      MarkAgniBaan();
+      MarkChorBaan();
       aoy();
-      aoa();
-      aob();
-      aod();
-      aot();
-      aov();
+      Gandaant1();
+      Gandaant2();
+      NakEclipseCheck();
+      MarkParighVishkumbhYoga();
+      MarkChaugharia();
       aow();
-      aou();
+      MarkMahPaksh();
       amz();
       AssignWeekdays();
-      any();
-      aoc();
+      VaaraAdhikKshay();
+      EclipseCheck();
       aox();
-      aoe();
-      amt();
+      EachCheck();
+      ScoreMuhurtas();
       anb(Cntr, MuFromTime, MuToTime);
       MuhurtaArray.TrimExcess();
     }
@@ -274,8 +274,8 @@ namespace DallaRa
       MuhurtaArray[0].MuDayNum = MuFromDate;
       MuhurtaArray[Cntr].MuDayNum = MuToDate;
       long currRec = binaryFile.CurrRec;
-      anf();
-      ang();
+      SetFromThreeTable();
+      SetSayanRasiFromN4();
       binaryFile.SetPosToRecordNo(currRec, 1);
     }
 
@@ -721,6 +721,296 @@ namespace DallaRa
           weekday = Astronomy.Modulo(Truncate(sunrise + (Zone / 360.0d)) - 2.0d, 7.0d);
         }
       }
+    }
+
+    /// <summary>
+    /// Sets the search going: the Astronomy engine, the rule arrays that LoadMasterSettings fills
+    /// (one entry per value and, last, the rule's mode: 0 = may reject, 1 = marks only, 4 = check off),
+    /// the daily time-window choices that InitializeMuhurtaInputVariables picks from by index,
+    /// and the MuhurthaAccess rules (GlobalFunction.dtMaster).
+    /// </summary>
+    public MuhurtaProcess()
+    {
+      astronomy = new Astronomy();
+      Input = new InputValues();
+      mmNakshatra = new byte[28];       // 27 nakshatras, rule
+      mmTithi = new byte[31];           // 30 tithis, rule
+      mmKaran = new byte[12];           // 11 karanas, rule
+      mmYoga = new byte[28];            // 27 yogas, rule
+      mmVaar = new byte[8];             // 7 weekdays, rule
+      mmSuninSign = new byte[13];       // 12 signs, rule
+      mmSuninSign_Sayan = new byte[13];
+      mmMoninSign = new byte[13];
+      mmTara = new byte[10];            // 9 taras from the birth nakshatra, rule
+      mmMoonfromMoon = new byte[13];    // chandra bala: Moon's house from the birth sign, rule
+      mmSunfromMoon = new byte[13];     // surya bala: Sun's house from the birth sign, rule
+      mmLagnaNature = new byte[13];
+      mmPlanetInHouse = new byte[13];
+      mmMoonInHouse = new byte[13];
+      mmAuspicious = new byte[6];       // Nanda, Bhadra, Jaya, Rikta, Purna tithis (2 or 3 = good), on/off
+      mmInAuspicious = new byte[3];     // Amavasya, Dagdha tithi (0 = reject, 1 = marks only), on/off
+      mmVivahSpecial = new byte[5];     // Rekha, lagna shuddhi, Panch shalaka, Mrityu baan, on/off
+      mmVastuSpecial = new byte[5];     // [3] Agni baan, [4] on/off
+      mmPlanetCombust = new byte[7];
+      mmYogaAusp = new byte[10];
+      mmYogaInausp = new byte[7];
+      mmHora = new byte[8];
+      mmYatra = new byte[7];
+      mmChaugharia = new byte[11];
+      mmDirection = new byte[2];
+      mmSpecialCheck = new byte[21];
+      mmEclipse = new byte[5];
+      mmMahPaksh = new byte[27];
+      // From: sunrise or sunset plus 0..11 hours; to: the next sunrise or the sunset less 0..11 hours
+      auxStrings2 = new string[24];
+      auxStrings1 = new string[24];
+      for (int hour = 0; hour < 12; hour++)
+      {
+        auxStrings2[hour] = hour == 0 ? "SR" : "SR+" + hour;
+        auxStrings2[hour + 12] = hour == 0 ? "SS" : "SS+" + hour;
+        auxStrings1[hour] = hour == 0 ? "SR" : "SR-" + hour;
+        auxStrings1[hour + 12] = hour == 0 ? "SS" : "SS-" + hour;
+      }
+
+      GlobalFunction.GetConnectionForMuhurta();
+    }
+
+    /// <summary>
+    /// Scores the day rules that no marker scores, then works out the marriage Rekha points
+    /// (VivahArray, which AssignWeekdays keeps in step with MuhurtaArray).
+    /// Mark slots: 0 nakshatra, 1 tithi, 2 karan, 4 yoga, 5 Sun's sign, 6 Sun's sayan sign, 7 Moon's sign,
+    /// 8 tithi group, 9 Amavasya, 10 Dagdha tithi, 11/12 tara bala, 13/14 chandra bala and
+    /// 15/16 surya bala of persons 1/2, 113 Agni baan.
+    /// </summary>
+    private void amz()
+    {
+      // Dagdha tithi (of either paksha) for the Sun in Aries .. Pisces
+      byte[] dagdhaTithi = { 6, 4, 8, 6, 10, 8, 12, 10, 2, 12, 4, 2 };
+      sbyte[] birth = { Input.BirthNak1, Input.BirthRasi1, Input.BirthNak2, Input.BirthRasi2 };
+      for (ushort i = 0; i <= Cntr; i++)
+      {
+        _MuhurtaArray row = MuhurtaArray[i];
+        byte tithi = (byte)Math.Max(row.Tithi - 1, 0);
+        ApplyVaarMarks(mmNakshatra[27], mmNakshatra[row.Nakshatra[2]], row.Nakshatra[2], 0, i);
+        ApplyVaarMarks(mmTithi[30], mmTithi[tithi], tithi, 1, i);
+        ApplyVaarMarks(mmKaran[11], mmKaran[row.Karan], row.Karan, 2, i);
+        ApplyVaarMarks(mmYoga[27], mmYoga[row.Yoga], row.Yoga, 4, i);
+        ApplyVaarMarks(mmSuninSign[12], mmSuninSign[row.Rasi[1]], row.Rasi[1], 5, i);
+        ApplyVaarMarks(mmSuninSign_Sayan[12], mmSuninSign_Sayan[row.Rasi_Sayan[1]], row.Rasi_Sayan[1], 6, i);
+        ApplyVaarMarks(mmMoninSign[12], mmMoninSign[row.Rasi[2]], row.Rasi[2], 7, i);
+        if (mmAuspicious[5] != 4)
+        {
+          ApplyGoodMarks(mmAuspicious[tithi % 5], 8, i);
+        }
+
+        if (mmInAuspicious[2] != 4)
+        {
+          if (row.Tithi == 30)
+          {
+            ApplyDoshaMarks(mmInAuspicious[0], 9, i);
+          }
+
+          if (tithi % 15 + 1 == dagdhaTithi[row.Rasi[1]])
+          {
+            ApplyDoshaMarks(mmInAuspicious[1], 10, i);
+          }
+        }
+
+        for (int person = 0; person < 2; person++)
+        {
+          if (birth[2 * person] >= 0)
+          {
+            byte tara = (byte)((row.Nakshatra[2] - birth[2 * person] + 27) % 27 % 9);
+            ApplyVaarMarks(mmTara[9], mmTara[tara], tara, (short)(11 + person), i);
+          }
+
+          if (birth[2 * person + 1] >= 0)
+          {
+            byte house = (byte)((row.Rasi[2] - birth[2 * person + 1] + 12) % 12);
+            ApplyVaarMarks(mmMoonfromMoon[12], mmMoonfromMoon[house], house, (short)(13 + person), i);
+            house = (byte)((row.Rasi[1] - birth[2 * person + 1] + 12) % 12);
+            ApplyVaarMarks(mmSunfromMoon[12], mmSunfromMoon[house], house, (short)(15 + person), i);
+          }
+        }
+
+        if ((mmVastuSpecial[4] != 4) && (row.AgniBaan == 1))
+        {
+          ApplyDoshaMarks(mmVastuSpecial[3], 113, i);
+        }
+      }
+
+      if ((mmVivahSpecial[0] != 4) & (mmVivahSpecial[4] != 4))
+      {
+        SetRekhaPoints();
+      }
+    }
+
+    /// <summary>"HH:MM[:SS]" to decimal hours.</summary>
+    private double ana(string time)
+    {
+      string[] parts = time.Split(':');
+      double hours = Convert.ToDouble(parts[0]) + Convert.ToDouble(parts[1]) / 60.0;
+      if (parts.Length > 2)
+      {
+        hours += Convert.ToDouble(parts[2]) / 3600.0;
+      }
+
+      return hours;
+    }
+
+    /// <summary>
+    /// Keeps each day to the chosen time window (fromTime..toTime, see the constructor): splits the
+    /// rows at the window's edges and rejects the rows outside it (FlagReject, and the critical FlagRej[107]).
+    /// </summary>
+    private void anb(int count, string fromTime, string toTime)
+    {
+      List<byte> totMaxMarks = new List<byte>(TotMaxMarks);
+      bool vivah = (mmVivahSpecial[0] != 4) & (mmVivahSpecial[4] != 4);
+      double daySunRise = double.MinValue;
+      double windowFrom = 0.0d;
+      double windowTo = 0.0d;
+      for (int i = 1; i <= count; i++)
+      {
+        double start = MuhurtaArray[i - 1].MuDayNum;
+        double end = MuhurtaArray[i].MuDayNum;
+        double sunRise = astronomy.SunRise(end - 0.00001d);
+        if (sunRise != daySunRise)
+        {
+          daySunRise = sunRise;
+          windowFrom = WindowEdge(fromTime, sunRise, false);
+          windowTo = WindowEdge(toTime, sunRise, true);
+        }
+
+        foreach (double edge in new double[] { Math.Min(windowFrom, windowTo), Math.Max(windowFrom, windowTo) })
+        {
+          if ((edge - start > 0.00001d) && (end - edge > 0.00001d))
+          {
+            MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
+            MuhurtaArray[i].MuDayNum = edge;
+            totMaxMarks.Insert(i, totMaxMarks[i]);
+            if (vivah)
+            {
+              VivahArray.Insert(i, AccessingBinaryFile.CopyVivahArrayObject(VivahArray[i]));
+            }
+
+            count++;
+            end = edge;
+            break;
+          }
+        }
+
+        if ((start < windowFrom - 0.00001d) || (end > windowTo + 0.00001d))
+        {
+          MuhurtaArray[i].FlagReject = 1;
+          MuhurtaArray[i].FlagRej[107] = 1;
+        }
+      }
+
+      Cntr = count;
+      TotMaxMarks = totMaxMarks.ToArray();
+    }
+
+    /// <summary>Day number of a window edge "SR"/"SS"[+/-hours] of the day that starts at sunRise.</summary>
+    private double WindowEdge(string time, double sunRise, bool isEnd)
+    {
+      string from = time.Length >= 2 ? time.Substring(0, 2).ToUpper() : time;
+      double edge = isEnd ? astronomy.SunRise(sunRise + 1.5d) : sunRise;
+      if (from == "SS")
+      {
+        edge = astronomy.SunSet(sunRise);
+      }
+
+      if (((from == "SR") || (from == "SS")) && (time.Length > 2))
+      {
+        edge += Convert.ToInt16(time.Substring(2).Trim()) / 24.0d;
+      }
+
+      return edge;
+    }
+
+    /// <summary>
+    /// Hour of date (local time from its midnight) at which the lagna leaves sign (1 = Aries),
+    /// i.e. reaches sign * 30 degrees; the first such moment of that day.
+    /// </summary>
+    private double anc(DateTime date, byte sign)
+    {
+      TmType midnight;
+      midnight.Hour = 0;
+      midnight.Minute = 0;
+      midnight.Second = 0;
+      double dayStart = astronomy.Days(ToDtType(date), midnight);
+      double from = dayStart;
+      double lagna = astronomy.CalcDegreePanchang(0, from);
+      double left = Astronomy.Modulo(sign * 30.0d - lagna, 360.0d);
+      double step = 1.0d / 24.0d;
+      // the lagna goes round once a sidereal day: find the hour in which it reaches the sign's end
+      bool halving = false;
+      for (int pass = 0; pass < 48; pass++)
+      {
+        double next = astronomy.CalcDegreePanchang(0, from + step);
+        double moved = Astronomy.Modulo(next - lagna, 360.0d);
+        if (moved < left)
+        {
+          from += step;
+          left -= moved;
+          lagna = next;
+        }
+        else
+        {
+          halving = true;
+        }
+
+        if (halving)
+        {
+          step /= 2.0d;
+        }
+      }
+
+      return (from + step - dayStart) * 24.0d;
+    }
+
+    /// <summary>
+    /// Marriage lagna shuddhi of Alf[alfIndex] into mark 63 (rule mmVivahSpecial[1]): the 7th and
+    /// 8th houses empty, Venus not in the 6th nor Mars in the 8th, the Moon not in the 6th, 8th or 12th.
+    /// </summary>
+    private void ane(ushort alfIndex)
+    {
+      _AfterLagnaShudhi alf = Alf[alfIndex];
+      byte[] house = new byte[10];
+      for (int planet = 1; planet <= 9; planet++)
+      {
+        house[planet] = (byte)((alf.MuArr.Rasi[planet] - alf.Lagna + 12) % 12);
+      }
+
+      alf.LagnaShuddhiFlag[0] = (byte)(Array.IndexOf(house, (byte)6, 1) < 0 ? 1 : 0);
+      alf.LagnaShuddhiFlag[1] = (byte)(Array.IndexOf(house, (byte)7, 1) < 0 ? 1 : 0);
+      alf.LagnaShuddhiFlag[2] = (byte)((house[6] != 5) && (house[3] != 7) ? 1 : 0);
+      alf.LagnaShuddhiFlag[3] = (byte)((house[2] != 5) && (house[2] != 7) && (house[2] != 11) ? 1 : 0);
+      alf.LagnaShuddhiRej = (byte)(4 - alf.LagnaShuddhiFlag.Sum(flag => flag));
+      alf.Marks[63] = (byte)(5 * (4 - alf.LagnaShuddhiRej));
+      alf.MaxMarks[63] = 20;
+      alf.FlagRej[63] = (byte)(alf.LagnaShuddhiRej == 0 ? 3 : (mmVivahSpecial[1] == 0 ? 1 : 2));
+      if (mmVivahSpecial[1] == 4)
+      {
+        alf.Marks[63] = 0;
+        alf.MaxMarks[63] = 0;
+        alf.FlagRej[63] = 5;
+      }
+    }
+
+    /// <summary>Local time of day of a day number, "HH:MM[:SS]" (the place's zone, Zone).</summary>
+    public string TimeStr(double days)
+    {
+      double local = days + Zone / 360.0d + 0.000001d;
+      return MyDegStr((local - Math.Floor(local)) * 24.0d);
+    }
+
+    /// <summary>Decimal hours (24 and over for the small hours of the next day) to "HH:MM[:SS]".</summary>
+    public string MyDegStr(double hours)
+    {
+      TmType time = new TmType();
+      time.NumToTmType(hours);
+      return time.TimeToStr();
     }
   }
 }

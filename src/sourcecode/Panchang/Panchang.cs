@@ -74,7 +74,7 @@ namespace DallaRa
 			pSign = new Hashtable();
 			pNak = new Hashtable();
 			Hashtable MyFutArr;
-			pNum = auo(PlnNo, pdtend, pday, out MyDaysArr, out MyFutArr, out RetroArr, RetroFlag, RasiNakFlag);
+			pNum = CalcPlanetTransits(PlnNo, pdtend, pday, out MyDaysArr, out MyFutArr, out RetroArr, RetroFlag, RasiNakFlag);
 			if (pNum == 0)
 			{
 				pSign[0] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyFutArr[0]) / 30));
@@ -121,7 +121,7 @@ namespace DallaRa
 			int I=0;
 			int M = 0;
 			double pday= 0;
-			objAstronomy.aab(piday.Year);
+			objAstronomy.filopt_new(piday.Year);
 			short pNum = 76;
 			Paksharr= new string[76];
 			thithiarr= new string[76];
@@ -160,9 +160,9 @@ namespace DallaRa
 					Paksharr[M]=pakshflag.ToString();
 					dtarr[M]=new DateTime(piday.Year,piday.Month,piday.Day);
 						pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-						this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
+						this.weekDay = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
 						pDayArr.Add(M, piday.Day);
-						pDay.Add(M, this.arz);
+						pDay.Add(M, this.weekDay);
 						dblPlanetDeg = new double[12+1];
 						pRashiEntryArr = new int[12+1];
 						pPlanetDegArr2 = new double[12+1];
@@ -199,7 +199,7 @@ namespace DallaRa
 							}
 						pPlanetDegArr.Add(M, pPlanetDegArr2);
 						pRashiArr.Add(M, pRashiEntryArr);
-			piday = objAstronomy.aaf(piday, 5);
+			piday = objAstronomy.DatePlus(piday, 5);
 			}
 		GlobalFunction.OptCalculationMode=BoolFlag;
 		GlobalFunction.OptCalanderMode = disp;
@@ -242,7 +242,7 @@ namespace DallaRa
 			int I=0;
 			int M = 0;
 			double pday= 0;
-			objAstronomy.aab(piday.Year);
+			objAstronomy.filopt_new(piday.Year);
 			short pNum = 12;
 			Paksharr= new string[12];
 			thithiarr= new string[12];
@@ -281,9 +281,9 @@ namespace DallaRa
 						{
 							pAyanDeg.Add(M,objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday));
 						}
-						this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
+						this.weekDay = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 -1.0), 7.0);
 						pDayArr.Add(M, piday.Day);
-						pDay.Add(M, this.arz);
+						pDay.Add(M, this.weekDay);
 						dblPlanetDeg = new double[12+1];
 						pRashiEntryArr = new int[12+1];
 						pPlanetDegArr2 = new double[12+1];
@@ -349,7 +349,7 @@ namespace DallaRa
 			double AdhikNum = 0;
 			int UpperBound = 0;
 			int M = 0;
-			objAstronomy.aab(piday.Year);
+			objAstronomy.filopt_new(piday.Year);
 			int pNum = 400;
 			int comparepnum;
 			comparepnum = pNum;
@@ -374,65 +374,65 @@ namespace DallaRa
 		
 			for (M = 0; M < comparepnum; M++)
 				{
-				if (piday.Year > EginYear && this.arz == 6)
+				if (piday.Year > EginYear && this.weekDay == 6)
 					{
 					break;
 					}
 					pday = objAstronomy.Days(piday, obTm);
-					this.aqs = objAstronomy.SunRise(pday);
-					f = this.aqs;
-					this.aqt = objAstronomy.SunRise(this.aqs + 1.5);
-					SNoonRise = objAstronomy.SunSet(this.aqs);
+					this.sunRiseDays = objAstronomy.SunRise(pday);
+					f = this.sunRiseDays;
+					this.workDays = objAstronomy.SunRise(this.sunRiseDays + 1.5);
+					SNoonRise = objAstronomy.SunSet(this.sunRiseDays);
 					objAstronomy.TimeNum(SNoonRise);
 					objAstronomy.TimeNum(f);
-					SunDeg = objAstronomy.CalcDegreePanchang(1, this.aqs);
-					MonDeg = objAstronomy.CalcDegreePanchang(2, this.aqs);
+					SunDeg = objAstronomy.CalcDegreePanchang(1, this.sunRiseDays);
+					MonDeg = objAstronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
-					this.ara = Convert.ToInt16(UpperBound % 15 + 1);
-					this.arw = this.aul(ref ANoon,this.MonDeg, this.SunDeg, this.aqs);
-					this.arx = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
-					ary = (short)((ANoon + 1) % 12);
-					this.ary = Convert.ToInt16(this.ary + 1);
-					this.arx = Convert.ToInt16(this.arx + 1);
-					ars = this.arr - 135;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
-					this.ase = this.aun(pday);
+					this.tithiAtSunrise = Convert.ToInt16(UpperBound % 15 + 1);
+					this.adhikFlag = this.CalcAdhikMonth(ref ANoon,this.MonDeg, this.SunDeg, this.sunRiseDays);
+					this.paksha = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
+					lunarMonth = (short)((ANoon + 1) % 12);
+					this.lunarMonth = Convert.ToInt16(this.lunarMonth + 1);
+					this.paksha = Convert.ToInt16(this.paksha + 1);
+					shakaYear = this.vikramYear - 135;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
+					this.workInt4 = this.CalcSolarDate(pday);
 					
-					Maharr.Add(M, this.ary -1);
-					pAdhik.Add(M, this.arw);
-					tithiarr.Add(M, this.ara);
+					Maharr.Add(M, this.lunarMonth -1);
+					pAdhik.Add(M, this.adhikFlag);
+					tithiarr.Add(M, this.tithiAtSunrise);
 					pDayArr.Add(M, piday);
-					arl = this.aqs;
+					tithiEnd = this.sunRiseDays;
 					yearsmonth = Astronomy.Modulo(UpperBound + 1, 30);
-					ANoon = CalculateTransit(arl, (yearsmonth * 12), 3, 1);
-					arl = this.auc(ref ANoon);
-					Paksharr.Add(M, this.arx -1);
-					RKaran = this.arx;
-					while (ANoon < this.aqt)
+					ANoon = CalculateTransit(tithiEnd, (yearsmonth * 12), 3, 1);
+					tithiEnd = this.CalcTime(ref ANoon);
+					Paksharr.Add(M, this.paksha -1);
+					RKaran = this.paksha;
+					while (ANoon < this.workDays)
 						{
-						this.aub(ref arl);
-						 this.aqs = ANoon;
+						this.CheckSunRiseEvent(ref tithiEnd);
+						 this.sunRiseDays = ANoon;
 						RNCycle = yearsmonth;
 						yearsmonth = Astronomy.Modulo(yearsmonth + 1, 30);
-						ANoon= CalculateTransit(this.aqs, (yearsmonth * 12), 3, 1);
-						arl = this.auc(ref ANoon);
-						if (ANoon >= this.aqt)
+						ANoon= CalculateTransit(this.sunRiseDays, (yearsmonth * 12), 3, 1);
+						tithiEnd = this.CalcTime(ref ANoon);
+						if (ANoon >= this.workDays)
 							{
 							break;
 							}
-						this.ara = Convert.ToInt16(RNCycle % 15 + 1);
-						this.arx = Convert.ToInt16(Math.Floor(RNCycle / 15));
-						this.arx = Convert.ToInt16(this.arx + 1);
-						if (RKaran != this.arx)
+						this.tithiAtSunrise = Convert.ToInt16(RNCycle % 15 + 1);
+						this.paksha = Convert.ToInt16(Math.Floor(RNCycle / 15));
+						this.paksha = Convert.ToInt16(this.paksha + 1);
+						if (RKaran != this.paksha)
 							{
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							this.arw = this.aul(ref AdhikNum, MoonDegree, f, this.aqt);
+							this.adhikFlag = this.CalcAdhikMonth(ref AdhikNum, MoonDegree, f, this.workDays);
 							}
-						RKaran = this.arx;
+						RKaran = this.paksha;
 						}
 					pday = objAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
-					this.arz = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 - 1.0), 7.0);
+					this.weekDay = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 - 1.0), 7.0);
 					dCAngle = objAstronomy.CalcValues(2, pday,ref pPlLon);
 					if (GlobalFunction.OptAyanamsaIndex>0) {
 						dCAngle = dCAngle + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
@@ -441,7 +441,7 @@ namespace DallaRa
 					dCAngle = Astronomy.Modulo(dCAngle, 30);
 					pRashiArr.Add(M, yearWork);
 					pPlanetDegArr.Add(M, dCAngle);
-					piday = objAstronomy.aaf(piday, (short)1);
+					piday = objAstronomy.DatePlus(piday, (short)1);
 					}
 				GlobalFunction.OptCalculationMode = BoolFlag;
 				GlobalFunction.OptCalanderMode = displayMode;
@@ -499,7 +499,7 @@ namespace DallaRa
             int A = 0;
             try
 			{
-				objAstronomy.aab(piday.Year);
+				objAstronomy.filopt_new(piday.Year);
 				int mona = objAstronomy.monthDays[piday.Month];
 				int fbal = Convert.ToInt32(mona + 1 - piday.Day);
 				short dshtmiPaksh = 0;
@@ -509,26 +509,26 @@ namespace DallaRa
 				for (M = 0; M < fbal; M++)
 				{
 					pd = objAstronomy.Days(piday, obTm);
-					aqs = objAstronomy.SunRise(pd);
-					f = aqs;
-					aqt = objAstronomy.SunRise(aqs + 1.5);
-					SNoonRise = objAstronomy.SunSet(aqs);
+					sunRiseDays = objAstronomy.SunRise(pd);
+					f = sunRiseDays;
+					workDays = objAstronomy.SunRise(sunRiseDays + 1.5);
+					SNoonRise = objAstronomy.SunSet(sunRiseDays);
 					objAstronomy.TimeNum(SNoonRise);
 					objAstronomy.TimeNum(f);
-					SunDeg = objAstronomy.CalcDegreePanchang(1, aqs);
-					MonDeg = objAstronomy.CalcDegreePanchang(2, aqs);
+					SunDeg = objAstronomy.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = objAstronomy.CalcDegreePanchang(2, sunRiseDays);
 					UpperBound = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12));
 					NakNum = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg , 360) * 3 / 40));
 					UpperBound1 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40));
 					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
-					ara = Convert.ToInt16(UpperBound % 15 + 1);
-					arb = Convert.ToInt16(Astronomy.Modulo(NakNum + 1, 27));
-					if (arb == 0)
+					tithiAtSunrise = Convert.ToInt16(UpperBound % 15 + 1);
+					nakshatraAtSunrise = Convert.ToInt16(Astronomy.Modulo(NakNum + 1, 27));
+					if (nakshatraAtSunrise == 0)
 					{
-						arb = 27;
+						nakshatraAtSunrise = 27;
 					}
-					arc = Convert.ToInt16(UpperBound1 + 1);
-					art = Convert.ToInt16(Math.Floor(this.MonDeg / 30) + 1);
+					yogaAtSunrise = Convert.ToInt16(UpperBound1 + 1);
+					moonSign = Convert.ToInt16(Math.Floor(this.MonDeg / 30) + 1);
 					if (UpperBound2 == 0)
 					{
 						UpperBound2 = 10;
@@ -541,7 +541,7 @@ namespace DallaRa
 					{
 						UpperBound2 = Convert.ToInt16((UpperBound2 - 1) % 7);
 					}
-					ard = Convert.ToInt16(UpperBound2 + 1);
+					karanaAtSunrise = Convert.ToInt16(UpperBound2 + 1);
 					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 					UpperBound2 = Convert.ToInt16((UpperBound2 + 1) % 60);
 					if (UpperBound2 == 0)
@@ -556,53 +556,53 @@ namespace DallaRa
 					{
 						UpperBound2 = Convert.ToInt16((UpperBound2 - 1) % 7);
 					}
-					are = Convert.ToInt16(UpperBound2 + 1);
+					workShort1 = Convert.ToInt16(UpperBound2 + 1);
 					UpperBound2 = Convert.ToInt16(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
-					arw = aul(ref ANoon,this.MonDeg, this.SunDeg, this.aqs);
-					arx = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
-					ary = (short)((ANoon + 1) % 12);
-					this.ary = Convert.ToInt16(this.ary + 1);
-					this.arx = Convert.ToInt16(this.arx + 1);
-					ars = arr - 135;
+					adhikFlag = CalcAdhikMonth(ref ANoon,this.MonDeg, this.SunDeg, this.sunRiseDays);
+					paksha = Convert.ToInt16(Math.Floor(UpperBound / 15.0));
+					lunarMonth = (short)((ANoon + 1) % 12);
+					this.lunarMonth = Convert.ToInt16(this.lunarMonth + 1);
+					this.paksha = Convert.ToInt16(this.paksha + 1);
+					shakaYear = vikramYear - 135;
 					ANoon = 0;
-					SunDeg = objAstronomy.CalcDegreePanchang(1, aqs);
-					MonDeg = objAstronomy.CalcDegreePanchang(2, aqs);
-					fshtmiMah = aum(ref ANoon,MonDeg, SunDeg, aqs);
+					SunDeg = objAstronomy.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = objAstronomy.CalcDegreePanchang(2, sunRiseDays);
+					fshtmiMah = CalcAdhikMonthUnwrapped(ref ANoon,MonDeg, SunDeg, sunRiseDays);
 					kmonthAdhik = (short)((ANoon + 1) % 12);
 					kmonthAdhik = Convert.ToInt16(kmonthAdhik + 1);
-					SunDeg = objAstronomy.CalcDegreePanchang(1, aqs);
-					MonDeg = objAstronomy.CalcDegreePanchang(2, aqs);
-					this.arz = (short)Astronomy.Modulo(aqs + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
-					pChMah.Add(l, this.ary -1);
-					pAdhik.Add(l, this.arw);
-					pTithi.Add(l, this.ara);
+					SunDeg = objAstronomy.CalcDegreePanchang(1, sunRiseDays);
+					MonDeg = objAstronomy.CalcDegreePanchang(2, sunRiseDays);
+					this.weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360 - 1.0, 7.0);
+					pChMah.Add(l, this.lunarMonth -1);
+					pAdhik.Add(l, this.adhikFlag);
+					pTithi.Add(l, this.tithiAtSunrise);
 					pDayArr.Add(l, piday.Day);
-					pDay.Add(l, this.arz);
+					pDay.Add(l, this.weekDay);
 					pKMah.Add(l, kmonthAdhik -1);
 					pKAdhik.Add(l, fshtmiMah);
-					arl = this.aqs;
-					ari = this.aqs;
-					arh = this.aqs;
-                    arj = this.aqs;
-					arf = aqs - 0.00001;
+					tithiEnd = this.sunRiseDays;
+					nakshatraEnd = this.sunRiseDays;
+					yogaEnd = this.sunRiseDays;
+                    karanaEnd = this.sunRiseDays;
+					moonSignEnd = sunRiseDays - 0.00001;
 					dCAngle = Astronomy.Modulo(UpperBound + 1, 30);
-					ANoon = this.CalculateTransit(arl, (dCAngle * 12), 3, 1);
-					arl = this.auc(ref ANoon);
-					pPaksh.Add(l, this.arx -1);
-					RKaran = this.arx;
-					dshtmiPaksh = Convert.ToInt16(ary - 1);
+					ANoon = this.CalculateTransit(tithiEnd, (dCAngle * 12), 3, 1);
+					tithiEnd = this.CalcTime(ref ANoon);
+					pPaksh.Add(l, this.paksha -1);
+					RKaran = this.paksha;
+					dshtmiPaksh = Convert.ToInt16(lunarMonth - 1);
 					dshtmiMah = Convert.ToInt16(kmonthAdhik - 1);
                     A = l;
-					while (ANoon < this.aqt)
+					while (ANoon < this.workDays)
 					{
-                        this.aub(ref arl);
-						pTithiEnding.Add(l, arl);
-						this.aqs = ANoon;
+                        this.CheckSunRiseEvent(ref tithiEnd);
+						pTithiEnding.Add(l, tithiEnd);
+						this.sunRiseDays = ANoon;
 						degreesPerday = dCAngle;
 						dCAngle = Astronomy.Modulo(dCAngle + 1, 30);
-						ANoon = this.CalculateTransit(aqs, (dCAngle * 12), 3, 1);
-						arl = this.auc(ref ANoon);
-						if (ANoon >= this.aqt)
+						ANoon = this.CalculateTransit(sunRiseDays, (dCAngle * 12), 3, 1);
+						tithiEnd = this.CalcTime(ref ANoon);
+						if (ANoon >= this.workDays)
 						{
 							break;
 						}
@@ -611,74 +611,74 @@ namespace DallaRa
 						if (!pDayArr.Contains(l))
 						{
 							pDayArr.Add(l, piday.Day);
-							pDay.Add(l, this.arz);
+							pDay.Add(l, this.weekDay);
 						}
 						TithiNum = Convert.ToInt16(degreesPerday % 15 + 1);
-						arx = Convert.ToInt16(Math.Floor(degreesPerday / 15));
-						arx = Convert.ToInt16(this.arx + 1);
+						paksha = Convert.ToInt16(Math.Floor(degreesPerday / 15));
+						paksha = Convert.ToInt16(this.paksha + 1);
 						pTithi.Add(l, TithiNum);
-						pPaksh.Add(l, this.arx -1);
-						if (RKaran == arx)
+						pPaksh.Add(l, this.paksha -1);
+						if (RKaran == paksha)
 						{
-							dshtmiPaksh = Convert.ToInt16(ary - 1);
+							dshtmiPaksh = Convert.ToInt16(lunarMonth - 1);
 							dshtmiMah = Convert.ToInt16(kmonthAdhik - 1);
 						}
 						else
 						{
-							if (arx == 1)
+							if (paksha == 1)
 							{
-								dshtmiPaksh = Convert.ToInt16(ary - 1);
+								dshtmiPaksh = Convert.ToInt16(lunarMonth - 1);
 								dshtmiMah = Convert.ToInt16(kmonthAdhik % 12);
 							}
 							else
 							{
-								dshtmiPaksh = Convert.ToInt16(((int)ary) % 12);
+								dshtmiPaksh = Convert.ToInt16(((int)lunarMonth) % 12);
 								dshtmiMah = Convert.ToInt16(kmonthAdhik - 1);
 							}
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							this.arw = this.aul(ref yearWork, MoonDegree, f, this.aqt);
+							this.adhikFlag = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.workDays);
 							yearWork = 0;
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							fshtmiMah = this.aul(ref yearWork, MoonDegree, f, this.aqt);
+							fshtmiMah = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.workDays);
 						}
 						pChMah.Add(l, dshtmiPaksh);
-						pAdhik.Add(l, this.arw);
+						pAdhik.Add(l, this.adhikFlag);
 						pKMah.Add(l, dshtmiMah);
 						pKAdhik.Add(l, fshtmiMah);
-						RKaran = arx;
+						RKaran = paksha;
 					}
 					if (!pTithiEnding.Contains(l))
 					{
 						pTithiEnding.Add(l, 0);
 					}
                     l = A; ic = A;
-					pNakshatra.Add(l, (arb - 1));
+					pNakshatra.Add(l, (nakshatraAtSunrise - 1));
 					dCAngle = Astronomy.Modulo((NakNum + 1), 27);
-					ANoon = CalculateTransit(ari, (dCAngle * 40 / 3), 2, 1);
-					ari = auc(ref ANoon);
-					while (ANoon < aqt)
+					ANoon = CalculateTransit(nakshatraEnd, (dCAngle * 40 / 3), 2, 1);
+					nakshatraEnd = CalcTime(ref ANoon);
+					while (ANoon < workDays)
 					{
-						aub(ref ari);
-						pNEnding.Add(l, ari);
-						aqs = ANoon;
+						CheckSunRiseEvent(ref nakshatraEnd);
+						pNEnding.Add(l, nakshatraEnd);
+						sunRiseDays = ANoon;
 						dCAngle = Astronomy.Modulo((dCAngle + 1), 27);
-						arb = Convert.ToInt16(dCAngle);
-						if (arb == 0)
-							arb = 27;
-						ANoon = CalculateTransit(aqs, (dCAngle * 40 / 3), 2, 1);
-						ari = auc(ref ANoon);
-						if (ANoon >= aqt)
+						nakshatraAtSunrise = Convert.ToInt16(dCAngle);
+						if (nakshatraAtSunrise == 0)
+							nakshatraAtSunrise = 27;
+						ANoon = CalculateTransit(sunRiseDays, (dCAngle * 40 / 3), 2, 1);
+						nakshatraEnd = CalcTime(ref ANoon);
+						if (ANoon >= workDays)
 						break;
 						u = Convert.ToInt16(Math.Max(u, l + 1));
 						l = Convert.ToInt32(l + 1);
 						if (!pDayArr.Contains(l))
 						{
 							pDayArr.Add(l, piday.Day);
-							pDay.Add(l, this.arz);
+							pDay.Add(l, this.weekDay);
 						}
-						pNakshatra.Add(l, (arb - 1));
+						pNakshatra.Add(l, (nakshatraAtSunrise - 1));
 					}
 					if (!pNEnding.Contains(l))
 					{
@@ -686,37 +686,37 @@ namespace DallaRa
 					}
 					l = ic;
 					dCAngle = Astronomy.Modulo(UpperBound1 + 1, 27) ;
-					ANoon = this.CalculateTransit(arh, (dCAngle * 40 / 3), 4, 1);
-					arh = auc(ref ANoon);
-					arc = Convert.ToInt16(dCAngle);
-					if (arc == 0)
+					ANoon = this.CalculateTransit(yogaEnd, (dCAngle * 40 / 3), 4, 1);
+					yogaEnd = CalcTime(ref ANoon);
+					yogaAtSunrise = Convert.ToInt16(dCAngle);
+					if (yogaAtSunrise == 0)
 					{
-						arc = 27;
+						yogaAtSunrise = 27;
 					}
-					pYoga.Add(l, (arc - 1));
-					while (ANoon < aqt)
+					pYoga.Add(l, (yogaAtSunrise - 1));
+					while (ANoon < workDays)
 					{
-						aub(ref arh);
-						pYEnding.Add(l, arh);
-						aqs = ANoon;
+						CheckSunRiseEvent(ref yogaEnd);
+						pYEnding.Add(l, yogaEnd);
+						sunRiseDays = ANoon;
 						dCAngle = Astronomy.Modulo((dCAngle + 1), 27);
-						ANoon = CalculateTransit(aqs,(dCAngle * 40 / 3), 4, 1);
-						arh = auc(ref ANoon);
-						if (ANoon >= aqt)
+						ANoon = CalculateTransit(sunRiseDays,(dCAngle * 40 / 3), 4, 1);
+						yogaEnd = CalcTime(ref ANoon);
+						if (ANoon >= workDays)
 							break;
 						u = Convert.ToInt16(Math.Max(u, l + 1));
 						l = Convert.ToInt32(l + 1);
 						if (!pDayArr.Contains(l))
 						{
 							pDayArr.Add(l, piday.Day);
-							pDay.Add(l, this.arz);
+							pDay.Add(l, this.weekDay);
 						}
-						arc = Convert.ToInt16(dCAngle);
-						if (arc == 0)
+						yogaAtSunrise = Convert.ToInt16(dCAngle);
+						if (yogaAtSunrise == 0)
 						{
-							arc = 27;
+							yogaAtSunrise = 27;
 						}
-						pYoga.Add(l, (arc - 1));
+						pYoga.Add(l, (yogaAtSunrise - 1));
 					}
 					if (!pYEnding.Contains(l))
 					{
@@ -724,22 +724,22 @@ namespace DallaRa
 					}
 					l = ic;
 					dCAngle = Astronomy.Modulo(UpperBound2 + 1, 60);
-					ANoon = CalculateTransit(arj, (dCAngle * 6), 3, 1);
-					arj = auc(ref ANoon);
-					pKaran.Add(l, ard - 1);
-					if (ANoon < aqt)
+					ANoon = CalculateTransit(karanaEnd, (dCAngle * 6), 3, 1);
+					karanaEnd = CalcTime(ref ANoon);
+					pKaran.Add(l, karanaAtSunrise - 1);
+					if (ANoon < workDays)
 					{
-						aub(ref arj);
+						CheckSunRiseEvent(ref karanaEnd);
                         if (!pKEnding.Contains(l))
                         {
-                            pKEnding.Add(l, arj);
+                            pKEnding.Add(l, karanaEnd);
                         }
                         else
-                            pKEnding[l] = arj;
+                            pKEnding[l] = karanaEnd;
 					}
 					else
 						pKEnding.Add(l, 0);
-					piday = objAstronomy.aaf(piday, (short)1);
+					piday = objAstronomy.DatePlus(piday, (short)1);
 					if (u > l)
 					{
 						l = u;

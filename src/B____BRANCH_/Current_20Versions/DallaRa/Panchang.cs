@@ -27,7 +27,7 @@ namespace DallaRa
             pSign = new Hashtable();
             Hashtable MysignArr = new Hashtable();
 
-            TransitCount = CallAstro(PlnNo, JD2, JD, out MyDaysArr, out MysignArr, out RetroArr, RetroFlag, RasiNakFlag);
+            TransitCount = CalcPlanetTransits(PlnNo, JD2, JD, out MyDaysArr, out MysignArr, out RetroArr, RetroFlag, RasiNakFlag);
             if (TransitCount == 0)
             {
                 pSign[0] = Convert.ToByte(Math.Floor(Convert.ToDouble(MysignArr[0]) / 30));
@@ -66,9 +66,9 @@ namespace DallaRa
             pSign = new Hashtable();
             Hashtable MysignArr = new Hashtable();
             Hashtable MyDaysArr1 = new Hashtable();
-            TransitCount = CallAstro(PlnNo, JD1, JD, out MyDaysArr1, out MysignArr, out RetroArr, RetroFlag, RasiNakFlag);
+            TransitCount = CalcPlanetTransits(PlnNo, JD1, JD, out MyDaysArr1, out MysignArr, out RetroArr, RetroFlag, RasiNakFlag);
             int Count1 = 0;
-            //Get Only Days which are between day start & end
+            //Get Only Days which workShort1 between day start & end
             for (int i = 0; i < TransitCount; i++)
             {
                 if (Convert.ToDouble(MyDaysArr1[i]) >= JD && Convert.ToDouble(MyDaysArr1[i]) <= JD1)
@@ -121,8 +121,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType=new Hashtable();
             strFestivalVaar = new Hashtable();
-            atv =new DataTable();
-            DataColumnCollection atv1 = atv.Columns;
+            workTable3 =new DataTable();
+            DataColumnCollection atv1 = workTable3.Columns;
             DataColumn[] atv2 = new DataColumn[8];
             atv2[0] = new DataColumn("GroupID", typeof(int));
             atv2[1] = new DataColumn("Vaar", typeof(int));
@@ -167,7 +167,7 @@ namespace DallaRa
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
                 //Take Previous Day start at sunrise
                 pidayStart.Day = piday.Day;
-                if (pMonthYearFlag >= 1)// For Week,Month & Year we need lets say initial dates are  1-7-2007, then pidayStart.Day must be set as 1
+                if (pMonthYearFlag >= 1)// For Week,Month & Year we need lets say initial dates workShort1  1-7-2007, then pidayStart.Day must be set as 1
                 {
                     pidayStart.Day = 1;
                 }
@@ -221,7 +221,7 @@ namespace DallaRa
                 pidayEnd.Month = festEnd.Month;
                 pidayEnd.Year = festEnd.Year;
                 FillBinaryData(pidayStart, pidayEnd);
-                pdayCount = FindPanchangFestivals_FP(ref piday, out strFestival, out strDate, out strFestivalEventVal, out  strFestivalType, out strFestivalVaar, langcode, ref pidayStart, yearEnd, festEnd, festStart, festEnd);
+                pdayCount = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out  strFestivalType, out strFestivalVaar, langcode, ref pidayStart, yearEnd, festEnd, festStart, festEnd);
             }
             catch (Exception e)
             {

@@ -24,8 +24,8 @@ namespace DallaRa
 
             try
             {
-                ld.StrToDtType(ame.Rows[pDateCntr][0].ToString());
-                double SrDays = alx.SunRise(alx.Days(ld,lt));
+                ld.StrToDtType(auxTable1.Rows[pDateCntr][0].ToString());
+                double SrDays = astronomy.SunRise(astronomy.Days(ld,lt));
                 
                 double VSRDays = SrDays + 0.0001;
 
@@ -51,7 +51,7 @@ namespace DallaRa
                 else if (ScFlag == 7)//Time
                 {
                     
-                    lt.StrToTmType(amf.Rows[pTimeCntr][0].ToString());
+                    lt.StrToTmType(auxTable2.Rows[pTimeCntr][0].ToString());
                                  
                     TmType ltTemp = new TmType();
                     ltTemp.Hour = 12;
@@ -93,29 +93,29 @@ namespace DallaRa
             byte[] lRt = new byte[13];
             try
             {
-                if (amf.Rows.Count > 0)
+                if (auxTable2.Rows.Count > 0)
                 {
-                    amk = SetRecForMuArr(7, pDateCntr, pTimeCntr);
+                    auxInt3 = SetRecForMuArr(7, pDateCntr, pTimeCntr);
                 }
                 else
-                    amk = -1;
+                    auxInt3 = -1;
 
-                amk++;
+                auxInt3++;
 
-                if (amk >= Alf.Count)
-                    amk = Alf.Count - 1;
-                else if (amk <= 0)
-                    amk = 1;
+                if (auxInt3 >= Alf.Count)
+                    auxInt3 = Alf.Count - 1;
+                else if (auxInt3 <= 0)
+                    auxInt3 = 1;
 
-                for (int i = 0; i < Alf[amk].MuArr.Rasi.Length; i++)
-                    lRt[i] = (byte)(Alf[amk].MuArr.Rasi[i] + 1);
+                for (int i = 0; i < Alf[auxInt3].MuArr.Rasi.Length; i++)
+                    lRt[i] = (byte)(Alf[auxInt3].MuArr.Rasi[i] + 1);
 
-                lRt[0] = (byte)(Alf[amk].Lagna + 1);
+                lRt[0] = (byte)(Alf[auxInt3].Lagna + 1);
             }
             catch (Exception ex)
             { }
             lRasi = lRt;
-            lCounter = amk;
+            lCounter = auxInt3;
         }
 
         private void VaaraAdhikKshay()
@@ -127,7 +127,7 @@ namespace DallaRa
                     byte v1 = MuhurtaArray[0].Tithi;
                     byte d1 = MuhurtaArray[0].Vaar;
                     d1 = (byte)((d1 + 1) % 7);
-                    amd = 1;
+                    auxInt1 = 1;
                     int h1 = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -135,7 +135,7 @@ namespace DallaRa
                         {
                             if (MuhurtaArray[i - 1].Tithi == v1)
                             {
-                                h1 = amd;
+                                h1 = auxInt1;
                                 while (h1 < i)
                                 {
                                     MuhurtaArray[h1].TithiAdhik_Kshay = 1;
@@ -143,7 +143,7 @@ namespace DallaRa
                                 }
                             }
                             v1 = MuhurtaArray[i - 1].Tithi;
-                            amd = i;
+                            auxInt1 = i;
                             d1 = MuhurtaArray[i].Vaar;
                         }
                     }
@@ -154,7 +154,7 @@ namespace DallaRa
                     byte v1 = MuhurtaArray[0].Tithi;
                     byte d1 = MuhurtaArray[0].Vaar;
                     d1 = (byte)((d1 + 1) % 7);
-                    amd = 1;
+                    auxInt1 = 1;
                     int h1 = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -162,7 +162,7 @@ namespace DallaRa
                         {
                             if (Astronomy.Modulo(MuhurtaArray[i - 1].Tithi - v1,30) > 1)
                             {
-                                h1 = amd;
+                                h1 = auxInt1;
                                 while (h1 < i)
                                 {
                                     MuhurtaArray[h1].TithiAdhik_Kshay = 2;
@@ -170,27 +170,27 @@ namespace DallaRa
                                 }
                             }
                             v1 = MuhurtaArray[i - 1].Tithi;
-                            amd = i;
+                            auxInt1 = i;
                             d1 = MuhurtaArray[i].Vaar;
                         }
                     }
                 }
                 if (mmSpecialCheck[0] != 4)
                 {
-                    amj.ReadForward((short)2, MuFromDate, MuToDate);
+                    binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
                     Hashtable lPlanetPnt = new Hashtable();
                     Hashtable lPlanetDate = new Hashtable();
                     Hashtable lPlanetCntr = new Hashtable();
                     int Lcntr = 0;
                     //Sun Transit
 
-                    for (int i = 0; i < amj.wn.Rows.Count; i++)
+                    for (int i = 0; i < binaryFile.wn.Rows.Count; i++)
                     {
-                        string[] lValL = amj.wn.Rows[i]["Value"].ToString().Split(',');
+                        string[] lValL = binaryFile.wn.Rows[i]["Value"].ToString().Split(',');
                         if (Convert.ToDouble(lValL[0]) % 30 == 0)
                         {
                             lPlanetPnt.Add(Lcntr, Convert.ToDouble(lValL[0]) / 30 + 1);
-                            lPlanetDate.Add(Lcntr, Convert.ToDouble(amj.wn.Rows[i]["Date"]));
+                            lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.wn.Rows[i]["Date"]));
                             Lcntr++;
                         }
                     }
@@ -251,19 +251,19 @@ namespace DallaRa
 
                 if (mmSpecialCheck[2] != 4)
                 {
-                    amj.ReadForward((short)4, MuFromDate, MuToDate);
+                    binaryFile.ReadForward((short)4, MuFromDate, MuToDate);
                     Hashtable lPlanetPnt = new Hashtable();
                     Hashtable lPlanetDate = new Hashtable();
                     Hashtable lPlanetCntr = new Hashtable();
                     int Lcntr = 0;
 
-                        for (int i = 0; i < amj.wn.Rows.Count; i++)
+                        for (int i = 0; i < binaryFile.wn.Rows.Count; i++)
                         {
-                            string lValL = amj.wn.Rows[i]["Value"].ToString();
+                            string lValL = binaryFile.wn.Rows[i]["Value"].ToString();
                             if (Convert.ToDouble(lValL) % 90 == 0)
                             {
                                 lPlanetPnt.Add(Lcntr, Convert.ToDouble(lValL) / 90 + 1);
-                                lPlanetDate.Add(Lcntr, Convert.ToDouble(amj.wn.Rows[i]["Date"]));
+                                lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.wn.Rows[i]["Date"]));
                                 Lcntr++;
                             }
                         }
@@ -344,7 +344,7 @@ namespace DallaRa
                 {
                     byte Tithi = MuhurtaArray[0].Tithi;
                     double Value = 0;
-                    amd = 1;
+                    auxInt1 = 1;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (Tithi != MuhurtaArray[i].Tithi)
@@ -352,21 +352,21 @@ namespace DallaRa
 
                             Value = MuhurtaArray[i - 1].MuDayNum - (2.0 / 60.0);
 
-                            amd = i - 1;
+                            auxInt1 = i - 1;
 
-                            while (Value < MuhurtaArray[amd].MuDayNum && amd>0)
-                                amd--;
+                            while (Value < MuhurtaArray[auxInt1].MuDayNum && auxInt1>0)
+                                auxInt1--;
 
-                            amd++;
+                            auxInt1++;
 
-                            MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+                            MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
 
-                            MuhurtaArray[amd].MuDayNum = Value;
+                            MuhurtaArray[auxInt1].MuDayNum = Value;
 
-                                while (amd < i)
+                                while (auxInt1 < i)
                                 {
-                                    amd++;
-                                    MuhurtaArray[amd].TithiEnd = Tithi;
+                                    auxInt1++;
+                                    MuhurtaArray[auxInt1].TithiEnd = Tithi;
                                 }
                             
 
@@ -381,7 +381,7 @@ namespace DallaRa
                 {
                     byte q = MuhurtaArray[0].Nakshatra[2];
                     double v = 0;
-                    amd = 1;
+                    auxInt1 = 1;
 
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -389,21 +389,21 @@ namespace DallaRa
                         {
                             v = MuhurtaArray[i - 1].MuDayNum - 0.05;
 
-                            amd = i - 1;
+                            auxInt1 = i - 1;
 
-                            while (v < MuhurtaArray[amd].MuDayNum && amd > 0)
-                                amd--;
+                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
+                                auxInt1--;
 
-                            amd++;
+                            auxInt1++;
 
-                            MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
+                            MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
 
-                            MuhurtaArray[amd].MuDayNum = v;
+                            MuhurtaArray[auxInt1].MuDayNum = v;
 
-                                while (amd < i)
+                                while (auxInt1 < i)
                                 {
-                                    amd++;
-                                    MuhurtaArray[amd].NakshatraEnd = (byte)(q + 1);
+                                    auxInt1++;
+                                    MuhurtaArray[auxInt1].NakshatraEnd = (byte)(q + 1);
                                 }
 
                             Cntr++;
@@ -448,12 +448,12 @@ namespace DallaRa
 
                 if (mmSpecialCheck[11] != 4)//30.MrutyuVisha Thithi
                 {
-                    MrutuyuVishTithi();
+                    MarkRogaBaan();
                 }
 
                 if (mmSpecialCheck[12] != 4)//31.MrutyuVisha Nakshatra
                 {
-                    MrutyuVishNakshatra();
+                    MarkKrantiSamya();
                 }
 
                 if (mmSpecialCheck[18] != 4)//39.Krakachrya
@@ -475,7 +475,7 @@ namespace DallaRa
 
                 if (mmSpecialCheck[19] != 4)//40.Panchak
                 {
-                    Panchak();
+                    MarkNripBaan();
                 }
             }
         }
@@ -487,7 +487,7 @@ namespace DallaRa
                 byte v1 = MuhurtaArray[0].Nakshatra[2];
                 double v = 0;
                 double v2 = 0;
-                amd = 1;
+                auxInt1 = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (v1 != MuhurtaArray[i].Nakshatra[2])
@@ -497,31 +497,31 @@ namespace DallaRa
                             //Beginning Nakshtara
                             v = MuhurtaArray[i - 1].MuDayNum - (2.0 / 60.0);
                             v2 = MuhurtaArray[i - 1].MuDayNum + (2.0 / 60.0);
-                            amd = i - 1;
-                            while (v < MuhurtaArray[amd].MuDayNum && amd > 0)
-                                amd--;
+                            auxInt1 = i - 1;
+                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
+                                auxInt1--;
 
-                            amd++;
+                            auxInt1++;
 
-                            if (MuhurtaArray[amd].MuDayNum > v)
+                            if (MuhurtaArray[auxInt1].MuDayNum > v)
                             {
-                                MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-                                MuhurtaArray[amd].MuDayNum = v;
+                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                                MuhurtaArray[auxInt1].MuDayNum = v;
                                 Cntr++;
-                                amd++;
+                                auxInt1++;
                             }
-                            while (MuhurtaArray[amd].MuDayNum < v2)
+                            while (MuhurtaArray[auxInt1].MuDayNum < v2)
                             {
                                 //Begin
-                                MuhurtaArray[amd].NakshatraGandaant = (byte)(v1 + 1);
-                                amd++;
+                                MuhurtaArray[auxInt1].NakshatraGandaant = (byte)(v1 + 1);
+                                auxInt1++;
                             }
 
-                            if (MuhurtaArray[amd].MuDayNum > v2 && MuhurtaArray[amd - 1].MuDayNum < v2)
+                            if (MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
                             {
-                                MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-                                MuhurtaArray[amd].MuDayNum = v2;
-                                MuhurtaArray[amd].NakshatraGandaant = (byte)(v1 + 1);
+                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                                MuhurtaArray[auxInt1].MuDayNum = v2;
+                                MuhurtaArray[auxInt1].NakshatraGandaant = (byte)(v1 + 1);
                                 Cntr++;
                             }
                             i++;
@@ -539,7 +539,7 @@ namespace DallaRa
                 byte v1 = MuhurtaArray[0].Tithi;
                 double v = 0;
                 double v2 = 0;
-                amd = 1;
+                auxInt1 = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (v1 != MuhurtaArray[i].Tithi)
@@ -548,30 +548,30 @@ namespace DallaRa
                         {
                             v = MuhurtaArray[i - 1].MuDayNum - (1.0 / 60.0);
                             v2 = MuhurtaArray[i - 1].MuDayNum + (1.0 / 60.0);
-                            amd = i - 1;
-                            while (v < MuhurtaArray[amd].MuDayNum && amd > 0)
-                                amd--;
+                            auxInt1 = i - 1;
+                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
+                                auxInt1--;
 
-                            amd++;
+                            auxInt1++;
 
-                            if (MuhurtaArray[amd].MuDayNum > v)
+                            if (MuhurtaArray[auxInt1].MuDayNum > v)
                             {
-                                MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-                                MuhurtaArray[amd].MuDayNum = v;
+                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                                MuhurtaArray[auxInt1].MuDayNum = v;
                                 Cntr++;
-                                amd++;
+                                auxInt1++;
                             }
-                            while (MuhurtaArray[amd].MuDayNum < v2)
+                            while (MuhurtaArray[auxInt1].MuDayNum < v2)
                             {
-                                MuhurtaArray[amd].TithiGandaant = (byte)(v1);
-                                amd++;
+                                MuhurtaArray[auxInt1].TithiGandaant = (byte)(v1);
+                                auxInt1++;
                             }
 
-                            if (MuhurtaArray[amd].MuDayNum > v2 && MuhurtaArray[amd - 1].MuDayNum < v2)
+                            if (MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
                             {
-                                MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-                                MuhurtaArray[amd].MuDayNum = v2;
-                                MuhurtaArray[amd].TithiGandaant = (byte)(v1);
+                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                                MuhurtaArray[auxInt1].MuDayNum = v2;
+                                MuhurtaArray[auxInt1].TithiGandaant = (byte)(v1);
                                 Cntr++;
                             }
                             i++;
@@ -790,21 +790,21 @@ namespace DallaRa
         {
             if (mmSpecialCheck[20] != 4 && mmSpecialCheck[5] != 4)
             {
-                double FrstDate = alx.SunRise(Convert.ToDouble(MuhurtaArray[0].MuDayNum));
-                double LastDate = alx.SunRise(Convert.ToDouble(MuhurtaArray[Cntr].MuDayNum));
-                DataTable lDT = PaksharambhLagnaTime(FrstDate, LastDate, MuhurtaArray[0].Tithi);
+                double FrstDate = astronomy.SunRise(Convert.ToDouble(MuhurtaArray[0].MuDayNum));
+                double LastDate = astronomy.SunRise(Convert.ToDouble(MuhurtaArray[Cntr].MuDayNum));
+                DataTable lDT = GetTransitTableFromPakshEnd(FrstDate, LastDate, MuhurtaArray[0].Tithi);
                 byte vaarCheck = Convert.ToByte(lDT.Rows[1]["Vaar"]);
                 double valuesFrst = 0;
                 double valuesSecond = 0;
                 double dnWeu = 0;
 
-                valuesFrst = alx.SunRise(Convert.ToDouble(lDT.Rows[0]["SRDays"]) + 1.5);
+                valuesFrst = astronomy.SunRise(Convert.ToDouble(lDT.Rows[0]["SRDays"]) + 1.5);
                 for (int i = 1; i < lDT.Rows.Count; i++)
                 {
 
                     if (Convert.ToInt32(lDT.Rows[i]["Tithi"]) % 15 == 1 && Convert.ToInt32(lDT.Rows[i - 1]["Tithi"]) % 15 == 0)
                     {
-                        valuesSecond = alx.SunRise(Convert.ToDouble(lDT.Rows[i - 1]["SRDays"]) + 1.5);
+                        valuesSecond = astronomy.SunRise(Convert.ToDouble(lDT.Rows[i - 1]["SRDays"]) + 1.5);
                         dnWeu = Math.Round(valuesSecond - valuesFrst);
                         if (dnWeu == 13)
                         {
@@ -862,7 +862,7 @@ namespace DallaRa
 
                 if (mmVivahSpecial[3] != 4)
                 {
-                    PanchShalaka_MrutyuVisha();
+                    MarkMrityuBaan();
                 }
             }
         }
@@ -916,7 +916,7 @@ namespace DallaRa
             byte[] PntVal = { 0, 11, 17, 16, 0, 21, 20, 19, 18, 23, 22, 1, 27, 26, 25, 24, 3, 2, 8, 7, 6, 5, 10, 9, 15, 14, 13, 12 };
             byte cntr1 = (byte)(PntVal[Nak + 1] - 1);
             if (Mah == cntr1)
-                Krakachrya_LagnaPoint(valCheck, Mah, Nak, MuArrCntr);
+                MarkPaadVedh(valCheck, Mah, Nak, MuArrCntr);
         }
     }
 }

@@ -686,5 +686,24 @@ namespace DallaRa
 
 		}
 		
+		// -----------------------------------------------------
+		
+		
+		/// <summary>
+		/// Moon's rising time on the date at the ActiveSet place: the rising counterpart of MoonSet,
+		/// taken from MoonRiseSet. 00:00:00 when the moon does not rise that day.
+		/// </summary>
+		public TmType MoonRise (DtType MyDate)
+		{
+			var result = new TmType();
+			string riseTime = string.Empty;
+			string setTime = string.Empty;
+			MoonRiseSet( GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, MyDate, ref riseTime, ref setTime );
+			if ( riseTime.Contains( ":" ) )
+			{
+				result.StrToTmType( riseTime );
+			}
+			return result;
+		}
 	}
 }

@@ -67,6 +67,7 @@ namespace DallaRa
                 int tempMasa, tempLunation;
                 double d = 0, d2 = 0, t4 = 0, sunSet = 0, sunSet1 = 0, sunRise1 = 0, dSunRise1 = 0, dSunSet1 = 0, d1 = 0, d3 = 0, d4 = 0, d5 = 0, d7 = 0, d8 = 0, d9 = 0, d10 = 0, d11 = 0, d12 = 0, d15 = 0, d16 = 0;
                 double tempd = 0, temp1 = 0, temp2 = 0, tempDouble = 0, sunRise2 = 0;
+                double sunRise = 0;
                 byte iTemp = 0, iTemp2 = 0;
                 string[] strDataSplit = new string[] { "" };
                 string[] strDataSplit2 = new string[] { "" };
@@ -148,7 +149,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -1336,7 +1337,7 @@ namespace DallaRa
                             }
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
                         case 3:
@@ -1350,7 +1351,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -1681,7 +1682,7 @@ namespace DallaRa
                             }
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
                         case 4:
@@ -1712,7 +1713,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -2066,7 +2067,7 @@ namespace DallaRa
 
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
                         case 5:
@@ -2083,7 +2084,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -2373,7 +2374,7 @@ namespace DallaRa
                             }
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
 
@@ -2389,7 +2390,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -2408,7 +2409,7 @@ namespace DallaRa
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(astr.GetAyanamsaIndex(ayanamsaname));
                             GlobalFunction.OptAyanamsaName = ayanamsaname;
-                            tempd = Convert.ToDouble(CheckDateBeforeFestival(firstDate, lastDate, Convert.ToInt32(dt.Rows[0]["EventVal"])));
+                            tempd = Convert.ToDouble(FindSignEntryDate(firstDate, lastDate, Convert.ToInt32(dt.Rows[0]["EventVal"])));
                             sunRise = astr.SunRise(tempd);
                             dtTempSD.NumToDateType(sunRise);
                             if (strDataSplit.Length > 0 && strDataSplit[0] != "")
@@ -2578,7 +2579,7 @@ namespace DallaRa
 
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(Amanta);
                             GlobalFunction.OptAyanamsaName = Astronomy.GetAyanamsaChar(GlobalFunction.OptAyanamsaIndex);
@@ -2598,7 +2599,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -2785,7 +2786,7 @@ namespace DallaRa
                                 sunSet = astr.SunSet(astr.Days(dtTempSD, ptime));
                             }
                             temp1 = astr.MoonSetInDouble(dtTempSD);
-                            sunSet = AdjustSunSet(ref sunSet);
+                            sunSet = CalcTime(ref sunSet);
 
                             if ((temp1 - sunSet) < 0.75)
                             {
@@ -2801,7 +2802,7 @@ namespace DallaRa
                             x++;
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
 
@@ -2820,7 +2821,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -3201,7 +3202,7 @@ namespace DallaRa
                             }
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
                         case 9:
@@ -3222,7 +3223,7 @@ namespace DallaRa
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
-                                GeoPosition(strdata[2], strdata[3], strdata[4]);
+                                SetLocationContext(strdata[2], strdata[3], strdata[4]);
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -3480,7 +3481,7 @@ namespace DallaRa
                             }
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
-                                RestoreGeoPosition();
+                                RestoreLocationContext();
                             }
                             break;
                     }

@@ -10,148 +10,148 @@ namespace DallaRa
 			double dayNum = MuhurtaArray[index].MuDayNum;
 			double moonStart = moonNakshatra * 40 / 3d;
 			Panchang panchang = new Panchang();
-			alx = new Astronomy();
+			astronomy = new Astronomy();
 			double pada1Time = panchang.CalculateTransit(dayNum - 2d, moonStart, 2, 1);
-			double pada1Deg = alx.CalcDegreePanchang(planet, pada1Time);
+			double pada1Deg = astronomy.CalcDegreePanchang(planet, pada1Time);
 			int pada1 = Convert.ToInt32(Math.Floor(pada1Deg * 3d / 10d)) % 4;
 			double pada2Time = panchang.CalculateTransit(pada1Time, moonStart + 3.3333333333333335, 2, 1);
-			double pada2Deg = alx.CalcDegreePanchang(planet, pada2Time);
+			double pada2Deg = astronomy.CalcDegreePanchang(planet, pada2Time);
 			int pada2 = Convert.ToInt32(Math.Floor(pada2Deg * 3d / 10d)) % 4;
 			double pada3Time = panchang.CalculateTransit(pada2Time, moonStart + 6.666666666666667, 2, 1);
-			double pada3Deg = alx.CalcDegreePanchang(planet, pada3Time);
+			double pada3Deg = astronomy.CalcDegreePanchang(planet, pada3Time);
 			int pada3 = Convert.ToInt32(Math.Floor(pada3Deg * 3d / 10d)) % 4;
 			double pada4Time = panchang.CalculateTransit(pada3Time, moonStart + 10d, 2, 1);
-			double pada4Deg = alx.CalcDegreePanchang(planet, pada4Time);
+			double pada4Deg = astronomy.CalcDegreePanchang(planet, pada4Time);
 			int pada4 = Convert.ToInt32(Math.Floor(pada4Deg * 3d / 10d)) % 4;
 			double endTime = panchang.CalculateTransit(pada4Time, moonStart + 13.333333333333334, 2, 1);
-			double endDeg = alx.CalcDegreePanchang(planet, endTime);
+			double endDeg = astronomy.CalcDegreePanchang(planet, endTime);
 			int endPada = Convert.ToInt32(Math.Floor(endDeg * 3d / 10d)) % 4;
-			amd = index;
+			auxInt1 = index;
 
 			if ((pada1 == 3 && Convert.ToByte(Math.Floor(pada1Deg * 3d / 40d)) == nakshatra) || (pada2 == 3 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[amd].MuDayNum > pada1Time && amd < Cntr - 1 && amd > 0) {
-					amd--;
+				while (MuhurtaArray[auxInt1].MuDayNum > pada1Time && auxInt1 < Cntr - 1 && auxInt1 > 0) {
+					auxInt1--;
 				}
-				while (MuhurtaArray[amd].MuDayNum < pada1Time && amd < Cntr - 1 && pada1Time - MuhurtaArray[amd].MuDayNum > 0.0002) {
-					amd++;
+				while (MuhurtaArray[auxInt1].MuDayNum < pada1Time && auxInt1 < Cntr - 1 && pada1Time - MuhurtaArray[auxInt1].MuDayNum > 0.0002) {
+					auxInt1++;
 				}
-				if (amd > 0) {
-					if (MuhurtaArray[amd].MuDayNum > pada1Time && MuhurtaArray[amd - 1].MuDayNum < pada1Time && MuhurtaArray[amd].MuDayNum - pada1Time > 0.0002 && pada1Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada1Time;
+				if (auxInt1 > 0) {
+					if (MuhurtaArray[auxInt1].MuDayNum > pada1Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada1Time && MuhurtaArray[auxInt1].MuDayNum - pada1Time > 0.0002 && pada1Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada1Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[amd].MuDayNum > pada1Time && MuhurtaArray[amd].MuDayNum - pada1Time > 0.0002) {
-					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-					MuhurtaArray[amd].MuDayNum = pada1Time;
+				} else if (MuhurtaArray[auxInt1].MuDayNum > pada1Time && MuhurtaArray[auxInt1].MuDayNum - pada1Time > 0.0002) {
+					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+					MuhurtaArray[auxInt1].MuDayNum = pada1Time;
 					Cntr++;
 				}
-				if (amd < Cntr - 1) {
-					amd++;
-					MuhurtaArray[amd].PaadVedh = planet;
-					while (MuhurtaArray[amd].MuDayNum < pada2Time && amd < Cntr - 1) {
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+				if (auxInt1 < Cntr - 1) {
+					auxInt1++;
+					MuhurtaArray[auxInt1].PaadVedh = planet;
+					while (MuhurtaArray[auxInt1].MuDayNum < pada2Time && auxInt1 < Cntr - 1) {
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
-					if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd - 1].MuDayNum < pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada2Time;
-						MuhurtaArray[amd].PaadVedh = planet;
+					if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada2Time;
+						MuhurtaArray[auxInt1].PaadVedh = planet;
 						Cntr++;
-						amd++;
+						auxInt1++;
 					}
 				}
 			}
 
 			if ((pada2 == 2 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra) || (pada3 == 2 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[amd].MuDayNum < pada2Time && amd < Cntr - 1) {
-					amd++;
+				while (MuhurtaArray[auxInt1].MuDayNum < pada2Time && auxInt1 < Cntr - 1) {
+					auxInt1++;
 				}
-				if (amd > 0) {
-					if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd - 1].MuDayNum < pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada2Time;
+				if (auxInt1 > 0) {
+					if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada2Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[amd].MuDayNum > pada2Time && MuhurtaArray[amd].MuDayNum - pada2Time > 0.0002) {
-					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-					MuhurtaArray[amd].MuDayNum = pada2Time;
+				} else if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002) {
+					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+					MuhurtaArray[auxInt1].MuDayNum = pada2Time;
 					Cntr++;
 				}
-				if (amd < Cntr - 1) {
-					amd++;
-					MuhurtaArray[amd].PaadVedh = planet;
-					while (MuhurtaArray[amd].MuDayNum < pada3Time && amd < Cntr - 1) {
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+				if (auxInt1 < Cntr - 1) {
+					auxInt1++;
+					MuhurtaArray[auxInt1].PaadVedh = planet;
+					while (MuhurtaArray[auxInt1].MuDayNum < pada3Time && auxInt1 < Cntr - 1) {
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
-					if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd - 1].MuDayNum < pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada3Time;
+					if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada3Time;
 						Cntr++;
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
 				}
 			}
 
 			if ((pada3 == 1 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra) || (pada4 == 1 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[amd].MuDayNum < pada3Time && amd < Cntr - 1) {
-					amd++;
+				while (MuhurtaArray[auxInt1].MuDayNum < pada3Time && auxInt1 < Cntr - 1) {
+					auxInt1++;
 				}
-				if (amd > 0) {
-					if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd - 1].MuDayNum < pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada3Time;
+				if (auxInt1 > 0) {
+					if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada3Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[amd].MuDayNum > pada3Time && MuhurtaArray[amd].MuDayNum - pada3Time > 0.0002) {
-					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-					MuhurtaArray[amd].MuDayNum = pada3Time;
+				} else if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002) {
+					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+					MuhurtaArray[auxInt1].MuDayNum = pada3Time;
 					Cntr++;
 				}
-				if (amd < Cntr - 1) {
-					amd++;
-					MuhurtaArray[amd].PaadVedh = planet;
-					while (MuhurtaArray[amd].MuDayNum < pada4Time && amd < Cntr - 1) {
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+				if (auxInt1 < Cntr - 1) {
+					auxInt1++;
+					MuhurtaArray[auxInt1].PaadVedh = planet;
+					while (MuhurtaArray[auxInt1].MuDayNum < pada4Time && auxInt1 < Cntr - 1) {
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
-					if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd - 1].MuDayNum < pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada4Time;
-						MuhurtaArray[amd].PaadVedh = planet;
+					if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada4Time;
+						MuhurtaArray[auxInt1].PaadVedh = planet;
 						Cntr++;
-						amd++;
+						auxInt1++;
 					}
 				}
 			}
 
 			if ((pada4 == 0 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra) || (endPada == 0 && Convert.ToByte(Math.Floor(endDeg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[amd].MuDayNum < pada4Time && amd < Cntr - 1) {
-					amd++;
+				while (MuhurtaArray[auxInt1].MuDayNum < pada4Time && auxInt1 < Cntr - 1) {
+					auxInt1++;
 				}
-				if (amd > 0) {
-					if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd - 1].MuDayNum < pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[amd - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-						MuhurtaArray[amd].MuDayNum = pada4Time;
+				if (auxInt1 > 0) {
+					if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+						MuhurtaArray[auxInt1].MuDayNum = pada4Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[amd].MuDayNum > pada4Time && MuhurtaArray[amd].MuDayNum - pada4Time > 0.0002) {
-					MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-					MuhurtaArray[amd].MuDayNum = pada4Time;
+				} else if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002) {
+					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+					MuhurtaArray[auxInt1].MuDayNum = pada4Time;
 					Cntr++;
 				}
-				if (amd < Cntr - 1) {
-					amd++;
-					MuhurtaArray[amd].PaadVedh = planet;
-					while (MuhurtaArray[amd].MuDayNum <= endTime && amd < Cntr - 1) {
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+				if (auxInt1 < Cntr - 1) {
+					auxInt1++;
+					MuhurtaArray[auxInt1].PaadVedh = planet;
+					while (MuhurtaArray[auxInt1].MuDayNum <= endTime && auxInt1 < Cntr - 1) {
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
-					if (MuhurtaArray[amd].MuDayNum > endTime && MuhurtaArray[amd - 1].MuDayNum < endTime && MuhurtaArray[amd].MuDayNum - endTime <= 0.0002) {
-						MuhurtaArray[amd].PaadVedh = planet;
-						amd++;
+					if (MuhurtaArray[auxInt1].MuDayNum > endTime && MuhurtaArray[auxInt1 - 1].MuDayNum < endTime && MuhurtaArray[auxInt1].MuDayNum - endTime <= 0.0002) {
+						MuhurtaArray[auxInt1].PaadVedh = planet;
+						auxInt1++;
 					}
 				}
 			}
@@ -159,8 +159,8 @@ namespace DallaRa
 
 		private void MarkKrantiSamya ()
 		{
-			double firstSunRise = alx.SunRise(MuhurtaArray[0].MuDayNum);
-			double lastSunRise = alx.SunRise(MuhurtaArray[Cntr].MuDayNum);
+			double firstSunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+			double lastSunRise = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
 			string query = "Select top 1 * from TransitKrantiSamya  where EndDate>" + lastSunRise.ToString(CultureInfo.InvariantCulture);
 			DataTable table = DBModule.GetDataTable(query, "LeoMaster", true);
 			double rangeEnd = Convert.ToDouble(table.Rows[0]["EndDate"]) + 0.000000001;
@@ -180,29 +180,29 @@ namespace DallaRa
 				for (pos = 0; pos <= Cntr; pos++) {
 					advance = 0;
 					if (!(MuhurtaArray[pos].MuDayNum < startDate)) {
-						amd = pos;
-						if (endDate > MuhurtaArray[amd].MuDayNum && amd < Cntr && startDate < MuhurtaArray[amd].MuDayNum && amd > 0 && startDate > MuhurtaArray[amd - 1].MuDayNum) {
-							MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-							MuhurtaArray[amd].MuDayNum = startDate;
+						auxInt1 = pos;
+						if (endDate > MuhurtaArray[auxInt1].MuDayNum && auxInt1 < Cntr && startDate < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0 && startDate > MuhurtaArray[auxInt1 - 1].MuDayNum) {
+							MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+							MuhurtaArray[auxInt1].MuDayNum = startDate;
 							Cntr++;
-							amd++;
+							auxInt1++;
 						}
-						while (endDate > MuhurtaArray[amd].MuDayNum) {
-							if (amd == Cntr) {
+						while (endDate > MuhurtaArray[auxInt1].MuDayNum) {
+							if (auxInt1 == Cntr) {
 								pos = Cntr;
 								break;
 							}
-							amd++;
-							advance = amd - pos;
+							auxInt1++;
+							advance = auxInt1 - pos;
 						}
-						if (endDate != MuhurtaArray[amd].MuDayNum && amd > pos) {
-							MuhurtaArray.Insert(amd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[amd]));
-							MuhurtaArray[amd].MuDayNum = endDate;
+						if (endDate != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > pos) {
+							MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+							MuhurtaArray[auxInt1].MuDayNum = endDate;
 							Cntr++;
 						}
-						while (amd > pos) {
-							MuhurtaArray[amd].KrantiSamya = 1;
-							amd--;
+						while (auxInt1 > pos) {
+							MuhurtaArray[auxInt1].KrantiSamya = 1;
+							auxInt1--;
 						}
 						pos = pos + advance;
 					}
@@ -212,12 +212,12 @@ namespace DallaRa
 
 		private void MarkMrityuBaan ()
 		{
-			amj.ReadForward((short)2, MuFromDate, MuToDate);
-			long savedRecord = amj.CurrRec;
+			binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = binaryFile.CurrRec;
 			int pos = 0;
 			double lastDay = MuhurtaArray[Cntr].MuDayNum;
-			if (amj.N2TD.SunDeg % 30 % 9 == 2) {
-				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+			if (binaryFile.N2TD.SunDeg % 30 % 9 == 2) {
+				while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 					MuhurtaArray[pos].MrityuBaan = 1;
 					pos++;
 					if (pos > Cntr)
@@ -225,23 +225,23 @@ namespace DallaRa
 				}
 				if (pos < Cntr + 1) {
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					MuhurtaArray[pos].MrityuBaan = 1;
 					pos++;
 					Cntr++;
 				}
 			}
-			while (amj.N2TD.Date < lastDay) {
-				if (amj.N2TD.SunDeg % 30 % 9 == 1) {
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+			while (binaryFile.N2TD.Date < lastDay) {
+				if (binaryFile.N2TD.SunDeg % 30 % 9 == 1) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum)
 						pos++;
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					pos++;
 					Cntr++;
-					if (!amj.ReadForward((short)2))
+					if (!binaryFile.ReadForward((short)2))
 						break;
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 						MuhurtaArray[pos].MrityuBaan = 1;
 						pos++;
 						if (pos > Cntr)
@@ -249,27 +249,27 @@ namespace DallaRa
 					}
 					if (pos < Cntr + 1) {
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						MuhurtaArray[pos].MrityuBaan = 1;
 						pos++;
 						Cntr++;
 					}
 				}
-				if (!amj.ReadForward((short)2))
+				if (!binaryFile.ReadForward((short)2))
 					break;
 			}
-			amj.SetPosToRecordNo(savedRecord, 2);
+			binaryFile.SetPosToRecordNo(savedRecord, 2);
 		}
 
 		private void MarkAgniBaan ()
 		{
 			if (mmVastuSpecial[4] != 4 && mmVastuSpecial[3] != 4) {
-				amj.ReadForward((short)2, MuFromDate, MuToDate);
-				long savedRecord = amj.CurrRec;
+				binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
+				long savedRecord = binaryFile.CurrRec;
 				int pos = 0;
 				double lastDay = MuhurtaArray[Cntr].MuDayNum;
-				if (amj.N2TD.SunDeg % 30 % 9 == 3) {
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+				if (binaryFile.N2TD.SunDeg % 30 % 9 == 3) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 						MuhurtaArray[pos].AgniBaan = 1;
 						pos++;
 						if (pos > Cntr)
@@ -277,23 +277,23 @@ namespace DallaRa
 					}
 					if (pos < Cntr + 1) {
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						MuhurtaArray[pos].AgniBaan = 1;
 						pos++;
 						Cntr++;
 					}
 				}
-				while (amj.N2TD.Date < lastDay) {
-					if (amj.N2TD.SunDeg % 30 % 9 == 2) {
-						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+				while (binaryFile.N2TD.Date < lastDay) {
+					if (binaryFile.N2TD.SunDeg % 30 % 9 == 2) {
+						while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum)
 							pos++;
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						pos++;
 						Cntr++;
-						if (!amj.ReadForward((short)2))
+						if (!binaryFile.ReadForward((short)2))
 							break;
-						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 							MuhurtaArray[pos].AgniBaan = 1;
 							pos++;
 							if (pos > Cntr)
@@ -301,27 +301,27 @@ namespace DallaRa
 						}
 						if (pos < Cntr + 1) {
 							MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-							MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+							MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 							MuhurtaArray[pos].AgniBaan = 1;
 							pos++;
 							Cntr++;
 						}
 					}
-					if (!amj.ReadForward((short)2))
+					if (!binaryFile.ReadForward((short)2))
 						break;
 				}
-				amj.SetPosToRecordNo(savedRecord, 2);
+				binaryFile.SetPosToRecordNo(savedRecord, 2);
 			}
 		}
 
 		private void MarkNripBaan ()
 		{
-			amj.ReadForward((short)2, MuFromDate, MuToDate);
-			long savedRecord = amj.CurrRec;
+			binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = binaryFile.CurrRec;
 			int pos = 0;
 			double lastDay = MuhurtaArray[Cntr].MuDayNum;
-			if (amj.N2TD.SunDeg % 30 % 9 == 5) {
-				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+			if (binaryFile.N2TD.SunDeg % 30 % 9 == 5) {
+				while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 					MuhurtaArray[pos].NripBaan = 1;
 					pos++;
 					if (pos > Cntr)
@@ -329,23 +329,23 @@ namespace DallaRa
 				}
 				if (pos < Cntr + 1) {
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					MuhurtaArray[pos].NripBaan = 1;
 					pos++;
 					Cntr++;
 				}
 			}
-			while (amj.N2TD.Date < lastDay) {
-				if (amj.N2TD.SunDeg % 30 % 9 == 4) {
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+			while (binaryFile.N2TD.Date < lastDay) {
+				if (binaryFile.N2TD.SunDeg % 30 % 9 == 4) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum)
 						pos++;
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					pos++;
 					Cntr++;
-					if (!amj.ReadForward((short)2))
+					if (!binaryFile.ReadForward((short)2))
 						break;
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 						MuhurtaArray[pos].NripBaan = 1;
 						pos++;
 						if (pos > Cntr)
@@ -353,27 +353,27 @@ namespace DallaRa
 					}
 					if (pos < Cntr + 1) {
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						MuhurtaArray[pos].NripBaan = 1;
 						pos++;
 						Cntr++;
 					}
 				}
-				if (!amj.ReadForward((short)2))
+				if (!binaryFile.ReadForward((short)2))
 					break;
 			}
-			amj.SetPosToRecordNo(savedRecord, 2);
+			binaryFile.SetPosToRecordNo(savedRecord, 2);
 		}
 
 		private void MarkChorBaan ()
 		{
 			if (mmYatra[6] != 4 && mmYatra[5] != 4) {
-				amj.ReadForward((short)2, MuFromDate, MuToDate);
-				long savedRecord = amj.CurrRec;
+				binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
+				long savedRecord = binaryFile.CurrRec;
 				int pos = 0;
 				double lastDay = MuhurtaArray[Cntr].MuDayNum;
-				if (amj.N2TD.SunDeg % 30 % 9 == 7) {
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+				if (binaryFile.N2TD.SunDeg % 30 % 9 == 7) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 						MuhurtaArray[pos].ChorBaan = 1;
 						pos++;
 						if (pos > Cntr)
@@ -381,23 +381,23 @@ namespace DallaRa
 					}
 					if (pos < Cntr + 1) {
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						MuhurtaArray[pos].ChorBaan = 1;
 						pos++;
 						Cntr++;
 					}
 				}
-				while (amj.N2TD.Date < lastDay) {
-					if (amj.N2TD.SunDeg % 30 % 9 == 6) {
-						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+				while (binaryFile.N2TD.Date < lastDay) {
+					if (binaryFile.N2TD.SunDeg % 30 % 9 == 6) {
+						while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum)
 							pos++;
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						pos++;
 						Cntr++;
-						if (!amj.ReadForward((short)2))
+						if (!binaryFile.ReadForward((short)2))
 							break;
-						while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+						while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 							MuhurtaArray[pos].ChorBaan = 1;
 							pos++;
 							if (pos > Cntr)
@@ -405,27 +405,27 @@ namespace DallaRa
 						}
 						if (pos < Cntr + 1) {
 							MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-							MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+							MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 							MuhurtaArray[pos].ChorBaan = 1;
 							pos++;
 							Cntr++;
 						}
 					}
-					if (!amj.ReadForward((short)2))
+					if (!binaryFile.ReadForward((short)2))
 						break;
 				}
-				amj.SetPosToRecordNo(savedRecord, 2);
+				binaryFile.SetPosToRecordNo(savedRecord, 2);
 			}
 		}
 
 		private void MarkRogaBaan ()
 		{
-			amj.ReadForward((short)2, MuFromDate, MuToDate);
-			long savedRecord = amj.CurrRec;
+			binaryFile.ReadForward((short)2, MuFromDate, MuToDate);
+			long savedRecord = binaryFile.CurrRec;
 			int pos = 0;
 			double lastDay = MuhurtaArray[Cntr].MuDayNum;
-			if (amj.N2TD.SunDeg % 30 % 9 == 9) {
-				while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+			if (binaryFile.N2TD.SunDeg % 30 % 9 == 9) {
+				while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 					MuhurtaArray[pos].RogaBaan = 1;
 					pos++;
 					if (pos > Cntr)
@@ -433,23 +433,23 @@ namespace DallaRa
 				}
 				if (pos < Cntr + 1) {
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					MuhurtaArray[pos].RogaBaan = 1;
 					pos++;
 					Cntr++;
 				}
 			}
-			while (amj.N2TD.Date < lastDay) {
-				if (amj.N2TD.SunDeg % 30 % 9 == 8) {
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum)
+			while (binaryFile.N2TD.Date < lastDay) {
+				if (binaryFile.N2TD.SunDeg % 30 % 9 == 8) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum)
 						pos++;
 					MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-					MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+					MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 					pos++;
 					Cntr++;
-					if (!amj.ReadForward((short)2))
+					if (!binaryFile.ReadForward((short)2))
 						break;
-					while (amj.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
+					while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 						MuhurtaArray[pos].RogaBaan = 1;
 						pos++;
 						if (pos > Cntr)
@@ -457,16 +457,16 @@ namespace DallaRa
 					}
 					if (pos < Cntr + 1) {
 						MuhurtaArray.Insert(pos, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[pos]));
-						MuhurtaArray[pos].MuDayNum = amj.N2TD.Date;
+						MuhurtaArray[pos].MuDayNum = binaryFile.N2TD.Date;
 						MuhurtaArray[pos].RogaBaan = 1;
 						pos++;
 						Cntr++;
 					}
 				}
-				if (!amj.ReadForward((short)2))
+				if (!binaryFile.ReadForward((short)2))
 					break;
 			}
-			amj.SetPosToRecordNo(savedRecord, 2);
+			binaryFile.SetPosToRecordNo(savedRecord, 2);
 		}
 	}
 }

@@ -31,14 +31,14 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					double julianDays = astronomy.Days(piday, noon);
-					this.aqs = astronomy.SunRise(julianDays);
-					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					if (this.arz == 6 || this.arz == 2)
+					this.sunRiseDays = astronomy.SunRise(julianDays);
+					double sunRise = this.sunRiseDays;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					if (this.weekDay == 6 || this.weekDay == 2)
 					{
-						this.aqt = astronomy.SunRise(this.aqs + 1.5);
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
+						this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 						double yogaEnd = 0.0;
 						double yogaStart = 0.0;
 						short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
@@ -48,9 +48,9 @@ namespace DallaRa
 						{
 							yogaStart = sunRise;
 							transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-							if (transit > this.aqt)
+							if (transit > this.workDays)
 							{
-								yogaEnd = this.aqt;
+								yogaEnd = this.workDays;
 							}
 							else
 							{
@@ -59,8 +59,8 @@ namespace DallaRa
 						}
 						else
 						{
-							this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
-							this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
+							this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
+							this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
 							short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 							short nextPaksha = (short)(nextTithi / 15);
 							nextTithi = (short)(nextTithi % 15);
@@ -71,7 +71,7 @@ namespace DallaRa
 								{
 									yogaStart = transit;
 								}
-								yogaEnd = this.aqt;
+								yogaEnd = this.workDays;
 							}
 							else
 							{
@@ -90,13 +90,13 @@ namespace DallaRa
 								}
 							}
 						}
-						riseHours = auc(ref sunRise);
+						riseHours = CalcTime(ref sunRise);
 						if (yogaStart > 0.0)
 						{
 							pDayArr.Add(index, piday);
 							yogaStart = (yogaStart - sunRise) * 24.0 + riseHours;
 							pYStart.Add(index, yogaStart);
-							pYStartDay.Add(index, this.arz);
+							pYStartDay.Add(index, this.weekDay);
 							index++;
 						}
 						if (yogaEnd > 0.0)
@@ -104,13 +104,13 @@ namespace DallaRa
 							pDayArr.Add(index, piday);
 							yogaEnd = (yogaEnd - sunRise) * 24.0 + riseHours;
 							pYEnding.Add(index, yogaEnd);
-							pYEndingDay.Add(index, this.arz);
+							pYEndingDay.Add(index, this.weekDay);
 							index++;
 						}
 					}
-					piday = astronomy.aaf(piday, 1);
-					this.aqs = this.aqt;
-					this.arz = (short)((this.arz + 1) % 7);
+					piday = astronomy.DatePlus(piday, 1);
+					this.sunRiseDays = this.workDays;
+					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -145,24 +145,24 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					double julianDays = astronomy.Days(piday, noon);
-					this.aqs = astronomy.SunRise(julianDays);
-					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.aqt = astronomy.SunRise(this.aqs + 1.5);
-					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
-					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
+					this.sunRiseDays = astronomy.SunRise(julianDays);
+					double sunRise = this.sunRiseDays;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
+					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
 					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
-					if ((this.arz == 0 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 1 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.arz == 2 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 3 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.arz == 4 && (tithi == 3 || tithi == 8 || tithi == 13)) || (this.arz == 5 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.arz == 6 && (tithi == 4 || tithi == 9 || tithi == 14)))
+					if ((this.weekDay == 0 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 1 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.weekDay == 2 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 3 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.weekDay == 4 && (tithi == 3 || tithi == 8 || tithi == 13)) || (this.weekDay == 5 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.weekDay == 6 && (tithi == 4 || tithi == 9 || tithi == 14)))
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.aqt)
+						if (transit > this.workDays)
 						{
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
@@ -171,25 +171,25 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
-						if ((this.arz == 0 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.arz == 1 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.arz == 2 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.arz == 3 && (nextTithi == 2 || nextTithi == 7 || nextTithi == 12)) || (this.arz == 4 && (nextTithi == 3 || nextTithi == 8 || nextTithi == 13)) || (this.arz == 5 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.arz == 6 && (nextTithi == 4 || nextTithi == 9 || nextTithi == 14)))
+						if ((this.weekDay == 0 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.weekDay == 1 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.weekDay == 2 && (nextTithi == 0 || nextTithi == 5 || nextTithi == 10)) || (this.weekDay == 3 && (nextTithi == 2 || nextTithi == 7 || nextTithi == 12)) || (this.weekDay == 4 && (nextTithi == 3 || nextTithi == 8 || nextTithi == 13)) || (this.weekDay == 5 && (nextTithi == 1 || nextTithi == 6 || nextTithi == 11)) || (this.weekDay == 6 && (nextTithi == 4 || nextTithi == 9 || nextTithi == 14)))
 						{
 							transit = CalculateTransit(sunRise, (nextTithi + nextPaksha * 15) * 12, 3, 1);
 							if (yogaStart < transit)
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
 							if (nextTithi - tithi == 2)
 							{
-								if ((this.arz == 0 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.arz == 1 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 2 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.arz == 3 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.arz == 4 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.arz == 5 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.arz == 6 && (tithi == 3 || tithi == 8 || tithi == 13)))
+								if ((this.weekDay == 0 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.weekDay == 1 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 2 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.weekDay == 3 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.weekDay == 4 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.weekDay == 5 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 6 && (tithi == 3 || tithi == 8 || tithi == 13)))
 								{
 									yogaStart = CalculateTransit(sunRise, (tithi + 1 + paksha * 15) * 12, 3, 1);
 									yogaEnd = CalculateTransit(yogaStart, (nextTithi + nextPaksha * 15) * 12, 3, 1);
@@ -202,13 +202,13 @@ namespace DallaRa
 							}
 						}
 					}
-					riseHours = auc(ref sunRise);
+					riseHours = CalcTime(ref sunRise);
 					if (yogaStart > 0.0)
 					{
 						pDayArr.Add(index, piday);
 						yogaStart = (yogaStart - sunRise) * 24.0 + riseHours;
 						pYStart.Add(index, yogaStart);
-						pYStartDay.Add(index, this.arz);
+						pYStartDay.Add(index, this.weekDay);
 						index++;
 					}
 					if (yogaEnd > 0.0)
@@ -216,12 +216,12 @@ namespace DallaRa
 						pDayArr.Add(index, piday);
 						yogaEnd = (yogaEnd - sunRise) * 24.0 + riseHours;
 						pYEnding.Add(index, yogaEnd);
-						pYEndingDay.Add(index, this.arz);
+						pYEndingDay.Add(index, this.weekDay);
 						index++;
 					}
-					piday = astronomy.aaf(piday, 1);
-					this.aqs = this.aqt;
-					this.arz = (short)((this.arz + 1) % 7);
+					piday = astronomy.DatePlus(piday, 1);
+					this.sunRiseDays = this.workDays;
+					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -256,24 +256,24 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					double julianDays = astronomy.Days(piday, noon);
-					this.aqs = astronomy.SunRise(julianDays);
-					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.aqt = astronomy.SunRise(this.aqs + 1.5);
-					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
-					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
+					this.sunRiseDays = astronomy.SunRise(julianDays);
+					double sunRise = this.sunRiseDays;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
+					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
 					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
-					if ((this.arz == 0 && tithi == 11) || (this.arz == 1 && tithi == 10) || (this.arz == 2 && tithi == 4) || (this.arz == 3 && tithi == 2) || (this.arz == 4 && tithi == 5) || (this.arz == 5 && tithi == 7) || (this.arz == 6 && tithi == 8))
+					if ((this.weekDay == 0 && tithi == 11) || (this.weekDay == 1 && tithi == 10) || (this.weekDay == 2 && tithi == 4) || (this.weekDay == 3 && tithi == 2) || (this.weekDay == 4 && tithi == 5) || (this.weekDay == 5 && tithi == 7) || (this.weekDay == 6 && tithi == 8))
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.aqt)
+						if (transit > this.workDays)
 						{
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
@@ -282,25 +282,25 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
-						if ((this.arz == 0 && nextTithi == 11) || (this.arz == 1 && nextTithi == 10) || (this.arz == 2 && nextTithi == 4) || (this.arz == 3 && nextTithi == 2) || (this.arz == 4 && nextTithi == 5) || (this.arz == 5 && nextTithi == 7) || (this.arz == 6 && nextTithi == 8))
+						if ((this.weekDay == 0 && nextTithi == 11) || (this.weekDay == 1 && nextTithi == 10) || (this.weekDay == 2 && nextTithi == 4) || (this.weekDay == 3 && nextTithi == 2) || (this.weekDay == 4 && nextTithi == 5) || (this.weekDay == 5 && nextTithi == 7) || (this.weekDay == 6 && nextTithi == 8))
 						{
 							transit = CalculateTransit(sunRise, (nextTithi + nextPaksha * 15) * 12, 3, 1);
 							if (yogaStart < transit)
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
 							if (nextTithi - tithi == 2)
 							{
-								if ((this.arz == 0 && tithi == 10) || (this.arz == 1 && tithi == 9) || (this.arz == 2 && tithi == 3) || (this.arz == 3 && tithi == 1) || (this.arz == 4 && tithi == 4) || (this.arz == 5 && tithi == 6) || (this.arz == 6 && tithi == 7))
+								if ((this.weekDay == 0 && tithi == 10) || (this.weekDay == 1 && tithi == 9) || (this.weekDay == 2 && tithi == 3) || (this.weekDay == 3 && tithi == 1) || (this.weekDay == 4 && tithi == 4) || (this.weekDay == 5 && tithi == 6) || (this.weekDay == 6 && tithi == 7))
 								{
 									yogaStart = CalculateTransit(sunRise, (tithi + 1 + paksha * 15) * 12, 3, 1);
 									yogaEnd = CalculateTransit(yogaStart, (nextTithi + nextPaksha * 15) * 12, 3, 1);
@@ -313,13 +313,13 @@ namespace DallaRa
 							}
 						}
 					}
-					riseHours = auc(ref sunRise);
+					riseHours = CalcTime(ref sunRise);
 					if (yogaStart > 0.0)
 					{
 						pDayArr.Add(index, piday);
 						yogaStart = (yogaStart - sunRise) * 24.0 + riseHours;
 						pYStart.Add(index, yogaStart);
-						pYStartDay.Add(index, this.arz);
+						pYStartDay.Add(index, this.weekDay);
 						index++;
 					}
 					if (yogaEnd > 0.0)
@@ -327,12 +327,12 @@ namespace DallaRa
 						pDayArr.Add(index, piday);
 						yogaEnd = (yogaEnd - sunRise) * 24.0 + riseHours;
 						pYEnding.Add(index, yogaEnd);
-						pYEndingDay.Add(index, this.arz);
+						pYEndingDay.Add(index, this.weekDay);
 						index++;
 					}
-					piday = astronomy.aaf(piday, 1);
-					this.aqs = this.aqt;
-					this.arz = (short)((this.arz + 1) % 7);
+					piday = astronomy.DatePlus(piday, 1);
+					this.sunRiseDays = this.workDays;
+					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -367,24 +367,24 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					double julianDays = astronomy.Days(piday, noon);
-					this.aqs = astronomy.SunRise(julianDays);
-					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.aqt = astronomy.SunRise(this.aqs + 1.5);
-					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
-					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
+					this.sunRiseDays = astronomy.SunRise(julianDays);
+					double sunRise = this.sunRiseDays;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
+					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
 					short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					short paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
-					if ((this.arz == 0 && tithi == 4) || (this.arz == 1 && tithi == 5) || (this.arz == 2 && tithi == 6) || (this.arz == 3 && tithi == 7) || (this.arz == 4 && tithi == 8) || (this.arz == 5 && tithi == 9) || (this.arz == 6 && tithi == 10))
+					if ((this.weekDay == 0 && tithi == 4) || (this.weekDay == 1 && tithi == 5) || (this.weekDay == 2 && tithi == 6) || (this.weekDay == 3 && tithi == 7) || (this.weekDay == 4 && tithi == 8) || (this.weekDay == 5 && tithi == 9) || (this.weekDay == 6 && tithi == 10))
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.aqt)
+						if (transit > this.workDays)
 						{
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
@@ -393,25 +393,25 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
-						if ((this.arz == 0 && nextTithi == 4) || (this.arz == 1 && nextTithi == 5) || (this.arz == 2 && nextTithi == 6) || (this.arz == 3 && nextTithi == 7) || (this.arz == 4 && nextTithi == 8) || (this.arz == 5 && nextTithi == 9) || (this.arz == 6 && nextTithi == 10))
+						if ((this.weekDay == 0 && nextTithi == 4) || (this.weekDay == 1 && nextTithi == 5) || (this.weekDay == 2 && nextTithi == 6) || (this.weekDay == 3 && nextTithi == 7) || (this.weekDay == 4 && nextTithi == 8) || (this.weekDay == 5 && nextTithi == 9) || (this.weekDay == 6 && nextTithi == 10))
 						{
 							transit = CalculateTransit(sunRise, (nextTithi + nextPaksha * 15) * 12, 3, 1);
 							if (yogaStart < transit)
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
 							if (nextTithi - tithi == 2)
 							{
-								if ((this.arz == 0 && tithi == 3) || (this.arz == 1 && tithi == 4) || (this.arz == 2 && tithi == 5) || (this.arz == 3 && tithi == 6) || (this.arz == 4 && tithi == 7) || (this.arz == 5 && tithi == 8) || (this.arz == 6 && tithi == 9))
+								if ((this.weekDay == 0 && tithi == 3) || (this.weekDay == 1 && tithi == 4) || (this.weekDay == 2 && tithi == 5) || (this.weekDay == 3 && tithi == 6) || (this.weekDay == 4 && tithi == 7) || (this.weekDay == 5 && tithi == 8) || (this.weekDay == 6 && tithi == 9))
 								{
 									yogaStart = CalculateTransit(sunRise, (tithi + 1 + paksha * 15) * 12, 3, 1);
 									yogaEnd = CalculateTransit(yogaStart, (nextTithi + nextPaksha * 15) * 12, 3, 1);
@@ -424,13 +424,13 @@ namespace DallaRa
 							}
 						}
 					}
-					riseHours = auc(ref sunRise);
+					riseHours = CalcTime(ref sunRise);
 					if (yogaStart > 0.0)
 					{
 						pDayArr.Add(index, piday);
 						yogaStart = (yogaStart - sunRise) * 24.0 + riseHours;
 						pYStart.Add(index, yogaStart);
-						pYStartDay.Add(index, this.arz);
+						pYStartDay.Add(index, this.weekDay);
 						index++;
 					}
 					if (yogaEnd > 0.0)
@@ -438,12 +438,12 @@ namespace DallaRa
 						pDayArr.Add(index, piday);
 						yogaEnd = (yogaEnd - sunRise) * 24.0 + riseHours;
 						pYEnding.Add(index, yogaEnd);
-						pYEndingDay.Add(index, this.arz);
+						pYEndingDay.Add(index, this.weekDay);
 						index++;
 					}
-					piday = astronomy.aaf(piday, 1);
-					this.aqs = this.aqt;
-					this.arz = (short)((this.arz + 1) % 7);
+					piday = astronomy.DatePlus(piday, 1);
+					this.sunRiseDays = this.workDays;
+					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -481,24 +481,24 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					julianDays = astronomy.Days(piday, noon);
-					this.aqs = astronomy.SunRise(julianDays);
-					double sunRise = this.aqs;
-					this.arz = (short)Astronomy.Modulo(this.aqs + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.aqt = astronomy.SunRise(this.aqs + 1.5);
-					this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqs);
-					this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqs);
+					this.sunRiseDays = astronomy.SunRise(julianDays);
+					double sunRise = this.sunRiseDays;
+					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
+					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
 					double yogaStart = 0.0;
 					tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 					paksha = (short)(tithi / 15);
 					tithi = (short)(tithi % 15);
-					if ((this.arz == 0 && tithi == 11) || (this.arz == 1 && tithi == 5) || (this.arz == 2 && tithi == 6) || (this.arz == 3 && tithi == 7) || (this.arz == 4 && tithi == 8) || (this.arz == 5 && tithi == 9) || (this.arz == 6 && tithi == 10))
+					if ((this.weekDay == 0 && tithi == 11) || (this.weekDay == 1 && tithi == 5) || (this.weekDay == 2 && tithi == 6) || (this.weekDay == 3 && tithi == 7) || (this.weekDay == 4 && tithi == 8) || (this.weekDay == 5 && tithi == 9) || (this.weekDay == 6 && tithi == 10))
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.aqt)
+						if (transit > this.workDays)
 						{
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
@@ -507,25 +507,25 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.aqt);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.aqt);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
-						if ((this.arz == 0 && nextTithi == 11) || (this.arz == 1 && nextTithi == 5) || (this.arz == 2 && nextTithi == 6) || (this.arz == 3 && nextTithi == 7) || (this.arz == 4 && nextTithi == 8) || (this.arz == 5 && nextTithi == 9) || (this.arz == 6 && nextTithi == 10))
+						if ((this.weekDay == 0 && nextTithi == 11) || (this.weekDay == 1 && nextTithi == 5) || (this.weekDay == 2 && nextTithi == 6) || (this.weekDay == 3 && nextTithi == 7) || (this.weekDay == 4 && nextTithi == 8) || (this.weekDay == 5 && nextTithi == 9) || (this.weekDay == 6 && nextTithi == 10))
 						{
 							transit = CalculateTransit(sunRise, (nextTithi + nextPaksha * 15) * 12, 3, 1);
 							if (yogaStart < transit)
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.aqt;
+							yogaEnd = this.workDays;
 						}
 						else
 						{
 							if (nextTithi - tithi == 2)
 							{
-								if ((this.arz == 0 && tithi == 10) || (this.arz == 1 && tithi == 4) || (this.arz == 2 && tithi == 5) || (this.arz == 3 && tithi == 6) || (this.arz == 4 && tithi == 7) || (this.arz == 5 && tithi == 8) || (this.arz == 6 && tithi == 9))
+								if ((this.weekDay == 0 && tithi == 10) || (this.weekDay == 1 && tithi == 4) || (this.weekDay == 2 && tithi == 5) || (this.weekDay == 3 && tithi == 6) || (this.weekDay == 4 && tithi == 7) || (this.weekDay == 5 && tithi == 8) || (this.weekDay == 6 && tithi == 9))
 								{
 									yogaStart = CalculateTransit(sunRise, (tithi + 1 + paksha * 15) * 12, 3, 1);
 									yogaEnd = CalculateTransit(yogaStart, (nextTithi + nextPaksha * 15) * 12, 3, 1);
@@ -538,13 +538,13 @@ namespace DallaRa
 							}
 						}
 					}
-					riseHours = auc(ref sunRise);
+					riseHours = CalcTime(ref sunRise);
 					if (yogaStart > 0.0)
 					{
 						pDayArr.Add(index, piday);
 						yogaStart = (yogaStart - sunRise) * 24.0 + riseHours;
 						pYStart.Add(index, yogaStart);
-						pYStartDay.Add(index, this.arz);
+						pYStartDay.Add(index, this.weekDay);
 						index++;
 					}
 					if (yogaEnd > 0.0)
@@ -552,12 +552,12 @@ namespace DallaRa
 						pDayArr.Add(index, piday);
 						yogaEnd = (yogaEnd - sunRise) * 24.0 + riseHours;
 						pYEnding.Add(index, yogaEnd);
-						pYEndingDay.Add(index, this.arz);
+						pYEndingDay.Add(index, this.weekDay);
 						index++;
 					}
-					piday = astronomy.aaf(piday, 1);
-					this.aqs = this.aqt;
-					this.arz = (short)((this.arz + 1) % 7);
+					piday = astronomy.DatePlus(piday, 1);
+					this.sunRiseDays = this.workDays;
+					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -591,7 +591,7 @@ namespace DallaRa
 			pSign = new Hashtable();
 			pNak = new Hashtable();
 			Hashtable degrees = new Hashtable();
-			entryCount = aup(planet, searchEndDays, startDays, ref MyDaysArr, ref degrees, RasiNakFlag);
+			entryCount = CalcSunMoonTransits(planet, searchEndDays, startDays, ref MyDaysArr, ref degrees, RasiNakFlag);
 			if (entryCount == 0)
 			{
 				pSign[0] = Convert.ToByte(Math.Floor(Convert.ToDouble(degrees[0]) / 30.0));

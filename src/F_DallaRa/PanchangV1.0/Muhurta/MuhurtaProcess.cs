@@ -496,8 +496,8 @@ namespace DallaRa
 
 
                 /* yatra rules*/
-                alv = mmDirection[0];
-                alw = mmDirection[1];
+                subCategoryGroup = mmDirection[0];
+                subCategoryGroupCopy = mmDirection[1];
                 if (mmYatra[6] != 4)
                 {
 
@@ -508,31 +508,31 @@ namespace DallaRa
                         switch (MuhurtaArray[i].Vaar)
                         {
                             case 0:
-                                if ((alw == 8) || (alw == 4))
+                                if ((subCategoryGroupCopy == 8) || (subCategoryGroupCopy == 4))
                                     flag = true;
                                 break;
                             case 1:
-                                if ((alw == 2) || (alw == 6))
+                                if ((subCategoryGroupCopy == 2) || (subCategoryGroupCopy == 6))
                                     flag = true;
                                 break;
                             case 2:
-                                if ((alw == 7) || (alw == 1))
+                                if ((subCategoryGroupCopy == 7) || (subCategoryGroupCopy == 1))
                                     flag = true;
                                 break;
                             case 3:
-                                if (alw == 5)
+                                if (subCategoryGroupCopy == 5)
                                     flag = true;
                                 break;
                             case 4:
-                                if ((alw == 3) || (alw == 6))
+                                if ((subCategoryGroupCopy == 3) || (subCategoryGroupCopy == 6))
                                     flag = true;
                                 break;
                             case 5:
-                                if ((alw == 8) || (alw == 4) || (alw == 5))
+                                if ((subCategoryGroupCopy == 8) || (subCategoryGroupCopy == 4) || (subCategoryGroupCopy == 5))
                                     flag = true;
                                 break;
                             case 6:
-                                if (alw == 2)
+                                if (subCategoryGroupCopy == 2)
                                     flag = true;
                                 break;
 
@@ -547,31 +547,31 @@ namespace DallaRa
                         switch (MuhurtaArray[i].Vaar)
                         {
                             case 0:
-                                if (alw == 1)
+                                if (subCategoryGroupCopy == 1)
                                     flag = true;
                                 break;
                             case 1:
-                                if (alw == 7)
+                                if (subCategoryGroupCopy == 7)
                                     flag = true;
                                 break;
                             case 2:
-                                if (alw == 4)
+                                if (subCategoryGroupCopy == 4)
                                     flag = true;
                                 break;
                             case 3:
-                                if (alw == 8)
+                                if (subCategoryGroupCopy == 8)
                                     flag = true;
                                 break;
                             case 4:
-                                if (alw == 3)
+                                if (subCategoryGroupCopy == 3)
                                     flag = true;
                                 break;
                             case 5:
-                                if (alw == 6)
+                                if (subCategoryGroupCopy == 6)
                                     flag = true;
                                 break;
                             case 6:
-                                if (alw == 2)
+                                if (subCategoryGroupCopy == 2)
                                     flag = true;
                                 break;
 
@@ -584,7 +584,7 @@ namespace DallaRa
                     {
 
                         flag = false;
-                        switch (alv)
+                        switch (subCategoryGroup)
                         {
                             case 1:
                                 if ((MuhurtaArray[i].Nakshatra[2] == 10) || (MuhurtaArray[i].Nakshatra[2] == 11) || (MuhurtaArray[i].Nakshatra[2] == 12) || (MuhurtaArray[i].Nakshatra[2] == 15))
@@ -616,7 +616,7 @@ namespace DallaRa
                     {
 
                         flag = false;
-                        switch (alw)
+                        switch (subCategoryGroupCopy)
                         {
                             case 1:
                                 if ((Tithi_ == 2) || (Tithi_ == 10))
@@ -663,7 +663,7 @@ namespace DallaRa
                     {
                         idx = (byte)(MuhurtaArray[i].Rasi[2] % 4);
                         flag = false;
-                        switch (alv)
+                        switch (subCategoryGroup)
                         {
                             case 1:
                                 if (idx == 1)

@@ -62,6 +62,51 @@ namespace DallaRa
         public static string WebUrl = "vendor.example";
         internal static DBModule m_DBClass;
 
+        /// <summary>Planet serial numbers used throughout the charts (0 = lagna ... 12 = Pluto; 8 = Rahu, 9 = Ketu).</summary>
+        public class Plutoenum
+        {
+            public enum Planets { cLagna = 0, cSun, cMoon, cMars, cMercury, cJupiter, cVenus, cSaturn, cRahu, cKetu, cUranus, cNeptune, cPluto }
+        }
+
+        /// <summary>gPackageType values compared by name.</summary>
+        public class JyotishMode
+        {
+            /// <summary>KP (Krishnamurti Paddhati) edition.</summary>
+            public const byte KotamicsSystem = 6;
+        }
+
+        /// <summary>gPackageType values compared by name.</summary>
+        public enum PackageType
+        {
+            /// <summary>Panchang edition.</summary>
+            PA = 8
+        }
+
+        /// <summary>True skips Astronomy.Initialise (calculation already done by the host).</summary>
+        public static bool SkipCalculation = false;
+        public static bool SkipInitialise = false;
+
+        /// <summary>Key sent with every prediction, yoga and horary request to the service; set by the host.</summary>
+        public static string PredictionKey;
+
+        /// <summary>Connection of the prediction editor (Translate and FindRepCompress tables, prediction updates); set by the host.</summary>
+        public static SqlConnection sqlConn;
+        /// <summary>Last compressed and encoded prediction text.</summary>
+        public static byte[] CompressedText;
+        public static string FontText;
+        public static ushort[] FontInnerWordSpace;
+        /// <summary>Folder of the LeoAccounting database.</summary>
+        public static string AccountDewstination;
+
+        /// <summary>Language and font of the dictionary now loaded in dictindex/dictcontent.</summary>
+        public static string LoadedLangName;
+        public static byte LoadedFontCode;
+        /// <summary>Start (1-based) of each dictionary word in dictcontent; entry k + 1 ends word k.</summary>
+        public static ushort[] dictindex;
+        public static string dictcontent;
+        /// <summary>Loads the dictionary of the loaded language and font (used by Compression.DecompressEngString).</summary>
+        public static LanguageDictionary lds = new LanguageDictionary();
+
         public static string gPredictionText;
         public static string LanguageName;
         public static string TableLangName;
@@ -401,12 +446,12 @@ namespace DallaRa
         {
             SetLanguageChanges(languagecode);
             lst = new ArrayList();
-            m_DBClass.SelectCatagoryFromMaster(ref lst);
+            m_DBClass.GetCategory(ref lst);
         }
         public static void GetQuestionsFromHMaster(int category, ref DataTable dt, byte languagecode)
         {
             SetLanguageChanges(languagecode);
-            m_DBClass.SelectQuestionFromMaster(category, ref dt);
+            m_DBClass.GetQuestionName(category, ref dt);
         }
         #endregion
 
@@ -435,7 +480,7 @@ namespace DallaRa
 
             try
             {
-                string Tbhead = (m_DBClass.GetTaBlesand_headers(TableName, currentLangCode, index1));
+                string Tbhead = (m_DBClass.GetDBHeader(TableName, index1, currentLangCode));
                 HeadName = Tbhead;
             }
             catch (Exception Ex)
@@ -450,7 +495,7 @@ namespace DallaRa
 
             try
             {
-                string Tbhead = (m_DBClass.GetTaBlesand_headers(TableName, ColName, currentLangCode, index1));
+                string Tbhead = (m_DBClass.GetDBHeaderContinuation(TableName, ColName, index1, currentLangCode));
                 HeadName = Tbhead;
             }
             catch (Exception Ex)
@@ -465,7 +510,7 @@ namespace DallaRa
 
             try
             {
-                string TbNotes = (m_DBClass.GetTables_Notes(TableName, currentLangCode, index1));
+                string TbNotes = (m_DBClass.GetDBNotes(TableName, index1, currentLangCode));
                 Notes = TbNotes;
             }
             catch (Exception Ex)
@@ -480,7 +525,7 @@ namespace DallaRa
 
             try
             {
-                string TbNotes = (m_DBClass.GetTables_Notes(TableName, ColName, currentLangCode, index1));
+                string TbNotes = (m_DBClass.GetDBNotesContinuation(TableName, ColName, index1, currentLangCode));
                 Notes = TbNotes;
             }
             catch (Exception Ex)
@@ -595,7 +640,7 @@ namespace DallaRa
         {
             SetLanguageChanges(languagecode);
             int catno = 0;
-            catno = m_DBClass.SaveOrDelete_QuestionsForEdit(SDFlag,  mCategory, mQuestion, mHouse , mPlanet, CatNo);
+            catno = m_DBClass.UpdateHoraryData(SDFlag,  mCategory, mQuestion, mHouse , mPlanet, CatNo);
             return catno;
         }
         #endregion
@@ -672,7 +717,7 @@ namespace DallaRa
         public static void GetNakshatraPrediction(string TableName, UInt16 pNakNo , UInt16 pCharanNo , UInt16 pSection ,byte currentLangCode)
         {
             SetLanguageChanges(currentLangCode);
-            gPredictionText = m_DBClass.GetPrediction( TableName,  pNakNo,  pCharanNo,  pSection, 0, 0,0,0, 0,0);            
+            gPredictionText = m_DBClass.Getprediction( TableName,  pNakNo,  pCharanNo,  pSection, 0, 0,0,0, 0,0);            
         }
 
         /// <summary>
@@ -684,13 +729,13 @@ namespace DallaRa
         public static void GetPayaVicharPrediction(string TableName, UInt16 pHouseNo, byte currentLangCode)
         {
             SetLanguageChanges(currentLangCode);
-            gPredictionText = m_DBClass.GetPrediction(TableName, 0, pHouseNo, 0, 0, 0,0,0,0,0) ;            
+            gPredictionText = m_DBClass.Getprediction(TableName, 0, pHouseNo, 0, 0, 0,0,0,0,0) ;            
         }
 
         public static void GetShlokas(string TableName, UInt16 Val1, UInt16 ShlokaNo, byte currentLangCode)
         {
             SetLanguageChanges(currentLangCode);
-            gPredictionText = m_DBClass.GetShlokas(TableName, Val1 , ShlokaNo );            
+            gPredictionText = m_DBClass.GetShlokasEnglish(TableName, Val1 , ShlokaNo );            
         }
 
         
@@ -712,7 +757,7 @@ namespace DallaRa
         public static void GetSunMoonMarsPrediction(string TableName, UInt16 pHouseNo , UInt16 pStrength, byte currentLangCode)
         {
             SetLanguageChanges(currentLangCode);
-            gPredictionText = m_DBClass.GetPrediction(TableName, 0, pHouseNo, 0, 0, 0,0,0, 0,pStrength);            
+            gPredictionText = m_DBClass.Getprediction(TableName, 0, pHouseNo, 0, 0, 0,0,0, 0,pStrength);            
         }
 
 
@@ -1154,8 +1199,8 @@ namespace DallaRa
                 Byte[] BArr = new Byte[10];
 
                 LalKitab m_LK = new LalKitab();
-                m_LK.QuesAnalysis(HArr, (Int16)(predYear));
-                m_LK.LKDispBind(HArr, BArr, EArr);
+                m_LK.FillVarshHouses(HArr, (Int16)(predYear));
+                m_LK.FillNekManda(HArr, BArr, EArr);
 
                 retVal = HArr[index1];
             }
@@ -1167,8 +1212,8 @@ namespace DallaRa
                 Byte[] GArr = new Byte[10];
 
                 LalKitab semi1 = new LalKitab();
-                semi1.QuesAnalysis(HArr, (Int16)(predYear));
-                semi1.LKDispBind(HArr, GArr, BArr);
+                semi1.FillVarshHouses(HArr, (Int16)(predYear));
+                semi1.FillNekManda(HArr, GArr, BArr);
 
                 retVal = GArr[index1];
                 if (retVal == 0){ retVal = 1;}

@@ -21,8 +21,8 @@ namespace DallaRa
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
 
-            atv = new DataTable();
-            DataColumnCollection columns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection columns = workTable3.Columns;
             DataColumn[] dcs = new DataColumn[9];
 
             {
@@ -152,7 +152,7 @@ namespace DallaRa
 
 
                     #region << Calculating Loosely Hituva from Sunrise Basis >>
-                    yearlyFestList = avb(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref lFinalDate, lSsfDateTime, lLoSDateTime, lEnfDateTime, lLoEDateTime);
+                    yearlyFestList = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref lFinalDate, lSsfDateTime, lLoSDateTime, lEnfDateTime, lLoEDateTime);
                     #endregion
 
                 }
@@ -174,9 +174,9 @@ namespace DallaRa
         private void SetLocationContext(String pstrlat, String pstrlong, String pstrzone)
         {
             ///Context of NG for Specific
-            atx = GlobalFunction.ActiveSet.Latitude.LatLongToStrFull();
-            aty = GlobalFunction.ActiveSet.Longitude.LatLongToStrFull();
-            atz = GlobalFunction.ActiveSet.Zone.LatLongToStrFull();
+            workText2 = GlobalFunction.ActiveSet.Latitude.LatLongToStrFull();
+            workText3 = GlobalFunction.ActiveSet.Longitude.LatLongToStrFull();
+            workText4 = GlobalFunction.ActiveSet.Zone.LatLongToStrFull();
 
             GlobalFunction.ActiveSet.Latitude.StrToLatLongType(pstrlat);
             GlobalFunction.ActiveSet.Longitude.StrToLatLongType(pstrlong);
@@ -191,9 +191,9 @@ namespace DallaRa
         private void RestoreLocationContext()
         {
             ///Context of RG  for moon
-            GlobalFunction.ActiveSet.Latitude.StrToLatLongType(atx);
-            GlobalFunction.ActiveSet.Longitude.StrToLatLongType(aty);
-            GlobalFunction.ActiveSet.Zone.StrToLatLongType(atz);
+            GlobalFunction.ActiveSet.Latitude.StrToLatLongType(workText2);
+            GlobalFunction.ActiveSet.Longitude.StrToLatLongType(workText3);
+            GlobalFunction.ActiveSet.Zone.StrToLatLongType(workText4);
 
             GlobalFunction.ActiveSet.dZone = GlobalFunction.ActiveSet.Zone.StrDeg();
             GlobalFunction.ActiveSet.dLongitude = GlobalFunction.ActiveSet.Longitude.StrDeg();
@@ -226,10 +226,10 @@ namespace DallaRa
             lDaysNumber = aastrLE.Days(lDate, lTimeNoon);
 
             ///Current Date Calculate
-            atm = aastrLE.SunRise(lDaysNumber);
-            if (atm > lDaysNumber)
+            workDouble3 = aastrLE.SunRise(lDaysNumber);
+            if (workDouble3 > lDaysNumber)
             {
-                atm = aastrLE.SunRise(lDaysNumber - 1);
+                workDouble3 = aastrLE.SunRise(lDaysNumber - 1);
             }
 
             lDate.Day = pEndDate.Day;
@@ -244,7 +244,7 @@ namespace DallaRa
                 lEndDate = aastrLE.SunRise(lDaysNumber - 1);
             }
 
-            string lQueryForNG = "Select * from TransitMasterRec1_2000  where Date>=" + atm + "  and Date<=" + lEndDate + " Order By Sno";
+            string lQueryForNG = "Select * from TransitMasterRec1_2000  where Date>=" + workDouble3 + "  and Date<=" + lEndDate + " Order By Sno";
 
             DataTable lLocalTableForNG = DBModule.GetDataTable(lQueryForNG, "LeoMaster", true);
 
@@ -260,26 +260,26 @@ namespace DallaRa
             {
                 lDaysNumber = Convert.ToDouble(lLocalTableForNG.Rows[lLocalI]["Date"]);
 
-                Convert.ToInt32(Astronomy.Modulo(atm + 0.25, 7));
+                Convert.ToInt32(Astronomy.Modulo(workDouble3 + 0.25, 7));
 
                 string[] TransitStrings = lLocalTableForNG.Rows[lLocalI]["Value"].ToString().Split(',');
-                asr = Convert.ToByte(TransitStrings[0]);
-                ass = Convert.ToByte(TransitStrings[1]);
-                asp = Convert.ToByte(TransitStrings[2]);
-                asm = (byte)(asp / 2 + 1);
-                aso = Convert.ToByte(TransitStrings[3]);
+                workByte6 = Convert.ToByte(TransitStrings[0]);
+                workByte7 = Convert.ToByte(TransitStrings[1]);
+                workByte4 = Convert.ToByte(TransitStrings[2]);
+                workByte1 = (byte)(workByte4 / 2 + 1);
+                workByte3 = Convert.ToByte(TransitStrings[3]);
                 localTithiIndex = Convert.ToByte(TransitStrings[4]);
-                asq = Convert.ToByte(TransitStrings[5]);
-                ast = Convert.ToByte(TransitStrings[6]);
-                asn = localTithiIndex;
+                workByte5 = Convert.ToByte(TransitStrings[5]);
+                workByte8 = Convert.ToByte(TransitStrings[6]);
+                workByte2 = localTithiIndex;
 
-                if (asm == pTithi)
+                if (workByte1 == pTithi)
                 {
                     break;
                 }
             }
 
-            return asn;
+            return workByte2;
         }
 
         #endregion

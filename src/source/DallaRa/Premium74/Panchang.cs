@@ -17,73 +17,73 @@ namespace DallaRa
                 byte Eclipse, Karan, Tithi, Yog;
                 byte SunRas, MoonRas;
                 double tstart, tsrise;
-                Eclipse = asq;
-                Karan = asp;
-                Tithi = asm;
-                Yog = aso;
-                SunRas = asr;
-                MoonRas = ass;
-                asx = atf = ath = (byte)(atd = atb = asz = 0);
-                tstart = atm;
-                tsrise = oAstronomy.SunRise(atm + 1.5);
-                asv = new double[12];
-                asw = new double[12];
-                asy = new double[12];
-                ata = new double[12];
-                atc = new double[12];
-                ate = new double[12];
-                atg = new double[12];
+                Eclipse = workByte5;
+                Karan = workByte4;
+                Tithi = workByte1;
+                Yog = workByte3;
+                SunRas = workByte6;
+                MoonRas = workByte7;
+                workByte9 = workByte13 = workByte14 = (byte)(workByte12 = workByte11 = workByte10 = 0);
+                tstart = workDouble3;
+                tsrise = oAstronomy.SunRise(workDouble3 + 1.5);
+                workValues1 = new double[12];
+                workValues2 = new double[12];
+                workValues3 = new double[12];
+                workValues4 = new double[12];
+                workValues5 = new double[12];
+                workValues6 = new double[12];
+                workValues7 = new double[12];
 
                 while (tsrise > tstart)
                 {
-                    atl++;
-                    if (atl >= this.DTBinaryFile.Rows.Count)
+                    workInt11++;
+                    if (workInt11 >= this.DTBinaryFile.Rows.Count)
                         break;
                     
-                    if (Tithi != Convert.ToByte(DTBinaryFile.Rows[atl]["Tithi"]))
+                    if (Tithi != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Tithi"]))
                     {
-                        atc[atd] = Convert.ToDouble(DTBinaryFile.Rows[atl-1]["SRDays"]);
-                        atd++;
-                        Tithi = Convert.ToByte(DTBinaryFile.Rows[atl]["Tithi"]);
+                        workValues5[workByte12] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workByte12++;
+                        Tithi = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Tithi"]);
                         
                     }
-                    if (Yog != Convert.ToByte(DTBinaryFile.Rows[atl]["Yoga"]))
+                    if (Yog != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Yoga"]))
                     {
-                        ata[atb] = Convert.ToDouble(DTBinaryFile.Rows[atl-1]["SRDays"]);
-                        atb++;
-                        Yog = Convert.ToByte(DTBinaryFile.Rows[atl]["Yoga"]);
+                        workValues4[workByte11] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workByte11++;
+                        Yog = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Yoga"]);
                         
                     }
-                    if (Karan != Convert.ToByte(DTBinaryFile.Rows[atl]["Karan"]))
+                    if (Karan != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Karan"]))
                     {
-                        asy[asz] = Convert.ToDouble(DTBinaryFile.Rows[atl-1]["SRDays"]);
-                        asz++;
-                        if (GKaran(Karan)==6 || GKaran(Karan)==5)
+                        workValues3[workByte10] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workByte10++;
+                        if (GetWeekdayIndex(Karan)==6 || GetWeekdayIndex(Karan)==5)
                         {
-                            atg[ath] = Convert.ToDouble(DTBinaryFile.Rows[atl - 1]["SRDays"]);
-                            ath++;
+                            workValues7[workByte14] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
+                            workByte14++;
                         }
-                        Karan = Convert.ToByte(DTBinaryFile.Rows[atl]["Karan"]);             
+                        Karan = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Karan"]);             
                        
                     }
-                    if (Eclipse != Convert.ToByte(DTBinaryFile.Rows[atl]["Eclipse"]))
+                    if (Eclipse != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Eclipse"]))
                     {
-                        ate[atf] = Convert.ToDouble(DTBinaryFile.Rows[atl-1]["SRDays"]);
-                        atf++;
-                        Eclipse = Convert.ToByte(DTBinaryFile.Rows[atl]["Eclipse"]);
+                        workValues6[workByte13] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workByte13++;
+                        Eclipse = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Eclipse"]);
                     }
-                    if (SunRas != Convert.ToByte(DTBinaryFile.Rows[atl]["SunRasiNx"]))
+                    if (SunRas != Convert.ToByte(DTBinaryFile.Rows[workInt11]["SunRasiNx"]))
                     {
-                        asv[0] = Convert.ToDouble(DTBinaryFile.Rows[atl - 1]["SRDays"]);
-                        SunRas = Convert.ToByte(DTBinaryFile.Rows[atl]["SunRasiNx"]);
+                        workValues1[0] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
+                        SunRas = Convert.ToByte(DTBinaryFile.Rows[workInt11]["SunRasiNx"]);
                     }
-                    if (MoonRas != Convert.ToByte(DTBinaryFile.Rows[atl]["MoonRasiNx"]))
+                    if (MoonRas != Convert.ToByte(DTBinaryFile.Rows[workInt11]["MoonRasiNx"]))
                     {
-                        asw[asx] = Convert.ToDouble(DTBinaryFile.Rows[atl - 1]["SRDays"]);
-                        asx++;
-                        MoonRas = Convert.ToByte(DTBinaryFile.Rows[atl]["MoonRasiNx"]);
+                        workValues2[workByte9] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
+                        workByte9++;
+                        MoonRas = Convert.ToByte(DTBinaryFile.Rows[workInt11]["MoonRasiNx"]);
                     }
-                    tstart = Convert.ToDouble(DTBinaryFile.Rows[atl]["SRDays"]);
+                    tstart = Convert.ToDouble(DTBinaryFile.Rows[workInt11]["SRDays"]);
                 }
             }
             catch (Exception excL)
@@ -91,23 +91,23 @@ namespace DallaRa
         }
         public string[] SetKaranNm
         {
-            set { atp = value; }
+            set { workList1 = value; }
         }
         public string[] SetYogaNm
         {
-            set { atq = value; }
+            set { workList2 = value; }
         }
         public string[] SetRasiNm3
         {
-            set { atr = value; }
+            set { workList3 = value; }
         }
         public string[] SetRasiNm
         {
-            set { ats = value; }
+            set { workList4 = value; }
         }
         public string[] SetNakshatraNm
         {
-            set { att = value; }
+            set { workList5 = value; }
         }
         public string PrintVal(byte FVal, double[] FDays, byte FIndex, int eventId, byte langcode)
         {
@@ -133,7 +133,7 @@ namespace DallaRa
                 strDisp = string.Empty;
                 if (eventId == 1002)
                 {
-                    tempEvent = atp[GKaran((byte)((FVal + 1) % 60))];
+                    tempEvent = workList1[GetWeekdayIndex((byte)((FVal + 1) % 60))];
                     strDate = TimeStr(FDays[0]);
 
 
@@ -144,7 +144,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        string ikey2 = atp[GKaran((byte)((FVal + 2) % 60))];
+                        string ikey2 = workList1[GetWeekdayIndex((byte)((FVal + 2) % 60))];
                         string strdtime2 = TimeStr(FDays[1]);
                         if (FIndex == 2)
                         {
@@ -155,7 +155,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            string ikey3 = atp[GKaran((byte)((FVal + 3) % 60))];
+                            string ikey3 = workList1[GetWeekdayIndex((byte)((FVal + 3) % 60))];
                             string strdtime3 = TimeStr(FDays[2]);
                             strDisp = FText.Substring(FText.LastIndexOf("<,>") + 3);//3rd Var 
                             strDisp = strDisp.Replace("<V1>", tempEvent).Replace("<T1>", strDate)
@@ -166,7 +166,7 @@ namespace DallaRa
                 }
                 else if (eventId == 1003)
                 {
-                    tempEvent = atq[(FVal + 1) % 27];
+                    tempEvent = workList2[(FVal + 1) % 27];
                     strDate = TimeStr(FDays[0]);
                     if (FIndex == 1)
                     {
@@ -175,7 +175,7 @@ namespace DallaRa
                     }
                     else if (FIndex == 2)
                     {
-                        string ikey2 = atq[(FVal + 2) % 27];
+                        string ikey2 = workList2[(FVal + 2) % 27];
                         string strdtime2 = TimeStr(FDays[1]);
                         strDisp = FText.Substring(FText.IndexOf("<,>") + 3);
                         strDisp = strDisp.Replace("<V1>", tempEvent).Replace("<T1>", strDate)
@@ -209,7 +209,7 @@ namespace DallaRa
                     strDate = TimeStr(FDays[0]);
                     if (FIndex == 1)
                     {
-                        if (GKaran(asp) != 6)
+                        if (GetWeekdayIndex(workByte4) != 6)
                         {
                             strDisp = FText.Substring(0, FText.IndexOf("<,>"));
                             strDisp = strDisp.Replace("<T1>", strDate);
@@ -316,7 +316,7 @@ namespace DallaRa
                     {
                         if (mod * 3 == count)
                         {
-                            strDisp = FText.Replace("<V>", atr[mod]).Replace("<T>", strDate) + ", ";
+                            strDisp = FText.Replace("<V>", workList3[mod]).Replace("<T>", strDate) + ", ";
                         }
                     }
                     if (eventId == 3011 || eventId == 3013)
@@ -324,7 +324,7 @@ namespace DallaRa
                         mod = (byte)(count + ((Convert.ToInt32(count / 12)) - (Convert.ToInt32(count / 3))));
                         if (count % 3 != 0 || count % 12 == 0)
                         {
-                            strDisp = strDisp + FText.Replace("<V>", att[mod]).Replace("<T>", strDate) + ", ";
+                            strDisp = strDisp + FText.Replace("<V>", workList5[mod]).Replace("<T>", strDate) + ", ";
                         }
                     }
                 }
@@ -342,7 +342,7 @@ namespace DallaRa
                         {
                             if (mod * 3 == count)
                             {
-                                strDisp = strDisp + FText.Replace("<V>", ats[mod]).Replace("<T>", strDate) + ", ";
+                                strDisp = strDisp + FText.Replace("<V>", workList4[mod]).Replace("<T>", strDate) + ", ";
                             }
                         }
                         if (eventId == 4021 || eventId == 4023)
@@ -350,7 +350,7 @@ namespace DallaRa
                             mod = (byte)(count + ((Convert.ToInt32(count / 12)) - (Convert.ToInt32(count / 3))));
                             if (count % 3 != 0 || count % 12 == 0)
                             {
-                                strDisp = strDisp + FText.Replace("<V>", att[mod]).Replace("<T>", strDate) + ", ";
+                                strDisp = strDisp + FText.Replace("<V>", workList5[mod]).Replace("<T>", strDate) + ", ";
                             }
                         }
                     }
@@ -368,13 +368,13 @@ namespace DallaRa
                 {
                     strDisp = "";
                     strDate = TimeStr(FDays[0]);
-                    strDisp = FText.Replace("<V>", atr[FVal]).Replace("<T>", strDate) + ", ";
+                    strDisp = FText.Replace("<V>", workList3[FVal]).Replace("<T>", strDate) + ", ";
                 }
                 else if (eventId == 5033 || eventId == 5043 || eventId == 5053 || eventId == 5063 || eventId == 5073) //Nakshtra
                 {
                     strDisp = "";
                     strDate = TimeStr(FDays[0]);
-                    strDisp = FText.Replace("<V>", att[FVal]).Replace("<T>", strDate) + ", ";
+                    strDisp = FText.Replace("<V>", workList5[FVal]).Replace("<T>", strDate) + ", ";
                 }
                 else if (eventId == 5031 || eventId == 5041 || eventId == 5051 || eventId == 5061 || eventId == 5071)
                 {
@@ -383,14 +383,14 @@ namespace DallaRa
                         strDisp = "";
 
                         strDate = TimeStr(FDays[0]);
-                        strDisp = FText.Replace("<V>", atr[FVal]).Replace("<T>", strDate) + ", ";
+                        strDisp = FText.Replace("<V>", workList3[FVal]).Replace("<T>", strDate) + ", ";
                     }
                     if (FIndex == 1)
                     {
                         strDisp = "";
 
                         strDate = TimeStr(FDays[0]);
-                        strDisp = FText.Replace("<V>", att[FVal]).Replace("<T>", strDate) + ", ";
+                        strDisp = FText.Replace("<V>", workList5[FVal]).Replace("<T>", strDate) + ", ";
                     }
                 }
                 else if (eventId > 7000 && eventId < 8000)
@@ -435,11 +435,11 @@ namespace DallaRa
             try
             {
                 Astronomy oAstronomy = new Astronomy();
-                double dDays = ToLocalDays(ref Days);
+                double dDays = CalcTime(ref Days);
                 double t = oAstronomy.SunRise(Days);
-                aqt = oAstronomy.SunRise(t + 1.5);
+                workDays = oAstronomy.SunRise(t + 1.5);
                 double t1 = dDays;
-                ToLocalHours(ref t1);
+                CheckSunRiseEvent(ref t1);
                 double Hra;
                 double Mins;
                 double Sec;
@@ -464,40 +464,40 @@ namespace DallaRa
         {
             double dRet;
             Astronomy oAstronomy = new Astronomy();
-            if (atu == null)
+            if (binaryFileAccess == null)
             {
-                atu = new AccessingBinaryFile();
-                atu.ReadFileHeader();
+                binaryFileAccess = new AccessingBinaryFile();
+                binaryFileAccess.ReadFileHeader();
             }
             try
             {
-                atu.ReadForward(1, atm, atm + 1);
+                binaryFileAccess.ReadForward(1, workDouble3, workDouble3 + 1);
 
-                if (atm > atu.N1TD.Date)
-                    atu.ReadForward(1);
-                asu = atu.N1TD.Date;
-                dRet = asu;
-                asm = (byte)((atu.N1TD.Karan / 2) + 1);
-                aso = atu.N1TD.Yoga;
-                asp = atu.N1TD.Karan;
-                if (atu.N1TD.Mah < 12)
-                    asn = atu.N1TD.Mah;
-                else if (atu.N1TD.Mah < 24)
-                    asn = (byte)(atu.N1TD.Mah - 12);
+                if (workDouble3 > binaryFileAccess.N1TD.Date)
+                    binaryFileAccess.ReadForward(1);
+                workDouble2 = binaryFileAccess.N1TD.Date;
+                dRet = workDouble2;
+                workByte1 = (byte)((binaryFileAccess.N1TD.Karan / 2) + 1);
+                workByte3 = binaryFileAccess.N1TD.Yoga;
+                workByte4 = binaryFileAccess.N1TD.Karan;
+                if (binaryFileAccess.N1TD.Mah < 12)
+                    workByte2 = binaryFileAccess.N1TD.Mah;
+                else if (binaryFileAccess.N1TD.Mah < 24)
+                    workByte2 = (byte)(binaryFileAccess.N1TD.Mah - 12);
                 else
-                    asn = (byte)(atu.N1TD.Mah - 24);
-                asq = atu.N1TD.Eclipse;
-                asr = atu.N1TD.SunRasiNx;
-                ass = atu.N1TD.MonRasiNx;
+                    workByte2 = (byte)(binaryFileAccess.N1TD.Mah - 24);
+                workByte5 = binaryFileAccess.N1TD.Eclipse;
+                workByte6 = binaryFileAccess.N1TD.SunRasiNx;
+                workByte7 = binaryFileAccess.N1TD.MonRasiNx;
 
-                int recno = atu.CurrRec;
+                long recno = binaryFileAccess.CurrRec;
                 double t2;
-                t2 = oAstronomy.SunRise(atm - 0.5);
-                atu.ReadForward(1, t2, dRet);
-                dRet = atu.N1TD.Date;
-                t2 = oAstronomy.SunRise(atm + 1.5);
-                atu.ReadForward(1, t2, t2 + 1);
-                dRet = atu.N1TD.Date;
+                t2 = oAstronomy.SunRise(workDouble3 - 0.5);
+                binaryFileAccess.ReadForward(1, t2, dRet);
+                dRet = binaryFileAccess.N1TD.Date;
+                t2 = oAstronomy.SunRise(workDouble3 + 1.5);
+                binaryFileAccess.ReadForward(1, t2, t2 + 1);
+                dRet = binaryFileAccess.N1TD.Date;
             }
             catch (Exception excL)
             {
@@ -512,8 +512,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            atv = new DataTable();
-            DataColumnCollection columns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection columns = workTable3.Columns;
             DataColumn[] dataColumn = new DataColumn[9];
             dataColumn[0] = new DataColumn("GroupID", typeof(int));
             dataColumn[1] = new DataColumn("GroupName", typeof(string));
@@ -571,7 +571,7 @@ namespace DallaRa
                 LocalUTCDt = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day);
                 StartDateLocalUTC = LocalUTCDt.AddDays(-2);
                 LocalUTCDt = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day);
-                atw = pMonthYearFlag;
+                workByte15 = pMonthYearFlag;
                 if (pMonthYearFlag == 1)//month
                     LocalUTCDt = LocalUTCDt.AddMonths(1);
                 else if (pMonthYearFlag == 2)//Year
@@ -606,7 +606,7 @@ namespace DallaRa
 
             FillBinaryData(FromDate, xDate);
 
-            i = FillBuffMonthWise(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref FromDate, StartDateLocalUTC, EndItrDate, ApplyFrom, ApplyTo);
+            i = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref FromDate, StartDateLocalUTC, EndItrDate, ApplyFrom, ApplyTo);
             }
             catch (Exception excL)
             { }

@@ -24,8 +24,8 @@ namespace DallaRa
       strFestivalType = new Hashtable();
       strFestivalVaar = new Hashtable();
 
-      atv = new DataTable();
-      DataColumnCollection columns = atv.Columns;
+      workTable3 = new DataTable();
+      DataColumnCollection columns = workTable3.Columns;
       var columnArray = new DataColumn[9];
       columnArray[0] = new DataColumn("GroupID", typeof(int));
       columnArray[1] = new DataColumn("GroupName", typeof(string));
@@ -130,7 +130,7 @@ namespace DallaRa
           DataRow[] dr1, reference1;
 
           string[] spRule = null;
-          string[] ft = atk.Split(',');
+          string[] ft = workText1.Split(',');
 
           var Mid_Mu = 0d;
           var SR_Mu = 0d;
@@ -160,14 +160,14 @@ namespace DallaRa
           var start_Date = 0.0;
           var end_date = 0.0;
 
-          atl = 0;
+          workInt11 = 0;
           strEvent = "";
 
          
 
           foreach (string s in ft)
           {
-            evn = atn.Select("GroupID=" + s, "EventVal ASC");
+            evn = workTable1.Select("GroupID=" + s, "EventVal ASC");
 
             for (var kp = 0; kp < evn.Length; kp++)
             {
@@ -187,7 +187,7 @@ namespace DallaRa
                 string pal = evn[kp]["Place"].ToString();
                 splitt = pal.Split(strSplitter, StringSplitOptions.None);
 
-                avd(splitt[2], splitt[3], splitt[4]);
+                SetLocationContext(splitt[2], splitt[3], splitt[4]);
               }
 
               if (evn[kp]["SpecialRule"].ToString() != "")
@@ -252,9 +252,9 @@ namespace DallaRa
                         {
                           string[] tmpRule;
 
-                          atm = oAstro.SunRise(oAstro.Days(ichkday, oRise));
-                          SR = atm;
-                          Sun_Rise = oAstro.SunRise(atm + 1.5);
+                          workDouble3 = oAstro.SunRise(oAstro.Days(ichkday, oRise));
+                          SR = workDouble3;
+                          Sun_Rise = oAstro.SunRise(workDouble3 + 1.5);
 
                           ThisTime = oAstro.SunSet(oAstro.Days(ichkday, oRise));
                           SS = ThisTime;
@@ -367,7 +367,7 @@ namespace DallaRa
                             if (!spRule[0].EndsWith("Mu"))
                             {
                               tmpRule = spRule[0].Split('+');
-                              tmpTime = (atm + Convert.ToDouble(Convert.ToDouble(tmpRule[1])*0.4)/24);
+                              tmpTime = (workDouble3 + Convert.ToDouble(Convert.ToDouble(tmpRule[1])*0.4)/24);
                               ThisTime_End = tmpTime + 1;
                             }
                             else
@@ -453,7 +453,7 @@ namespace DallaRa
 
                             FillBinaryData(ichkday, icKundal);
 
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -468,14 +468,14 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
 
                             IsRestart = true;
                             break;
                           }
                           else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -490,7 +490,7 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
 
                             break;
                           }
@@ -677,7 +677,7 @@ namespace DallaRa
 
                             FillBinaryData(ichkday, icKundal);
 
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -692,13 +692,13 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
                             IsRestart = true;
                             break;
                           }
                           else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -713,7 +713,7 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
 
                             break;
                           }
@@ -774,7 +774,7 @@ namespace DallaRa
 
                             FillBinaryData(ichkday, icKundal);
 
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -789,14 +789,14 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
 
                             IsRestart = true;
                             break;
                           }
                           else if (IsNeemeshat_Mahu_Occur && Convert.ToInt32(Astronomy.Modulo(srcnt, 12)) > 0)
                           {
-                            dr = atv.NewRow();
+                            dr = workTable3.NewRow();
 
                             dr["GroupID"] = evn[kp].ItemArray[0];
                             dr["GroupName"] = evn[kp].ItemArray[2].ToString();
@@ -811,7 +811,7 @@ namespace DallaRa
                             dr["Rule"] = Convert.ToInt32(srcnt/12);
                             dr["Type"] = 100;
 
-                            atv.Rows.Add(dr);
+                            workTable3.Rows.Add(dr);
                           }
                         }
                       }
@@ -828,7 +828,7 @@ namespace DallaRa
               }
               if (evn[kp]["Place"].ToString() != "")
               {
-                ave();
+                RestoreLocationContext();
               }
             }
           }
@@ -837,7 +837,7 @@ namespace DallaRa
 
           strEvent = string.Empty;
 
-          evn = atv.Select("Year>=" + (piday.Year - 1), "Year ASC,Month ASC,Day ASC");
+          evn = workTable3.Select("Year>=" + (piday.Year - 1), "Year ASC,Month ASC,Day ASC");
           var startDate = string.Empty;
           for (var m = 0; m < evn.Length; m++)
           {

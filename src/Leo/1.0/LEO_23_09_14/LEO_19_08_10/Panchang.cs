@@ -40,45 +40,45 @@ namespace DallaRa
             try
             {
                 oAstro = new Astronomy();
-                auw(piday, time);
+                CalcPurnimantaCalendar(piday, time);
 
-                if (asd == 1 && asj == 2 && asi == 0 && pCalendarMah > 1)
+                if (workInt3 == 1 && workInt9 == 2 && workInt8 == 0 && pCalendarMah > 1)
                 {
-                    this.asg = asg + 1;
+                    this.workInt6 = workInt6 + 1;
                 }
-                else if (pCalendarMah == 1 && asd > 1 && pNextMonth == 0)
+                else if (pCalendarMah == 1 && workInt3 > 1 && pNextMonth == 0)
                 {
-                    this.asg = asg - 1;
-                }
-
-                if (asd != pCalendarMah && asi > 1)
-                {
-                    this.asi = 0;
+                    this.workInt6 = workInt6 - 1;
                 }
 
-                this.asd = pCalendarMah;
+                if (workInt3 != pCalendarMah && workInt8 > 1)
+                {
+                    this.workInt8 = 0;
+                }
+
+                this.workInt3 = pCalendarMah;
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(asd - 2), (double)12.0);
-                    if (asd == 1 && asj == 1)
+                    ld = ((workInt6 - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(workInt3 - 2), (double)12.0);
+                    if (workInt3 == 1 && workInt9 == 1)
                     {
                         ld = ld - 365.256;
                     }
                 }
                 else
                 {
-                    ld = ((asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(asd - 8), (double)12.0);
+                    ld = ((workInt6 - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(workInt3 - 8), (double)12.0);
                 }
 
-                this.ask = Astronomy.Modulo((double)(asd - 2), (double)12.0) * 30;
+                this.workDouble1 = Astronomy.Modulo((double)(workInt3 - 2), (double)12.0) * 30;
                 SunDeg = oAstro.CalcDegree(1, ld);
-                diff = (double)((SunDeg - this.ask));
+                diff = (double)((SunDeg - this.workDouble1));
                 for (int iii = 1; iii <= 10; iii++)
                 {
                     ld = ld - ((diff * 365.2564) / 360.0);
                     SunDeg = oAstro.CalcDegree(1, ld);
-                    diff = (double)((SunDeg - this.ask));
+                    diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
                         diff = 360d - diff;
@@ -96,15 +96,15 @@ namespace DallaRa
                 MonDeg = oAstro.CalcDegree(2, ld);
                 double apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
-                if ((this.asi == 0) && (apr < 30.0))
+                if ((this.workInt8 == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
+                    this.workDouble1 = Astronomy.Modulo((double)(this.workDouble1 + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
                         ld = ld - ((diff * 365.2564) / 360.0);
                         SunDeg = oAstro.CalcDegree(1, ld);
-                        diff = (double)(SunDeg - this.ask);
+                        diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
                             diff = 360d - diff;
@@ -123,17 +123,17 @@ namespace DallaRa
                     diff = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                     if (diff < 60)
                     {
-                        this.asi = 1;
+                        this.workInt8 = 1;
                     }
                 }
-                this.ask = 12 * (this.ase - 1) - 180 * (this.asj - 1);
+                this.workDouble1 = 12 * (this.workInt4 - 1) - 180 * (this.workInt9 - 1);
                 if (GlobalFunction.OptCalanderMode != 6)
                 {
-                    this.ask = 12 * (this.ase - 1) + 180 * (this.asj - 1);
+                    this.workDouble1 = 12 * (this.workInt4 - 1) + 180 * (this.workInt9 - 1);
                 }
 
-                diff = (double)(apr - this.ask - 360.0);
-                if (this.asi == 2)
+                diff = (double)(apr - this.workDouble1 - 360.0);
+                if (this.workInt8 == 2)
                 {
                     diff -= 360;
                 }
@@ -144,7 +144,7 @@ namespace DallaRa
                     ld = (double)(ld - ((diff * 29.53) / 360.0));
                     SunDeg = oAstro.CalcDegree(1, ld);
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.workDouble1);
                     if (diff > 180.0)
                     {
                         diff = 360d - diff;
@@ -178,37 +178,37 @@ namespace DallaRa
             try
             {
                 oAstro = new Astronomy();
-                if (this.asd < 1)
+                if (this.workInt3 < 1)
                 {
-                    this.asd = this.asd + 12;
+                    this.workInt3 = this.workInt3 + 12;
                 }
-                else if (this.asd > 12)
+                else if (this.workInt3 > 12)
                 {
-                    this.asd = this.asd - 12;
+                    this.workInt3 = this.workInt3 - 12;
                 }
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 2), (double)12.0);
-                    if (this.asd == 1 && asj == 1)
+                    ld = ((this.workInt6 - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.workInt3 - 2), (double)12.0);
+                    if (this.workInt3 == 1 && workInt9 == 1)
                     {
                         ld = ld - 365.256;
                     }
                 }
                 else
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 8), (double)12.0);
+                    ld = ((this.workInt6 - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.workInt3 - 8), (double)12.0);
                 }
 
 
-                this.ask = Astronomy.Modulo((double)(this.asd - 2), (double)12.0) * 30;
+                this.workDouble1 = Astronomy.Modulo((double)(this.workInt3 - 2), (double)12.0) * 30;
                 SunDeg = oAstro.CalcDegree(1, ld);
-                diff = (double)((SunDeg - this.ask));
+                diff = (double)((SunDeg - this.workDouble1));
                 for (int iii = 1; iii <= 10; iii++)
                 {
                     ld = ld - ((diff * 365.2564) / 360.0);
                     SunDeg = oAstro.CalcDegree(1, ld);
-                    diff = (double)((SunDeg - this.ask));
+                    diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
                         diff = 360.0 - diff;
@@ -226,15 +226,15 @@ namespace DallaRa
                 MonDeg = oAstro.CalcDegree(2, ld);
                 double apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
-                if ((this.asi == 0) && (apr < 30.0))
+                if ((this.workInt8 == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
+                    this.workDouble1 = Astronomy.Modulo((double)(this.workDouble1 + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
                         ld = ld - ((diff * 365.2564) / 360.0);
                         SunDeg = oAstro.CalcDegree(1, ld);
-                        diff = (double)(SunDeg - this.ask);
+                        diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
                             diff = 360.0 - diff;
@@ -253,16 +253,16 @@ namespace DallaRa
                     diff = (double)(Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0));
                     if (diff < 60)
                     {
-                        this.asi = 1;
+                        this.workInt8 = 1;
                     }
                 }
-                this.ask = 12 * (this.ase - 1) - 180 * (this.asj - 1);
+                this.workDouble1 = 12 * (this.workInt4 - 1) - 180 * (this.workInt9 - 1);
                 if (GlobalFunction.OptCalanderMode != 6)
                 {
-                    this.ask = 12 * (this.ase - 1) + 180 * (this.asj - 1);
+                    this.workDouble1 = 12 * (this.workInt4 - 1) + 180 * (this.workInt9 - 1);
                 }
-                diff = (double)(apr - this.ask - 360.0);
-                if (this.asi == 2)
+                diff = (double)(apr - this.workDouble1 - 360.0);
+                if (this.workInt8 == 2)
                 {
                     diff -= 360;
                 }
@@ -273,7 +273,7 @@ namespace DallaRa
                     ld = (double)(ld - ((diff * 29.53) / 360.0));
                     SunDeg = oAstro.CalcDegree(1, ld);
                     MonDeg = oAstro.CalcDegree(2, ld);
-                    diff = (double)(-Astronomy.Modulo(SunDeg - MonDeg, 360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo(SunDeg - MonDeg, 360.0) - this.workDouble1);
                     if (diff > 180.0)
                     {
                         diff = 360.0 - diff;
@@ -307,38 +307,38 @@ namespace DallaRa
             try
             {
                 oAstro = new Astronomy();
-                if (this.asd < 1)
+                if (this.workInt3 < 1)
                 {
-                    this.asd = this.asd + 12;
+                    this.workInt3 = this.workInt3 + 12;
                 }
-                else if (this.asd > 12)
+                else if (this.workInt3 > 12)
                 {
-                    this.asd = this.asd - 12;
+                    this.workInt3 = this.workInt3 - 12;
                 }
 
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 2), (double)12.0);
-                    if (this.asd == 1 && asj == 1)
+                    ld = ((this.workInt6 - 2057) * 365.2564 + 104.0) + 30.5 * Astronomy.Modulo((double)(this.workInt3 - 2), (double)12.0);
+                    if (this.workInt3 == 1 && workInt9 == 1)
                     {
                         ld = ld - 365.256;
                     }
                 }
                 else
                 {
-                    ld = ((this.asg - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.asd - 8), (double)12.0);
+                    ld = ((this.workInt6 - 2057) * 365.2564 + 290.0) + 30.5 * Astronomy.Modulo((double)(this.workInt3 - 8), (double)12.0);
                 }
 
-                this.ask = Astronomy.Modulo((double)(this.asd - 2), (double)12.0) * 30;
+                this.workDouble1 = Astronomy.Modulo((double)(this.workInt3 - 2), (double)12.0) * 30;
 
                 SunDeg = oAstro.CalcDegree(1, ld);
 
-                diff = (double)((SunDeg - this.ask));
+                diff = (double)((SunDeg - this.workDouble1));
                 for (int iii = 1; iii <= 10; iii++)
                 {
                     ld = ld - ((diff * 365.2564) / 360.0);
                     SunDeg = oAstro.CalcDegree(1, ld);
-                    diff = (double)((SunDeg - this.ask));
+                    diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
                         diff = 360.0 - diff;
@@ -356,16 +356,16 @@ namespace DallaRa
                 MonDeg = oAstro.CalcDegree(2, ld);
                 apr = Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0);
                 double fday = ld;
-                if ((this.asi == 0) && (apr < 30.0))
+                if ((this.workInt8 == 0) && (apr < 30.0))
                 {
-                    this.ask = Astronomy.Modulo((double)(this.ask + 30.0), 360.0);
+                    this.workDouble1 = Astronomy.Modulo((double)(this.workDouble1 + 30.0), 360.0);
                     diff = (double)-30.0;
                     for (int iii = 1; iii <= 10; iii++)
                     {
                         ld = ld - ((diff * 365.2564) / 360.0);
                         SunDeg = oAstro.CalcDegree(1, ld);
 
-                        diff = (double)(SunDeg - this.ask);
+                        diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
                             diff = 360.0 - diff;
@@ -384,17 +384,17 @@ namespace DallaRa
                     diff = (double)(Astronomy.Modulo((double)(MonDeg - SunDeg), 360.0));
                     if (diff < 60.0)
                     {
-                        this.asi = 1;
+                        this.workInt8 = 1;
                     }
                 }
-                this.ask = 12 * (this.ase - 1) - 180 * (this.asj - 1);
+                this.workDouble1 = 12 * (this.workInt4 - 1) - 180 * (this.workInt9 - 1);
                 if (GlobalFunction.OptCalanderMode != 6)
                 {
-                    this.ask = 12 * (this.ase - 1) + 180 * (this.asj - 1);
+                    this.workDouble1 = 12 * (this.workInt4 - 1) + 180 * (this.workInt9 - 1);
                 }
 
-                diff = (double)(apr - this.ask - 360.0);
-                if (this.asi == 2)
+                diff = (double)(apr - this.workDouble1 - 360.0);
+                if (this.workInt8 == 2)
                 {
                     diff -= 360;
                 }
@@ -406,7 +406,7 @@ namespace DallaRa
 
                     MonDeg = oAstro.CalcDegree(2, ld);
 
-                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.ask);
+                    diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.workDouble1);
 
                     if (diff > 180.0)
                     {
@@ -441,8 +441,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            atv = new DataTable();
-            DataColumnCollection DataColumns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection DataColumns = workTable3.Columns;
             DataColumn[] dc = new DataColumn[]{
                        new DataColumn("GroupID",typeof(System.Int32)),
                        new DataColumn("GroupName", typeof(System.String)),
@@ -492,12 +492,12 @@ namespace DallaRa
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000.0;
                 GetSamvat(piday, out samvat, out sudi);
 
-                asf = sudi;
-                asg = samvat;
-                ase = 1;
-                asj = 2;
-                asd = pCalendarMah;
-                pDt1 = CalendarLunarToGregorian(asd);
+                workInt5 = sudi;
+                workInt6 = samvat;
+                workInt4 = 1;
+                workInt9 = 2;
+                workInt3 = pCalendarMah;
+                pDt1 = CalendarLunarToGregorian(workInt3);
                 TDate1 = new DateTime(pDt1.Year, pDt1.Month, pDt1.Day);
                 pDt1.StrToDtType(TDate1.ToString("dd/MM/yyyy"));
 
@@ -507,43 +507,43 @@ namespace DallaRa
 
                 GetSamvat(pDt1, out samvat, out sudi);
 
-                asf = sudi;
-                asg = samvat;
-                ase = 1;
-                asj = 2;
-                asd = pCalendarMah + 1;
-                pDt1 = CalendarLunarToGregorian(asd);
+                workInt5 = sudi;
+                workInt6 = samvat;
+                workInt4 = 1;
+                workInt9 = 2;
+                workInt3 = pCalendarMah + 1;
+                pDt1 = CalendarLunarToGregorian(workInt3);
                 TDate2 = new DateTime(pDt1.Year, pDt1.Month, pDt1.Day);
                 TDate2 = TDate2.AddDays(-1);
                 pDt1.StrToDtType(TDate2.ToString("dd/MM/yyyy"));
 
-                auw(pDt1, pTm);
-                pDt1 = CalendarLunarToGregorian(pDt1, asd, 0);
+                CalcPurnimantaCalendar(pDt1, pTm);
+                pDt1 = CalendarLunarToGregorian(pDt1, workInt3, 0);
 
-                int pCalendarTithi = ase;
-                if (ase == 15)
+                int pCalendarTithi = workInt4;
+                if (workInt4 == 15)
                 {
                     TDate2 = new DateTime(pDt1.Year, pDt1.Month, pDt1.Day);
                 }
                 else
                 {
-                    pCalendarTithi = 15 - ase;
+                    pCalendarTithi = 15 - workInt4;
                     datacount = oAstro.Days(pDt1, pTm);
                     lday = oAstro.SunRise(datacount + pCalendarTithi);
-                    ask = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
-                    ask = Astronomy.Modulo(ase - 1 + pCalendarTithi - ask, 15.0);
-                    if (ask > 7)
+                    workDouble1 = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
+                    workDouble1 = Astronomy.Modulo(workInt4 - 1 + pCalendarTithi - workDouble1, 15.0);
+                    if (workDouble1 > 7)
                     {
-                        ask -= 15;
+                        workDouble1 -= 15;
                     }
-                    pDt1.Day = pDt1.Day + (pCalendarTithi + (int)ask);
-                    if (ask == 1)
+                    pDt1.Day = pDt1.Day + (pCalendarTithi + (int)workDouble1);
+                    if (workDouble1 == 1)
                     {
                         datacount = oAstro.Days(pDt1, pTm);
                         lday = oAstro.SunRise(datacount);
-                        ask = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
-                        ask = Astronomy.Modulo(ase - 1 + pCalendarTithi - ask, 15.0);
-                        if (ask > 0)
+                        workDouble1 = (int)(Astronomy.Modulo(oAstro.moon1(lday) - oAstro.earth(lday), 360.0) / 12.0);
+                        workDouble1 = Astronomy.Modulo(workInt4 - 1 + pCalendarTithi - workDouble1, 15.0);
+                        if (workDouble1 > 0)
                         {
                             pDt1.Day--;
                         }
@@ -566,7 +566,7 @@ namespace DallaRa
                 pStartDate.StrToDtType(TDate1.ToString("dd/MM/yyyy"));
                 pEndDate.StrToDtType(TDate2.ToString("dd/MM/yyyy"));
 
-                count = avb(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt1, NewDate1, NewDate2, TDate1, TDate2);
+                count = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt1, NewDate1, NewDate2, TDate1, TDate2);
             }
             catch (Exception pexp) { }
             return count;
@@ -582,8 +582,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            atv = new DataTable();
-            DataColumnCollection dataColumns = atv.Columns;
+            workTable3 = new DataTable();
+            DataColumnCollection dataColumns = workTable3.Columns;
             DataColumn[] datacol = new DataColumn[]{
                        new DataColumn("GroupID",typeof(System.Int32)),
                        new DataColumn("GroupName", typeof(System.String)),
@@ -605,11 +605,11 @@ namespace DallaRa
 
                 GlobalFunction.Lmt = 12964.0;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000.0;
-                this.asg = pSamvat;
-                this.asj = 1;
-                asd = 1;
-                ase = 1;
-                DtType pDt = CalendarLunarToGregorian(asd);
+                this.workInt6 = pSamvat;
+                this.workInt9 = 1;
+                workInt3 = 1;
+                workInt4 = 1;
+                DtType pDt = CalendarLunarToGregorian(workInt3);
                 DtType pDt2 = new DtType();
                 GlobalFunction.NormalDate(ref pDt.Day, ref pDt.Month, ref pDt.Year);
                 DateTime aDate = new DateTime();
@@ -632,9 +632,9 @@ namespace DallaRa
                     return count;
                 }
                 aDate = new DateTime(pDt.Year, pDt.Month, pDt.Day);
-                asj = 2;
-                ase = 15;
-                pDt = CalendarLunarToGregorian(asd);
+                workInt9 = 2;
+                workInt4 = 15;
+                pDt = CalendarLunarToGregorian(workInt3);
                 GlobalFunction.NormalDate(ref pDt.Day, ref pDt.Month, ref pDt.Year);
                 bDate = new DateTime(pDt.Year, pDt.Month, pDt.Day);
 
@@ -656,7 +656,7 @@ namespace DallaRa
                 DtType pDt1 = new DtType();
                 pDt1.StrToDtType(aDate.ToString("dd/MM/yyyy"));
 
-                count = avb(ref pDt1, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt, NewDate1, NewDate2, aDate, bDate);
+                count = aur(ref pDt1, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt, NewDate1, NewDate2, aDate, bDate);
 
             }
             catch (Exception pxp) { }

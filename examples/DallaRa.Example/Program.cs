@@ -64,8 +64,7 @@ class Program
 
         double[] p;
         new Panchang().CallPanchangCalc(set.DOB, out p);
-        int tithi = (int)p[4];
-        Console.WriteLine("Tithi    {0} {1}", tithi > 15 ? "Krishna" : "Shukla", (tithi - 1) % 15 + 1);
+        Console.WriteLine("Tithi    {0} {1}", p[3] == 1 ? "Krishna" : "Shukla", p[4]);
         Console.WriteLine("Nakshatra {0}", Stars[(int)p[9] % 27]);
         return 0;
     }

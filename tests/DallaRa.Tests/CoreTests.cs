@@ -41,6 +41,28 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void Combust_HorizonAndLongitudeModes()
+        {
+            // 09/10/2021: Mercury (inferior conjunction) and Mars within a degree or two of the Sun; Venus 46 degrees away.
+            Chart.Delhi();
+            try
+            {
+                foreach (byte mode in new byte[] { 0, 1 })
+                {
+                    GlobalFunction.OptCombustionMode = mode;
+                    var s = Chart.Make("09/10/2021", "12:00:00", "28:38N", "77:12E", "82:30E");
+                    GlobalFunction.ActiveSet = s;
+                    new Astronomy().SetAstroData();
+                    Assert.Equal(new byte[] { 0, 0, 0, 1, 1, 0, 0 }, s.Combust[0..7]);
+                }
+            }
+            finally
+            {
+                GlobalFunction.OptCombustionMode = 0;
+            }
+        }
+
+        [Fact]
         public void DayNumbers_And_RiseSet()
         {
             SetClass s = Chart.Delhi();

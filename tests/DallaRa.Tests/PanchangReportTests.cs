@@ -73,5 +73,43 @@ namespace DallaRa.Tests
             int k = p.CallMoonRasiEntryForPrint(D("01/03/2024"), false, 0, out var m1, out var m2, out var m3, out var m4);
             o.WriteLine("MoonRasi n=" + k); DumpAll(("days", m1), ("sign", m2), ("retro", m3), ("nak", m4));
         }
+
+        [Fact]
+        public void Explore5()
+        {
+            Chart.Delhi();
+            var p = new Panchang();
+            o.WriteLine("Chaitradi 2080 Phalgun(10) S15 = " + p.ChaitradiToGregorian(2080, 11, 0, 0, 14));
+            o.WriteLine("AscTime = " + p.CalculateAscTime(8849.0, 0, 1));
+            p.CallMoonReport(D("20/03/2024"), out var a, out var b, out var c, out var d, out var e);
+            DumpAll(("day", a), ("sr", b), ("mr", c), ("ss", d), ("ms", e));
+            int n = p.CallPanchangReport(D("20/03/2024"), out var f1, out var f2, out var f3, out var f4, out var f5, out var f6, out var f7, out var f8, out var f9, out var f10, out var f11, out var f12, out var f13, out var f14, out var f15, out var f16);
+            o.WriteLine("PR n=" + n); DumpAll(("day", f1), ("wd", f2), ("sr", f3), ("ss", f4), ("dl", f5), ("pk", f6), ("ti", f7), ("te", f8), ("nk", f9), ("ne", f10), ("yg", f11), ("ye", f12), ("kr", f13), ("ke", f14), ("ra", f15), ("re", f16));
+            p.CallRahuKaalReport(D("24/03/2024"), out var r1, out var r2, out var r3, out var r4, out var r5, out var r6, out var r7, out var r8, out var r9, out var r10, out var r11);
+            DumpAll(("day", r1), ("wd", r2), ("sr", r3), ("ss", r4), ("dl", r5), ("rs", r6), ("re", r7), ("gs", r8), ("ge", r9), ("ys", r10), ("ye", r11));
+            p.CallAscEndingReport(D("30/03/2024"), out var s1, out var s2, out var s3, out double ay, out ushort ai);
+            o.WriteLine("Asc ay=" + ay + " ai=" + ai); DumpAll(("day", s1), ("wd", s2), ("deg", s3));
+        }
+        [Fact]
+        public void Explore6()
+        {
+            Chart.Delhi();
+            var p = new Panchang();
+            p.CallNakSubLordReport(D("30/03/2024"), out var a1, out var a2, out var a3, out var a4, out var a5, out var a6, out double ay);
+            o.WriteLine("NSL ay=" + ay); DumpAll(("day", a1), ("wd", a2), ("deg", a3), ("ra", a4), ("nl", a5), ("sl", a6));
+            o.WriteLine(string.Join(";", a5.Values.Cast<object>().Take(1).Select(v => string.Join(",", ((Array)v).Cast<object>()))) + " | " + string.Join(";", a6.Values.Cast<object>().Take(1).Select(v => string.Join(",", ((Array)v).Cast<object>()))));
+            p.CallNakSubLordReport(D("30/03/2024"), out a1, out a2, out a3, out a4, out a5, out a6, out ay, 'K');
+            o.WriteLine("NSL K ay=" + ay); DumpAll(("deg", a3));
+            p.CallSiderialTimeReport(D("30/03/2024"), out var sd, out var v1, out var v2, out var v3);
+            o.WriteLine("Sid " + string.Join(",", sd.Take(3)) + " | " + string.Join(",", v1.Take(3)) + " | " + string.Join(",", v2.Take(3)) + " | " + string.Join(",", v3.Take(3)));
+            foreach (var (nm, f) in new (string, Action)[] { ("MC", () => { p.CallMidHevenTimeReport(D("30/03/2024"), out var x, out var y); o.WriteLine(nm0(x, y)); }), ("Asc", () => { p.CallAscTableReport(D("30/03/2024"), out var x, out var y); o.WriteLine(nm0(x, y)); }), ("AscP", () => { p.CallAscTableReportForPrint(D("30/03/2024"), out var x, out var y); o.WriteLine(nm0(x, y)); }), ("MCP", () => { p.CallMidHevenTimeReportForPrint(D("30/03/2024"), out var x, out var y); o.WriteLine(nm0(x, y)); }) }) { o.WriteLine(nm); f(); }
+            p.CallSunRiseReport(D("20/03/2024"), 1, out var sr, out var rs);
+            o.WriteLine("SR " + string.Join(" ", sr.Take(3).Select((x, i) => x[0] + "/" + x[1] + ":" + rs[i][0].ToString("0.0000") + "-" + rs[i][1].ToString("0.0000"))) + " len " + sr.Length);
+            p.CallMoonRiseReport(D("20/03/2024"), 2, out var mr, out var ms);
+            o.WriteLine("MR " + string.Join(" ", mr.Take(3).Select((x, i) => x[0] + "/" + x[1] + ":" + ms[i][0] + "-" + ms[i][1])) + " len " + mr.Length);
+            int n = p.CallNakshatraReport(D("20/03/2024"), out var n1, out var n2, out var n3, out var n4);
+            o.WriteLine("Nak n=" + n); DumpAll(("day", n1), ("wd", n2), ("nk", n3), ("ne", n4));
+        }
+        static string nm0(double[] x, double[] y) => string.Join(",", x.Take(5).Concat(x.Skip(71).Take(3)).Select(v => v.ToString("0.###"))) + " | " + string.Join(",", y.Take(5).Concat(y.Skip(71).Take(3)).Select(v => v.ToString("0.###"))) + " len " + x.Length;
     }
 }

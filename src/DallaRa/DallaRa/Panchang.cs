@@ -985,7 +985,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     MonDeg = dt.CalcDegreePanchang(2, workDays);
                     moonSign = (short)(System.Math.Floor(MonDeg / 30d) + 1d);
 
-                    if (moonSign == 10 && moonSign == 11)
+                    if (startHr == 10 && moonSign == 11)
                     {
                         CheckSunRiseEvent(ref moonSignEnd);
 
@@ -994,7 +994,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                         pYStartDay.Add(result, dayOfWeek);
                         result += 1;
                     }
-                    if (moonSign == 12 && moonSign == 1)
+                    if (startHr == 0 && moonSign == 1)
                     {
 
                         CheckSunRiseEvent(ref moonSignEnd);

@@ -355,6 +355,7 @@ namespace DallaRa
                 CuspCal(0);
             }
             cuspRasi[0] = GlobalFunction.ActiveSet.Rasi[0];
+            GlobalFunction.ActiveSet.PlanetIncusp[0] = 1;
             astronomy.zw(GlobalFunction.ActiveSet.PlanetDegree[0], out cuspLord[0], out cuspNakshatraLord[0], out cuspSubLord[0], out cuspSubSubLord[0]);
 
             for (byte cusp = 1; cusp <= 12; cusp++)
@@ -1225,23 +1226,6 @@ namespace DallaRa
                 cuspSignLords[planet] = signCusps;
                 cuspStarLords[planet] = starCusps;
             }
-        }
-
-        /// <summary>
-        /// Cusps and the cusp each planet is in (ActiveSet.Cusp, PlanetIncusp) for the edition:
-        /// the KP number's cusps in the KP edition, else the Placidus cusps. The lagna (0) is in cusp 1.
-        /// </summary>
-        internal void PlanetInCuspCal()
-        {
-            if (GlobalFunction.gPackageType == GlobalFunction.JyotishMode.KotamicsSystem)
-            {
-                CuspCal(GlobalFunction.ActiveSet.KPNo);
-            }
-            else
-            {
-                CuspCal(0);
-            }
-            GlobalFunction.ActiveSet.PlanetIncusp[0] = 1;
         }
 
     }

@@ -330,7 +330,7 @@ namespace DallaRa
 				double pNo = GlobalFunction.ActiveSet.dLatitude * Math.PI / 180;
 				double pAsc = pDegValue + 90;
 				pVar = Math.Atan(Math.Tan(pAsc * Math.PI / 180) * Math.Cos(pV1 * Math.PI / 180));
-				if (pAsc >= 90 & pAsc < 270)
+				if (pAsc > 90 & pAsc < 270)
 				{
 					pVar = pVar + Math.PI;
 				}
@@ -386,7 +386,7 @@ namespace DallaRa
 				double pL = GlobalFunction.ActiveSet.dLatitude * Math.PI / 180;
 				pCheckD = pDegValue + 90;
 				pVar = Math.Atan(Math.Tan(pCheckD * Math.PI / 180) * Math.Cos(pV1 * Math.PI / 180));
-				if (pCheckD >= 90 & pCheckD < 270)
+				if (pCheckD > 90 & pCheckD < 270)
 				{
 					pVar = pVar + Math.PI;
 				}

@@ -3,134 +3,318 @@ using System.Data;
 using System.Linq;
 using DallaRa;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace DallaRa.Tests
 {
+    /// <summary>
+    /// KP houses, mundane, Jaimini, dashas, Astrology, divisional charts, transits and graphs on the Delhi chart of
+    /// Setup.cs: 15/08/1990 10:30 IST, lagna Virgo 28.70 (Chitra), Sun Cancer 28.40, Moon Taurus 18.93 (Rohini),
+    /// Mars Aries 27.49, Mercury Leo 25.45, Jupiter Cancer 5.61, Venus Cancer 7.84, Saturn Sagittarius 26.15,
+    /// Rahu Capricorn 12.75; Placidus MC Gemini 29.95; a Wednesday.
+    /// </summary>
     public class ChartModules2Tests
     {
-        readonly ITestOutputHelper o;
-        public ChartModules2Tests(ITestOutputHelper o) { this.o = o; }
-        string J(System.Collections.IEnumerable a) { if (a == null) return "null"; return string.Join(",", a.Cast<object>().Select(x => x is double d ? d.ToString("F3") : x is float f ? f.ToString("F3") : x?.ToString())); }
-
-        [Fact]
-        public void Explore()
+        static void Text(string table, string column, int index, int council, string text)
         {
-            var s = Chart.Delhi();
-            o.WriteLine("deg " + J(s.PlanetDegree));
-            o.WriteLine("rasi " + J(s.Rasi));
-            o.WriteLine("nak " + J(s.Nakshatra));
-            o.WriteLine("cusp " + J(s.Cusp));
-            o.WriteLine("incusp " + J(s.PlanetIncusp));
-            o.WriteLine("daynum " + s.DayNum + " dayan " + s.Dayan);
-            var kp = new House_KP();
-            kp.CallChalitDegreesCalc(out var bm, out var bs, out var bsr, out var bmr);
-            o.WriteLine("chalit mid " + J(bm) + " / " + J(bmr));
-            kp.CallCuspCalc(out var cr, out var cd, out var cl, out var cnl, out var csub, out var cssub);
-            o.WriteLine("cusp rasi " + J(cr) + " lord " + J(cl) + " star " + J(cnl));
-            kp.CallSignStarLordCalc(out var sl, out var stl);
-            o.WriteLine("signlords " + J(sl) + " | " + J(stl));
-            var j = new Jamini();
-            j.CallKarakCalc(out var kar); o.WriteLine("karak " + J(kar));
-            j.CallAvasthaCalc(out var b1, out var b2, out var b3); o.WriteLine("avastha " + J(b1) + " | " + J(b2) + " | " + J(b3));
-            j.CallRashmiCalc(out var kir, out var ist); o.WriteLine("rashmi " + J(kir) + " | " + J(ist));
-            o.WriteLine("SHAD19 " + J(s.SHAD[19]) + " 21 " + J(s.SHAD[21]));
-            for (int r = 0; r < 26; r++) o.WriteLine(" shad" + r + " " + J(s.SHAD[r]));
-            j.CallPranpadaCalc(out var pr, out var pd); o.WriteLine("prana " + J(pr) + " | " + J(pd));
-            j.CallUpagrahaCalc(out var ud, out var ur, out var ue, out var up); o.WriteLine("upa " + J(ud) + " | " + J(ur));
-            new DashasResearch().GetDasaDetailsForResearch(4, s.PlanetDegree[2], s.DayNum, s.DayNum + 3650, out var dl); o.WriteLine("dasha " + J(dl));
-            var a = new Astrology();
-            a.CallPlanetDegreeSayanCalc(0, out var sd, out var spl, out var sch, out var ai, out var ad, out var sr, out var sn, out var snl, out var sre, out var sco);
-            o.WriteLine("sayan " + J(sd) + " r " + J(sr) + " ayan " + ad);
-            o.WriteLine("helio " + J(new Astronomy().GetType().Name));
-            a.CallLatLongDistCalc(2, out var hl, out var hd, out var hlon); o.WriteLine("helio lon " + J(hlon) + " d " + J(hd));
-            a.CallMandi(out var md, out var mr); o.WriteLine("mandi " + md + " " + mr);
-            a.CallGulika(out var gd, out var gr); o.WriteLine("gulika " + gd + " " + gr);
-            var t = new Transit(); t.TransitGetBirthDegree(out var tb); o.WriteLine("transit birth " + J(tb));
-            var lc = new LeoChart();
-            foreach (byte n in new byte[] { 0, 9, 31, 33, 61, 62, 70, 81, 82 }) { lc.ShowChart(n, out var ch, out var br, out var cr2); o.WriteLine("chart " + n + ": " + J(ch) + " | " + J(br) + " | " + J(cr2)); }
-            var g = new AstroGraph(); g.GraphCategory = 1; g.cDOB.StrToDtType("01/01/2024");
-            o.WriteLine("graph5 " + J(g.GetGraphPoints(5)));
-            o.WriteLine("graph2 " + J(g.GetGraphPoints(2)));
+            TestDb.Exec($"insert into MundaneText values ('{table}', '{column}', {index}, {council}, '{text}')");
         }
-    
-        [Fact]
-        public void Explore2()
+
+        static string Date(double dayNum)
         {
-            var s = Chart.Delhi();
-            var kp = new House_KP();
-            kp.CallChalitDegreesCalc1(out var a1, out var a2, out var a3, out var a4, out var a5, out var a6, out var a7, out var a8, out var a9, out var a10, out var a11, out var a12);
-            o.WriteLine("c1 " + J(a1) + " | " + J(a4) + " | " + J(a11) + " | " + J(a12));
-            kp.CallMidHeavenDegreesCalc(out var mh, out var mhr, out var mhn, out var mhrl, out var mhnl, out var mhs);
-            o.WriteLine("mh " + mh + " " + mhr + " " + mhn + " " + mhrl + " " + mhnl + " " + mhs);
-            kp.CuspCal(0); o.WriteLine("incusp " + J(s.PlanetIncusp) + " cusp0 " + J(s.Cusp0));
-            kp.CallStarOccupntCalc(out var so); kp.CallOccupantsOfCuspCalc(out var oc); kp.CallStarOwnerCalc(out var sow); kp.CallOwnerCalc(out var ow);
-            o.WriteLine("occ " + J(oc.Cast<byte>()) + "\n owner " + J(ow));
-            kp.CallOccupantsCalc(out var pc, out var ps); o.WriteLine("occcalc " + J(pc) + " | " + J(ps));
-            kp.CallDepositedInStarCalc(out var d1, out var d2, out var d3); o.WriteLine("dep " + string.Join("|", d1) + " ; " + string.Join("|", d3));
-            kp.DispDepositedInSub(out var e1, out var e2, out var e3); o.WriteLine("sub " + string.Join("|", e1));
-            kp.CallHouseSignCalc(out var hs); o.WriteLine("housesig " + string.Join(" / ", hs.Select(x => J(x))));
-            kp.CallPlanetSignCalc(out var psg); o.WriteLine("plsig " + string.Join(" / ", psg.Select(x => J(x))));
-            kp.CallPlanetsSubCalc(out var pd, out var pr, out var prl); o.WriteLine("sub " + J(pr) + " | " + J(prl));
-            kp.CallRulingPlanetsCalc(out var rp); o.WriteLine("ruling " + J(rp));
-            kp.KPTables(out var v1, out var v2, out var v3, out var kr, out var kf, out var kt); o.WriteLine("kp " + J(v1.Take(12)) + " | " + J(v2.Take(12)) + " | " + J(v3.Take(12)) + " | " + J(kf.Take(12)) + " | " + J(kt.Take(12)));
-            kp.CallFortuna(out var fd, out var fr); o.WriteLine("fortuna " + fd + " " + fr);
-            var a = new Astrology();
-            a.CallLatDistSpeedCalc(0, out var la, out var di, out var sp); o.WriteLine("latdist " + J(la) + " | " + J(sp));
-            a.CallTripapa(out var tp); o.WriteLine("tripapa " + J(tp.Skip(100)));
-            a.CallShannadiChakra(out var sh); o.WriteLine("shannadi " + J(sh));
-            a.CallForceCalc(); o.WriteLine("force " + J(s.ForceR) + " " + J(s.ForceTheeta));
-            a.CalcJaimini(out var rn, out var lr, out var lg); o.WriteLine("jaimini " + J(rn) + " | " + J(lr) + " | " + lg);
-            a.CalcPindayu(out var ta, out var tl, out var lu, 3, out var pb); o.WriteLine("pindayu " + ta + " " + tl + " " + lu);
-            a.CalcAnshayu(out var ta2, out var tl2, out var tad, out var pb2); o.WriteLine("anshayu " + ta2 + " " + tl2 + " " + tad);
-            a.CalcLongivitySummary(out var ls); o.WriteLine("summary " + J(ls));
-            a.CalcGandmool(out var gc, out var gn); o.WriteLine("gand " + gc + " " + gn);
-            var t = new Transit(); t.cDOB.StrToDtType("01/01/2024"); t.cTOB.StrToTmType("12:00:00"); t.TransitGetCurrentDegree(out var cur, out var dow); o.WriteLine("cur " + J(cur) + " dow " + dow);
-            t.SetCurrentDateTime(); o.WriteLine("now " + t.cDOB.DateToStr() + " " + t.cTOB.TimeToStrFull());
-            var j = new Jamini(); j.CallUpagrahaCalc(out var u1, out var u2, out var u3, out var u4, out var u5, out var u6); o.WriteLine("upa6 " + J(u5) + " | " + J(u6));
+            DtType d = new DtType();
+            TmType t = new TmType();
+            d.NumToDateType(dayNum);
+            t.NumToTimeType(dayNum);
+            return d.DateToStr() + $" {t.Hour:D2}:{t.Minute:D2}";
         }
 
         [Fact]
-        public void Explore3()
+        public void KP_CuspsLordsSignificatorsAndTables()
         {
-            var s = Chart.Delhi();
+            SetClass s = Chart.Delhi();
+            var kp = new House_KP();
+
+            kp.CallCuspCalc(out byte[] cuspRasi, out double[] cuspDeg, out byte[] cuspLord, out byte[] cuspStar, out byte[] cuspSub, out _);
+            Assert.Equal((5, 4, 3), (cuspRasi[1], cuspLord[1], cuspStar[1]));      // cusp 1 = lagna: Virgo, Mercury, Chitra (Mars)
+            Assert.Equal(s.PlanetDegree[0] - 150, cuspDeg[1], 6);
+            kp.CallChalitDegreesCalc(out _, out _, out _, out byte[] middleRasi);
+            Assert.Equal((5, 2), (middleRasi[1], middleRasi[10]));                 // bhava 10 middle = MC in Gemini
+            kp.CallChalitDegreesCalc1(out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out byte[] middleLord, out _);
+            Assert.Equal(4, middleLord[1]);
+            kp.CallMidHeavenDegreesCalc(out double mc, out byte mcRasi, out byte mcStar, out byte mcLord, out byte mcStarLord, out _);
+            Assert.Equal((2, 6, 4, 5), (mcRasi, mcStar, mcLord, mcStarLord));      // Gemini 29.95: Punarvasu, Mercury, Jupiter
+            Assert.InRange(mc, 29.9, 30);
+
+            // Mars rules Scorpio (cusp 3, 238.0) and Aries (cusp 8, 27.4); the Moon no cusp
+            kp.CallSignStarLordCalc(out string[] signLords, out _);
+            Assert.Equal(("3,8", ""), (signLords[3], signLords[2]));
+            kp.CallOccupantsOfCuspCalc(out byte[,] occupants);
+            Assert.Equal(new byte[] { 1, 5, 6, 9 }, Enumerable.Range(1, 4).Select(i => occupants[10, i]));   // Sun, Jupiter, Venus, Ketu in cusp 10
+            kp.CallOwnerCalc(out byte[] owners);
+            Assert.Equal(4, owners[1]);
+            kp.CallHouseSignCalc(out sbyte[][] houseSig);
+            kp.CallPlanetSignCalc(out sbyte[][] planetSig);
+            Assert.Equal((12, 10), (houseSig.Length, planetSig.Length));
+            Assert.Contains((sbyte)1, houseSig[9]);                                // the Sun signifies the 10th (occupant)
+            kp.CallPlanetsSubCalc(out _, out byte[] planetRasi, out byte[] planetLord);
+            Assert.Equal((1, 6), (planetRasi[2], planetLord[2]));
+
+            // lagna: Chitra (Mars), Mercury, sub Saturn (5.36 into Chitra); Moon: Rohini (Moon), Venus, sub Mercury (8.93 into Rohini); Wednesday
+            kp.CallRulingPlanetsCalc(out byte[] ruling);
+            Assert.Equal(new byte[] { 3, 4, 2, 6, 4, 7, 4 }, ruling);
+            kp.KPTables(out _, out int[] star, out int[] sub, out byte[] rasi, out double[] from, out double[] to);
+            Assert.Equal((9, 6, 0), (star[2], sub[2], rasi[2]));                    // number 2: Aries 0.46.40 - 3.00.00, Ketu / Venus
+            Assert.Equal((0.7778, 3.0), (Math.Round(from[2], 4), Math.Round(to[2], 4)));
+            kp.CallFortuna(out double fortuna, out byte fortunaRasi);
+            Assert.Equal((19.232, 4), (Math.Round(fortuna, 3), fortunaRasi));       // lagna + Moon - Sun = 109.23
+
+            s.KPNo = 1;                                                             // KP number 1 = Aries 0.00.00
+            kp.CuspCal(1);
+            Assert.InRange(s.Cusp[1], 0, 0.001);
+            Assert.Same(s.Cusp, s.Cusp249);
+        }
+
+        [Fact]
+        public void Mundane_Samvat2081_NewMoonIngressesAndTables()
+        {
+            SetClass s = Chart.Delhi();
             s.DOB.StrToDtType("01/06/2024");
             var m = new Mundane();
-            m.CallGetSunDeg(out var dt, 1);
-            foreach (DataRow r in dt.Rows) o.WriteLine("sun " + string.Join(" ; ", r.ItemArray) + "  date " + Date(r["DayNum"]));
-            m.CalcStambh(out var st, 1); foreach (DataRow r in st.Rows) o.WriteLine("stambh " + string.Join(" ; ", r.ItemArray));
-            m.CallRohiniwaas(out var rn); o.WriteLine("rohiniwaas " + rn);
-            m.CallArdraEntry(out var ar, 1); foreach (DataRow r in ar.Rows) o.WriteLine("ardra " + string.Join(" ; ", r.ItemArray));
-            s.DOB.StrToDtType("01/06/2024");
-            m.CallRohiniChakra(out var rc, 1, out var res); foreach (DataRow r in rc.Rows) o.WriteLine("rohini " + string.Join(" ; ", r.ItemArray)); o.WriteLine("res " + res);
-            m.CallNakshatraChart(out var lv, out var sv, 1); o.WriteLine("nakchart " + J(lv) + " " + J(sv) + " " + GlobalFunction.gPredictionText);
-            m.CallSamvatsarCloudSnakePrediction(0, out var sam, 1); o.WriteLine("samvat " + sam);
-            m.CallTrinadiPrediction(1); m.CallSaptanadiPrediction(1); m.CallResultOfTransit(1);
-            var s2 = Chart.Delhi(); s2.DOB.StrToDtType("01/06/2024");
-            GlobalFunction.gPackageType = 13;
-            try { var lc = new LeoChart(); for (byte n = 1; n <= 4; n++) { lc.ShowChart(n, out var ch, out var b, out var c); o.WriteLine("mundane " + n + ": " + J(ch) + " " + s2.DOB.DateToStr() + " " + s2.TOB.TimeToStrFull()); s2.DOB.StrToDtType("01/06/2024"); } }
-            finally { GlobalFunction.gPackageType = 0; }
+
+            m.CallGetSunDeg(out DataTable council, 1);
+            Assert.Equal("2081", council.Rows[0]["Value"]);
+            // new moon 8 April 2024 18:21 UT; Mesha sankranti 13 April 2024 (Lahiri), a Saturday
+            Assert.Equal("08/04/2024 23:51", Date((double)council.Rows[3]["DayNum"]));
+            Assert.StartsWith("13/04/2024 2", Date((double)council.Rows[4]["DayNum"]));
+            Assert.Equal("6", council.Rows[4]["Value"]);
+
+            m.CalcStambh(out DataTable stambh, 1);
+            Assert.Equal(4, stambh.Rows.Count);
+            foreach (DataRow r in stambh.Rows)
+            {
+                double percent = double.Parse((string)r["Value"]);
+                Assert.Equal(percent < 34 ? 0 : percent < 61 ? 1 : 2, int.Parse((string)r["Strength"]));
+            }
+            m.CallRohiniwaas(out int moonStar);
+            Assert.Equal(4, moonStar);                                              // Moon in Mrigashira at the sankranti
+            m.CallArdraEntry(out DataTable ardra, 1);
+            Assert.Equal("22/06/2024", ardra.Rows[0]["Value"]);                    // Sun reaches 66.67 just after midnight:
+            Assert.Equal(6, ardra.Rows[6]["IndexVal"]);                             // still Friday's vedic day
         }
-        string Date(object dn) { var d = new DtType(); var t = new TmType(); double x = Convert.ToDouble(dn); d.NumToDateType(x); t.NumToTimeType(x); return d.DateToStr() + " " + t.TimeToStrFull(); }
-    
+
         [Fact]
-        public void Explore4()
+        public void Mundane_TextCalls_ReadTheirSeededRows()
         {
-            SetClass natal = Chart.Delhi();
-            GlobalFunction.MaleSet = natal;
-            var ast = new Astronomy();
-            var mi = typeof(Astronomy).GetMethod("aae", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            var d = new DtType(); d.StrToDtType("15/08/1990");
-            for (ushort r = 1; r <= 12; r++) o.WriteLine("aae " + r + " " + mi.Invoke(ast, new object[] { d, r }));
-            o.WriteLine("ghati " + ast.TimeToGhati(natal.DOB, natal.TOB));
+            Chart.Delhi();
+            TestDb.Exec("insert into LanguageSetting values ('English', 0)");
+            Text("Cloud", "CloudNo", 8, 0, "Drona");                                // shaka 1946: 1946 * 8 mod 9 = 7
+            Text("Snake", "SnakeNo", 5, 0, "Vasuki");                               // (1946 + 2) mod 12 = 4
+            Text("Stambha", "Text", 1, 11, "Middling");
+            Text("ArdraDay", "Day", 6, 0, "Friday entry");
+            Text("RohiniChakra", "No", 3, 0, "Rohini by the shore");                // Mrigashira: (27 - 4 + 4 + 1) mod 7 = 0
+            Text("Trinadi", "No", 8, 0, "No nadi pattern");
+            Text("Saptnadi", "Text", 6, 1, "Sixth nadi");                           // Pushya (Jupiter, Venus, Ketu) and Hasta
+            Text("NakshatraData", "Text", 17, 0, "Chart 17");                       // Sun Ashlesha (2, 1), Moon Rohini (1, 0)
+            Text("PlanetOnRasi", "Text", 1, 4, "Sun in Cancer");
+            GlobalFunction.ActiveSet.DOB.StrToDtType("01/06/2024");
+            var m = new Mundane();
+
+            m.CallSamvatsarCloudSnakePrediction(0, out int samvat, 1);
+            Assert.Equal((2081, "Drona"), (samvat, GlobalFunction.gPredictionText));
+            m.CallSamvatsarCloudSnakePrediction(1, out _, 1);
+            Assert.Equal("Vasuki", GlobalFunction.gPredictionText);
+            m.CallStambhaPrediction(1, 11, "Stambha", "Text", 1);
+            Assert.Equal("Middling", GlobalFunction.gPredictionText);
+            m.CallArdraEntryPrediction("ArdraDay", "Day", 6);
+            Assert.Equal("Friday entry", GlobalFunction.gPredictionText);
+            m.CallRohiniChakra(out DataTable rohini, 1, out string result);
+            Assert.Equal(("Rohini by the shore", "3"), (result, rohini.Rows[3]["Value"]));
+
+            SetClass s = Chart.Delhi();                                             // the natal chart again (same rows)
+            TestDb.Exec("insert into LanguageSetting values ('English', 0)");
+            Text("Trinadi", "No", 8, 0, "No nadi pattern");
+            Text("Saptnadi", "Text", 6, 1, "Sixth nadi");
+            Text("NakshatraData", "Text", 17, 0, "Chart 17");
+            Text("PlanetOnRasi", "Text", 1, 4, "Sun in Cancer");
+            for (int p = 1; p <= 8; p++)
+            {
+                if (p > 1) Text("PlanetOnRasi", "Text", p, s.Rasi[p], "sign " + p);
+                Text("PlanetOnNakshatra", "Text", p, s.Nakshatra[p], "star " + p);
+            }
+            m = new Mundane();
+            m.CallTrinadiPrediction(1);
+            Assert.Equal("No nadi pattern", GlobalFunction.gPredictionText);
+            m.CallSaptanadiPrediction(1);
+            Assert.Equal("Sixth nadi", GlobalFunction.gPredictionText);
+            m.CallNakshatraChart(out byte[] lord, out byte[] sex, 1);
+            Assert.Equal((2, 1, 1, 0, "Chart 17"), (lord[0], sex[0], lord[1], sex[1], GlobalFunction.gPredictionText));
+            m.CallResultOfTransit(1);
+            Assert.StartsWith("Sun in Cancer\r\n\r\nstar 1\r\n\r\nsign 2", GlobalFunction.gPredictionText);
+        }
+
+        [Fact]
+        public void Jaimini_KarakasAvasthasRashmisLagnasAndUpagrahas()
+        {
+            SetClass s = Chart.Delhi();
+            var j = new Jamini();
+
+            // degrees in sign: Sun 28.40 > Mars 27.49 > Saturn 26.15 > Mercury 25.45 > Moon 18.93 > Venus 7.84 > Jupiter 5.61
+            j.CallKarakCalc(out short[] karaka);
+            Assert.Equal(new short[] { 0, 1, 5, 2, 4, 7, 6, 3, 8, 9 }, karaka);
+            j.CallAvasthaCalc(out sbyte[] baladi, out _, out _);
+            Assert.Equal((0, 1), (baladi[1], baladi[2]));                         // Sun 28.4 in even Cancer: 4 - 4; Moon 18.9 in Taurus: 4 - 3
+            j.CallRashmiCalc(out float[] kiran, out float[] istr);
+            Assert.True(kiran.Skip(1).Take(7).All(k => k > 0) && istr[1] > 0);
+            Assert.Equal(5.5, s.SHAD[20][6]);                                       // shadbala done on the way (Venus needs 5.5 rupas)
+            Assert.Equal(s.SHAD[19][1] / 6.5, s.SHAD[21][1], 6);
+
+            // ghati lagna = Sun + 30 per ghati: sunrise 05:50 IST, 4h40m = 11.67 ghatis, 118.4 + 350 = Cancer 18.4
+            j.CallPranpadaCalc(out byte[] lagnaRasi, out double[] lagnaDeg);
+            Assert.Equal(3, lagnaRasi[2]);
+            Assert.InRange(lagnaDeg[2], 16, 21);
+
+            // Dhuma = Sun + 133.20 = 251.73 (Sagittarius 11.73, Mula); Vyatipata = 360 - Dhuma = Cancer 18.27
+            j.CallUpagrahaCalc(out double[] upDeg, out byte[] upRasi, out _, out _);
+            Assert.Equal((8, 11.728, 3, 18.272), (upRasi[6], Math.Round(upDeg[6], 3), upRasi[7], Math.Round(upDeg[7], 3)));
+            j.CallUpagrahaCalc(out _, out _, out _, out _, out byte[] upStar, out int[] upCharan);
+            Assert.Equal((19, 4), (upStar[6], upCharan[6]));                      // 11.73 into Mula: pada 4
+        }
+
+        [Fact]
+        public void Dashas_ResearchLordsAndTheAstroGraphPoints()
+        {
+            SetClass s = Chart.Delhi();
+            // Moon 48.93 in Rohini: 0.33 of Moon's 10 years left (3.30 y); +3650 days = 9.99 y: Mars MD (to 10.30 y),
+            // 6.69 y into it: Moon antar (6.42 - 7.00), 0.27 y into that: Saturn pratyantar (0.25 - 0.34)
+            new DashasResearch().GetDasaDetailsForResearch(4, s.PlanetDegree[2], s.DayNum, s.DayNum + 3650, out byte[] lords);
+            Assert.Equal(new byte[] { 2, 3, 2, 7, 0 }, lords);
+
+            var graph = new AstroGraph();
+            graph.GraphCategory = 1;
+            graph.cDOB.StrToDtType("01/01/2024");
+            byte[] years = graph.GetGraphPoints(5);
+            Assert.Equal(10, years[0]);
+            Assert.All(years.Skip(1).Take(10), p => Assert.InRange(p, 0, 100));
+            byte[] week = graph.GetGraphPoints(2);
+            Assert.Equal(7, week[0]);
+        }
+
+        [Fact]
+        public void Astrology_SayanaHelioForceLongevityAndGandmool()
+        {
+            SetClass s = Chart.Delhi();
+            TestDb.Exec("insert into MassOfPlanets values (1, 333000, 0.0123, 0.107, 0.055, 317.8, 0.815, 95.2)");
+            var a = new Astrology();
+
+            // tropical Sun = 118.40 + ayanamsa 23.73 = Leo 22.13
+            a.CallPlanetDegreeSayanCalc(0, out double[] deg, out _, out _, out _, out double ayan, out byte[] rasi, out _, out _, out byte[] retro, out _);
+            Assert.Equal((4, 22.13), (rasi[1], Math.Round(deg[1], 2)));
+            Assert.Equal(s.Dayan, ayan);
+            Assert.Equal(1, retro[7]);                                              // Saturn retrograde in August 1990
+            a.CallLatDistSpeedCalc(0, out _, out double[] dist, out double[] speed);
+            Assert.InRange(dist[1], 1.011, 1.015);                                  // Sun in mid-August
+            Assert.InRange(speed[2], 11.8, 15.4);
+            // heliocentric: the Moon sits by the Earth, opposite the Sun's 142.13
+            a.CallLatLongDistCalc(2, out _, out _, out double[] helio);
+            Assert.InRange(helio[2], 321.9, 322.4);
+            a.CallShannadiChakra(out int[] nadi);
+            Assert.Equal(new[] { 3, 12, 18, 0, 25, 20 }, nadi);                     // Rohini + 0, 9, 15, 24, 22, 17
+            a.CallTripapa(out int[] tripapa);
+            Assert.InRange(tripapa[100], 1, 9);
+            a.CallMandi(out double mandi, out byte mandiRasi);
+            a.CallGulika(out double gulika, out byte gulikaRasi);
+            Assert.True(mandi < 30 && gulika < 30 && mandiRasi <= 12 && gulikaRasi < 12);
+
+            a.CallForceCalc();
+            Assert.Equal(333000, s.PlanetMass[1]);
+            Assert.True(s.ForceCalcFlag && s.ForceR[1] > 0);
+            Assert.Equal(s.ForceX[9] - s.ForceX[2], s.ForceX[8], 9);
+
+            a.CalcPindayu(out double pindayu, out double pindayuNet, out _, 3, out _);
+            a.CalcAnshayu(out double anshayu, out _, out _, out _);
+            a.CalcJaimini(out _, out _, out int span);
+            a.CalcLongivitySummary(out double[] summary);
+            Assert.True(pindayu > pindayuNet && anshayu > 0 && span <= 2);
+            Assert.Equal(1, summary[1]);                                            // Moon sign (Taurus, from 0)
+            Assert.Equal(pindayuNet + (s.PlanetDegree[0] % 30) * 60 / 200, summary[7], 9);
+            a.CalcGandmool(out byte charan, out byte nakshatra);
+            Assert.Equal((3, 3), (charan, nakshatra));                              // Rohini pada 3 (46.67 - 50.00)
+        }
+
+        [Fact]
+        public void LeoChart_RasiVargasLalKitabChalitKPAshtakavargaVarshphalMundane()
+        {
+            SetClass s = Chart.Delhi();
+            var chart = new LeoChart();
+
+            chart.ShowChart(0, out byte[] rasi, out _, out _);
+            Assert.Equal(s.Rasi, rasi);
+            // navamsa: Virgo 28.70 -> Virgo, Cancer 28.40 -> Pisces, Taurus 18.93 -> Gemini
+            chart.ShowChart(9, out byte[] d9, out _, out _);
+            Assert.Equal(new byte[] { 6, 12, 3 }, d9.Take(3));
+            chart.ShowChart(31, out byte[] lk, out _, out _);
+            Assert.Equal(new byte[] { 1, 11, 9, 8, 12, 11, 11, 4, 5, 11 }, lk.Take(10));
+            // Lal Kitab year 1 (1990): houses 11, 9, 8, 12, 4, 5 go to 4, 6, 7, 8, 3, 5
+            GlobalFunction.LKVarshYear = 1990;
+            chart.ShowChart(33, out byte[] lkYear, out _, out _);
+            Assert.Equal(new byte[] { 1, 4, 6, 7, 8, 4, 4, 3, 5, 4 }, lkYear.Take(10));
+            chart.ShowChart(61, out byte[] chalit, out byte[] bhava, out _);
+            Assert.Equal(chalit, bhava);
+            chart.ShowChart(62, out byte[] kpCusp, out _, out byte[] cusp);
+            Assert.Equal((6, 3), (kpCusp[0], kpCusp[1]));                          // lagna Virgo; Sun in cusp 10: Gemini
+            Assert.Equal((6, 11), (cusp[1], cusp[5]));                             // cusps 1 and 5: Virgo and Aquarius
+            chart.ShowChart(70, out byte[] sav, out _, out _);
+            Assert.Equal(337 + 49, sav.Skip(1).Sum(b => b));                        // the seven planets' 337 bindus and the lagna's 49
+
+            chart.ShowChart(50, out byte[] none, out _, out _);                     // no such chart
+            Assert.Null(none);
+
             SetClass year = Chart.Make("15/08/1990", "10:30:00", "28:38N", "77:12E", "82:30E");
             year.OptPredictionYear = 2024;
-            GlobalFunction.VarshPhalSet = year; GlobalFunction.ActiveSet = year; GlobalFunction.CurrentVarshYear = 2024; GlobalFunction.PrevVarshYear = 0;
-            var vp = new VarshPhal(); vp.SetVarshphalDateTime();
-            o.WriteLine("year rasi " + J(year.Rasi));
+            GlobalFunction.MaleSet = s;
+            GlobalFunction.VarshPhalSet = GlobalFunction.ActiveSet = year;
+            GlobalFunction.CurrentVarshYear = 2024;
+            GlobalFunction.PrevVarshYear = 0;
+            var vp = new VarshPhal();
+            vp.SetVarshphalDateTime();
             GlobalFunction.gPackageType = 3;
-            try { var lc = new LeoChart(); foreach (byte n in new byte[] { 1, 2, 13, 5 }) { lc.ShowChart(n, out var ch, out var b, out var c, ref vp); o.WriteLine("varsh " + n + ": " + J(ch)); } }
+            try
+            {
+                chart.ShowChart(1, out byte[] moonChart, out _, out _, ref vp);
+                Assert.Equal(year.Rasi[2], moonChart[0]);                           // the year's Moon sign as lagna
+                chart.ShowChart(13, out byte[] progressed, out _, out _, ref vp);
+                Assert.Equal((byte)((s.Rasi[1] - 1 + 2) % 12 + 1), progressed[1]);   // 35th year: Sun 34 mod 4 - 1 = 2 signs on
+
+                GlobalFunction.gPackageType = 13;
+                SetClass mundane = Chart.Delhi();
+                mundane.DOB.StrToDtType("01/06/2024");
+                chart.ShowChart(1, out byte[] newMoon, out _, out _);
+                Assert.Equal((12, 12), (newMoon[1], newMoon[2]));                   // Sun and Moon together in Pisces
+                Assert.Equal("08/04/2024", mundane.DOB.DateToStr());
+            }
             finally { GlobalFunction.gPackageType = 0; }
+        }
+
+        [Fact]
+        public void Transit_BirthAndCurrentDegrees()
+        {
+            SetClass s = Chart.Delhi();
+            TestDb.Exec("insert into Ayanamsa values (0, 'Lahiri', '01/01/1900', 22.46, 0.0000382)");
+            GlobalFunction.SetDBPath = "LeoMaster";
+            var transit = new Transit();
+
+            transit.TransitGetBirthDegree(out double[] birth);
+            for (int i = 0; i <= 12; i++) Assert.Equal(s.PlanetDegree[i], birth[i], 6);
+
+            // 1 January 2024 (a Monday) noon IST: Sun tropical 280.3, less 24.2 = Sagittarius 16
+            transit.cDOB.StrToDtType("01/01/2024");
+            transit.cTOB.StrToTmType("12:00:00");
+            transit.TransitGetCurrentDegree(out double[] now, out short weekday);
+            Assert.InRange(now[1], 255.8, 256.5);
+            Assert.Equal(1, weekday);
+
+            transit.SetCurrentDateTime();
+            Assert.Equal(DateTime.Now.Year, transit.cDOB.Year);
         }
     }
 }

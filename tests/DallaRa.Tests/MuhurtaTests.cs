@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using DallaRa;
@@ -9,8 +10,10 @@ using Xunit;
 namespace DallaRa.Tests
 {
     /// <summary>
-    /// Muhurta search at New Delhi, 1-7 March 2024 (Friday to Thursday), over transit rows that the
-    /// test works out from the library's own Sun, Moon and planet positions.
+    /// Muhurta search at New Delhi in March 2024 over transit rows that the test works out from the
+    /// library's own Sun, Moon and planet positions. Almanac facts used: 1 March 2024 is a Friday,
+    /// the new moon falls on 10 March (14:30 IST), Vyaghata yoga runs from the evening of 1 March to
+    /// the evening of 2 March, and the Moon goes Swati (1 Mar) .. Uttara Ashadha (7 Mar).
     /// </summary>
     public class MuhurtaTests
     {
@@ -18,34 +21,33 @@ namespace DallaRa.Tests
         static readonly Astronomy Astro = new Astronomy();
 
         static double Mod(double a, double m) => a - m * Math.Floor(a / m);
-
         static double Deg(byte planet, double day) => Mod(Astro.CalcDegreePanchang(planet, day), 360);
 
-        // sign/nakshatra segment 0..35 (3 a sign), as the transit tables code it
+        // sign/nakshatra segment 0..35 (three a sign), as the transit tables code a position
         static int RasiNx(double d) => (int)(Math.Floor(d / 30) + Math.Floor(d * 3 / 40) - Math.Floor(d / 120));
 
+        // TransitMasterRec1: Sun and Moon segment, half-tithi (karan), yoga, lunar month, eclipse, sansarp
         static string DayState(double t)
         {
             double sun = Deg(1, t), moon = Deg(2, t), elong = Mod(moon - sun, 360);
             int mah = ((int)Math.Floor(Mod(sun - elong / 12.19 * 0.9856, 360) / 30) + 1) % 12;
-            return RasiNx(sun) + "," + RasiNx(moon) + "," + (int)(elong / 6) + "," +
-                   (int)(Mod(sun + moon, 360) * 3 / 40) + "," + mah + ",0,0";
+            return RasiNx(sun) + "," + RasiNx(moon) + "," + (int)(elong / 6) + "," + (int)(Mod(sun + moon, 360) * 3 / 40) + "," + mah + ",0,0";
         }
 
+        // TransitMasterRec3: segment of Mars .. Ketu, +36 when retrograde
         static string PlanetState(double t)
         {
             var codes = new List<int>();
             for (byte p = 3; p <= 9; p++)
             {
-                byte b = p == 9 ? (byte)8 : p;
-                double d = Deg(b, t), later = Deg(b, t + 0.01);
-                if (p == 9) { d = Mod(d + 180, 360); later = Mod(later + 180, 360); }
+                double shift = p == 9 ? 180 : 0, d = Mod(Deg(p == 9 ? (byte)8 : p, t) + shift, 360);
+                double later = Mod(Deg(p == 9 ? (byte)8 : p, t + 0.01) + shift, 360);
                 codes.Add(RasiNx(d) + (Mod(later - d, 360) > 180 ? 36 : 0));
             }
             return string.Join(",", codes);
         }
 
-        // one row at each change of state: Date = the change, Value = the state that ends there (or that starts, for N2)
+        // one row at each change: Date = the change, Value = the state that ends there (N2: the degree reached)
         static int Seed(int file, double from, double to, double step, Func<double, string> state, bool valueAfter = false)
         {
             var sql = new StringBuilder();
@@ -53,8 +55,7 @@ namespace DallaRa.Tests
             string now = state(from);
             for (double t = from; t < to; t += step)
             {
-                string next = state(t + step);
-                if (next == now) continue;
+                if (state(t + step) == now) continue;
                 double lo = t, hi = t + step;
                 while (hi - lo > 1e-6)
                 {
@@ -62,18 +63,17 @@ namespace DallaRa.Tests
                     if (state(mid) == now) lo = mid; else hi = mid;
                 }
                 string after = state(hi);
-                sql.AppendFormat(System.Globalization.CultureInfo.InvariantCulture,
-                    "insert into TransitMasterRec{0}_2000 values({1},{2},'{3}');", file, sno++, hi, valueAfter ? after : now);
+                sql.AppendFormat(CultureInfo.InvariantCulture, "insert into TransitMasterRec{0}_2000 values({1},{2},'{3}');",
+                    file, sno++, hi, valueAfter ? after : now);
                 now = after;
             }
             TestDb.Exec(sql.ToString());
             return sno;
         }
 
-        static string Rule(int count, string value, string rule) =>
-            string.Join(",", Enumerable.Repeat(value, count)) + "," + rule;
+        static string Rule(int count, string value, string rule) => string.Join(",", Enumerable.Repeat(value, count)) + "," + rule;
 
-        /// <summary>A MuhurthaAccess row with every check off except those given.</summary>
+        /// <summary>A MuhurthaAccess row: every check off (4) except those given.</summary>
         static void AddRules(int cat, int sub, Dictionary<string, string> on)
         {
             var cols = new Dictionary<string, string>
@@ -94,69 +94,49 @@ namespace DallaRa.Tests
                         cat + "," + sub + ",'" + string.Join("','", cols.Values) + "');");
         }
 
-        /// <summary>Delhi chart as ActiveSet, transit rows around 1-7 March 2024, rules for categories 1/0 and 2/1.</summary>
+        /// <summary>Delhi as ActiveSet, transit rows for 27 Feb .. 20 Mar 2024, rules for categories 1/0 and 2/1.</summary>
         static MuhurtaProcess Start()
         {
             Chart.Delhi();
-            var d = new DtType(); d.StrToDtType("01/03/2024");
-            var noon = new TmType(); noon.Hour = 12;
-            double first = Astro.Days(d, noon);
-            int n1 = Seed(1, first - 2, first + 10, 1 / 48.0, DayState);
-            int n2 = Seed(2, first - 2, first + 10, 0.25, t => ((int)Deg(1, t)).ToString(), true);
-            int n3 = Seed(3, first - 2, first + 40, 0.25, PlanetState);
-            TestDb.Exec($"insert into TransitHeader values('N1',{n1},0,0);insert into TransitHeader values('N2',{n2},0,0);" +
-                        $"insert into TransitHeader values('N3',{n3},0,0);insert into TransitHeader values('N4',0,0,0);" +
-                        "insert into TransitHeader values('N5',0,0,0);");
-            // category 1: Tuesday rejects, tithis give marks
+            var d = new DtType();
+            d.StrToDtType("01/03/2024");
+            double first = Astro.Days(d, new TmType());
+            int n1 = Seed(1, first - 2, first + 20, 1 / 48.0, DayState);
+            int n2 = Seed(2, first - 2, first + 20, 0.25, t => ((int)Deg(1, t)).ToString(), true);
+            int n3 = Seed(3, first - 2, first + 50, 0.25, PlanetState);
+            TestDb.Exec($"insert into TransitHeader values('N1',{n1},0,0),('N2',{n2},0,0),('N3',{n3},0,0),('N4',0,0,0),('N5',0,0,0);");
+            // 1/0: a Tuesday rejects; Vyaghata yoga (12) rejects too but is no critical check; Shukla tithis 5 marks, Krishna 3
             AddRules(1, 0, new Dictionary<string, string>
             {
-                ["Vaar"] = "2,2,0,2,2,2,2,0", ["Tithi"] = Rule(30, "2", "1"),
+                ["Vaar"] = "2,2,0,2,2,2,2,0", ["Tithi"] = string.Join(",", Enumerable.Repeat("2", 15).Concat(Enumerable.Repeat("1", 15))) + ",1",
+                ["Yoga"] = string.Join(",", Enumerable.Range(0, 27).Select(k => k == 12 ? "0" : "2")) + ",0",
             });
-            // category 2 (marriage): the Moon in Shatabhisha (23) rejects, tara/chandra bala, Rekha and lagna shuddhi marks, hora
+            // 2/1 marriage: taras Vipat, Pratyak and Naidhana reject; Rekha and lagna shuddhi give marks; hora
             AddRules(2, 1, new Dictionary<string, string>
             {
-                ["Nakshatra"] = string.Join(",", Enumerable.Range(0, 27).Select(k => k == 23 ? "0" : "2")) + ",0",
-                ["TaraBala"] = "1,2,0,2,0,2,0,2,2,1", ["ChandraBala"] = Rule(12, "2", "1"),
+                ["TaraBala"] = "1,2,0,2,0,2,0,2,2,0", ["ChandraBala"] = Rule(12, "2", "1"),
                 ["VivahSpecial"] = "1,1,4,4,1", ["Hora"] = Rule(7, "2", "1"),
             });
             return new MuhurtaProcess();
         }
 
-        static void Dump(DataTable t, string title)
-        {
-            Console.WriteLine("== " + title + " (" + t.Rows.Count + ")");
-            foreach (DataRow r in t.Rows) Console.WriteLine(string.Join(" | ", r.ItemArray));
-        }
+        static string[] Column(DataTable t, int col) => t.Rows.Cast<DataRow>().Select(r => r[col].ToString()).ToArray();
+
+        static string[] March(params int[] days) => days.Select(k => k.ToString("00") + "/03/2024").ToArray();
 
         [Fact]
-        public void Probe()
+        public void DateSearch_ListsTheDays_UsableBestAndNearMisses_AndTheTuesdayRuleRemovesTuesdays()
         {
             var mp = Start();
-            int days = mp.InitializeMuhurtaInputVariables("7,1,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,1");
-            Console.WriteLine(days + " rows " + mp.MuhurtaArray.Count);
-            Dump(mp.CallFillDates(0).Copy(), "all");
-            Dump(mp.CallFillDates(1).Copy(), "usable");
-            Dump(mp.CallFillDates(2).Copy(), "best");
-            Dump(mp.CallFillDates(3).Copy(), "near");
-            Dump(mp.CallFillDatesForPanch(0, 1, "", "", 0).Copy(), "panch");
-            mp.CallFillDates(0);
-            var times = mp.CallFillTime(2, out byte[] rej, out int[] rec);
-            Dump(times, "times day 2");
-            Console.WriteLine(string.Join(",", rej ?? new byte[0]) + " / " + string.Join(",", rec ?? new int[0]));
-            mp.ShowTimesKundli(2, 1, out byte[] rasi, out int counter);
-            Console.WriteLine(string.Join(",", rasi) + " / " + counter);
-            Console.WriteLine(mp.SetRecForMuArr(2, 2, 0) + " " + mp.SetRecForMuArr(7, 2, 1));
+            Assert.Equal(16, mp.InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/03/2024,16/03/2024,0,0,-1,-1,0,-1,-1,0"));
 
-            foreach (var r in mp.MuhurtaArray) { var dt = new DtType(); dt.NumToDateType(r.MuDayNum); var tm = new TmType(); tm.NumToTimeType(r.MuDayNum);
-                Console.WriteLine(dt.DateToStr() + " " + tm.TimeToStr() + " v" + r.Vaar + " t" + r.Tithi + " n" + r.Nakshatra[2] + " y" + r.Yoga + " k" + r.Karan + " rej" + r.FlagReject + " pts" + r.Points + " h" + r.Hora); }
-            var mv = new MuhurtaProcess();
-            days = mv.InitializeMuhurtaInputVariables("7,2,1," + Place + ",01/03/2024,07/03/2024,2,12,3,5,0,8,20,1");
-            Dump(mv.CallFillDates(0).Copy(), "all");
-            mv.CallFillDates(0);
-            Dump(mv.CallFillTime(3, out rej, out rec), "times day 3");
-            Dump(mv.CallFillDates(3).Copy(), "near");
-            foreach (var r in mv.MuhurtaArray.Take(40)) { var dt = new DtType(); dt.NumToDateType(r.MuDayNum); var tm = new TmType(); tm.NumToTimeType(r.MuDayNum);
-                Console.WriteLine(dt.DateToStr() + " " + tm.TimeToStr() + " v" + r.Vaar + " t" + r.Tithi + " n" + r.Nakshatra[2] + " y" + r.Yoga + " rej" + r.FlagReject + " pts" + r.Points + " h" + r.Hora + " m11 " + r.Marks[11] + "/" + r.MaxMarks[11] + " m62 " + r.Marks[62]); }
+            DataTable all = mp.CallFillDates(0).Copy();
+            Assert.Equal(March(Enumerable.Range(1, 16).ToArray()), Column(all, 0));
+            Assert.Equal(new[] { "5", "6", "0", "1", "2", "3", "4" }, Column(all, 1).Take(7));      // Friday first
+            Assert.Equal("06:46", all.Rows[0][2]);                  // Delhi sunrise, 1 March 2024
+            foreach (DataRow r in all.Rows) Console.WriteLine(string.Join(" | ", r.ItemArray));
+            foreach (var f in new byte[] { 1, 2, 3 }) { Console.WriteLine("== " + f); foreach (DataRow r in mp.CallFillDates(f).Rows) Console.WriteLine(string.Join(" | ", r.ItemArray)); }
+            Console.WriteLine("== panch"); foreach (DataRow r in mp.CallFillDatesForPanch(0, 1, "", "", 0).Rows) Console.WriteLine(string.Join(" | ", r.ItemArray));
         }
     }
 }

@@ -111,5 +111,19 @@ namespace DallaRa.Tests
             o.WriteLine("Nak n=" + n); DumpAll(("day", n1), ("wd", n2), ("nk", n3), ("ne", n4));
         }
         static string nm0(double[] x, double[] y) => string.Join(",", x.Take(5).Concat(x.Skip(71).Take(3)).Select(v => v.ToString("0.###"))) + " | " + string.Join(",", y.Take(5).Concat(y.Skip(71).Take(3)).Select(v => v.ToString("0.###"))) + " len " + x.Length;
+
+        [Fact]
+        public void Explore7()
+        {
+            Chart.Delhi();
+            var p = new Panchang();
+            int n = p.CallEphemeriesMoonDegree(D("01/08/2023"), out var m1, out var m2, out var m3, out var m4, out var m5, out var m6, out var m7);
+            foreach (int i in new[]{190,195,200,205,210,215,220,225,230,235})
+              o.WriteLine(S(m1[i]) + " t" + m5[i] + " p" + m4[i] + " m" + m6[i] + " a" + m7[i] + " r" + m3[i] + " d" + S(m2[i]));
+            int k = p.CallPanchang4Report(D("01/08/2023"), out var f1, out var f2, out var f3, out var f4, out var f5, out var f6, out var f7, out var f8, out var f9, out var f10, out var f11, out var f12, out var f13, out var f14, out var f15);
+            DumpAll(("tithi", f4), ("chMah", f12), ("adhik", f13), ("kMah", f14), ("kAdhik", f15));
+            k = p.CallPanchang1Report(D("01/08/2023"), out var a1, out var a2, out var a3, out var a4, out var a5, out var a6, out var a7, out var a8, out var a9, out var a10, out var a11, out var a12, out var a13, out var a14, out var a15, out var a16);
+            o.WriteLine("k=" + k + " keys " + string.Join(",", a10.Keys.Cast<object>().OrderBy(x => Convert.ToInt32(x))) + " day " + string.Join(",", a1.Keys.Cast<object>().OrderBy(x => Convert.ToInt32(x)).Select(x => x + ":" + a1[x])));
+        }
     }
 }

@@ -57,7 +57,7 @@ namespace DallaRa
 							}
 							break;
 						case 62:
-							pHOUSE.PlanetInCuspCal();
+							pHOUSE.CalcCuspDetails();
 							for (int i = 0; (i < 13); i++)
 							{
 								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));
@@ -463,7 +463,7 @@ namespace DallaRa
 							}
 							break;
 						case 62:
-							pHOUSE.PlanetInCuspCal();
+							pHOUSE.CalcCuspDetails();
 							for (int i = 0; (i < 13); i++)
 							{
 								ptemp[i] = ((Byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.PlanetIncusp[i] + System.Math.Floor(((GlobalFunction.ActiveSet.Cusp[1]) / 30))), 12)));

@@ -111,11 +111,7 @@ namespace DallaRa.Tests
             Text("Snake", "SnakeNo", 5, 0, "Vasuki");                               // (1946 + 2) mod 12 = 4
             Text("Stambha", "Text", 1, 11, "Middling");
             Text("ArdraDay", "Day", 6, 0, "Friday entry");
-            Text("RohiniChakra", "No", 3, 0, "Rohini by the shore");                // Mrigashira: (27 - 4 + 4 + 1) mod 7 = 0
-            Text("Trinadi", "No", 8, 0, "No nadi pattern");
-            Text("Saptnadi", "Text", 6, 1, "Sixth nadi");                           // Pushya (Jupiter, Venus, Ketu) and Hasta
-            Text("NakshatraData", "Text", 17, 0, "Chart 17");                       // Sun Ashlesha (2, 1), Moon Rohini (1, 0)
-            Text("PlanetOnRasi", "Text", 1, 4, "Sun in Cancer");
+            Text("RohiniChakra", "No", 3, 0, "Rohini by the shore");                // Mrigashira (4): (27 - 4 + 3 + 1 + 1) mod 7 = 0
             GlobalFunction.ActiveSet.DOB.StrToDtType("01/06/2024");
             var m = new Mundane();
 
@@ -132,9 +128,9 @@ namespace DallaRa.Tests
 
             SetClass s = Chart.Delhi();                                             // the natal chart again (same rows)
             TestDb.Exec("insert into LanguageSetting values ('English', 0)");
-            Text("Trinadi", "No", 8, 0, "No nadi pattern");
-            Text("Saptnadi", "Text", 6, 1, "Sixth nadi");
-            Text("NakshatraData", "Text", 17, 0, "Chart 17");
+            Text("Trinadi", "No", 8, 0, "No nadi pattern");                         // none of the seven patterns: reading 8
+            Text("Saptnadi", "Text", 6, 1, "Sixth nadi");                           // Pushya (Jupiter, Venus, Ketu), P.Phalguni, Shravana
+            Text("NakshatraData", "Text", 17, 0, "Chart 17");                       // Sun Ashlesha (2, 1), Moon Rohini (1, 0)
             Text("PlanetOnRasi", "Text", 1, 4, "Sun in Cancer");
             for (int p = 1; p <= 8; p++)
             {

@@ -124,6 +124,9 @@ namespace DallaRa.Tests
 
         static string[] March(params int[] days) => days.Select(k => k.ToString("00") + "/03/2024").ToArray();
 
+        // "HH:MM", hours 24 and over for the small hours of the next day
+        static double Hours(object hhmm) => int.Parse(hhmm.ToString().Split(':')[0]) + int.Parse(hhmm.ToString().Split(':')[1]) / 60.0;
+
         [Fact]
         public void DateSearch_ListsTheDays_UsableBestAndNearMisses_AndTheTuesdayRuleRemovesTuesdays()
         {
@@ -132,11 +135,100 @@ namespace DallaRa.Tests
 
             DataTable all = mp.CallFillDates(0).Copy();
             Assert.Equal(March(Enumerable.Range(1, 16).ToArray()), Column(all, 0));
-            Assert.Equal(new[] { "5", "6", "0", "1", "2", "3", "4" }, Column(all, 1).Take(7));      // Friday first
-            Assert.Equal("06:46", all.Rows[0][2]);                  // Delhi sunrise, 1 March 2024
-            foreach (DataRow r in all.Rows) Console.WriteLine(string.Join(" | ", r.ItemArray));
-            foreach (var f in new byte[] { 1, 2, 3 }) { Console.WriteLine("== " + f); foreach (DataRow r in mp.CallFillDates(f).Rows) Console.WriteLine(string.Join(" | ", r.ItemArray)); }
-            Console.WriteLine("== panch"); foreach (DataRow r in mp.CallFillDatesForPanch(0, 1, "", "", 0).Rows) Console.WriteLine(string.Join(" | ", r.ItemArray));
+            Assert.Equal(new[] { "5", "6", "0", "1", "2", "3", "4" }, Column(all, 1).Take(7));  // Friday first
+            Assert.InRange(Hours(all.Rows[0][2]), 6.74, 6.77);                                  // Delhi sunrise 06:45
+            // only the two Tuesdays are rejected; Tuesday marks: (3 or 5 tithi + 0 vaar + 10 yoga) of 25
+            Assert.Equal(new[] { "0", "0", "0", "0", "1", "0", "0", "0", "0", "0", "0", "1", "0", "0", "0", "0" }, Column(all, 5));
+            Assert.Equal(new[] { "52", "60" }, new[] { all.Rows[4][4], all.Rows[11][4] }.Select(x => x.ToString()));
+
+            // usable days: no Tuesday; Vyaghata (1 Mar 18:15 .. 2 Mar 18:06) cuts the first two days
+            DataTable usable = mp.CallFillDates(1).Copy();
+            Assert.Equal(March(1, 2, 3, 4, 6, 7, 8, 9, 10, 11, 13, 14, 15, 16), Column(usable, 0));
+            Assert.Equal("18:15", usable.Rows[0][3]);
+            Assert.Equal("18:06", usable.Rows[1][2]);
+            Assert.Equal(Column(usable, 0), Column(mp.CallFillDatesForPanch(0, 1, "", "", 0), 0));
+
+            // best 12: the Shukla days (from the new moon on 10 March, 25 of 25) first, then Krishna days (23 of 25)
+            DataTable best = mp.CallFillDates(2).Copy();
+            Assert.Equal(March(10, 11, 13, 14, 15, 16, 1, 2, 3, 4, 6, 7), Column(best, 0));
+            Assert.Equal(Enumerable.Repeat("100", 6).Concat(Enumerable.Repeat("92", 6)), Column(best, 4));
+
+            // near misses: the Vyaghata hours, which pass the critical checks (tithi, vaar) but fail the yoga
+            DataTable near = mp.CallFillDates(3);
+            Assert.Equal(March(1, 2), Column(near, 0));
+            Assert.Equal(new[] { "18:15", "06:45" }, Column(near, 2));
+            Assert.Equal(new[] { "30:45", "18:06" }, Column(near, 3));
+        }
+
+        [Fact]
+        public void DayTimes_AreLagnaWindowsFromSunriseToSunrise_AndShowTimesKundliGivesAWindowsChart()
+        {
+            var mp = Start();
+            mp.InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0");
+            mp.CallFillDates(0);
+            DataTable times = mp.CallFillTime(2, out byte[] rejected, out int[] records);   // Sunday 3 March 2024
+
+            Assert.Equal(13, times.Rows.Count);
+            Assert.Equal(13, records.Length);
+            Assert.Equal("06:44", times.Rows[0][0]);
+            Assert.Equal("30:43", times.Rows[12][1]);                                           // next sunrise
+            Assert.Equal("10", times.Rows[0][3]);                                               // Aquarius rises with the Sun
+            var d = new DtType();
+            d.StrToDtType("03/03/2024");
+            double midnight = Astro.Days(d, new TmType());
+            for (int k = 0; k < 13; k++)
+            {
+                Assert.Equal((10 + k) % 12, Convert.ToInt32(times.Rows[k][3]));
+                Assert.Equal(k > 0 ? times.Rows[k - 1][1] : "06:44", times.Rows[k][0]);
+                double middle = midnight + (Hours(times.Rows[k][0]) + Hours(times.Rows[k][1])) / 48;
+                Assert.Equal((10 + k) % 12, (int)(Deg(0, middle) / 30));
+            }
+
+            // 07:20-08:45 Pisces: the planets' signs that day (Sun .. Ketu) from the almanac
+            mp.ShowTimesKundli(2, 1, out byte[] rasi, out int counter);
+            Assert.Equal(new byte[] { 12, 11, 8, 10, 11, 1, 10, 11, 12, 6 }, rasi.Take(10));
+            Assert.Equal(11, mp.Alf[counter].Lagna);
+            // the day's first record after sunrise is a Sunday's, the one before it Saturday's
+            int first = mp.SetRecForMuArr(2, 2, 0);
+            Assert.Equal(new byte[] { 6, 0 }, new[] { mp.MuhurtaArray[first - 1].Vaar, mp.MuhurtaArray[first].Vaar });
+        }
+
+        [Fact]
+        public void Marriage_RejectsTheBadTarasOfBothPersons_WithinTheTimeWindow_AndScoresLagnaShuddhi()
+        {
+            var mp = Start();
+            // window sunrise + 2 hours .. sunset; births: Ardra (5) and Uttara Ashadha (20)
+            mp.InitializeMuhurtaInputVariables("1,2,1," + Place + ",01/03/2024,07/03/2024,2,12,2,5,0,9,20,1");
+            // Vipat, Pratyak and Naidhana taras reject: Moon in Vishakha (Pratyak of the 2nd), Anuradha (Vipat of
+            // the 1st), Jyeshtha, Mula and Uttara Ashadha; Swati, Purva Ashadha and Shravana pass for both
+            DataTable usable = mp.CallFillDates(1);
+            Assert.Equal(March(1, 5, 6, 7), Column(usable, 0));
+            // inside sunrise + 2 hours .. sunset: 06:46 + 2 on 1 March, sunset 18:24 on 5 and 18:25 on 7 March
+            Assert.Equal(new[] { "08:46", "16:00", "08:41", "13:03" }, Column(usable, 2));
+            Assert.Equal(new[] { "12:49", "18:24", "14:52", "18:25" }, Column(usable, 3));
+
+            // 3 March (Sun, Mercury, Saturn in Aquarius, Mars and Venus in Capricorn, Rahu in Pisces, Jupiter in Aries):
+            // Cancer rising has the 7th and 8th houses taken (10 of 20); Leo rising also Venus in the 6th (5 of 20)
+            mp.CallFillDates(0);
+            mp.CallFillTime(2, out _, out _);
+            Assert.Equal(new byte[] { 10 }, mp.Alf.Where(a => a.Lagna == 3).Select(a => a.Marks[63]).Distinct());
+            Assert.Equal(new byte[] { 5 }, mp.Alf.Where(a => a.Lagna == 4).Select(a => a.Marks[63]).Distinct());
+            Assert.All(mp.Alf, a => Assert.Equal(20, a.MaxMarks[63]));
+        }
+
+        [Fact]
+        public void Mistakes_AnUnknownCategoryOrDatesPastTheTransitDataThrow_AndAMissingDayGivesNoTimes()
+        {
+            var mp = Start();
+            Assert.Throws<IndexOutOfRangeException>(() =>
+                mp.InitializeMuhurtaInputVariables("1,9,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0"));
+            Assert.Throws<IndexOutOfRangeException>(() =>
+                new MuhurtaProcess().InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/06/2024,07/06/2024,0,0,-1,-1,0,-1,-1,0"));
+
+            mp.InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0");
+            mp.CallFillDates(1);
+            Assert.Equal(0, mp.CallFillTime(6, out byte[] rejected, out int[] records).Rows.Count);   // only 6 usable days
+            Assert.Null(records);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace DallaRa
       {
         lCPanchang.filopt_new(piday.Year);
         int lCEndDay = lCPanchang.monthDays[piday.Month];
-        for (i = 0; i < lCEndDay - piday.Day + 1; i++)
+        for (i = piday.Day; i <= lCEndDay; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
           sunRiseDays = lCPanchang.SunRise(lXTemp);
@@ -341,7 +341,7 @@ namespace DallaRa
       {
         lCPanchang.filopt_new(piday.Year);
         int lCEndDay = lCPanchang.monthDays[piday.Month];
-        for (i = 0; i < lCEndDay - piday.Day + 1; i++)
+        for (i = piday.Day; i <= lCEndDay; i++)
         {
           lXTemp = lCPanchang.Days(piday, lCtime);
           sunRiseDays = lCPanchang.SunRise(lXTemp);

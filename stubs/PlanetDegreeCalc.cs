@@ -10,7 +10,9 @@
 //    8 true node, 9 mean node, 10 Uranus, 11 Neptune, 12 Pluto;
 //  - calculation flag 3 = sidereal Lahiri (Swiss Ephemeris sidereal positions, i.e. the mean
 //    ayanamsa plus nutation taken off the true tropical longitude: the callers add LahiriAyanamsa +
-//    Nutation to get back to tropical); any other flag (0, 2) = geocentric tropical ("Sayan");
+//    Nutation to get back to tropical); flag 0 = geocentric tropical ("Sayan"); flag 2 = heliocentric
+//    tropical, the Sun answered by its geocentric longitude (the Earth's heliocentric one less 180°):
+//    Astronomy.FirstAproxDayNum reads it so, stepping a synodic period per 360° of the difference;
 //  - swisseph_CalcSpeed's centre 2 = heliocentric (the nodes are left at 0 there), otherwise geocentric;
 //  - CalcPlanetDegreeRetro: sidereal Lahiri longitude with its daily speed; for codes 8 and 9 the
 //    bool picks the node (true node when set, mean node otherwise); its int option is not used.
@@ -87,6 +89,7 @@ namespace PlanetDegreeCalc
         public double swisseph(double jd, byte pl, int flag, ref pdStructure pd)
         {
             if (pl == 0) return Ascendant(jd, flag, ref pd);
+            if (flag == 2 && pl != 1) return Calc(jd, Body[pl], SEFLG_MOSEPH | SEFLG_HELCTR)[0];
             return Calc(jd, Body[pl], Flags(flag))[0];
         }
 

@@ -11,8 +11,9 @@
 //  - calculation flag 3 = sidereal Lahiri (Swiss Ephemeris sidereal positions, i.e. the mean
 //    ayanamsa plus nutation taken off the true tropical longitude: the callers add LahiriAyanamsa +
 //    Nutation to get back to tropical); flag 0 = geocentric tropical ("Sayan"); flag 2 = heliocentric
-//    tropical, the Sun answered by its geocentric longitude (the Earth's heliocentric one less 180°):
-//    Astronomy.FirstAproxDayNum reads it so, stepping a synodic period per 360° of the difference;
+//    tropical, the Sun answered by the Earth's heliocentric longitude (its geocentric one plus 180°):
+//    Astronomy.FirstAproxDayNum adds 180° back, so planet less Sun is 0 at conjunction and moves
+//    uniformly, a synodic period per 360° (a geocentric Sun there put the search at opposition);
 //  - swisseph_CalcSpeed's centre 2 = heliocentric (the nodes are left at 0 there), otherwise geocentric;
 //  - CalcPlanetDegreeRetro: sidereal Lahiri longitude with its daily speed; for codes 8 and 9 the
 //    bool picks the node (true node when set, mean node otherwise); its int option is not used.
@@ -33,7 +34,7 @@ namespace PlanetDegreeCalc
     public class PlanetDegreeCalc
     {
         const int SEFLG_MOSEPH = 4, SEFLG_HELCTR = 8, SEFLG_SPEED = 256, SEFLG_SIDEREAL = 64 * 1024;
-        const int SE_ECL_NUT = -1, SE_SIDM_LAHIRI = 1;
+        const int SE_ECL_NUT = -1, SE_SIDM_LAHIRI = 1, SE_EARTH = 14;
         // planet code -> Swiss Ephemeris body number (index 0, the lagna, has no body)
         static readonly int[] Body = { -1, 0, 1, 4, 2, 5, 3, 6, 11, 10, 7, 8, 9 };
         static readonly object Gate = new object();   // libswe keeps global state
@@ -89,7 +90,7 @@ namespace PlanetDegreeCalc
         public double swisseph(double jd, byte pl, int flag, ref pdStructure pd)
         {
             if (pl == 0) return Ascendant(jd, flag, ref pd);
-            if (flag == 2 && pl != 1) return Calc(jd, Body[pl], SEFLG_MOSEPH | SEFLG_HELCTR)[0];
+            if (flag == 2) return Calc(jd, pl == 1 ? SE_EARTH : Body[pl], SEFLG_MOSEPH | SEFLG_HELCTR)[0];
             return Calc(jd, Body[pl], Flags(flag))[0];
         }
 

@@ -203,6 +203,34 @@ namespace DallaRa.Tests
             Assert.Equal("19/05/2024", d.DateToStr());                      // and Taurus
         }
 
+        [Fact]
+        public void PlanetRasiEntry_RetrogradeMercuryBackIntoPisces()
+        {
+            var s = Delhi();
+            // Mercury, retrograde since 2 April at 3-4 deg Aries, re-enters Pisces on 9 April 2024 (~21:40 IST).
+            new Panchang().CallPlanetRasiEntry(s.DOB, 4, true, 0, out Hashtable days, out _, out _, out _);
+            var d = new DtType();
+            d.NumToDateType((double)days[0]);
+            Assert.Equal("09/04/2024", d.DateToStr());
+        }
+
+        [Fact]
+        public void PlanetCombust_WindowsBracketConjunctions()
+        {
+            var s = Delhi("01/01/2024");
+            var d = new DtType();
+            // Jupiter: conjunction 18/05/2024 and 24/06/2025; Mercury: superior 28/02/2024, inferior 11/04/2024.
+            new Panchang().CallPlanetCombust(s.DOB, 5, out double[] days, out bool[] start);
+            Assert.True(start[0] && !start[1]);
+            Assert.InRange(new Astronomy().Days(Date("18/05/2024"), s.TOB), days[0], days[1]);
+            Assert.InRange(new Astronomy().Days(Date("24/06/2025"), s.TOB), days[2], days[3]);
+            new Panchang().CallPlanetCombust(s.DOB, 4, out days, out start);
+            Assert.InRange(new Astronomy().Days(Date("28/02/2024"), s.TOB), days[0], days[1]);
+            Assert.InRange(new Astronomy().Days(Date("11/04/2024"), s.TOB), days[2], days[3]);
+            d.NumToDateType(days[2]);
+            Assert.Equal("05/04/2024", d.DateToStr());
+        }
+
         static void SeedFestivals()
         {
             TestDb.Exec("insert into TransitHeader values('N1',0,8036.5,15340.5)");   // 2022 .. 2042

@@ -809,7 +809,7 @@ namespace DallaRa
                 if (Math.Abs(EndDeg - Deg) < 180)
                     Speed = (EndDeg - Deg) / (EndDay - StartDay);
                 else
-                    Speed = (EndDeg - Deg + 360) / (EndDay - StartDay);
+                    Speed = (EndDeg - Deg - 360 * Math.Sign(EndDeg - Deg)) / (EndDay - StartDay);
 
                 if (Planet == 3 && EndDay - StartDay > 90) Speed = 0.5;
                 if (Planet == 6 && EndDay - StartDay > 60) Speed = 1;

@@ -162,7 +162,7 @@ namespace DallaRa
 							hashtable26.Add(num3, dtType.Day);
 							hashtable25.Add(num3, (int)Astronomy.Modulo(weekDay - 1, 7.0));
 							hashtable27.Add(num3, piArrayLength4);
-							hashtable28.Add(num3, piArrayLength);
+							hashtable28.Add(num3, piArrayLength - 1);
 							hashtable29.Add(num3, piArrayLength2);
 							hashtable30.Add(num3, piArrayLength3);
 							num3++;
@@ -195,13 +195,13 @@ namespace DallaRa
 								hashtable26.Add(num3, dtType.Day);
 								hashtable25.Add(num3, (int)Astronomy.Modulo(weekDay - 1, 7.0));
 								hashtable27.Add(num3, piArrayLength4);
-								hashtable28.Add(num3, piArrayLength);
+								hashtable28.Add(num3, piArrayLength - 1);
 								hashtable29.Add(num3, piArrayLength2);
 								hashtable30.Add(num3, piArrayLength3);
 								num3++;
 							}
 						}
-						if (num == 2)
+						if (num == 2 && piArrayLength <= 15)
 						{
 							piArrayLength += 15;
 						}
@@ -219,6 +219,8 @@ namespace DallaRa
 					}
 					else if (j == 7)
 					{
+						// a tithi skipped today gave the Chaitradi table an extra row just before today's: Kartikadi's extra row goes on the same key
+						if (num3 > 0 && hashtable26.Contains(num3 - 1) && !hashtable31.Contains(num3 - 1)) num3--;
 						if (num5 > 0 && piArrayLength - num5 > 1)
 						{
 							if (num == 2)
@@ -259,7 +261,7 @@ namespace DallaRa
 								num3++;
 							}
 						}
-						if (num == 2)
+						if (num == 2 && piArrayLength <= 15)
 						{
 							piArrayLength += 15;
 						}
@@ -272,6 +274,15 @@ namespace DallaRa
 						{
 							num5 = 15;
 						}
+					}
+				}
+				// on such a day the other six calendars were stored on the extra row's key: move them to today's row
+				if (!hashtable.Contains(num3))
+				{
+					foreach (Hashtable h in new Hashtable[] { hashtable, hashtable2, hashtable3, hashtable4, hashtable5, hashtable6, hashtable7, hashtable8, hashtable9, hashtable10, hashtable11, hashtable12, hashtable13, hashtable14, hashtable15, hashtable16, hashtable17, hashtable18, hashtable19, hashtable20, hashtable21, hashtable22, hashtable23, hashtable24 })
+					{
+						h[num3] = h[num3 - 1];
+						h.Remove(num3 - 1);
 					}
 				}
 				piday = astronomy.DatePlus(piday, 1);

@@ -489,7 +489,7 @@ namespace DallaRa
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = CalcTime(ref sunSet);
-                    if (moonSet - sunSet < 45.0 + (correction / 60.0))
+                    if (moonSet - sunSet < 0.75 + (correction / 60.0))
                     {
                         startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays(1.0);
                         myDT.StrToDtType(startDate.ToString("dd/MM/yyyy"));
@@ -544,7 +544,7 @@ namespace DallaRa
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = CalcTime(ref sunSet);
-                    if (moonSet - sunSet < 45.0 + (correction / 60.0))
+                    if (moonSet - sunSet < 0.75 + (correction / 60.0))
                     {
                         startDate = new DateTime(myDT.Year, myDT.Month, myDT.Day).AddDays(1.0);
                         myDT.StrToDtType(startDate.ToString("dd/MM/yyyy"));

@@ -162,18 +162,7 @@ namespace DallaRa.CallWebDegPaidNew
         /// <summary>Prediction and probability of a yoga on a screen (table YogaDetails): prediction, probability, language, font.</summary>
         public DataSet GetDetailsForYoga(byte scrNo, ushort yogaNo, short serialNo, string key)
         {
-            using (var con = LocalDb.Open(Master))
-            {
-                var cmd = LocalDb.Command(con, "select Prediction, Probability from YogaDetails where ScrNo=$s and YogaNo=$n");
-                cmd.Parameters.AddWithValue("$s", scrNo);
-                cmd.Parameters.AddWithValue("$n", yogaNo);
-                DataTable dt = LocalDb.Query(cmd);
-                DataTable lang = Language(con);
-                dt.Columns.Add("Language", typeof(string));
-                dt.Columns.Add("FontCode", typeof(long));
-                foreach (DataRow r in dt.Rows) { r["Language"] = lang.Rows[0][0]; r["FontCode"] = lang.Rows[0][1]; }
-                return Set(dt);
-            }
+            return Text("select Prediction, Probability from YogaDetails where ScrNo=$s and YogaNo=$n", "$s", scrNo, "$n", yogaNo);
         }
 
         /// <summary>Horary categories (table HoraryMaster, column Category, by Sno_Cat); Tables[1] = language, font.</summary>

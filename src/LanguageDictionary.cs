@@ -52,7 +52,7 @@ namespace DallaRa
             string table = TableFor(GlobalFunction.LoadedLangName, GlobalFunction.LoadedFontCode);
             if (table.Length == 0)
                 return;
-            words = DBModule.GetDataTable("Select Find, Replace from [" + table + "]", "LeoMaster", true);
+            words = DBModule.GetDataTable("Select Find, Replace from [" + table + "]", GlobalFunction.m_SetConStringForTemplate ?? "LeoMaster", true);
         }
 
         /// <summary>

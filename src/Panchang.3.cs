@@ -1065,12 +1065,9 @@ namespace DallaRa
             {
                 for (l1 = 0; l1 < LastIndex; l1++)
                 {
-                    if (PlnNo < 8 && PlnNo > 9)
+                    if (Convert.ToInt32(RetroArr[l1]) == 0)
                     {
-                        if (Convert.ToInt32(RetroArr[l1]) == 0)
-                        {
-                            pPln[l1] = Convert.ToDouble(pPln[l1]) - 0.0001;
-                        }
+                        pPln[l1] = Astronomy.Modulo(Convert.ToDouble(pPln[l1]) - 0.0001, 360);
                     }
 
                     pSign[l1] = Convert.ToByte(System.Math.Floor(Convert.ToDouble(pPln[l1]) / 30));

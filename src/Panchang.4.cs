@@ -439,7 +439,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            if ((intPadda3 - intPadda1) == 2)
+                            if (((intPadda3 - intPadda1) + 15) % 15 == 2)
                             {
                                 if (((weekDay == 0 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
                                 (weekDay == 1 && (intPadda1 == 3 || intPadda1 == 8 || intPadda1 == 13)) ||
@@ -582,7 +582,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            if ((intPadda3 - intPadda1) == 2)
+                            if (((intPadda3 - intPadda1) + 15) % 15 == 2)
                             {
                                 if (((weekDay == 0 && (intPadda1 == 1 || intPadda1 == 6 || intPadda1 == 11)) ||
                                 (weekDay == 1 && (intPadda1 == 14 || intPadda1 == 4 || intPadda1 == 9)) ||

@@ -3708,7 +3708,7 @@ namespace DallaRa
                 listB[0] = venus;
                 matchList[0] = planetHouse[listB[0]];
                 malefics.CopyTo(listA,0);
-                listD=malefics;
+                listD=(SByte[])malefics.Clone();
                 lastIndex=FilterInHouses(ref listA,1,matchList,1);
                 secondIndex = CollectAspecting(listB, 1, listD, 5);
                 if (lastIndex >= 0 || (IsDebilitated(venus) && secondIndex >= 0))

@@ -4,7 +4,7 @@
 // (package libswe-dev, libswe.so) through DllImport. No ephemeris files are installed, so every
 // call asks libswe for its built-in Moshier ephemeris (SEFLG_MOSEPH).
 //
-// Conventions (shared/gaps/core.md §3):
+// Conventions:
 //  - every date is a Julian day in UT (the callers pass DayNum + 2451544.5);
 //  - planet codes: 0 lagna, 1 Sun, 2 Moon, 3 Mars, 4 Mercury, 5 Jupiter, 6 Venus, 7 Saturn,
 //    8 true node, 9 mean node, 10 Uranus, 11 Neptune, 12 Pluto;

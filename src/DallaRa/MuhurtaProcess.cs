@@ -418,6 +418,8 @@ namespace DallaRa
             Input.TCor = Convert.ToDouble(arrInput[5]);
             Input.FromDt.StrToDtType(arrInput[6]);
             Input.ToDt.StrToDtType(arrInput[7]);
+            GlobalFunction.ActiveSet.Latitude = Input.lat; GlobalFunction.ActiveSet.Longitude = Input.longi; GlobalFunction.ActiveSet.Zone = Input.zone;
+            astronomy.Initialise(Input.FromDt, calcTime, Input.lat, Input.longi, Input.zone, Input.TCor, 'L', false);
             Input.FromTime = auxStrings2[Convert.ToInt32(arrInput[8])];
             Input.ToTime = auxStrings1[Convert.ToInt32(arrInput[9])];
             // Birth details for horoscope matching

@@ -245,11 +245,8 @@ namespace DallaRa
             NextTransits(PlnNo, (short)(var_a_z - 2), pday_aa, ref MyDaysArr, ref DegArr, ref RetroArr, RetroFlag, RasiNakFlag);
             for (var_k = 0; var_k < var_a_z - 2; var_k++)
             {
-                if (PlnNo < 8 && PlnNo > 9)
-                {
-                    if (RetroArr[var_k] == 0)
-                        DegArr[var_k] = DegArr[var_k] - 0.0001d;
-                }
+                if (RetroArr[var_k] == 0)
+                    DegArr[var_k] = Astronomy.Modulo(DegArr[var_k] - 0.0001d, 360d);
                 pSign[var_k] = Convert.ToByte(Math.Floor(DegArr[var_k] / 30d));
                 pNak[var_k] = Convert.ToByte(Math.Floor(DegArr[var_k] * 3d / 40d));
                 DegArr[var_k] = Astronomy.Modulo(DegArr[var_k], 30d);

@@ -549,7 +549,7 @@ namespace DallaRa
 			int num2 = 0;
 			double num3 = 0.0;
 			astronomy.filopt_new(piday.Year);
-			int num4 = DateTime.IsLeapYear(piday.Year) ? 365 : 364;
+			int num4 = DateTime.IsLeapYear(piday.Year) ? 366 : 365;
 			int num5 = num4;
 			pDay = new string[num4];
 			pDayArr = new string[num4];

@@ -3,7 +3,8 @@
 -- The stand-ins in stubs/ (the maker's web service and the SQL Server client) read the database
 -- "X" from the file <DALLARA_DATA>/X.db. LeoMaster holds the tables below; a template database
 -- named by GlobalFunction.SetDBNameForTemplate (Translate, FindRepCompress*, TableHeaders and the
--- host's own prediction tables) may be built from the same file. The rows are the user's data.
+-- host's own prediction tables) may be built from the same file. The rows are the user's data, except the
+-- Lahiri row of Ayanamsa, which ships here.
 -- Day numbers (Date, StartDate, EndDate) are days since 2000-01-01 00:00 UT (JD - 2451544.5).
 
 -- ---------------------------------------------------------------- transit records (AccessingBinaryFile, Panchang, Muhurta)
@@ -33,9 +34,10 @@ CREATE TABLE IF NOT EXISTS MuhurthaAccess (CategoryIndex INTEGER, SubIndex INTEG
     RahuKaal TEXT, Direction_TimeSetting TEXT, MoonInSign TEXT, SpecialCheck TEXT, Eclipse TEXT, MahPaksh TEXT, SunInSign_Sayan TEXT);
 
 -- ---------------------------------------------------------------- ayanamsas (GlobalFunction.SetDBPath -> ic/TDiff/TDiff1)
--- One row per ayanamsa index, numbered from 0 without gaps (0 = Lahiri, never read from here):
+-- One row per ayanamsa index, numbered from 0 without gaps (0 = Lahiri, shipped here; read by SelectedAyanamsa(day, 0)):
 -- epoch date 'dd/mm/yyyy', ayanamsa in degrees at the epoch, change in degrees per day.
 CREATE TABLE IF NOT EXISTS Ayanamsa (AyanamsaIndex INTEGER PRIMARY KEY, Name TEXT, EpochDate TEXT, Degree REAL, Rate REAL);
+INSERT OR IGNORE INTO Ayanamsa VALUES (0, 'Lahiri', '01/01/2000', 23.857073, 0.0000382531);
 
 -- ---------------------------------------------------------------- texts the web service answers
 -- The language name and font code that every text answer carries (one row).

@@ -261,7 +261,7 @@ namespace DallaRa
                     if (Z5new < Ttime5) Z5new = Ttime5;
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if (((Index == 0) && ((Index3 == 1) || (Index3 == 6) || (Index3 == 11))) || ((Index == 1) && ((Index3 == 4) || (Index3 == 14) || (Index3 == 9))) || ((Index == 2) && ((Index3 == 1) || (Index3 == 6) || (Index3 == 11))) || ((Index == 3) && ((Index3 == 0) || (Index3 == 5) || (Index3 == 10))) || ((Index == 4) && ((Index3 == 3) || (Index3 == 8) || (Index3 == 13))) || ((Index == 5) && ((Index3 == 4) || (Index3 == 14) || (Index3 == 9))) || ((Index == 6) && ((Index3 == 2) || (Index3 == 7) || (Index3 == 12))))
                     {
@@ -312,7 +312,7 @@ namespace DallaRa
                     if (Z5new < Ttime5) Z5new = Ttime5;
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if (((Index == 0) && ((Index3 == 3) || (Index3 == 8) || (Index3 == 13))) || ((Index == 1) && ((Index3 == 3) || (Index3 == 8) || (Index3 == 13))) || ((Index == 2) && ((Index3 == 0) || (Index3 == 5) || (Index3 == 10))) || ((Index == 3) && ((Index3 == 4) || (Index3 == 9) || (Index3 == 14))) || ((Index == 4) && ((Index3 == 1) || (Index3 == 6) || (Index3 == 11))) || ((Index == 5) && ((Index3 == 2) || (Index3 == 7) || (Index3 == 12))) || ((Index == 6) && ((Index3 == 4) || (Index3 == 9) || (Index3 == 14))))
                     {
@@ -711,7 +711,7 @@ namespace DallaRa
                         }
                         Z7new = Sunrise;
                     }
-                    else if ((Index3a - Index3) == 2)
+                    else if ((((Index3a - Index3) + 15) % 15) == 2)
                     {
                         if ((Index3 == 2) || (Index3 == 7) || (Index3 == 12))
                         {
@@ -806,7 +806,7 @@ namespace DallaRa
                     }
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if (((Index == 0) && ((Index3 == 4) || (Index3 == 9) || (Index3 == 14))) || ((Index == 1) && ((Index3 == 0) || (Index3 == 5) || (Index3 == 10))) || ((Index == 2) && ((Index3 == 4) || (Index3 == 9) || (Index3 == 14))) || ((Index == 3) && ((Index3 == 1) || (Index3 == 6) || (Index3 == 11))) || ((Index == 4) && ((Index3 == 2) || (Index3 == 7) || (Index3 == 12))) || ((Index == 5) && ((Index3 == 0) || (Index3 == 5) || (Index3 == 10))) || ((Index == 6) && ((Index3 == 3) || (Index3 == 8) || (Index3 == 13))))
                     {
@@ -917,7 +917,7 @@ namespace DallaRa
                     }
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if ((Index == 0 && Index3 == 10)
                       || (Index == 1 && Index3 == 9)
@@ -989,7 +989,7 @@ namespace DallaRa
                     }
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if ((Index == 0 && Index3 == 3)
                       || (Index == 1 && Index3 == 4)
@@ -1061,7 +1061,7 @@ namespace DallaRa
                     }
                     Z7new = Sunrise;
                 }
-                else if ((Index3a - Index3) == 2)
+                else if ((((Index3a - Index3) + 15) % 15) == 2)
                 {
                     if ((Index == 0 && Index3 == 10)
                       || (Index == 1 && Index3 == 4)

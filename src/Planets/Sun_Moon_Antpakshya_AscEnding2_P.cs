@@ -16,7 +16,7 @@ namespace DallaRa
             double JD = 0;
             pobjAstro.filopt_new(piday.Year);
             int Day = pobjAstro.monthDays[piday.Month];
-            if (piday.Month == 2)
+            if (piday.Month == 2 && GlobalFunction.LeapYear(piday.Year))
             {
                 Day = 29;
             }

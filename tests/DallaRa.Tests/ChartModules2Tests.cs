@@ -294,9 +294,7 @@ namespace DallaRa.Tests
         [Fact]
         public void Transit_BirthAndCurrentDegrees()
         {
-            SetClass s = Chart.Delhi();
-            TestDb.Exec("insert into Ayanamsa values (0, 'Lahiri', '01/01/1900', 22.46, 0.0000382)");
-            GlobalFunction.SetDBPath = "LeoMaster";
+            SetClass s = Chart.Delhi();                                          // Lahiri (row 0) ships with the schema
             var transit = new Transit();
 
             transit.TransitGetBirthDegree(out double[] birth);

@@ -150,6 +150,19 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void Yogas_ASecondCalculationOnTheSameObject_FindsTheSameYogas()
+        {
+            Natal();
+            GlobalFunction.ActiveSet = Chart.Make("12/08/1990", "18:00:00", "28:38N", "77:12E", "82:30E");
+            new Astronomy().SetAstroData();
+            TestDb.Exec("with recursive k(n) as (select 0 union all select n + 1 from k where n < 2000) insert into YogaName select n, 'Yoga ' || n from k");
+            var yogas = new Yogas();
+            yogas.CallYogaCalc(out string[] first, 0, 0);
+            yogas.CallYogaCalc(out string[] second, 0, 0);
+            Assert.Equal(first, second);
+        }
+
+        [Fact]
         public void LalKitab_DelhiChart_HousesDebtsAndYearOne()
         {
             SetClass natal = Natal();

@@ -91,7 +91,7 @@ namespace DallaRa.Tests
             double lahiri = s.Dayan;                         // Lahiri + nutation, from SetAstroData
             Assert.InRange(lahiri, 23.70, 23.76);
 
-            TestDb.Exec("insert into Ayanamsa values (0,'Lahiri','01/01/2000',23.853,0.0000382), (1,'Raman','01/01/2000',22.4,0.0000382)");
+            TestDb.Exec("insert into Ayanamsa values (1,'Raman','01/01/2000',22.4,0.0000382)");
             GlobalFunction.SetDBPath = "LeoMaster";
             Assert.Equal(1, a.GetAyanamsaIndex('R'));
             Assert.Equal(0, a.GetAyanamsaIndex('Q'));       // no such row: Lahiri

@@ -22,8 +22,7 @@ namespace DallaRa.Tests
         public void SetDBPath_LoadsTheAyanamsaTable_AndTheSelectedRowIsUsed()
         {
             // row 1: 24 degrees at 01/01/2000, no drift
-            Open("insert into Ayanamsa values(0,'Lahiri','01/01/1900',22.46,0.0000382);" +
-                 "insert into Ayanamsa values(1,'Fixed24','01/01/2000',24.0,0);");
+            Open("insert into Ayanamsa values(1,'Fixed24','01/01/2000',24.0,0);");
             GlobalFunction.OptAyanamsaIndex = 1;
             try
             {
@@ -110,6 +109,23 @@ namespace DallaRa.Tests
             GlobalFunction.GetUserPredictionWithColumnName("No=2", "MyPred", "Pred", out string font, 1);
             Assert.Equal("Raj Yoga", GlobalFunction.gPredictionText);
             Assert.Equal("PMD", font);
+        }
+
+        [Fact]
+        public void CompressedPrediction_ReadsBackWithTheWordsOfTheTemplateDatabase()
+        {
+            Open(null);
+            TestDb.Exec("create table FindRepCompressLeo98(Find TEXT, Replace TEXT, Length INTEGER);" +
+                        "insert into FindRepCompressLeo98 values('Saturn', char(14)||char(32), 6);" +
+                        "create table MyPred(No INTEGER, Pred BLOB); insert into MyPred values(1,null);", "MyTemplate");
+            GlobalFunction.SetDBNameForTemplate = "MyTemplate";
+            GlobalFunction.TableLangName = "Hindi";
+            GlobalFunction.LanguageFontCode = 1;
+            GlobalFunction.LoadedLangName = null;
+            GlobalFunction.PredictionUpdateQueryStr = "Update MyPred set Pred=@p1 where No=1";
+            GlobalFunction.UpdatePrediction("Saturn in the 7th", 2);
+            GlobalFunction.GetUserPredictionWithColumnName("No=1", "MyPred", "Pred", out _, 1);
+            Assert.Equal("Saturn in the 7th", GlobalFunction.gPredictionText);
         }
 
         [Fact]

@@ -217,6 +217,17 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void TheEventsPlace_GivesTheSunriseAndLagnaWindows_WhereverTheHostsChartIs()
+        {
+            var mp = Start();                                                                   // host's chart at Delhi
+            mp.InitializeMuhurtaInputVariables("1,1,0,19:04:00N,72:52:00E,82:30:00E,0,01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0");
+            // Mumbai: sunrise 06:58 on 1 March (Delhi 06:46); on 3 March Aquarius rises until 07:35, Pisces until 09:09
+            Assert.Equal("06:58", mp.CallFillDates(0).Rows[0][2]);
+            DataTable times = mp.CallFillTime(2, out _, out _);
+            Assert.Equal(new object[] { "06:56", "07:35", "09:09" }, new[] { times.Rows[0][0], times.Rows[0][1], times.Rows[1][1] });
+        }
+
+        [Fact]
         public void Mistakes_AnUnknownCategoryOrDatesPastTheTransitDataThrow_AndAMissingDayGivesNoTimes()
         {
             var mp = Start();

@@ -54,6 +54,9 @@ namespace DallaRa.Tests
             Assert.Equal("1", t.Select("Name='Hora1'")[0]["Val"].ToString());
             Assert.Equal("0", t.Select("Name='Chaugharia1'")[0]["Val"].ToString());
             Assert.Equal(24 + 16, t.Select("Name like 'Hora*' or Name like 'Chaugharia*'").Length);
+            // Thursday 27/02/2025: Amavasya (08:55 to 06:15 next morning) lies between a Chaturdashi and a Pratipada sunrise
+            t = new Panchang().CallPanchMuhuratDetailsForWebApp(0, "27/02/2025", "12:00:00", "28:38N", "77:12E", "82:30E", 0, 'L', "", "", 0);
+            Assert.Equal(new object[] { "08:55", "30:15" }, t.Select("Name='Siddhi'")[0].ItemArray[3..]);
         }
 
         [Fact]
@@ -236,8 +239,9 @@ namespace DallaRa.Tests
             p.CallEphemeriesReportTamilKerala(Date("01/01/2024"), out _, out _, out _, out _, out _, out _, out string[] tTithi, out string[] tMah, out _, out string[] kTithi, out string[] kMah);
             Assert.Equal(new[] { "17", "9", "16", "9" }, new[] { tTithi[0], tMah[0], kTithi[0], kMah[0] });
             // Lunar day at sunrise: Krishna Panchami on 01/01/2024, Shukla Pratipada after the new moon of 11/01.
-            p.CallPlanetentryReport(Date("01/01/2024"), out _, out _, out _, out _, out _, out string[] paksh, out string[] lt, out _, out _);
+            p.CallPlanetentryReport(Date("01/01/2024"), out _, out _, out _, out _, out _, out string[] paksh, out string[] lt, out _, out DateTime[] dates);
             Assert.Equal(new[] { "1", "5", "0", "1" }, new[] { paksh[0], lt[0], paksh[11], lt[11] });
+            Assert.Equal(new DateTime(2024, 12, 31), dates[^1]);                             // the whole year
         }
 
         [Fact]
@@ -293,6 +297,22 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void SignEntriesOfBackwardMovers_AreTheSignEntered()
+        {
+            Chart.Delhi();
+            var p = new Panchang();
+            // Rahu enters Aquarius 18/05/2025 (Pisces 30/10/2023, at 0 degrees); retrograde Jupiter re-enters Gemini 05/12/2025
+            p.CallNextRasiNakshatra(Date("01/01/2025"), 8, true, 0, out _, out _, out double[] days, out byte[] sign, out _, out _, out _);
+            Assert.Equal(("18/05/2025", (byte)10), (Str(days[0]), sign[0]));
+            p.CallPlanetRasiEntry(Date("01/01/2025"), 5, true, 0, out Hashtable entry, out Hashtable esign, out _, out _);
+            Assert.Equal(("05/12/2025", (byte)2), (Str((double)entry[4]), (byte)esign[4]));
+            p.CallPlanetRasiEntryReport(Date("01/01/2025"), 5, true, 0, out entry, out esign, out _, out _);
+            Assert.Equal(("05/12/2025", (byte)2), (Str((double)entry[4]), (byte)esign[4]));
+            p.CallPlanetRasiEntry_FS(Date("01/01/2023"), Date("31/12/2023"), 8, true, 0, out entry, out esign, out _);
+            Assert.Equal(("30/10/2023", (byte)11), (Str((double)entry[0]), (byte)esign[0]));
+        }
+
+        [Fact]
         public void SunriseAndAscendantTables_January2024()
         {
             Chart.Delhi();
@@ -307,6 +327,8 @@ namespace DallaRa.Tests
             Assert.True(e[3] - e[2] > 2.2 && e[0] - e[11] < 1.7);
             p.CallAscEnding1ReportForCity(Date("01/01/2024"), out double[] city);
             Assert.Equal(e[8], city[8], 3);
+            p.CallAscEnding1Report(Date("01/02/2025"), out Hashtable feb, out _, out _, out _, out _);
+            Assert.Equal((28, "28/02/2025"), (feb.Count, feb[27]));                         // no 29 February in 2025
         }
     }
 }

@@ -112,6 +112,11 @@ namespace DallaRa.Tests
             // Ravi Pushya needs Pushya on a Sunday: none in March 2024 (Pushya fell on Wednesday the 20th)
             Assert.Equal(2, p.CallRaviPushyaYogaReport(D("01/03/2024"), 1, out day, out _, out _, out _, out _));
             Assert.Empty(day);
+            // Siddhi: Thursday 27/02/2025, Amavasya 08:55 to 06:15 next morning, between a Chaturdashi and a Pratipada sunrise
+            p.CallSiddhiYogaReport(D("27/02/2025"), 1, out day, out start, out Hashtable end2, out _, out _);
+            Assert.Equal("27/02/2025", ((DtType)day[2]).DateToStr());
+            Assert.Equal(Hm(8, 55), D0(start, 2), Min3);
+            Assert.Equal(24 + Hm(6, 15), D0(end2, 3), Min3);
         }
 
         [Fact]
@@ -188,7 +193,7 @@ namespace DallaRa.Tests
             p.CallNakSubLordReport(D("30/03/2024"), out _, out _, out Hashtable deg2, out _, out Hashtable nakLord, out Hashtable subLord, out double ayanL);
             Assert.Equal((4, 4, 4), (((byte[])nakLord[1])[1], ((byte[])subLord[1])[1], ((byte[])nakLord[1])[2]));
             // Krishnamurti ayanamsa from the ayanamsa table: every degree moves by the difference of the ayanamsas
-            TestDb.Exec("insert into Ayanamsa values (0,'Lahiri','01/01/2000',23.853,0.0000382), (1,'Krishnamurti','01/01/2000',23.76,0.0000382)");
+            TestDb.Exec("insert into Ayanamsa values (1,'Krishnamurti','01/01/2000',23.76,0.0000382)");
             GlobalFunction.SetDBPath = "LeoMaster";
             p.CallNakSubLordReport(D("30/03/2024"), out _, out _, out Hashtable degK, out _, out _, out _, out double ayanK, 'K');
             Assert.InRange(ayanL - ayanK, 0.05, 0.15);

@@ -19,23 +19,18 @@ namespace DallaRa.Tests
             Folder = Path.Combine(Path.GetTempPath(), "dallara-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("DALLARA_DATA", Folder);
-            string schema = File.ReadAllText(SchemaFile(AppContext.BaseDirectory) ?? SchemaFile(SourceFolder()));
+            string schema = File.ReadAllText(SchemaFile(AppContext.BaseDirectory));
             Exec(schema);
             return Folder;
         }
 
-        // src/Data/Schema.sql above a folder (the build output may lie outside the repository, see DALLARA_BUILD)
+        // src/Data/Schema.sql above a folder
         static string SchemaFile(string dir)
         {
             for (; dir != null; dir = Path.GetDirectoryName(dir))
                 if (File.Exists(Path.Combine(dir, "src", "Data", "Schema.sql")))
                     return Path.Combine(dir, "src", "Data", "Schema.sql");
             return null;
-        }
-
-        static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string file = "")
-        {
-            return Path.GetDirectoryName(file);
         }
 
         public static void Exec(string sql, string db = "LeoMaster")

@@ -90,9 +90,9 @@ namespace DallaRa
 			{
 				for (int I = 0; I < pNum; I++)
 				{
-					if (PlnNo < 8 && PlnNo>9 && Convert.ToInt32(RetroArr[I]) == 0)
+					if (Convert.ToInt32(RetroArr[I]) == 0)
 					{
-						MyFutArr[I] = Convert.ToDouble(MyFutArr[I]) - 0.0001;
+						MyFutArr[I] = Astronomy.Modulo(Convert.ToDouble(MyFutArr[I]) - 0.0001, 360);
 					}
 					pSign[I] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyFutArr[I]) / 30));
 					pNak[I] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyFutArr[I]) * 3 / 40));

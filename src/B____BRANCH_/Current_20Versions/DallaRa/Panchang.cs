@@ -41,9 +41,9 @@ namespace DallaRa
             {
                 for (int i = 0; i < TransitCount; i++)
                 {
-                    if (PlnNo < 8 && PlnNo > 9 && Convert.ToInt32(RetroArr[i]) == 0)
+                    if (Convert.ToInt32(RetroArr[i]) == 0)
                     {
-                        MysignArr[i] = Convert.ToDouble(MysignArr[i]) - .0001;
+                        MysignArr[i] = Astronomy.Modulo(Convert.ToDouble(MysignArr[i]) - .0001, 360);
                     }
                     pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(MysignArr[i]) / 30));
                     MysignArr[i] = Astronomy.Modulo(Convert.ToDouble(MysignArr[i]), 30);

@@ -75,7 +75,7 @@ namespace DallaRa
 							}
 							else
 							{
-								if (nextTithi - tithi == 2)
+								if ((nextTithi - tithi + 15) % 15 == 2)
 								{
 									if (tithi == 2 || tithi == 7 || tithi == 12)
 									{
@@ -187,7 +187,7 @@ namespace DallaRa
 						}
 						else
 						{
-							if (nextTithi - tithi == 2)
+							if ((nextTithi - tithi + 15) % 15 == 2)
 							{
 								if ((this.weekDay == 0 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.weekDay == 1 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 2 && (tithi == 14 || tithi == 4 || tithi == 9)) || (this.weekDay == 3 && (tithi == 1 || tithi == 6 || tithi == 11)) || (this.weekDay == 4 && (tithi == 2 || tithi == 7 || tithi == 12)) || (this.weekDay == 5 && (tithi == 0 || tithi == 5 || tithi == 10)) || (this.weekDay == 6 && (tithi == 3 || tithi == 8 || tithi == 13)))
 								{
@@ -298,7 +298,7 @@ namespace DallaRa
 						}
 						else
 						{
-							if (nextTithi - tithi == 2)
+							if ((nextTithi - tithi + 15) % 15 == 2)
 							{
 								if ((this.weekDay == 0 && tithi == 10) || (this.weekDay == 1 && tithi == 9) || (this.weekDay == 2 && tithi == 3) || (this.weekDay == 3 && tithi == 1) || (this.weekDay == 4 && tithi == 4) || (this.weekDay == 5 && tithi == 6) || (this.weekDay == 6 && tithi == 7))
 								{
@@ -409,7 +409,7 @@ namespace DallaRa
 						}
 						else
 						{
-							if (nextTithi - tithi == 2)
+							if ((nextTithi - tithi + 15) % 15 == 2)
 							{
 								if ((this.weekDay == 0 && tithi == 3) || (this.weekDay == 1 && tithi == 4) || (this.weekDay == 2 && tithi == 5) || (this.weekDay == 3 && tithi == 6) || (this.weekDay == 4 && tithi == 7) || (this.weekDay == 5 && tithi == 8) || (this.weekDay == 6 && tithi == 9))
 								{
@@ -523,7 +523,7 @@ namespace DallaRa
 						}
 						else
 						{
-							if (nextTithi - tithi == 2)
+							if ((nextTithi - tithi + 15) % 15 == 2)
 							{
 								if ((this.weekDay == 0 && tithi == 10) || (this.weekDay == 1 && tithi == 4) || (this.weekDay == 2 && tithi == 5) || (this.weekDay == 3 && tithi == 6) || (this.weekDay == 4 && tithi == 7) || (this.weekDay == 5 && tithi == 8) || (this.weekDay == 6 && tithi == 9))
 								{

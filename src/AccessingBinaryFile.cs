@@ -62,8 +62,10 @@ namespace DallaRa
         public bool ReadForward(System.Int16 fileno,double days,double daysTo)
         {
             string Sqry="";
-            Sqry = "Select top 1 * from TransitMasterRec" + fileno + "_2000  where Date>" + daysTo;
+            Sqry = "Select top 1 * from TransitMasterRec" + fileno + "_2000  where Date>" + daysTo + " Order By Date";
             System.Data.DataTable dt1 = DBModule.GetDataTable(Sqry, "LeoMaster",true);
+            if (dt1.Rows.Count == 0)
+                return false;
             daysTo = Convert.ToDouble(dt1.Rows[0]["Date"])+0.000000001;
             Sqry = "Select * from TransitMasterRec" + fileno + "_2000  where Date>=" + days + "  and Date<=" + daysTo+ " Order By Sno";
             wn= DBModule.GetDataTable(Sqry, "LeoMaster",true);

@@ -92,7 +92,7 @@ namespace DallaRa
 			byte karan = 0;
 			double dayNum;
 			string query = "";
-			query = "Select top 1 * from TransitMasterRec1_2000  where Date>=" + startDay.ToString(CultureInfo.InvariantCulture);
+			query = "Select top 1 * from TransitMasterRec1_2000  where Date>=" + startDay.ToString(CultureInfo.InvariantCulture) + " Order By Date";
 			DataTable record = new DataTable();
 			while (true)
 			{

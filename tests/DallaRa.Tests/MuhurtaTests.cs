@@ -233,7 +233,7 @@ namespace DallaRa.Tests
             var mp = Start();
             Assert.Throws<IndexOutOfRangeException>(() =>
                 mp.InitializeMuhurtaInputVariables("1,9,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0"));
-            Assert.Throws<IndexOutOfRangeException>(() =>
+            Assert.Throws<NullReferenceException>(() =>
                 new MuhurtaProcess().InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/06/2024,07/06/2024,0,0,-1,-1,0,-1,-1,0"));
 
             mp.InitializeMuhurtaInputVariables("1,1,0," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0");

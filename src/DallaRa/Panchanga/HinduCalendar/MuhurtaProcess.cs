@@ -161,7 +161,7 @@ namespace DallaRa
 		{
 			double firstSunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
 			double lastSunRise = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
-			string query = "Select top 1 * from TransitKrantiSamya  where EndDate>" + lastSunRise.ToString(CultureInfo.InvariantCulture);
+			string query = "Select top 1 * from TransitKrantiSamya  where EndDate>" + lastSunRise.ToString(CultureInfo.InvariantCulture) + " Order By EndDate";
 			DataTable table = DBModule.GetDataTable(query, "LeoMaster", true);
 			double rangeEnd = Convert.ToDouble(table.Rows[0]["EndDate"]) + 0.000000001;
 			query = "Select top 1 * from TransitKrantiSamya  where StartDate<" + firstSunRise.ToString(CultureInfo.InvariantCulture) + " Order By Sno desc";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DallaRa.CallWebDegPaidNew;
 
 namespace DallaRa
@@ -300,7 +301,7 @@ namespace DallaRa
             {
             }
 
-            return tempVal[0];
+            return tempVal != null ? tempVal[0] : 0;
         }
 
         /// <summary>
@@ -932,25 +933,25 @@ namespace DallaRa
                 Int32 dt = 0;
                 foreach (string m in q[0].Substring(0, q[0].Length - 1).Split(','))
                 {
-                    GlobalFunction.ActiveSet.PlanetDegree[dt] = Convert.ToDouble(m);
+                    GlobalFunction.ActiveSet.PlanetDegree[dt] = Convert.ToDouble(m, CultureInfo.InvariantCulture);
                     dt = dt + 1;
                 }
                 dt = 0;
                 foreach (string o in q[1].Substring(0, q[1].Length - 1).Split(','))
                 {
-                    GlobalFunction.ActiveSet.PlanetLat[dt] = Convert.ToDouble(o);
+                    GlobalFunction.ActiveSet.PlanetLat[dt] = Convert.ToDouble(o, CultureInfo.InvariantCulture);
                     dt = dt + 1;
                 }
                 dt = 0;
                 foreach (string s in q[2].Substring(0, q[2].Length - 1).Split(','))
                 {
-                    GlobalFunction.ActiveSet.PlanetDistance[dt] = Convert.ToDouble(s);
+                    GlobalFunction.ActiveSet.PlanetDistance[dt] = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                     dt = dt + 1;
                 }
                 dt = 0;
                 foreach (string sa in q[3].Substring(0, q[3].Length - 1).Split(','))
                 {
-                    GlobalFunction.ActiveSet.PlanetSpeed[dt] = Convert.ToDouble(sa);
+                    GlobalFunction.ActiveSet.PlanetSpeed[dt] = Convert.ToDouble(sa, CultureInfo.InvariantCulture);
                     dt = dt + 1;
                 }
                 GlobalFunction.ActiveSet.PlanetSpeed[0] = Modulo(CalcAscendant(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;

@@ -50,8 +50,8 @@ namespace DallaRa
                     GlobalFunction.ic[i] = Convert.ToInt16(testarr2[0]);
                     i++;
 
-                    GlobalFunction.TDiff[j] = Convert.ToDouble(testarr1[2]);
-                    GlobalFunction.TDiff1[j] = Convert.ToDouble(testarr1[3]);
+                    GlobalFunction.TDiff[j] = Convert.ToDouble(testarr1[2], System.Globalization.CultureInfo.InvariantCulture);
+                    GlobalFunction.TDiff1[j] = Convert.ToDouble(testarr1[3], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception)

@@ -38,6 +38,24 @@ namespace DallaRa.Tests
             Assert.Equal(s.PlanetDegree[1], again.PlanetDegree[1], 3);
             Assert.Equal(s.PlanetDegree[2], again.PlanetDegree[2], 3);
             Assert.Equal(s.PlanetDegree[0], again.PlanetDegree[0], 3);
+
+            // A host in a comma-decimal locale reads the same positions from the service.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+                comma.NumberFormat.NumberDecimalSeparator = ",";
+                comma.NumberFormat.NumberGroupSeparator = ".";
+                System.Globalization.CultureInfo.CurrentCulture = comma;
+                GlobalFunction.ActiveSet = again;
+                new Astronomy().SetAstroData();
+                Assert.Equal(s.PlanetDegree[1], again.PlanetDegree[1], 6);
+                Assert.Equal(4, again.Rasi[1]);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

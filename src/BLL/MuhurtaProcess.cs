@@ -438,7 +438,7 @@ namespace DallaRa
 											{
 												if (startSunSign == 6 || endSunSign == 6)
 												{
-													allowed = true;
+													allowed = false;
 												}
 											}
 											else if (month == 9)
@@ -452,7 +452,7 @@ namespace DallaRa
 											{
 												if (startSunSign == 9 || endSunSign == 9)
 												{
-													allowed = true;
+													allowed = false;
 												}
 											}
 										}
@@ -588,7 +588,7 @@ namespace DallaRa
 					sunSet = astronomy.SunSet(sunRise);
 					dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
 					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-					gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
+					gulikStart = dayLength / 8.0 * (double)((14 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 					gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
 					this.auxInt1 = 0;
 					int i;
@@ -641,7 +641,7 @@ namespace DallaRa
 							sunSet = astronomy.SunSet(sunRise);
 							dayLength = astronomy.TimeNum(sunSet) - astronomy.TimeNum(sunRise);
 							weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
-							gulikStart = dayLength / 8.0 * (double)(7 - (int)weekDay - 1) / 24.0 + sunRise;
+							gulikStart = dayLength / 8.0 * (double)((14 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 							gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
 						}
 					}

@@ -158,6 +158,16 @@ namespace DallaRa.Tests
             Assert.Equal(March(1, 2), Column(near, 0));
             Assert.Equal(new[] { "18:15", "06:45" }, Column(near, 2));
             Assert.Equal(new[] { "30:45", "18:06" }, Column(near, 3));
+
+            // Gulik Kaal alone (1/2): on Sunday 3 March the 7th eighth of the day from sunrise (06:44), from 15:27
+            AddRules(1, 2, new Dictionary<string, string> { ["Chaugharia"] = "4,4,4,4,4,4,4,4,0,4,0" });
+            mp = new MuhurtaProcess();
+            mp.InitializeMuhurtaInputVariables("1,1,2," + Place + ",03/03/2024,03/03/2024,0,0,-1,-1,0,-1,-1,0");
+            int gulik = Enumerable.Range(1, mp.Cntr).First(k => mp.MuhurtaArray[k].GulikKaal == 1);
+            var from = new TmType();
+            from.NumToTimeType(mp.MuhurtaArray[gulik - 1].MuDayNum);
+            Assert.Equal("15:27", from.TimeToStr());
+
         }
 
         [Fact]
@@ -191,6 +201,7 @@ namespace DallaRa.Tests
             // the day's first record after sunrise is a Sunday's, the one before it Saturday's
             int first = mp.SetRecForMuArr(2, 2, 0);
             Assert.Equal(new byte[] { 6, 0 }, new[] { mp.MuhurtaArray[first - 1].Vaar, mp.MuhurtaArray[first].Vaar });
+
         }
 
         [Fact]

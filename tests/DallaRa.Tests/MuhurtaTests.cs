@@ -168,6 +168,15 @@ namespace DallaRa.Tests
             from.NumToTimeType(mp.MuhurtaArray[gulik - 1].MuDayNum);
             Assert.Equal("15:27", from.TimeToStr());
 
+            // tithi gandaant alone (1/3): Krishna Dashami ends at 06:31 on 6 March, within a ghati of the range's end
+            // (sunrise 06:41); the search still runs and marks the last entries
+            AddRules(1, 3, new Dictionary<string, string>
+            {
+                ["SpecialCheck"] = string.Join(",", Enumerable.Range(0, 20).Select(k => k == 16 ? "0" : "4")) + ",0",
+            });
+            mp = new MuhurtaProcess();
+            Assert.Equal(5, mp.InitializeMuhurtaInputVariables("1,1,3," + Place + ",01/03/2024,05/03/2024,0,0,-1,-1,0,-1,-1,0"));
+            Assert.Equal(25, mp.MuhurtaArray[mp.Cntr].TithiGandaant);
         }
 
         [Fact]

@@ -510,14 +510,14 @@ namespace DallaRa
                                 Cntr++;
                                 auxInt1++;
                             }
-                            while (MuhurtaArray[auxInt1].MuDayNum < v2)
+                            while (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum < v2)
                             {
                                 //Begin
                                 MuhurtaArray[auxInt1].NakshatraGandaant = (byte)(v1 + 1);
                                 auxInt1++;
                             }
 
-                            if (MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
+                            if (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
                             {
                                 MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
                                 MuhurtaArray[auxInt1].MuDayNum = v2;
@@ -561,13 +561,13 @@ namespace DallaRa
                                 Cntr++;
                                 auxInt1++;
                             }
-                            while (MuhurtaArray[auxInt1].MuDayNum < v2)
+                            while (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum < v2)
                             {
                                 MuhurtaArray[auxInt1].TithiGandaant = (byte)(v1);
                                 auxInt1++;
                             }
 
-                            if (MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
+                            if (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
                             {
                                 MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
                                 MuhurtaArray[auxInt1].MuDayNum = v2;
@@ -658,6 +658,15 @@ namespace DallaRa
                             }
                             j21--;
                         }
+                    }
+                    else
+                    {
+                        j22 = j1 + 1;
+                        while (j22 <= Cntr && cntr2 == MuhurtaArray[j22].Vaar)
+                            j22++;
+                        j23 = j1;
+                        while (j23 >= 0 && cntr2 == MuhurtaArray[j23].Vaar)
+                            j23--;
                     }
 
 

@@ -261,7 +261,7 @@ namespace DallaRa
             }
 
             MandiDeg = Astronomy.Modulo(soadr, 30);
-            MandiRasi = (byte)(Math.Floor(soadr / 30) + 1);
+            MandiRasi = (byte)(Math.Floor(Astronomy.Modulo(soadr, 360) / 30) + 1);
 
             //set Afds with natal time
             GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
@@ -325,7 +325,7 @@ namespace DallaRa
                 }
 
                 UPDEGREE = Astronomy.Modulo(soadr, 30);
-                UPPlnrashi = (byte)Math.Floor(soadr / 30);
+                UPPlnrashi = (byte)Math.Floor(Astronomy.Modulo(soadr, 360) / 30);
 
                 //set Afds with natal time
                 GlobalFunction.pd1.hour = GlobalFunction.ActiveSet.TOB.Hour;
@@ -510,7 +510,7 @@ namespace DallaRa
             RasiNature[0] = GetRasiNature(RashiLordPos);
             byte HorR1 = (byte)RasiNature[0];
 
-            int eighthRasi = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 8 - 1, 12);
+            int eighthRasi = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 8 - 1 - 1, 12) + 1;
             LrSign[1] = GlobalFunction.ActiveSet.Rasi[Astronomy.RLord((byte)eighthRasi)] - 1;
             short EighthLordPos = (short)(GlobalFunction.ActiveSet.PlanetDegree[Astronomy.RLord((byte)eighthRasi)] / 30 + 1);
             RasiNature[1] = GetRasiNature(EighthLordPos);
@@ -818,7 +818,7 @@ namespace DallaRa
             //Drigayu 1st value
             for (int aq = 0; aq < 4; aq++)
             {
-                whs1[aq] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + pso[aq] - 1, 12);
+                whs1[aq] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + pso[aq] - 1 - 1, 12) + 1;
                 as1 += whs1[aq];
             }
             as1 *= 3;
@@ -939,7 +939,7 @@ namespace DallaRa
 
             for (a = 7; a <= 12; a++)
             {
-                ai = (int)Astronomy.Modulo(a + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                ai = (int)Astronomy.Modulo(a + GlobalFunction.ActiveSet.Rasi[0] - 1 - 1, 12) + 1;
                 for (int i = ggf; i <= 7; i++)
                 {
                     if (GlobalFunction.ActiveSet.Rasi[i] == ai)
@@ -1079,7 +1079,7 @@ namespace DallaRa
                 {
                     dnk += hyt[i];
                 }
-                ai = (int)Astronomy.Modulo(1 + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                ai = (int)Astronomy.Modulo(1 + GlobalFunction.ActiveSet.Rasi[0] - 1 - 1, 12) + 1;
                 for (int i = ggf; i <= 7; i++)
                 {
                     if (GlobalFunction.ActiveSet.Rasi[i] == ai)
@@ -1127,7 +1127,7 @@ namespace DallaRa
                             dm = "";
                             for (; ai < 3; ai++)
                             {
-                                int aa = (int)Astronomy.Modulo(Convert.ToInt32(jhy[ai]) + GlobalFunction.ActiveSet.Rasi[0] - 1, 12);
+                                int aa = (int)Astronomy.Modulo(Convert.ToInt32(jhy[ai]) + GlobalFunction.ActiveSet.Rasi[0] - 1 - 1, 12) + 1;
                                 for (int i = ggf; i <= 7; i++)
                                 {
                                     if (GlobalFunction.ActiveSet.Rasi[i] == aa)

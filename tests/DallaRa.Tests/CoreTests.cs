@@ -91,6 +91,7 @@ namespace DallaRa.Tests
             Assert.InRange(a.TimeNum(a.SunSet(s.DayNum)), 18.92, 19.12);
             Assert.InRange(Hours(a.MoonRise(s.DOB)), 0.0, 0.2);      // MoonRise reads MoonRiseSet
             Assert.InRange(Hours(a.MoonSet(s.DOB)), 14.57, 14.9);
+            Assert.InRange(a.MoonSetInDouble(s.DOB), 14.57, 14.9);
             Assert.InRange(Hours(a.MoonRise_New(s.DOB)), 0.0, 0.75);
 
             // In October the moon's right ascension was once turned by 180 degrees (moonrise 05:44 instead of 17:50).
@@ -98,6 +99,7 @@ namespace DallaRa.Tests
             a.SetAstroData();
             Assert.InRange(Hours(a.MoonRise_New(GlobalFunction.ActiveSet.DOB)), 17.3, 18.3);
             Assert.InRange(Hours(a.MoonRise(GlobalFunction.ActiveSet.DOB)), 17.7, 18.0);
+            Assert.InRange(a.MoonSetInDouble(GlobalFunction.ActiveSet.DOB), 5.75, 6.1);     // moonset 05:55, not the rising
         }
 
         [Fact]

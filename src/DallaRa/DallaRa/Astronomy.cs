@@ -169,10 +169,10 @@ namespace DallaRa
                     double S;
                     S = W / Math.Sqrt(U - V * V);
                     double RA;
-                    RA = L + Math.Tan(S / Math.Sqrt(1 - S * S));
+                    RA = L + Math.Atan(S / Math.Sqrt(1 - S * S));
                     S = V / Math.Sqrt(U);
                     double Dec;
-                    Dec = Math.Tan(S / Math.Sqrt(1 - S * S));
+                    Dec = Math.Atan(S / Math.Sqrt(1 - S * S));
                     double HP;
                     HP = 60.40974 * Math.Sqrt(U);
 
@@ -264,7 +264,8 @@ namespace DallaRa
                                 if (Xe > 1 || Xe < 0)
                                     Xe = (-B - D) / (2 * A);
 
-                                MoonSet = i + Xe + (0.5 / 60);
+                                if (!xx)
+                                    MoonSet = i + Xe + (0.5 / 60);
                                 double Hf = Math.Floor(MoonSet);
                                 double Mf = Math.Floor((MoonSet - Hf) * 60);
                                 double Se = Math.Floor(((MoonSet - Hf) * 60 - Mf) * 60);
@@ -742,7 +743,7 @@ namespace DallaRa
                 if (Math.Abs(EndDeg - Deg) < 180)
                     Xx = (EndDeg - Deg) / (EndDay - StartDay);
                 else
-                    Xx = (EndDeg - Deg + 360) / (EndDay - StartDay);
+                    Xx = (EndDeg - Deg - 360 * Math.Sign(EndDeg - Deg)) / (EndDay - StartDay);
 
                 if (Planet == 3 && EndDay - StartDay > 90) Xx = 0.5;
                 if (Planet == 6 && EndDay - StartDay > 60) Xx = 1;
@@ -880,6 +881,7 @@ namespace DallaRa
                     MyPlanetDeg[0] = CalcAscendant(MyDayNum);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                         MyPlanetDeg[0] = MyPlanetDeg[0] + LahiriAyanamsa(MyDayNum) + Nutation(MyDayNum) - SelectedAyanamsa(MyDayNum, GlobalFunction.OptAyanamsaIndex);
+                    MyPlanetDeg[0] = Modulo(MyPlanetDeg[0], 360);
                     // Lagna calculated
                 }
                 else

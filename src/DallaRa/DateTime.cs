@@ -190,6 +190,8 @@ namespace DallaRa
           if(Hour<12)
             if(temp[1]=="PM")//for internationalization, Time is recorded as HH:mm PM
               Hour+=12;
+        if(temp.Length>1 && Hour==12 && temp[1]=="AM")
+          Hour=0;
 
       }catch(Exception){}
     }

@@ -201,10 +201,10 @@ namespace DallaRa
 						MaxDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i] - ClsKP.bhavaMiddle[j + 1], 360.0);
 						Indx = (byte)(Astronomy.Modulo(j, 12.0) + 1);
 
-						if (Indx < 12) {
-							Diff = Astronomy.Modulo(ClsKP.bhavaStart[Indx + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
+						if (Indx <= 12) {
+							Diff = Astronomy.Modulo(ClsKP.bhavaStart[Indx % 12 + 1] - GlobalFunction.ActiveSet.PlanetDegree[i], 360.0);
 							if (MaxDeg <= 30 && Diff <= 30) {
-								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.bhavaStart[Indx + 1] - ClsKP.bhavaMiddle[j + 1], 360.0));
+								IstrDeg[i] = Math.Floor(Diff * 100 / Astronomy.Modulo(ClsKP.bhavaStart[Indx % 12 + 1] - ClsKP.bhavaMiddle[j + 1], 360.0));
 								break;
 							}
 						}
@@ -414,7 +414,7 @@ namespace DallaRa
 				}
 
 				HlFactor = RashiFactor / 30;
-				Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
+				Mandi = (Astronomy.Modulo(PlanetOrder[1] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
                 tr.NumToTmType(Mandi);
 				Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
 				GlobalFunction.pd1.hour = tr.Hour;
@@ -431,7 +431,7 @@ namespace DallaRa
 
 				for (i = 0; i <= 12; i++) {
 					UPDEGREE[i] = Astronomy.Modulo(PD[i], 30.0);
-					UPPlnrashi[i] = (byte)Math.Floor(PD[i] / 30);
+					UPPlnrashi[i] = (byte)Math.Floor(Astronomy.Modulo(PD[i], 360.0) / 30);
 				}
 
 				for (i = 0; i <= 10; i++) {
@@ -592,7 +592,7 @@ namespace DallaRa
 				}
 
 				HlFactor = RashiFactor / 30;
-				Mandi = (Astronomy.Modulo(PlanetOrder[i] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
+				Mandi = (Astronomy.Modulo(PlanetOrder[1] - DowAddition, 7.0) * 4 + 2) * HlFactor + tm2;
                 tr.NumToTmType(Mandi);
 				Kala = ClsAstro.Days(GlobalFunction.ActiveSet.DOB, tr);
 				GlobalFunction.pd1.hour = tr.Hour;
@@ -609,8 +609,8 @@ namespace DallaRa
 
 				for (i = 0; i <= 12; i++) {
 					UPDEGREE[i] = Astronomy.Modulo(PD[i], 30.0);
-					UPPlnrashi[i] = (byte)Math.Floor(PD[i] / 30);
-					UPNak[i] = (byte)(Math.Floor(PD[i] * 3 / 40) + 1);
+					UPPlnrashi[i] = (byte)Math.Floor(Astronomy.Modulo(PD[i], 360.0) / 30);
+					UPNak[i] = (byte)(Math.Floor(Astronomy.Modulo(PD[i], 360.0) * 3 / 40) + 1);
 
 					double UPChr = Math.Floor(PD[i] * 3 / 10);
 					UPCharan[i] = Convert.ToInt32(Astronomy.Modulo(UPChr, 4.0) + 1);

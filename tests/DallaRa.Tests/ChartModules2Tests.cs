@@ -172,8 +172,11 @@ namespace DallaRa.Tests
             // Dhuma = Sun + 133.20 = 251.73 (Sagittarius 11.73, Mula); Vyatipata = 360 - Dhuma = Cancer 18.27
             j.CallUpagrahaCalc(out double[] upDeg, out byte[] upRasi, out _, out _);
             Assert.Equal((8, 11.728, 3, 18.272), (upRasi[6], Math.Round(upDeg[6], 3), upRasi[7], Math.Round(upDeg[7], 3)));
+            // Mandi rises at the middle of Saturn's portion, as Astrology.CallMandi has it: Libra 17.98
+            Assert.Equal((6, 17.98), (upRasi[11], Math.Round(upDeg[11], 2)));
             j.CallUpagrahaCalc(out _, out _, out _, out _, out byte[] upStar, out int[] upCharan);
             Assert.Equal((19, 4), (upStar[6], upCharan[6]));                      // 11.73 into Mula: pada 4
+            Assert.Equal(15, upStar[11]);                                          // Mandi 197.98: Swati
         }
 
         [Fact]

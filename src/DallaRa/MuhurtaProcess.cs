@@ -756,7 +756,7 @@ namespace DallaRa
                             X2 = auxTable2.NewRow();
                             X2[xbyte++] = MyDegStr(newval);
                             X2[xbyte++] = MyDegStr(Alf[i].ToTime);
-                            int j1 = (Alf[i].Points * 100) / AlfTotMaxMarks[i];
+                            int j1 = AlfTotMaxMarks[i] != 0 ? (Alf[i].Points * 100) / AlfTotMaxMarks[i] : 0;
                             X2[xbyte++] = j1;
                             X2[xbyte++] = Alf[i].Lagna;
                             X2[xbyte++] = Alf[i].MuArr.FlagReject;

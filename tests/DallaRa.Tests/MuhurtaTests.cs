@@ -211,6 +211,14 @@ namespace DallaRa.Tests
             int first = mp.SetRecForMuArr(2, 2, 0);
             Assert.Equal(new byte[] { 6, 0 }, new[] { mp.MuhurtaArray[first - 1].Vaar, mp.MuhurtaArray[first].Vaar });
 
+            // every check off (1/1): no window has marks to reach, each gets grade 0 and the day still lists them all
+            AddRules(1, 1, new Dictionary<string, string>());
+            mp = new MuhurtaProcess();
+            mp.InitializeMuhurtaInputVariables("1,1,1," + Place + ",01/03/2024,07/03/2024,0,0,-1,-1,0,-1,-1,0");
+            mp.CallFillDates(0);
+            times = mp.CallFillTime(2, out _, out records);
+            Assert.Equal(13, times.Rows.Count);
+            Assert.Equal(Enumerable.Repeat("0", 13), Column(times, 2));
         }
 
         [Fact]

@@ -1528,15 +1528,15 @@ namespace DallaRa
                                         d = astr.SunRise(astr.Days(dtTempSD, ptime));
                                         d2 = astr.SunRise(d + 1.5);
                                     }
-                                    if (strDataSplit.Length >= 2)
+                                    if (strDataSplit.Length >= 2 && strDataSplit[1] != "")
                                     {
                                         index2 = Convert.ToInt32(strDataSplit[1]);
                                     }
-                                    if (strDataSplit.Length >= 3)
+                                    if (strDataSplit.Length >= 3 && strDataSplit[2] != "")
                                     {
                                         index3 = Convert.ToInt32(strDataSplit[2]);
                                     }
-                                    if (strDataSplit.Length >= 4)
+                                    if (strDataSplit.Length >= 4 && strDataSplit[3] != "")
                                     {
                                         index1 = Convert.ToInt32(strDataSplit[3]);
                                     }
@@ -2814,6 +2814,8 @@ namespace DallaRa
                             index2 = 0;
                             index3 = 0;
                             loopCount = 0;
+                            tempMasa = Convert.ToInt32(Math.Floor(eventVal / 100));
+                            tempLunation = Convert.ToInt32(eventVal % 100);
                             tempDate3 = default(DateTime);
                             strFilePath = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                             dt.Rows.Clear();

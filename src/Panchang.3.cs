@@ -125,6 +125,10 @@ namespace DallaRa
             catch (Exception e)
             {
             }
+            finally
+            {
+                GlobalFunction.OptCalculationMode = oldModeValue;
+            }
 
             return l;
         }
@@ -275,6 +279,10 @@ namespace DallaRa
             catch (Exception e)
             {
             }
+            finally
+            {
+                GlobalFunction.OptCalculationMode = oldModeValue;
+            }
 
             return l;
         }
@@ -415,6 +423,10 @@ namespace DallaRa
             }
             catch (Exception e)
             {
+            }
+            finally
+            {
+                GlobalFunction.OptCalculationMode = oldModeValue;
             }
 
             return l;
@@ -969,7 +981,7 @@ namespace DallaRa
 
                     if (z > 180)
                     {
-                        z = 360 - z;
+                        z = z - 360;
                     }
                     else if (z < -180)
                     {

@@ -37,7 +37,7 @@ namespace DallaRa
                     SunDeg = myAstronomy.CalcDegreePanchang(1, dayNum);
                     Tdeg = SunDeg - targetDeg;
                     if (Tdeg > 180)
-                        Tdeg = 360 - Tdeg;
+                        Tdeg = Tdeg - 360;
                     else if (Tdeg < -180)
                         Tdeg = Tdeg + 360;
                     if (Math.Abs(Tdeg) < 0.0001)
@@ -61,7 +61,7 @@ namespace DallaRa
                         SunDeg = myAstronomy.CalcDegreePanchang(1, dayNum);
                         Tdeg = SunDeg - targetDeg;
                         if (Tdeg > 180)
-                            Tdeg = 360 - Tdeg;
+                            Tdeg = Tdeg - 360;
                         else if (Tdeg < -180)
                             Tdeg = Tdeg + 360;
                         if (Math.Abs(Tdeg) < 0.0001)
@@ -89,7 +89,7 @@ namespace DallaRa
                     MonDeg = myAstronomy.CalcDegreePanchang(2, dayNum);
                     Tdeg = -Astronomy.Modulo(SunDeg - MonDeg, 360) - targetDeg;
                     if (Tdeg > 180)
-                        Tdeg = 360 - Tdeg;
+                        Tdeg = Tdeg - 360;
                     else if (Tdeg < -180)
                         Tdeg = Tdeg + 360;
                     if (Math.Abs(Tdeg) < 0.0001)
@@ -354,7 +354,7 @@ namespace DallaRa
                             MonDeg = myAstronomy.CalcDegreePanchang(2, El);
                             TempDeg = MonDeg - SunDeg;
                             if (TempDeg > 180)
-                                TempDeg = 360 - TempDeg;
+                                TempDeg = TempDeg - 360;
                             else if (TempDeg < -180)
                                 TempDeg = TempDeg + 360;
                             if (Math.Abs(TempDeg) < 0.0001) break;
@@ -564,6 +564,10 @@ namespace DallaRa
             catch (Exception e)
             {
             }
+            finally
+            {
+                GlobalFunction.OptCalculationMode = init;
+            }
             return jules;
         }
 
@@ -590,6 +594,7 @@ namespace DallaRa
 
             Astronomy myAstronomy = new Astronomy();
 
+            bool init = GlobalFunction.OptCalculationMode;
             try
             {
                 myAstronomy.filopt_new(piday.Year);
@@ -600,7 +605,6 @@ namespace DallaRa
                 bakTOB.Hour = 12;
                 bakTOB.Minute = 0;
                 bakTOB.Second = 0;
-                bool init = GlobalFunction.OptCalculationMode;
                 GlobalFunction.OptCalculationMode = true;
 
                 double rahuStart = 0;
@@ -639,6 +643,10 @@ namespace DallaRa
             }
             catch (Exception e)
             {
+            }
+            finally
+            {
+                GlobalFunction.OptCalculationMode = init;
             }
         }
 

@@ -629,7 +629,7 @@ namespace DallaRa
 						num9 = MonDeg - SunDeg;
 						if (num9 > 180.0)
 						{
-							num9 = 360.0 - num9;
+							num9 -= 360.0;
 						}
 						else if (num9 < -180.0)
 						{
@@ -790,6 +790,10 @@ namespace DallaRa
 			}
 			catch (Exception)
 			{
+			}
+			finally
+			{
+				GlobalFunction.OptCalculationMode = optCalculationMode;
 			}
 			return num3;
 		}

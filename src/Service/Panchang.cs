@@ -648,7 +648,7 @@ namespace DallaRa
 							BaseDegree = MonDeg - SunDeg;
 							if (BaseDegree > 180)
 							{
-								BaseDegree = 360 - BaseDegree;
+								BaseDegree = BaseDegree - 360;
 							}
 							else if (BaseDegree < -180)
 							{
@@ -750,6 +750,10 @@ namespace DallaRa
 			}
 			catch (Exception ex)
 			{
+			}
+			finally
+			{
+				GlobalFunction.OptCalculationMode = SaveCalc;
 			}
 			return add;
 		}
@@ -873,6 +877,10 @@ namespace DallaRa
 			}
 			catch (Exception ex)
 			{
+			}
+			finally
+			{
+				GlobalFunction.OptCalculationMode = SaveCalc;
 			}
 			return add;
 		}

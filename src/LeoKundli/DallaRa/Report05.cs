@@ -110,7 +110,7 @@ namespace DallaRa
               SunDeg = lCPanchang.CalcDegreePanchang(1, lCD);
               MonDeg = lCPanchang.CalcDegreePanchang(2, lCD);
               lCs = MonDeg - SunDeg;
-              if (lCs > 180) { lCs = 360 - lCs; }
+              if (lCs > 180) { lCs -= 360; }
               else if (lCs < -180) { lCs += 360; }
               if (System.Math.Abs(lCs) < 0.0001)
                 break;
@@ -157,7 +157,7 @@ namespace DallaRa
               SunDeg = lCPanchang.CalcDegreePanchang(1, lCD);
               MonDeg = lCPanchang.CalcDegreePanchang(2, lCD);
               lCs = MonDeg - SunDeg;
-              if (lCs > 180) { lCs = 360 - lCs; }
+              if (lCs > 180) { lCs -= 360; }
               else if (lCs < -180) { lCs += 360; }
               if (System.Math.Abs(lCs) < 0.0001) 
                 break;
@@ -425,7 +425,7 @@ namespace DallaRa
               SunDeg = lCPanchang.CalcDegreePanchang(1, lCD);
               MonDeg = lCPanchang.CalcDegreePanchang(2, lCD);
               lCs = MonDeg - SunDeg;
-              if (lCs > 180) { lCs = 360 - lCs; }
+              if (lCs > 180) { lCs -= 360; }
               else if (lCs < -180) { lCs += 360; }
               if (System.Math.Abs(lCs) < 0.0001) 
                 break;
@@ -470,7 +470,7 @@ namespace DallaRa
               SunDeg = lCPanchang.CalcDegreePanchang(1, lCD);
               MonDeg = lCPanchang.CalcDegreePanchang(2, lCD);
               lCs = MonDeg - SunDeg;
-              if (lCs > 180) { lCs = 360 - lCs; }
+              if (lCs > 180) { lCs -= 360; }
               else if (lCs < -180) { lCs += 360; }
               if (System.Math.Abs(lCs) < 0.0001) 
                 break;

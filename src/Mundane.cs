@@ -521,7 +521,7 @@ namespace DallaRa
             }
             double longitude = astro.CalcAscendant(ardraIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)            
-                longitude = longitude + astro.LahiriAyanamsa(ardraIngress) + astro.Nutation(ardraIngress) - astro.SelectedAyanamsa(ardraIngress, GlobalFunction.OptAyanamsaIndex); 
+                longitude = Astronomy.Modulo(longitude + astro.LahiriAyanamsa(ardraIngress) + astro.Nutation(ardraIngress) - astro.SelectedAyanamsa(ardraIngress, GlobalFunction.OptAyanamsaIndex), 360.0); 
             byte rasi = (byte)(Math.Floor(longitude / 30.0) + 1.0);
             short dateIndex = 0, timeIndex = 0;
             double sunDeg = astro.CalcDegree(1, ardraIngress);
@@ -627,7 +627,7 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.Dayan = astronomy.LahiriAyanamsa(meshaIngress) + astronomy.Nutation(meshaIngress);            
             double longitude = astronomy.CalcAscendant(meshaIngress);
             if (GlobalFunction.OptAyanamsaIndex > 0)            
-                longitude = longitude + astronomy.LahiriAyanamsa(meshaIngress) + astronomy.Nutation(meshaIngress) - astronomy.SelectedAyanamsa(meshaIngress, GlobalFunction.OptAyanamsaIndex);
+                longitude = Astronomy.Modulo(longitude + astronomy.LahiriAyanamsa(meshaIngress) + astronomy.Nutation(meshaIngress) - astronomy.SelectedAyanamsa(meshaIngress, GlobalFunction.OptAyanamsaIndex), 360.0);
             byte rasi = (byte)(Math.Floor(longitude / 30.0) + 1);                        
             
             double moonDeg = astronomy.CalcDegree(2, meshaIngress);

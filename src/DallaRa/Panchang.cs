@@ -58,7 +58,7 @@ namespace DallaRa
 
 
                         if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                            var_Deg[var_a_a] = var_Deg[var_a_a] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                            var_Deg[var_a_a] = Astronomy.Modulo(var_Deg[var_a_a] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex), 360d);
 
                         Nakshatra[var_a_a] = (byte)(Math.Floor(var_Deg[var_a_a] * 3d / 40d) + 1d);
                         var_Sub[var_a_a] = Astronomy.nLord((int)(Astronomy.Modulo(Nakshatra[var_a_a] - 1d, 9d) + 1d));
@@ -119,7 +119,7 @@ namespace DallaRa
                         {
                             var_Deg[0] = var_clsAstron.CalcAscendant(var_pday_aa);
                             if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                                var_Deg[0] = var_Deg[0] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                                var_Deg[0] = Astronomy.Modulo(var_Deg[0] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex), 360d);
                         }
                         else
                         {
@@ -144,7 +144,7 @@ namespace DallaRa
                                 var_Deg[var_k] = var_clsAstron.CalcValues((byte)var_k, var_pday_aa, ref var_ParnAyanDeg);
 
                             if (DallaRa.GlobalFunction.OptAyanamsaIndex > 0)
-                                var_Deg[var_k] = var_Deg[var_k] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex);
+                                var_Deg[var_k] = Astronomy.Modulo(var_Deg[var_k] + var_clsAstron.LahiriAyanamsa(var_pday_aa) + var_clsAstron.Nutation(var_pday_aa) - var_clsAstron.SelectedAyanamsa(var_pday_aa, DallaRa.GlobalFunction.OptAyanamsaIndex), 360d);
                         }
 
                         var_Nakshatra[var_k] = (byte)(Math.Floor(var_Deg[var_k] * 3d / 40d) + 1d);

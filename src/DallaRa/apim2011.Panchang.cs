@@ -678,7 +678,7 @@ namespace DallaRa
 				pPlanetDegArr[num2] = astronomy.CalcValues(2, piDay, ref array);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					pPlanetDegArr[num2] = pPlanetDegArr[num2] + astronomy.LahiriAyanamsa(piDay) + astronomy.Nutation(piDay) - astronomy.SelectedAyanamsa(piDay, GlobalFunction.OptAyanamsaIndex);
+					pPlanetDegArr[num2] = Astronomy.Modulo(pPlanetDegArr[num2] + astronomy.LahiriAyanamsa(piDay) + astronomy.Nutation(piDay) - astronomy.SelectedAyanamsa(piDay, GlobalFunction.OptAyanamsaIndex), 360.0);
 				}
 				pRashiArr[num2] = (int)(Math.Floor(pPlanetDegArr[num2] / 30.0) + 1.0 - 1.0);
 				pPlanetDegArr[num2] = Astronomy.Modulo(pPlanetDegArr[num2], 30.0);

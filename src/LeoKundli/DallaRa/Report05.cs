@@ -814,7 +814,7 @@ namespace DallaRa
             }
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-              lCRashiDegree[j] = ((lCRashiDegree[j] + lCPanchang.LahiriAyanamsa(lXTemp)) + lCPanchang.Nutation(lXTemp)) - lCPanchang.SelectedAyanamsa(lXTemp, GlobalFunction.OptAyanamsaIndex);
+              lCRashiDegree[j] = Astronomy.Modulo(((lCRashiDegree[j] + lCPanchang.LahiriAyanamsa(lXTemp)) + lCPanchang.Nutation(lXTemp)) - lCPanchang.SelectedAyanamsa(lXTemp, GlobalFunction.OptAyanamsaIndex), 360.0);
             }
           }
           lCRashi[j] = (int)(System.Math.Floor(lCRashiDegree[j] / 30.0) + 1 - 1);

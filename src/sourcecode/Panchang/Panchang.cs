@@ -191,7 +191,7 @@ namespace DallaRa
 									 dblPlanetDeg[I] = objAstronomy.CalcValues(Convert.ToByte(I), pday,ref pPlLon);
 									}
 									if (GlobalFunction.OptAyanamsaIndex>0) {
-										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
+										dblPlanetDeg[I] = Astronomy.Modulo(dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex), 360);
 									}
 								}
 							pRashiEntryArr[I] = Convert.ToInt32(Math.Floor(dblPlanetDeg[I] / 30) + 1 - 1);
@@ -307,7 +307,7 @@ namespace DallaRa
 									dblPlanetDeg[I] = objAstronomy.CalcValues(Convert.ToByte(I), pday,ref pPlLon);
 									}
 									if (GlobalFunction.OptAyanamsaIndex>0) {
-										dblPlanetDeg[I] = dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
+										dblPlanetDeg[I] = Astronomy.Modulo(dblPlanetDeg[I] + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex), 360);
 									}
 								}
 								pRashiEntryArr[I] = Convert.ToInt32(Math.Floor(dblPlanetDeg[I] / 30) + 1 - 1);
@@ -435,7 +435,7 @@ namespace DallaRa
 					this.weekDay = (short)Astronomy.Modulo((pday + GlobalFunction.ActiveSet.dZone / 360 - 1.0), 7.0);
 					dCAngle = objAstronomy.CalcValues(2, pday,ref pPlLon);
 					if (GlobalFunction.OptAyanamsaIndex>0) {
-						dCAngle = dCAngle + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex);
+						dCAngle = Astronomy.Modulo(dCAngle + objAstronomy.LahiriAyanamsa(pday) + objAstronomy.Nutation(pday) - objAstronomy.SelectedAyanamsa(pday, GlobalFunction.OptAyanamsaIndex), 360);
 					}
 					yearWork = Convert.ToInt32(Math.Floor(dCAngle / 30) + 1 - 1);
 					dCAngle = Astronomy.Modulo(dCAngle, 30);

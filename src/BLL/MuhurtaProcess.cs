@@ -186,6 +186,7 @@ namespace DallaRa
 												{
 													if (auxInt1 == Cntr)
 													{
+														for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].Parigh_VishkumbhYoga = 1;
 														k = Cntr;
 														break;
 													}
@@ -289,6 +290,7 @@ namespace DallaRa
 												{
 													if (auxInt1 == Cntr)
 													{
+														for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].Parigh_VishkumbhYoga = 2;
 														k = Cntr;
 														break;
 													}
@@ -468,6 +470,7 @@ namespace DallaRa
 													{
 														if (auxInt1 == Cntr)
 														{
+															for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].MahPakshFlag = 1;
 															k = Cntr;
 															break;
 														}

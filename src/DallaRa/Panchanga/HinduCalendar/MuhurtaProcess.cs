@@ -189,6 +189,7 @@ namespace DallaRa
 						}
 						while (endDate > MuhurtaArray[auxInt1].MuDayNum) {
 							if (auxInt1 == Cntr) {
+								for (int k = pos + 1; k <= Cntr; k++) MuhurtaArray[k].KrantiSamya = 1;
 								pos = Cntr;
 								break;
 							}
@@ -424,7 +425,7 @@ namespace DallaRa
 			long savedRecord = binaryFile.CurrRec;
 			int pos = 0;
 			double lastDay = MuhurtaArray[Cntr].MuDayNum;
-			if (binaryFile.N2TD.SunDeg % 30 % 9 == 9) {
+			if (binaryFile.N2TD.SunDeg % 30 % 9 == 0) {
 				while (binaryFile.N2TD.Date > MuhurtaArray[pos].MuDayNum) {
 					MuhurtaArray[pos].RogaBaan = 1;
 					pos++;

@@ -265,8 +265,7 @@ namespace DallaRa.Tests
             chart.ShowChart(70, out byte[] sav, out _, out _);
             Assert.Equal(337 + 49, sav.Skip(1).Sum(b => b));                        // the seven planets' 337 bindus and the lagna's 49
 
-            chart.ShowChart(50, out byte[] none, out _, out _);                     // no such chart
-            Assert.Null(none);
+            Assert.Throws<Exception>(() => chart.ShowChart(50, out _, out _, out _));   // no such chart
 
             SetClass year = Chart.Make("15/08/1990", "10:30:00", "28:38N", "77:12E", "82:30E");
             year.OptPredictionYear = 2024;
@@ -283,6 +282,7 @@ namespace DallaRa.Tests
                 Assert.Equal(year.Rasi[2], moonChart[0]);                           // the year's Moon sign as lagna
                 chart.ShowChart(13, out byte[] progressed, out _, out _, ref vp);
                 Assert.Equal((byte)((s.Rasi[1] - 1 + 2) % 12 + 1), progressed[1]);   // 35th year: Sun 34 mod 4 - 1 = 2 signs on
+                Assert.Throws<IndexOutOfRangeException>(() => chart.ShowChart(50, out _, out _, out _, ref vp));   // no such year chart
 
                 GlobalFunction.gPackageType = 13;
                 SetClass mundane = Chart.Delhi();

@@ -400,6 +400,7 @@ namespace DallaRa
 			}
 			catch (System.Exception)
 			{
+				throw;
 			}
 		} //function
 		
@@ -795,6 +796,7 @@ namespace DallaRa
 			}
 			catch (System.Exception)
 			{
+				throw;
 			}
 		} //function
 		
@@ -928,6 +930,7 @@ namespace DallaRa
 			} //try
 			catch (System.Exception)
 			{
+				throw;
 			}
 		} //function
 		

@@ -439,7 +439,7 @@ namespace DallaRa
                 CollectAspects(moonAspects);
 
                 moonDetails[0] = nakshatra[2];
-                moonDetails[1] = (ushort)(System.Math.Floor((GlobalFunction.ActiveSet.PlanetDegree[2] - nakshatra[2] * 40 / 3) * 3d / 10d) + 1d);
+                moonDetails[1] = (ushort)(System.Math.Floor((GlobalFunction.ActiveSet.PlanetDegree[2] - nakshatra[2] * 40d / 3d) * 3d / 10d) + 1d);
                 moonDetails[2] = _met;
                 moonDetails[3] = pointHouse;
                 moonDetails[4] = pointDignity;

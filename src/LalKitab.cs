@@ -405,7 +405,7 @@ namespace DallaRa
                     e[2] = 0;
                     n[2] += 1;
                 }
-                if (d[2] == 10 || d[1] == 11 || d[2] == 12)
+                if (d[2] == 10 || d[2] == 11 || d[2] == 12)
                 {
                     e[2] = 0;
                     n[2] += 1;
@@ -649,6 +649,9 @@ namespace DallaRa
                         break;
                     }
                 }
+            }
+            if (b > 9)
+            {
                 b3 = num;
             }
             if (b3 == 1)

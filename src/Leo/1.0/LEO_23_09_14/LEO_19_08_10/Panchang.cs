@@ -81,7 +81,7 @@ namespace DallaRa
                     diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
-                        diff = 360d - diff;
+                        diff = diff - 360d;
                     }
                     else if (diff < -180.0)
                     {
@@ -107,7 +107,7 @@ namespace DallaRa
                         diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
-                            diff = 360d - diff;
+                            diff = diff - 360d;
                         }
                         else if (diff < -180)
                         {
@@ -147,7 +147,7 @@ namespace DallaRa
                     diff = (double)(-Astronomy.Modulo((double)(SunDeg - MonDeg), (double)360.0) - this.workDouble1);
                     if (diff > 180.0)
                     {
-                        diff = 360d - diff;
+                        diff = diff - 360d;
                     }
                     else if (diff < -180)
                     {
@@ -211,7 +211,7 @@ namespace DallaRa
                     diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
-                        diff = 360.0 - diff;
+                        diff = diff - 360.0;
                     }
                     else if (diff < -180.0)
                     {
@@ -237,7 +237,7 @@ namespace DallaRa
                         diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
-                            diff = 360.0 - diff;
+                            diff = diff - 360.0;
                         }
                         else if (diff < -180)
                         {
@@ -276,7 +276,7 @@ namespace DallaRa
                     diff = (double)(-Astronomy.Modulo(SunDeg - MonDeg, 360.0) - this.workDouble1);
                     if (diff > 180.0)
                     {
-                        diff = 360.0 - diff;
+                        diff = diff - 360.0;
                     }
                     else if (diff < -180d)
                     {
@@ -341,7 +341,7 @@ namespace DallaRa
                     diff = (double)((SunDeg - this.workDouble1));
                     if (diff > 180.0)
                     {
-                        diff = 360.0 - diff;
+                        diff = diff - 360.0;
                     }
                     else if (diff < -180.0)
                     {
@@ -368,7 +368,7 @@ namespace DallaRa
                         diff = (double)(SunDeg - this.workDouble1);
                         if (diff > 180.0)
                         {
-                            diff = 360.0 - diff;
+                            diff = diff - 360.0;
                         }
                         else if (diff < (-180.0))
                         {
@@ -410,7 +410,7 @@ namespace DallaRa
 
                     if (diff > 180.0)
                     {
-                        diff = 360.0 - diff;
+                        diff = diff - 360.0;
                     }
                     else if (diff < -180.0)
                     {

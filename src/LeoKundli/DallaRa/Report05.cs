@@ -593,7 +593,7 @@ namespace DallaRa
             nakshatraEnd = CalcTime(ref lCTempD);
             if (lCTempD < workDays)
             {
-              lCTotal = lCDayCount + 1;
+              lCTotal = System.Math.Max(lCTotal, lCDayCount + 1);
               lCDayCount++; 
 
               if (!pDayArr.Contains(lCDayCount))
@@ -638,7 +638,7 @@ namespace DallaRa
             yogaEnd = CalcTime(ref lCTempD);
             if (lCTempD < workDays)
             {
-              lCTotal = lCDayCount + 1;
+              lCTotal = System.Math.Max(lCTotal, lCDayCount + 1);
               lCDayCount++;
               if (!pDayArr.Contains(lCDayCount))
               {

@@ -392,7 +392,7 @@ namespace DallaRa
 						num5 = this.SunDeg - this.workDouble1 * 30.0;
 						if (num5 > 180.0)
 						{
-							num5 = 360.0 - num5;
+							num5 -= 360.0;
 						}
 						else
 						{
@@ -514,7 +514,7 @@ namespace DallaRa
 						num5 = this.SunDeg - this.workDouble1 * 30.0;
 						if (num5 > 180.0)
 						{
-							num5 = 360.0 - num5;
+							num5 -= 360.0;
 						}
 						else
 						{

@@ -328,7 +328,7 @@ namespace DallaRa
             for (int age = 1; age <= 100; age++)
             {
                 int ageIndex = (int)Astronomy.Modulo((double)(age - 1), 9.0);
-                yearIndex = (int)Astronomy.Modulo((double)((yearIndex + age) - 1), 9.0);
+                yearIndex = (int)Astronomy.Modulo((double)(yearIndex + (age > 1 ? 1 : 0)), 9.0);
                 int radicalAgeScore = relationTable[(radicalIndex * 9) + ageIndex];
                 int radicalYearScore = relationTable[(radicalIndex * 9) + yearIndex];
                 int destinyAgeScore = relationTable[(destinyIndex * 9) + ageIndex];

@@ -214,6 +214,7 @@ namespace DallaRa.Tests
 
             num.GraphNumerologyLife(out int[] points);
             Assert.Equal(31, points[1]);
+            Assert.Equal((42, 65), (points[5], points[6]));             // the year number steps by one a year
             Assert.All(points.Skip(1), p => Assert.InRange(p, 15, 100));
 
             Text("Num_Redical", "Born on the 15th", 15);

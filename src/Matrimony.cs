@@ -428,15 +428,15 @@ namespace DallaRa
                     bhakootA = (short)(maleNakIndex - (2 * maleRasiIndex) - Math.Floor(maleRasiIndex / 4d));
                     bhakootB = (short)(femaleNakIndex - (2 * femaleRasiIndex) - Math.Floor(femaleRasiIndex / 4d) + (3 * femaleRasiIndex));
 
-                    bhakootText = GetBhakootValue(bhakootA, bhakootB, maleRasiIndex);
+                    bhakootText = GetBhakootValue(bhakootA, bhakootB, maleRasiIndex).PadLeft(3, '0');
 
-                    if (bhakootText.Length < bhakootA)
+                    if (bhakootText.Length <= bhakootA)
                     {
                         GlobalFunction.MaleSet.Melapak[6] = 0;
                     }
                     else
                     {
-                        bhakootDigit = bhakootText.Substring(0, 1);
+                        bhakootDigit = bhakootText.Substring(bhakootA, 1);
                         GlobalFunction.MaleSet.Melapak[6] = float.Parse(bhakootDigit);
                     }
 
@@ -493,8 +493,8 @@ namespace DallaRa
                 // Value(6) - Bhakoot
                 // Value(7) - GrahaMaitri(1)
                 // Value(8) - Gana Mel
-                malePada = (short)(Math.Floor(((maleMoonDegree - (maleNakshatra - 1) * 40 / 3) * 3 / 10)) + 1);
-                femalePada = (short)(Math.Floor(((femaleMoonDegree - (femaleNakshatra - 1) * 40 / 3) * 3 / 10)) + 1);
+                malePada = (short)(Math.Floor(((maleMoonDegree - (maleNakshatra - 1) * 40 / 3d) * 3 / 10)) + 1);
+                femalePada = (short)(Math.Floor(((femaleMoonDegree - (femaleNakshatra - 1) * 40 / 3d) * 3 / 10)) + 1);
 
                 for (index = 0; index < 9; index++)
                 {
@@ -1587,35 +1587,35 @@ namespace DallaRa
                                     malePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 4:
                                 if ((maleRasi[3] == 1) || (maleRasi[3] == 8) || (maleRasi[3] == 4))
                                 {
                                     malePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 7:
                                 if ((maleRasi[3] == 1) || (maleRasi[3] == 2) || (maleRasi[3] == 4) || (maleRasi[3] == 10))
                                 {
                                     malePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 8:
                                 if ((maleRasi[3] == 11) || (maleRasi[3] == 12))
                                 {
                                     malePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 12:
                                 if (((maleRasi[3] >= 1) && (maleRasi[3] <= 4)) || (maleRasi[3] == 6) || (maleRasi[3] == 7) || (maleRasi[3] == 8) || (maleRasi[3] == 9))
                                 {
                                     malePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             default:
                                 if (maleJupiterHouse == maleMoonHouse)
                                 {
@@ -1688,21 +1688,21 @@ namespace DallaRa
                                     femalePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 4:
                                 if ((femaleRasi[3] == 1) || (femaleRasi[3] == 8) || (femaleRasi[3] == 4))
                                 {
                                     femalePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 7:
                                 if ((femaleRasi[3] == 1) || (femaleRasi[3] == 2) || (femaleRasi[3] == 4) || (femaleRasi[3] == 10))
                                 {
                                     femalePariharFlag = 1;
                                 }
 
-                                break;
+                                goto default;
                             case 8:
                                 if (FMPL == 8)
                                 {
@@ -1712,7 +1712,7 @@ namespace DallaRa
                                     }
                                 }
 
-                                break;
+                                goto default;
                             case 12:
                                 if (FMPL == 12)
                                 {
@@ -1722,7 +1722,7 @@ namespace DallaRa
                                     }
                                 }
 
-                                break;
+                                goto default;
                             default:
                                 if (femaleJupiterHouse == FMPL)
                                 {
@@ -1886,7 +1886,8 @@ namespace DallaRa
                                 }
                             }
 
-                            if ((matchResult != 0) && (femaleDoshConfirmed == 1) && (MLDOSH == 0))
+                        }
+                        else if ((femaleDoshConfirmed == 1) && (MLDOSH == 0))
                             {
                                 MsatPosition = 0;
                                 if ((maleSaturnHouse == 12) || (maleSaturnHouse == 1) || (maleSaturnHouse == 4) || (maleSaturnHouse == 7) || (maleSaturnHouse == 8))
@@ -1925,7 +1926,6 @@ namespace DallaRa
                                     }
                                 }
                             }
-                        }
                     }
                 }
             }
@@ -2261,11 +2261,11 @@ namespace DallaRa
             try
             {
                 ushort maleNak = (ushort)(Math.Floor(((GlobalFunction.MaleSet.PlanetDegree[2] * 3) / 40)) + 1);
-                ushort malePada = (ushort)(Math.Floor((((GlobalFunction.MaleSet.PlanetDegree[2]) - (maleNak - 1) * 40 / 3) * 3) / 10) + 1);
+                ushort malePada = (ushort)(Math.Floor((((GlobalFunction.MaleSet.PlanetDegree[2]) - (maleNak - 1) * 40 / 3d) * 3) / 10) + 1);
                 ushort maleAsc = (ushort)(Math.Floor((GlobalFunction.MaleSet.PlanetDegree[0]) / 30) + 1);
                 ushort maleMars = (ushort)(Math.Floor((GlobalFunction.MaleSet.PlanetDegree[3]) / 30) + 1);
                 ushort femaleNak = (ushort)(Math.Floor(((GlobalFunction.FemaleSet.PlanetDegree[2] * 3) / 40)) + 1);
-                ushort femalePada = (ushort)(Math.Floor((((GlobalFunction.FemaleSet.PlanetDegree[2]) - (femaleNak - 1) * 40 / 3) * 3) / 10) + 1);
+                ushort femalePada = (ushort)(Math.Floor((((GlobalFunction.FemaleSet.PlanetDegree[2]) - (femaleNak - 1) * 40 / 3d) * 3) / 10) + 1);
                 ushort femaleAsc = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[0]) / 30) + 1);
                 ushort femaleMars = (ushort)(Math.Floor((GlobalFunction.FemaleSet.PlanetDegree[3]) / 30) + 1);
                 ushort num16 = (ushort)(Astronomy.Modulo((int)(maleMars - maleAsc), 12) + 1);

@@ -485,7 +485,7 @@ namespace DallaRa
                     double correction = 0.0;
                     if ((int)Astronomy.Modulo(moonDegree - sunDegree, 360.0) < 12)
                     {
-                        correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
+                        correction = (12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0))) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = CalcTime(ref sunSet);
@@ -540,7 +540,7 @@ namespace DallaRa
                     double correction = 0.0;
                     if ((int)Astronomy.Modulo(moonDegree - sunDegree, 360.0) < 12)
                     {
-                        correction = 12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0)) * 15;
+                        correction = (12 - Convert.ToInt32(Astronomy.Modulo(moonDegree - sunDegree, 360.0))) * 15;
                     }
                     double moonSet = objAst.MoonSetInDouble(myDT);
                     sunSet = CalcTime(ref sunSet);

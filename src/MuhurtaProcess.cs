@@ -294,7 +294,7 @@ namespace DallaRa
                     VivahArray[s].Rekhaye[9] = 1;
                 }
 
-                VivahArray[s].RekhaTotal = TempFacter;
+                VivahArray[s].RekhaTotal += TempFacter;
 
             }
 

@@ -66,7 +66,7 @@ namespace DallaRa
                     moonDeg = astronomy.CalcDegree(2, day);
                     offset = moonDeg - sunDeg;
                     if (offset > 180)
-                        offset = 360 - offset;
+                        offset -= 360;
                     else if (offset < -180)
                         offset += 360;
                     if (Math.Abs(offset) < 0.0001)
@@ -290,7 +290,7 @@ namespace DallaRa
                 moonDeg = astronomy.CalcDegree(2, day);
                 diff = moonDeg - sunDeg;
                 if (diff > 180)
-                    diff = 360 - diff;
+                    diff -= 360;
                 else if (diff < -180)
                     diff += 360;
                 if (Math.Abs(diff) < 0.0001)

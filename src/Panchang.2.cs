@@ -85,7 +85,7 @@ namespace DallaRa
                         MonDeg = astro.CalcDegreePanchang((byte)2, jdt);
                         delta2 = MonDeg - SunDeg;
                         if (delta2 > 180.0)
-                            delta2 = 360.0 - delta2;
+                            delta2 -= 360.0;
                         else if (delta2 < -180.0)
                             delta2 += 360.0;
 
@@ -394,7 +394,7 @@ namespace DallaRa
                         SunDeg = astro.CalcDegreePanchang(1, sunDeg);
                         MonDeg = astro.CalcDegreePanchang(2, sunDeg);
                         degSun = MonDeg - SunDeg;
-                        if (degSun > 180.0) degSun = 360.0 - degSun;
+                        if (degSun > 180.0) degSun -= 360.0;
                         else if (degSun < -180.0) degSun += 360.0;
 
                         if (Math.Abs(degSun) < 0.0001) break;

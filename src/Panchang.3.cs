@@ -710,7 +710,7 @@ namespace DallaRa
 
                         nakshatraEnd = CalcTime(ref d5);
                         if (d5 >= workDays) break;
-                        l1 = l + 1;
+                        l1 = Math.Max(l1, l + 1);
                         l++;
 
                         if (pDayArr.Contains(l) == false)
@@ -752,7 +752,7 @@ namespace DallaRa
 
                         yogaEnd = CalcTime(ref d5);
                         if (d5 >= workDays) break;
-                        l1 = l + 1;
+                        l1 = Math.Max(l1, l + 1);
                         l++;
 
                         if (pDayArr.Contains(l) == false)

@@ -455,7 +455,7 @@ namespace DallaRa
                             nakshatraEnd = CalcTime(ref TransitTime);
                             if (!(TransitTime < workDays))
                                 break;
-                            jjulasTime = jules + 1;
+                            jjulasTime = Math.Max(jjulasTime, jules + 1);
                             jules = jules + 1;
                             if (!pDayArr.Contains(jules))
                             {
@@ -492,7 +492,7 @@ namespace DallaRa
                             yogaEnd = CalcTime(ref TransitTime);
                             if (!(TransitTime < workDays))
                                 break;
-                            jjulasTime = jules + 1;
+                            jjulasTime = Math.Max(jjulasTime, jules + 1);
                             jules = jules + 1;
                             if (!pDayArr.Contains(jules))
                             {

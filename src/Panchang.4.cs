@@ -144,6 +144,7 @@ namespace DallaRa
             {
                 DateTime d1 = new DateTime(piday.Year, piday.Month, piday.Day);
                 DateTime d2 = d1.AddMonths(AddMonths);
+                d2 = d2.AddDays(-1);
                 TimeSpan Diff = d2.Subtract(d1);
                 noOfDays = Diff.Days + 1;
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -259,6 +260,7 @@ namespace DallaRa
             {
                 DateTime d1 = new DateTime(piday.Year, piday.Month, piday.Day);
                 DateTime d2 = d1.AddMonths(AddMonths);
+                d2 = d2.AddDays(-1);
                 TimeSpan Diff = d2.Subtract(d1);
                 noOfDays = Diff.Days + 1;
                 GlobalFunction.ActiveSet.OptSunRise = false;

@@ -414,6 +414,7 @@ namespace DallaRa
 			{
 				dt = new DateTime(piday.Year, piday.Month, piday.Day);
 				dt1 = dt.AddMonths(AddMonths);
+				dt1 = dt1.AddDays(-1);
 				dt2 = dt1.Subtract(dt);
 				tday = dt2.Days + 1;
 				GlobalFunction.ActiveSet.OptSunRise = false;
@@ -535,6 +536,7 @@ namespace DallaRa
 			{
 				dt = new DateTime(piday.Year, piday.Month, piday.Day);
 				dt1 = dt.AddMonths(AddMonths);
+				dt1 = dt1.AddDays(-1);
 				dt2 = dt1.Subtract(dt);
 				tday = dt2.Days + 1;
 				GlobalFunction.ActiveSet.OptSunRise = false;

@@ -173,6 +173,9 @@ namespace DallaRa.Tests
             Assert.Equal("11/04/2024", ((DtType)day[2]).DateToStr());
             Assert.Equal(25 + 38 * Min, (double)end[3], 0.03);
             Assert.Equal("12/04/2024", ((DtType)day[4]).DateToStr());
+            // A month from 11/03 ends on 10/04: the yoga of 11/04 lies past the period
+            new Panchang().CallYamghantYogaReport(Date("11/03/2024"), 1, out day, out _, out _, out _, out _);
+            foreach (DtType x in day.Values) Assert.NotEqual("11/04/2024", x.DateToStr());
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace DallaRa
 			try
 			{
 				DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-				DateTime endDate = startDate.AddMonths(AddMonths);
+				DateTime endDate = startDate.AddMonths(AddMonths).AddDays(-1);
 				TimeSpan timeSpan = endDate.Subtract(startDate);
 				int days = timeSpan.Days;
 				int dayCount = days + 1;
@@ -132,7 +132,7 @@ namespace DallaRa
 			try
 			{
 				DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-				DateTime endDate = startDate.AddMonths(AddMonths);
+				DateTime endDate = startDate.AddMonths(AddMonths).AddDays(-1);
 				TimeSpan timeSpan = endDate.Subtract(startDate);
 				int days = timeSpan.Days;
 				int dayCount = days + 1;
@@ -243,7 +243,7 @@ namespace DallaRa
 			try
 			{
 				DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-				DateTime endDate = startDate.AddMonths(AddMonths);
+				DateTime endDate = startDate.AddMonths(AddMonths).AddDays(-1);
 				TimeSpan timeSpan = endDate.Subtract(startDate);
 				int days = timeSpan.Days;
 				int dayCount = days + 1;
@@ -354,7 +354,7 @@ namespace DallaRa
 			try
 			{
 				DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-				DateTime endDate = startDate.AddMonths(AddMonths);
+				DateTime endDate = startDate.AddMonths(AddMonths).AddDays(-1);
 				TimeSpan timeSpan = endDate.Subtract(startDate);
 				int days = timeSpan.Days;
 				int dayCount = days + 1;
@@ -474,7 +474,7 @@ namespace DallaRa
 			try
 			{
 				DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-				DateTime endDate = startDate.AddMonths(AddMonths);
+				DateTime endDate = startDate.AddMonths(AddMonths).AddDays(-1);
 				TimeSpan timeSpan = endDate.Subtract(startDate);
 				int days = timeSpan.Days;
 				int dayCount = days + 1;

@@ -1141,10 +1141,14 @@ namespace DallaRa
                             dayOffset = 0;
                             ayanamsaChar = 'L';
                             savedAyanamsaIndex = GlobalFunction.OptAyanamsaIndex;
+                            bool placeSet = false;
+                            try
+                            {
                             if (festRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = festRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
                                 SetLocationContext(placeParts[2], placeParts[3], placeParts[4]);
+                                placeSet = true;
                             }
                             if (festRows[eventIndex]["SpecialRule"].ToString() != "")
                             {
@@ -1359,12 +1363,16 @@ namespace DallaRa
                                     workTable3.Rows.Add(newRow);
                                 }
                             }
-                            if (festRows[eventIndex]["Place"].ToString() != "")
+                            }
+                            finally
+                            {
+                            if (placeSet)
                             {
                                 RestoreLocationContext();
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(savedAyanamsaIndex);
                             GlobalFunction.OptAyanamsaName = Astronomy.GetAyanamsaChar(GlobalFunction.OptAyanamsaIndex);
+                            }
                         }
                     }
                 }

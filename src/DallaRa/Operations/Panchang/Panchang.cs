@@ -2387,10 +2387,14 @@ namespace DallaRa
                             strFilePath = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                             dt.Rows.Clear();
                             dt = DBModule.GetDataTable(strFilePath, "LeoMaster", true);
+                            bool placeSet = false;
+                            try
+                            {
                             if (dt.Rows[0]["Place"].ToString() != "")
                             {
                                 strdata = dt.Rows[0]["Place"].ToString().Split(new string[] { strPos }, StringSplitOptions.None);
                                 SetLocationContext(strdata[2], strdata[3], strdata[4]);
+                                placeSet = true;
                             }
                             if (dt.Rows[0]["SpecialRule"].ToString() != "")
                             {
@@ -2577,12 +2581,16 @@ namespace DallaRa
                                 }
                             }
 
-                            if (dt.Rows[0]["Place"].ToString() != "")
+                            }
+                            finally
+                            {
+                            if (placeSet)
                             {
                                 RestoreLocationContext();
                             }
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(Amanta);
                             GlobalFunction.OptAyanamsaName = Astronomy.GetAyanamsaChar(GlobalFunction.OptAyanamsaIndex);
+                            }
                             break;
                         case 7:
                             index6 = 0;

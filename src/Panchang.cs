@@ -283,7 +283,7 @@ public partial class Panchang
       double karanaTransit = this.CalculateTransit(karanaEnd, karanaPart * 6.0, (short) 3, (short) 1);
       karanaEnd = this.CalcTime(ref karanaTransit);
       karanaEndGhati = (karanaTransit - this.sunRiseDays) * 60.0;
-      double moonSignPart = Astronomy.Modulo((double) this.moonSign - 1.0, 12.0);
+      double moonSignPart = Astronomy.Modulo((double) this.moonSign, 12.0);
       double moonSignTransit = this.CalculateTransit(moonSignEnd, moonSignPart * 30.0, (short) 2, (short) 1);
       moonSignEnd = this.CalcTime(ref moonSignTransit);
     }

@@ -507,6 +507,11 @@ namespace DallaRa
                 pRashiArr.Add(dd, intRashi);
 
                 piday.Month = piday.Month + 1;
+                if (piday.Month > 12)
+                {
+                    piday.Month = 1;
+                    piday.Year = piday.Year + 1;
+                }
 
             }
             GlobalFunction.OptCalculationMode = TmpBln;

@@ -238,6 +238,8 @@ namespace DallaRa.Tests
             // Tamil Margazhi and Kerala Dhanu on 01/01/2024 (Thai 1 and Makaram 1 fall on 15/01).
             p.CallEphemeriesReportTamilKerala(Date("01/01/2024"), out _, out _, out _, out _, out _, out _, out string[] tTithi, out string[] tMah, out _, out string[] kTithi, out string[] kMah);
             Assert.Equal(new[] { "17", "9", "16", "9" }, new[] { tTithi[0], tMah[0], kTithi[0], kMah[0] });
+            p.CallEphemeriesReportTamilKerala(Date("01/04/2024"), out _, out _, out _, out _, out _, out _, out _, out _, out DateTime[] tDates, out _, out _);
+            Assert.Equal(new DateTime(2025, 3, 1), tDates[11]);                               // twelve months on, into the next year
             // Lunar day at sunrise: Krishna Panchami on 01/01/2024, Shukla Pratipada after the new moon of 11/01.
             p.CallPlanetentryReport(Date("01/01/2024"), out _, out _, out _, out _, out _, out string[] paksh, out string[] lt, out _, out DateTime[] dates);
             Assert.Equal(new[] { "1", "5", "0", "1" }, new[] { paksh[0], lt[0], paksh[11], lt[11] });

@@ -93,7 +93,7 @@ namespace DallaRa
 
 					if (GlobalFunction.OptAyanamsaIndex > 0)
 					{
-						pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex);
+						pDeg[i] = Astronomy.Modulo(pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, GlobalFunction.OptAyanamsaIndex), (double) (360));
 					}
 					pRashiNum[i] = (byte)(((int) Math.Floor(pDeg[i] / 30) + 1) - 1);
 					pNakshNum[i] = (byte) (Math.Floor(pDeg[i] * 3/ 40) + 1);
@@ -199,7 +199,7 @@ namespace DallaRa
 
                     if (optAyanamshaIndex > 0)
                     {
-                        pDeg[i] = pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, optAyanamshaIndex);
+                        pDeg[i] = Astronomy.Modulo(pDeg[i] + obj.LahiriAyanamsa(Convert.ToDouble(dayFloat)) + obj.Nutation(dayFloat) - obj.SelectedAyanamsa(dayFloat, optAyanamshaIndex), (double)360);
                     }
                     pRashiNum[i] = (byte)(((int)Math.Floor(pDeg[i] / 30) + 1) - 1);
                     pNakshNum[i] = (byte)(Math.Floor(pDeg[i] * 3 / 40) + 1);

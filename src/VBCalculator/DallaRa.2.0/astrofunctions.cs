@@ -56,7 +56,7 @@ namespace DallaRa
 				T1 = System.DateTime.Now;
 				cDOB.StrToDtType(T1.ToString("dd/MM/yyyy"));
 				System.DateTime T2 = System.DateTime.Now;
-				cTOB.StrToTmType(T2.ToString("hh:m:s"));
+				cTOB.StrToTmType(T2.ToString("HH:m:s"));
 			} //End Try
 			catch (System.Exception)
 			{
@@ -514,7 +514,7 @@ namespace DallaRa
 				if (graphType == 3) //month graph
 				{
 					graphDate.Day = 1;
-					graphPoints[0] = 15;
+					graphPoints[0] = Convert.ToByte(monthlyGraphDays);
 					for (index = 1; index <= monthlyGraphDays; index++)
 					{
 						score = 0;

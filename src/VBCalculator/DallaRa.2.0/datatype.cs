@@ -80,9 +80,11 @@ namespace DallaRa
 				}
 				else
 				{
-					Pos = str.IndexOf('/', 3);
+					Pos = str.IndexOf('/', 6);
+					if (Pos < 0)
+						Pos = str.Length;
 					S1 = str.Substring(6, (Pos - 6));
-					S2 = str.Substring((Pos + 1), (str.Length - Pos - 1));
+					S2 = (Pos < str.Length) ? str.Substring((Pos + 1), (str.Length - Pos - 1)) : "";
 					Year = int.Parse(S1 + S2);
 				}
 			}
@@ -129,11 +131,11 @@ namespace DallaRa
 			set
 			{
 				if (value >= 2000)
-					this.yearValue = value;
+					this.yearValue = value + 1700;
 				else if (value >= 100)
 					this.yearValue = value + 1700;
 				else
-					this.yearValue = 2000;
+					this.yearValue = value + 1700;
 			}
 		}
 	}

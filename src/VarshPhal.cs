@@ -112,7 +112,7 @@ namespace DallaRa
                         {
                             GlobalFunction.VarshPhalSet.Dayan = objAstronomy.LahiriAyanamsa(num5) + objAstronomy.Nutation(num5);
                         }
-                        double num8 = num7 - objAstronomy.CalcDegree(1, num5);
+                        double num8 = Astronomy.Modulo((num7 - objAstronomy.CalcDegree(1, num5)) + 180.0, 360.0) - 180.0;
                         double num9 = num5 + ((num8 * num6) / 360.0);
                         int num10 = 0;
                         while (Math.Abs(num8) > 0.0001 && (num10 < 50))
@@ -837,7 +837,7 @@ namespace DallaRa
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[6];
                 this.CalcSaham();
                 pSAHAM[6] = this.degreeResult;
-                if (Astronomy.RLord(this.varshRasi[0]) == 3)
+                if (Astronomy.RLord(GlobalFunction.VarshPhalSet.Rasi[0]) == 3)
                 {
                     this.degreeA = GlobalFunction.VarshPhalSet.PlanetDegree[5];
                     this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[3];
@@ -952,7 +952,7 @@ namespace DallaRa
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[1];
                 this.dayBirth = 1;
                 this.CalcSaham();
-                num9 = this.dayBirth;
+                this.dayBirth = num9;
                 pSAHAM[0x1b] = this.degreeResult;
                 this.degreeA = GlobalFunction.VarshPhalSet.PlanetDegree[2];
                 this.degreeB = GlobalFunction.VarshPhalSet.PlanetDegree[7];
@@ -1907,9 +1907,9 @@ namespace DallaRa
                 num = 0x1a;
                 for (this.planetIndex = 1; this.planetIndex <= 7; this.planetIndex = (short)(this.planetIndex + 1))
                 {
-                    if (this.yogaTable[13][this.planetIndex] == 8)
+                    if (this.yogaTable[13][this.planetIndex] != 0)
                     {
-                        this.yogaFormed[num] = 0;
+                        this.yogaFormed[num] = 1;
                         this.planetB = this.planetIndex;
                     }
                 }
@@ -2385,11 +2385,11 @@ namespace DallaRa
                 {
                     this.CheckSpeed();
                 }
-                if (this.applyingFlag == 1)
+                if ((this.aspectFlag == 1) && (this.applyingFlag == 1))
                 {
                     this.CheckOrb();
                 }
-                if (this.orbFlag == 1)
+                if ((this.aspectFlag == 1) && (this.applyingFlag == 1) && (this.orbFlag == 1))
                 {
                     this.foundPlanet = this.savedPlanetA;
                 }
@@ -2402,11 +2402,11 @@ namespace DallaRa
                     {
                         this.CheckSpeed();
                     }
-                    if (this.applyingFlag == 1)
+                    if ((this.aspectFlag == 1) && (this.applyingFlag == 1))
                     {
                         this.CheckOrb();
                     }
-                    if (this.orbFlag == 1)
+                    if ((this.aspectFlag == 1) && (this.applyingFlag == 1) && (this.orbFlag == 1))
                     {
                         this.foundPlanet = this.savedPlanetB;
                     }
@@ -2463,7 +2463,7 @@ namespace DallaRa
         {
             this.savedPlanetA = this.planetA;
             this.savedPlanetB = this.planetB;
-            if ((this.savedPlanetA != 1) || (this.savedPlanetB != 1))
+            if ((this.savedPlanetA != 1) && (this.savedPlanetB != 1))
             {
                 this.relativeRasi = 0;
                 this.planetB = 1;

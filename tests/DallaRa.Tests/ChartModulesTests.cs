@@ -130,6 +130,17 @@ namespace DallaRa.Tests
             Text("Monthly_Prediction", "Second month, 5th house", 2, 5);
             vp.CallMonthlyPredictionText(1, 5, 0);
             Assert.Equal("Second month, 5th house", GlobalFunction.gPredictionText);
+
+            // 365.25-day method, natal Sun at 0.08 (just past the wrap): the 2024 return, not the 2023 one
+            GlobalFunction.MaleSet = GlobalFunction.ActiveSet = Chart.Make("14/04/1990", "06:00:00", "28:38N", "77:12E", "82:30E");
+            new Astronomy().SetAstroData();
+            year = Chart.Make("14/04/1990", "06:00:00", "28:38N", "77:12E", "82:30E");
+            year.OptPredictionYear = 2024;
+            year.OptVarshphalMethod = 3;
+            GlobalFunction.VarshPhalSet = GlobalFunction.ActiveSet = year;
+            GlobalFunction.PrevVarshYear = 0;
+            new VarshPhal().SetVarshphalDateTime();
+            Assert.Equal((13, 4, 2024), (year.DOB.Day, year.DOB.Month, year.DOB.Year));
         }
 
         [Fact]

@@ -107,7 +107,9 @@ namespace DallaRa
         /// <summary>Loads the dictionary of the loaded language and font (used by Compression.DecompressEngString).</summary>
         public static LanguageDictionary lds = new LanguageDictionary();
 
+        [ThreadStatic]
         public static string gPredictionText;
+        [ThreadStatic]
         public static string LanguageName;
         public static string TableLangName;
         internal static string m_SetConString;
@@ -124,6 +126,7 @@ namespace DallaRa
         }
         public static byte LanguageFontCode;
         public static byte PredictionFontFamily;
+        [ThreadStatic]
         internal static byte LanguageHeaderCode;
         internal static byte LanguageIndex;
         internal static UInt16[] LastPrintedLine;

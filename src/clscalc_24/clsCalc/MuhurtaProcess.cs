@@ -526,7 +526,7 @@ namespace DallaRa
     public void MakeTimeUptoNextSunrise(double MuFrom, double MuTo, int count)
     {
       double InputFromDate = astronomy.SunRise(Truncate(TimeDetailForDay[count].MuDayNum) + 0.5d) + (Zone / 360d);
-      InputFromDate = Truncate(InputFromDate) + ((ana(TimeStr(InputFromDate)) + 24.0d) / 48.0d); // check for 30 min (24+hr/4)
+      InputFromDate = Truncate(InputFromDate) + ((ana(TimeStr(InputFromDate - (Zone / 360d))) + 24.0d) / 48.0d); // check for 30 min (24+hr/4)
       TimeDetailForDay.Insert(count + 1, AccessingBinaryFile.CopyMuhurtaArrayObject(TimeDetailForDay[count]));
       TimeDetailForDay[count + 1].MuDayNum = InputFromDate;
     }

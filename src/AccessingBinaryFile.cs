@@ -62,12 +62,12 @@ namespace DallaRa
         public bool ReadForward(System.Int16 fileno,double days,double daysTo)
         {
             string Sqry="";
-            Sqry = "Select top 1 * from TransitMasterRec" + fileno + "_2000  where Date>" + daysTo + " Order By Date";
+            Sqry = "Select top 1 * from TransitMasterRec" + fileno + "_2000  where Date>" + daysTo.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Order By Date";
             System.Data.DataTable dt1 = DBModule.GetDataTable(Sqry, "LeoMaster",true);
             if (dt1.Rows.Count == 0)
                 return false;
             daysTo = Convert.ToDouble(dt1.Rows[0]["Date"])+0.000000001;
-            Sqry = "Select * from TransitMasterRec" + fileno + "_2000  where Date>=" + days + "  and Date<=" + daysTo+ " Order By Sno";
+            Sqry = "Select * from TransitMasterRec" + fileno + "_2000  where Date>=" + days.ToString(System.Globalization.CultureInfo.InvariantCulture) + "  and Date<=" + daysTo.ToString(System.Globalization.CultureInfo.InvariantCulture)+ " Order By Sno";
             wn= DBModule.GetDataTable(Sqry, "LeoMaster",true);
 
             System.Int16 bool1=0;

@@ -308,7 +308,7 @@ namespace DallaRa
     {
       if ((int) this.mmSpecialCheck[20] == 4 || (int) this.mmSpecialCheck[17] == 4)
         return;
-      string str = "Select * from TransitJupiterInLeoSign  where StartDate>=" + (object) this.MuFromDate + "  and EndDate<=" + (object) this.MuToDate + " Order By StartDate";
+      string str = "Select * from TransitJupiterInLeoSign  where StartDate>=" + this.MuFromDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + "  and EndDate<=" + this.MuToDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Order By StartDate";
       DataTable dataTable = DBModule.GetDataTable(str, "LeoMaster", true);
       int rowIndex = 0;
       while (rowIndex < dataTable.Rows.Count)

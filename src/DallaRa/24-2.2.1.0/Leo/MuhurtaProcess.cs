@@ -586,7 +586,7 @@ namespace DallaRa
         {
             if (!(mmEclipse[4] == 4 || mmEclipse[0] == 4))
             {
-                string str = "Select * from TransitMasterEclipse  where StartDate>=" + MuFromDate + " and EndDate<=" + MuToDate + " and [Percent]>10 Order By Sno";
+                string str = "Select * from TransitMasterEclipse  where StartDate>=" + MuFromDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " and EndDate<=" + MuToDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " and [Percent]>10 Order By Sno";
                 DataTable lDT = DBModule.GetDataTable(str, "LeoMaster", true);
                 Hashtable lEClPos = new Hashtable();
                 Hashtable lEClPer = new Hashtable();
@@ -743,7 +743,7 @@ namespace DallaRa
         {
             if (!(mmEclipse[4] == 4 || mmEclipse[3] == 4))
             {
-                string str = "Select * from TransitEclipseNakshatra  where StartDate>=" + MuFromDate + "  and EndDate<=" + MuToDate + " Order By StartDate";
+                string str = "Select * from TransitEclipseNakshatra  where StartDate>=" + MuFromDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + "  and EndDate<=" + MuToDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Order By StartDate";
                 DataTable lDT = DBModule.GetDataTable(str, "LeoMaster", true);
                 Hashtable lEClPos = new Hashtable();
                 Hashtable lEClPer = new Hashtable();

@@ -2113,10 +2113,10 @@ namespace DallaRa
                             }
                             sunRise = astr.SunRise(astr.Days(dtTempSD, ptime));
 
-                            drTempArr = DTBinaryFile.Select("SRDays>=" + sunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                            drTempArr = DTBinaryFile.Select("SRDays>=" + sunRise.ToString(System.Globalization.CultureInfo.InvariantCulture), "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                             if (drTempArr.Length > 0)
                             {
-                                drTempArr = DTBinaryFile.Select("Tithi=" + tempLunation + " and SRDays>=" + sunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                                drTempArr = DTBinaryFile.Select("Tithi=" + tempLunation + " and SRDays>=" + sunRise.ToString(System.Globalization.CultureInfo.InvariantCulture), "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                                 if (drTempArr.Length > 0)
                                 {
                                     srNo = Convert.ToInt32(drTempArr[0]["SrNo"]) - 1;

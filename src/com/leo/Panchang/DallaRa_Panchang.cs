@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 
 #region << Namespace >>
 
@@ -244,7 +245,7 @@ namespace DallaRa
                 lEndDate = aastrLE.SunRise(lDaysNumber - 1);
             }
 
-            string lQueryForNG = "Select * from TransitMasterRec1_2000  where Date>=" + workDouble3 + "  and Date<=" + lEndDate + " Order By Sno";
+            string lQueryForNG = "Select * from TransitMasterRec1_2000  where Date>=" + Convert.ToString(workDouble3, CultureInfo.InvariantCulture) + "  and Date<=" + lEndDate.ToString(CultureInfo.InvariantCulture) + " Order By Sno";
 
             DataTable lLocalTableForNG = DBModule.GetDataTable(lQueryForNG, "LeoMaster", true);
 

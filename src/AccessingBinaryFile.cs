@@ -17,7 +17,7 @@ namespace DallaRa
         public N5TransiteData N5TD = new N5TransiteData();
 
 
-        internal System.Data.DataTable wn;
+        internal System.Data.DataTable recordTable;
        
 
         public void ReadFileHeader()
@@ -68,18 +68,18 @@ namespace DallaRa
                 return false;
             daysTo = Convert.ToDouble(dt1.Rows[0]["Date"])+0.000000001;
             Sqry = "Select * from TransitMasterRec" + fileno + "_2000  where Date>=" + days.ToString(System.Globalization.CultureInfo.InvariantCulture) + "  and Date<=" + daysTo.ToString(System.Globalization.CultureInfo.InvariantCulture)+ " Order By Sno";
-            wn= DBModule.GetDataTable(Sqry, "LeoMaster",true);
+            recordTable= DBModule.GetDataTable(Sqry, "LeoMaster",true);
 
             System.Int16 bool1=0;
-            if (wn.Rows.Count > 0)
+            if (recordTable.Rows.Count > 0)
             {
-                CurrRec = Convert.ToInt64(wn.Rows[0]["SNO"]);
-                string[] result = wn.Rows[0]["Value"].ToString().Split(new Char[] { ',' });
+                CurrRec = Convert.ToInt64(recordTable.Rows[0]["SNO"]);
+                string[] result = recordTable.Rows[0]["Value"].ToString().Split(new Char[] { ',' });
                 if (fileno == 1)
                 {
                     if (CurrRec < TH.N1 && CurrRec >= 0)
                     {
-                        N1TD.Date = Convert.ToDouble(wn.Rows[0]["Date"]);
+                        N1TD.Date = Convert.ToDouble(recordTable.Rows[0]["Date"]);
                         N1TD.SunRasiNx = Convert.ToByte(result[0]);
                         N1TD.MonRasiNx = Convert.ToByte(result[1]);
                         N1TD.Karan = Convert.ToByte(result[2]);
@@ -96,7 +96,7 @@ namespace DallaRa
                 {
                     if (CurrRec < TH.N2)
                     {
-                        N2TD.Date = Convert.ToDouble(wn.Rows[0]["Date"]);
+                        N2TD.Date = Convert.ToDouble(recordTable.Rows[0]["Date"]);
                         N2TD.SunDeg = Convert.ToInt16(result[0]);
                         CurrRec++;
                         bool1 = 1;
@@ -110,7 +110,7 @@ namespace DallaRa
                     if (CurrRec < TH.N3)
                     {
                         int ab = 0;
-                        N3TD.Date = Convert.ToDouble(wn.Rows[0]["Date"]);
+                        N3TD.Date = Convert.ToDouble(recordTable.Rows[0]["Date"]);
                         for (int aa = 3; aa <= 9; aa++)
                         {
                             N3TD.SRNP[aa] = Convert.ToByte(result[ab]);
@@ -126,7 +126,7 @@ namespace DallaRa
                 {
                     if (CurrRec < TH.N4)
                     {
-                        N4TD.Date = Convert.ToDouble(wn.Rows[0]["Date"]);
+                        N4TD.Date = Convert.ToDouble(recordTable.Rows[0]["Date"]);
                         N4TD.SunDeg = Convert.ToInt16(result[0]);
                         CurrRec++;
                         bool1 = 1;
@@ -143,7 +143,7 @@ namespace DallaRa
 
         public bool ReadForward(short fileno)
         {
-            System.Data.DataRow[] result1 = wn.Select("Sno="+CurrRec, "SNo ASC");
+            System.Data.DataRow[] result1 = recordTable.Select("Sno="+CurrRec, "SNo ASC");
             System.Int16 bool1 = 0;
 
             if (result1.Length > 0)

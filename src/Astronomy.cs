@@ -14,7 +14,7 @@ namespace DallaRa
         /// <summary>
         /// Day shift (0 or -1) found by SunRise when the time lies before that day's sunrise; SunSet and MoonRise_New use it
         /// </summary>
-        internal short ya;
+        internal short sunRiseDayShift;
 
         internal double siderealCorrection;
         internal static double combustLongitude;
@@ -81,7 +81,7 @@ namespace DallaRa
         /// <summary>
         /// Arc sine in radians
         /// </summary>
-        internal double zz(double x)
+        internal double ArcSin(double x)
         {
             return Math.Asin(x);
         }
@@ -89,7 +89,7 @@ namespace DallaRa
         /// <summary>
         /// Arc cosine in radians
         /// </summary>
-        internal double aaa(double x)
+        internal double ArcCos(double x)
         {
             return Math.Acos(x);
         }
@@ -385,14 +385,14 @@ namespace DallaRa
 
             try
             {
-                nbs = new DtType[GlobalFunction.ic.Length / 3];
-                for (i = 0; i < (GlobalFunction.ic.Length / 3); i++)
+                nbs = new DtType[GlobalFunction.AyanamsaEpochDates.Length / 3];
+                for (i = 0; i < (GlobalFunction.AyanamsaEpochDates.Length / 3); i++)
                 {
-                    nbs[i].Year = GlobalFunction.ic[i * 3];
-                    nbs[i].Month = GlobalFunction.ic[i * 3 + 1];
-                    nbs[i].Day = GlobalFunction.ic[i * 3 + 2];
+                    nbs[i].Year = GlobalFunction.AyanamsaEpochDates[i * 3];
+                    nbs[i].Month = GlobalFunction.AyanamsaEpochDates[i * 3 + 1];
+                    nbs[i].Day = GlobalFunction.AyanamsaEpochDates[i * 3 + 2];
                 }
-                tempIndex = (dayNum - zx(nbs[index])) * GlobalFunction.TDiff1[index] + GlobalFunction.TDiff[index];
+                tempIndex = (dayNum - DateToDayNum(nbs[index])) * GlobalFunction.TDiff1[index] + GlobalFunction.TDiff[index];
             }
             catch (Exception ex)
             {
@@ -961,7 +961,7 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.Rasi[f] = (byte)(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[f] / 30) + 1);
                     GlobalFunction.ActiveSet.Nakshatra[f] = (byte)(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[f] * 3 / 40) + 1);
                     GlobalFunction.ActiveSet.NakshatraLord[f] = nLord(((int)Modulo(GlobalFunction.ActiveSet.Nakshatra[f] - 1, 9) + 1));
-                    zw(GlobalFunction.ActiveSet.PlanetDegree[f], out GlobalFunction.ActiveSet.RasiLord[f], out GlobalFunction.ActiveSet.NakshatraLord[f], out GlobalFunction.ActiveSet.SubLord[f], out GlobalFunction.ActiveSet.SubSubLord[f]);
+                    SignStarSubSubLords(GlobalFunction.ActiveSet.PlanetDegree[f], out GlobalFunction.ActiveSet.RasiLord[f], out GlobalFunction.ActiveSet.NakshatraLord[f], out GlobalFunction.ActiveSet.SubLord[f], out GlobalFunction.ActiveSet.SubSubLord[f]);
                 }
                 SetRetro(GlobalFunction.ActiveSet.DayNum);
                 if (GlobalFunction.OptCombustionMode == 0)

@@ -10,36 +10,36 @@ namespace DallaRa
     public class Dashas
     {
         /// <summary>Dasha level wanted, counted as DashasResearch's DashaLevel: 2 = mahadasha, 3 = antardasha, 4 = pratyantardasha, 5 = sookshma.</summary>
-        internal byte acw;
+        internal byte dashaLevel;
 
         /// <summary>Dasha system: 0 = Vimshottari, the only one there is.</summary>
-        internal byte acx;
+        internal byte dashaSystem;
 
         /// <summary>Day number (Astronomy.Days) of the moment whose dasha is wanted.</summary>
-        internal double ada;
+        internal double eventDayNum;
 
         /// <summary>
         /// Planet codes (1 Sun .. 9 Ketu) found by adp(): ade[0] the mahadasha running at birth,
         /// ade[1..acw-1] the lords at ada from the mahadasha down, ade[21] the lord at level acw.
         /// </summary>
-        internal double[] ade = new double[22];
+        internal double[] dashaLords = new double[22];
 
         /// <summary>Year length: 0 = years of 365.25 days (DashasResearch's), the only one there is.</summary>
-        internal byte adh;
+        internal byte yearType;
 
         /// <summary>Finds the dasha lords at ada down to level acw (see ade).</summary>
-        internal void adp()
+        internal void CalcDashaLords()
         {
             byte[] lords;
-            ade = new double[22];
-            new DashasResearch().GetDasaDetailsForResearch(acw, GlobalFunction.ActiveSet.PlanetDegree[2], GlobalFunction.ActiveSet.DayNum, ada, out lords);
-            for (int level = 0; level < acw && level < lords.Length; level++)
+            dashaLords = new double[22];
+            new DashasResearch().GetDasaDetailsForResearch(dashaLevel, GlobalFunction.ActiveSet.PlanetDegree[2], GlobalFunction.ActiveSet.DayNum, eventDayNum, out lords);
+            for (int level = 0; level < dashaLevel && level < lords.Length; level++)
             {
-                ade[level] = lords[level];
+                dashaLords[level] = lords[level];
             }
-            if (acw >= 2 && acw <= lords.Length)
+            if (dashaLevel >= 2 && dashaLevel <= lords.Length)
             {
-                ade[21] = lords[acw - 1];
+                dashaLords[21] = lords[dashaLevel - 1];
             }
         }
     }

@@ -184,7 +184,7 @@ namespace DallaRa
                 for (qa = 1; qa <= 9; qa++)
                     planetHouse[qa] = (ushort)(Astronomy.Modulo(rasi[qa] - rasi[0], 12d) + 1d);
 
-                asv.aws(ref bok, GlobalFunction.ActiveSet.Rasi);
+                asv.CalcDignity(ref bok, GlobalFunction.ActiveSet.Rasi);
                 for (qa = 1; qa <= 9; qa++)
                 {
                     if (signLord[rasi[qa]] == house1Lord || signLord[rasi[qa]] == house2Lord || signLord[rasi[qa]] == house3Lord)
@@ -546,7 +546,7 @@ namespace DallaRa
                 byte[] _pol = new byte[10];
                 ushort _aj;
                 Teva asv = new Teva();
-                asv.aws(ref _pol, GlobalFunction.ActiveSet.Rasi);
+                asv.CalcDignity(ref _pol, GlobalFunction.ActiveSet.Rasi);
                 for (_aj = 1; _aj <= 9; _aj++)
                 {
                     if (aspectFlags[_aj] != 0)

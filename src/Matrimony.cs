@@ -887,7 +887,7 @@ namespace DallaRa
                 short maleRetro = 0;
                 short maleCombust = 0;
 
-                teva.aws(ref planetStatus, maleRasi);
+                teva.CalcDignity(ref planetStatus, maleRasi);
                 short maleMarsStatus = planetStatus[3];
                 short maleJupiterStatus = planetStatus[5];
                 short maleVenusStatus = planetStatus[6];
@@ -913,7 +913,7 @@ namespace DallaRa
                 short femaleRetro = 0;
                 short femaleCombust = 0;
 
-                teva.aws(ref planetStatus, femaleRasi);
+                teva.CalcDignity(ref planetStatus, femaleRasi);
                 short femaleMarsStatus = planetStatus[3];
                 short femaleJupiterStatus = planetStatus[5];
                 short femaleVenusStatus = planetStatus[6];

@@ -15,7 +15,7 @@ namespace DallaRa
         /// <summary>
         /// Function to look for festival days in a date range
         /// </summary>
-        private int aur(ref DtType refDate, out Hashtable festNames, out Hashtable festDates, out Hashtable festRules, out Hashtable festTypes, out Hashtable festWeekdays, byte language, ref DtType workDate, DateTime monthStart, DateTime monthEnd, DateTime rangeStart, DateTime rangeEnd)
+        private int FindFestivals(ref DtType refDate, out Hashtable festNames, out Hashtable festDates, out Hashtable festRules, out Hashtable festTypes, out Hashtable festWeekdays, byte language, ref DtType workDate, DateTime monthStart, DateTime monthEnd, DateTime rangeStart, DateTime rangeEnd)
         {
             int count = 0;
             festNames = new Hashtable();

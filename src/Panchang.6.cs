@@ -149,7 +149,7 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
                 str += ",";
-                aut(SunRiseSetDuration, out dms);
+                HoursToTimeText(SunRiseSetDuration, out dms);
                 str = "Duration$" + dms;
                 chartable.Add(counter, str);
                 counter++;
@@ -189,7 +189,7 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
                 str += ",";
-                aut(lstPanchang[5], out dms);  //tithiEnd
+                HoursToTimeText(lstPanchang[5], out dms);  //tithiEnd
                 str = "TithiEnd$" + dms;
                 chartable.Add(counter, str);
                 counter++;
@@ -200,7 +200,7 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
                 str += ",";
-                aut(lstPanchang[10], out dms);
+                HoursToTimeText(lstPanchang[10], out dms);
                 str = "NakshatraEnd$" + dms;
                 chartable.Add(counter, str);
                 counter++;
@@ -211,7 +211,7 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
                 str += ",";
-                aut(lstPanchang[13], out dms);
+                HoursToTimeText(lstPanchang[13], out dms);
                 str = "YogaEnd$" + dms;
                 chartable.Add(counter, str);
                 counter++;
@@ -222,19 +222,19 @@ namespace DallaRa
                 chartable.Add(counter, str);
                 counter++;
                 str += ",";
-                aut(lstPanchang[16], out dms);
+                HoursToTimeText(lstPanchang[16], out dms);
                 str = "KaranEnd$" + dms;
                 chartable.Add(counter, str);
                 counter++;
 
                 sunDeg = Astronomy.Modulo(sunDeg, 30);
-                aut(sunDeg, out dms);
+                HoursToTimeText(sunDeg, out dms);
                 str = "SunDeg$" + dms;
                 chartable.Add(counter, str);
                 counter++;
 
                 MoonDeg = Astronomy.Modulo(MoonDeg, 30);
-                aut(MoonDeg, out dms);
+                HoursToTimeText(MoonDeg, out dms);
                 str = "MoonDeg$" + dms;
                 chartable.Add(counter, str);
                 counter++;

@@ -38,7 +38,7 @@ namespace DallaRa
         private static readonly byte[] payaTable = new byte[] { 0, 0, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 2, 2, 2, 2, 2, 2, 2, 2, 3, 3, 0 };
 
         /// <summary>Dignity code (see dignityTable) of the planets 1..9 in the signs rasi[1..9] (1..12); 0 where the sign is unknown.</summary>
-        internal void aws(ref byte[] pStatus, byte[] pRasi)
+        internal void CalcDignity(ref byte[] pStatus, byte[] pRasi)
         {
             if (pStatus == null || pStatus.Length < 10)
             {

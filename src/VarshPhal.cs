@@ -162,16 +162,16 @@ namespace DallaRa
             try
             {
                 Astronomy objAstronomy = new Astronomy();
-                DtType[] arr = new DtType[GlobalFunction.ic.Length / 3];
-                for (byte num = 0; num < (GlobalFunction.ic.Length / 3); num = (byte)(num + 1))
+                DtType[] arr = new DtType[GlobalFunction.AyanamsaEpochDates.Length / 3];
+                for (byte num = 0; num < (GlobalFunction.AyanamsaEpochDates.Length / 3); num = (byte)(num + 1))
                 {
-                    arr[num].Year = GlobalFunction.ic[num * 3];
-                    arr[num].Month = GlobalFunction.ic[(num * 3) + 1];
-                    arr[num].Day = GlobalFunction.ic[(num * 3) + 2];
+                    arr[num].Year = GlobalFunction.AyanamsaEpochDates[num * 3];
+                    arr[num].Month = GlobalFunction.AyanamsaEpochDates[(num * 3) + 1];
+                    arr[num].Day = GlobalFunction.AyanamsaEpochDates[(num * 3) + 2];
                 }
                 Teva teva = new Teva();
                 byte[] buffer = new byte[10];
-                teva.aws(ref buffer, GlobalFunction.ActiveSet.Rasi);
+                teva.CalcDignity(ref buffer, GlobalFunction.ActiveSet.Rasi);
                 short num2 = 12;
                 pPlanetDeg = new double[13];
                 pCharan = new int[13];
@@ -192,7 +192,7 @@ namespace DallaRa
                 GlobalFunction.ActiveSet = null;
                 GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
                 this.VarshphalInit();
-                objAstronomy.zu();
+                objAstronomy.SetSubLords();
                 GlobalFunction.ActiveSet = null;
                 GlobalFunction.ActiveSet = objSetClass;
                 objSetClass = null;
@@ -1447,7 +1447,7 @@ namespace DallaRa
                 this.planetBFirst = 0;
                 this.foundPlanet = 0;
                 Teva teva = new Teva();
-                teva.aws(ref buffer, GlobalFunction.VarshPhalSet.Rasi);
+                teva.CalcDignity(ref buffer, GlobalFunction.VarshPhalSet.Rasi);
                 for (short m = 0; m <= 12; m = (short)(m + 1))
                 {
                     this.planetRasi[m] = (short)(GlobalFunction.VarshPhalSet.Rasi[m] - 1);

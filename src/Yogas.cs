@@ -1519,7 +1519,7 @@ namespace DallaRa
                 Astronomy astronomy = new Astronomy();
                 if (!GlobalFunction.ActiveSet.ChartMatrixCalcFlag)
                 {
-                    astronomy.zn();
+                    astronomy.CalcVargaCharts();
                 }
                 for (chart = 0; chart <= 9; chart++)
                 {
@@ -1602,12 +1602,12 @@ namespace DallaRa
 
                 Teva dignity = new Teva();
                 //SET PLANET AND DIVISON STRENGTH
-                dignity.aws(ref planetDignity, GlobalFunction.ActiveSet.Rasi);
+                dignity.CalcDignity(ref planetDignity, GlobalFunction.ActiveSet.Rasi);
 
                 Astronomy astronomy = new Astronomy();
                 if (!GlobalFunction.ActiveSet.ShadbalaCalcFlag)
                 {
-                    astronomy.zm();
+                    astronomy.CalcShadbala();
                 }
                 for (planetIndex = 0; planetIndex <= 9; planetIndex += 1)
                 {

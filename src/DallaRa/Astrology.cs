@@ -35,9 +35,9 @@ namespace DallaRa
 
                 pAyanIndex = 0; pAyanDeg = 0;
 
-                pladeg = ast.zp(GlobalFunction.ActiveSet.DayNum, geoFlag, ref pRasi, ref pNakshatra, ref pNakshatraLord, ref pRetro, ref pCombust);
+                pladeg = ast.CalcSayanPlanets(GlobalFunction.ActiveSet.DayNum, geoFlag, ref pRasi, ref pNakshatra, ref pNakshatraLord, ref pRetro, ref pCombust);
 
-                tv.aws(ref posi, GlobalFunction.ActiveSet.Rasi);
+                tv.CalcDignity(ref posi, GlobalFunction.ActiveSet.Rasi);
 
                 int i;
                 for (i = 0; i <= pmax; i++)

@@ -6,7 +6,7 @@ namespace DallaRa
 {
   public partial class MuhurtaProcess
   {
-    private void aow()
+    private void MarkHora()
     {
       if ((int) this.mmHora[7] == 4)
         return;
@@ -67,7 +67,7 @@ namespace DallaRa
       }
     }
 
-    private void aox()
+    private void MarkPlanetCombust()
     {
       if ((int) this.mmPlanetCombust[6] != 4)
       {
@@ -304,7 +304,7 @@ namespace DallaRa
       }
     }
 
-    private void aoy()
+    private void MarkJupiterInLeo()
     {
       if ((int) this.mmSpecialCheck[20] == 4 || (int) this.mmSpecialCheck[17] == 4)
         return;

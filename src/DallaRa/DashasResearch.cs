@@ -4,7 +4,7 @@ namespace DallaRa
 {
     public class DashasResearch
     {
-        internal Byte[] ads = new Byte[5];
+        internal Byte[] dashaLords = new Byte[5];
 
         public DashasResearch()
         {
@@ -23,7 +23,7 @@ namespace DallaRa
             double p, v, hkm;
             double nsreal;
             double atdb = 0.0;
-            DashaPlnName = this.ads;
+            DashaPlnName = this.dashaLords;
             try
             {
                 nsreal = 365.25D;
@@ -33,7 +33,7 @@ namespace DallaRa
                 b = (long)(v * 3.0D / 40.0D) + 1 % 9;
                 hkm = ((double)b) * 40.0D / 3.0D - v;
                 e = (hkm * 3.0D / 40.0D * d[b]) * nsreal;
-                this.ads[0] = (Byte)new int[] { 4, 9, 6, 1, 2, 3, 8, 5, 7, 4 }[b];
+                this.dashaLords[0] = (Byte)new int[] { 4, 9, 6, 1, 2, 3, 8, 5, 7, 4 }[b];
                 if (atdb < EventDays) atdb = EventDays;
                 if (atdb > (EventDays + mpm)) atdb = EventDays + mpm;
                 mm[0] = DobDays - (d[b] * nsreal) + e;
@@ -67,7 +67,7 @@ namespace DallaRa
                       j += 1L;
 
                     b = (b + j - 1L) % 9;
-                    this.ads[t] = (Byte)new int[] { 4, 9, 6, 1, 2, 3, 8, 5, 7, 4 }[b];
+                    this.dashaLords[t] = (Byte)new int[] { 4, 9, 6, 1, 2, 3, 8, 5, 7, 4 }[b];
                     p = (d[b] / s) * p;
                     mm[0] = mm[j - 1L];
                     lords[0] = lords[j - 1L];
@@ -80,7 +80,7 @@ namespace DallaRa
                         b = (b % 9) + 1L;
                     }
                 }
-                DashaPlnName = this.ads;
+                DashaPlnName = this.dashaLords;
             }
             catch (Exception )
             {

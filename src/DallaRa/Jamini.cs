@@ -74,7 +74,7 @@ namespace DallaRa
 					pBaladi[i] = val;
 				}
 
-				clsTeva.aws(ref Rashi, GlobalFunction.ActiveSet.Rasi);
+				clsTeva.CalcDignity(ref Rashi, GlobalFunction.ActiveSet.Rasi);
 
 				for (i = 1; i <= 9; i++) {
 					val = 0;
@@ -143,10 +143,10 @@ namespace DallaRa
 
 			try {
 				ClsAstro.SetAstroData();
-				clsTeva.aws(ref Rashi, GlobalFunction.ActiveSet.Rasi);
+				clsTeva.CalcDignity(ref Rashi, GlobalFunction.ActiveSet.Rasi);
 
 				if ((!GlobalFunction.ActiveSet.ShadbalaCalcFlag)) {
-					ClsAstro.zm();
+					ClsAstro.CalcShadbala();
 				}
 
 				ClsKP.CalcBhavaChalit(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
@@ -321,7 +321,7 @@ namespace DallaRa
 				double tStRiseGLeng = ClsAstro.TimeNum(ClsAstro.SunRise(GlobalFunction.ActiveSet.DayNum));
 				double tStSetGLeng = ClsAstro.TimeNum(ClsAstro.SunSet(GlobalFunction.ActiveSet.DayNum));
 
-				DOBNum = ClsAstro.zx(GlobalFunction.ActiveSet.DOB) + 7306;
+				DOBNum = ClsAstro.DateToDayNum(GlobalFunction.ActiveSet.DOB) + 7306;
 				DOBNum = DOBNum + (GlobalFunction.ActiveSet.TOB.Hour + ((GlobalFunction.ActiveSet.TOB.Minute + (GlobalFunction.ActiveSet.TOB.Second / 60.0)) / 60) + ((GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.dTCor) / 24;
 
 				for (i = 0; i <= 12; i++) {
@@ -499,7 +499,7 @@ namespace DallaRa
 				double tStRiseGLeng = ClsAstro.TimeNum(ClsAstro.SunRise(GlobalFunction.ActiveSet.DayNum));
 				double tStSetGLeng = ClsAstro.TimeNum(ClsAstro.SunSet(GlobalFunction.ActiveSet.DayNum));
 
-				DOBNum = ClsAstro.zx(GlobalFunction.ActiveSet.DOB) + 7306;
+				DOBNum = ClsAstro.DateToDayNum(GlobalFunction.ActiveSet.DOB) + 7306;
 				DOBNum = DOBNum + (GlobalFunction.ActiveSet.TOB.Hour + ((GlobalFunction.ActiveSet.TOB.Minute + (GlobalFunction.ActiveSet.TOB.Second / 60.0)) / 60) + ((GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.dTCor) / 24;
 
 				for (i = 0; i <= 12; i++) {

@@ -705,18 +705,18 @@ namespace DallaRa
                     {
                         if (xchr == "SR")
                         {
-                            MuFt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
+                            MuFt = TimeStrToHours(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
                         }
                         else if (xchr == "SS")
                         {
-                            MuFt = ana(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
+                            MuFt = TimeStrToHours(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
                         }
                         if (mustartstr.Length > 2)
                             MuFt += Convert.ToInt16(mustartstr.Substring(2).Trim());
                     }
                     else
                     {
-                        MuFt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
+                        MuFt = TimeStrToHours(TimeStr(astronomy.SunRise(Truncate(dayn) + 0.5)));
                     }
 
                     string mustopstr = MuToTime;
@@ -725,18 +725,18 @@ namespace DallaRa
                     {
                         if (xchr == "SR")
                         {
-                            MuTt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
+                            MuTt = TimeStrToHours(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
                         }
                         else if (xchr == "SS")
                         {
-                            MuTt = ana(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
+                            MuTt = TimeStrToHours(TimeStr(astronomy.SunSet(Truncate(dayn) + 0.5)));
                         }
                         if (mustopstr.Length > 2)
                             MuTt += Convert.ToInt16(mustopstr.Substring(2).Trim());
                     }
                     else
                     {
-                        MuTt = ana(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
+                        MuTt = TimeStrToHours(TimeStr(astronomy.SunRise(Truncate(dayn) + 1.6))) + 24;
                     }
 
                     double newval = Alf[i].ToTime;

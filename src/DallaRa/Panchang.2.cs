@@ -687,7 +687,7 @@ namespace DallaRa
                 ascDegs = new double[12];
                 for (int rashi = 0; rashi < 12; rashi++)
                 {
-                    ascDegs[rashi] = myAstronomy.aae(piday, (ushort)(rashi + 1));
+                    ascDegs[rashi] = myAstronomy.LagnaEndTime(piday, (ushort)(rashi + 1));
                 }
 
                 pRashiArr.Add(day, ascDegs);

@@ -169,7 +169,7 @@ double[] RetArray;
                                         wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
                                         wTime = CalcTime(ref wTime);
                                         CheckSunRiseEvent(ref wTime);
-                                        aut(wTime, out RasiRun);
+                                        HoursToTimeText(wTime, out RasiRun);
                                         st=st+"MoonNakshatra@" + wRasiRun2 + ";";
                                         st+=RasiRun;
                                         st+=",";
@@ -205,7 +205,7 @@ double[] RetArray;
                                         wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
                                         wTime = CalcTime(ref wTime);
                                         CheckSunRiseEvent(ref wTime);
-                                        aut(wTime, out RasiRun);
+                                        HoursToTimeText(wTime, out RasiRun);
                                         st = st + "MoonRasi@" + wRasi2 + ";";
                                         st += RasiRun;
                                         st += ",";
@@ -246,7 +246,7 @@ double[] RetArray;
                                                 wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
                                                 wTime = CalcTime(ref wTime);
                                                 CheckSunRiseEvent(ref wTime);
-                                                aut(wTime, out DT1List);
+                                                HoursToTimeText(wTime, out DT1List);
                                                 if (wM > 15)
                                                 {
                                                     wM = (int)(Astronomy.Modulo(wM, 15));
@@ -302,7 +302,7 @@ double[] RetArray;
                                                     wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
                                                     wTime = CalcTime(ref wTime);
                                                     CheckSunRiseEvent(ref wTime);
-                                                    aut(wTime, out DT1List);
+                                                    HoursToTimeText(wTime, out DT1List);
                                                     st=st+"Yoga@" + YogaC + ";"+DT1List;
                                                     st+=",";
                                                 }
@@ -333,7 +333,7 @@ double[] RetArray;
                                                     wTime = Convert.ToDouble(DTBinaryFile.Rows[cnt - 1]["SRDays"]);
                                                     wTime = CalcTime(ref wTime);
                                                     CheckSunRiseEvent(ref wTime);
-                                                    aut(wTime, out DT1List);
+                                                    HoursToTimeText(wTime, out DT1List);
                                                 if (KarnaC == 0)
                                                 {
                                                     wTime = (10);
@@ -394,7 +394,7 @@ double[] RetArray;
                                         hs.Add(pCount, st);
                                         pCount++;
                                         st = st + ",";
-                                        aut(Dur1, out strLM);
+                                        HoursToTimeText(Dur1, out strLM);
                                         st = "Duration$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
@@ -427,17 +427,17 @@ double[] RetArray;
                                         pCount++;
                                         st = st + ",";
                                         SunDegSY = Astronomy.Modulo(SunDegSY, 30);
-                                        aut(SunDegSY, out strLM);
+                                        HoursToTimeText(SunDegSY, out strLM);
                                     st = "SunDegNiryan$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
                                         SunDeg = Astronomy.Modulo(SunDeg, 30);
-                                        aut(SunDeg, out strLM);
+                                        HoursToTimeText(SunDeg, out strLM);
                                     st = "SunDegSayan$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
                                         MoonNak = Astronomy.Modulo(MoonNak, 30);
-                                        aut(MoonNak, out strLM);
+                                        HoursToTimeText(MoonNak, out strLM);
                                     st = "MoonDeg$" + strLM;
                                         hs.Add(pCount, st);
                                         pCount++;
@@ -458,14 +458,14 @@ double[] RetArray;
                                         if (wMoonRasi == 10 && wNextRasi == 11)
                                         {
                                             CheckSunRiseEvent(ref wTm);
-                                            aut(wTm, out strLM);
+                                            HoursToTimeText(wTm, out strLM);
                                             st = st + "PanchakStart@" + strLM;
                                         }
 
                                         if (wMoonRasi == 12 && wNextRasi == 1)
                                         {
                                             CheckSunRiseEvent(ref wTm);
-                                            aut(wTm, out strLM);
+                                            HoursToTimeText(wTm, out strLM);
                                             st = st + "PanchakEnd@" + strLM;
                                         }
                                         hs.Add(pCount, st);
@@ -481,12 +481,12 @@ double[] RetArray;
                                             CheckSunRiseEvent(ref wTm);
                                             if (wNext % 7 == 0 && wNext > 5)
                                             {
-                                                aut(wTm, out strLM);
+                                                HoursToTimeText(wTm, out strLM);
                                                 st = st + "BhadraStart@" + strLM;
                                             }
                                             else if (wNext % 7 == 1 && wNext > 5)
                                             {
-                                                aut(wTm, out strLM);
+                                                HoursToTimeText(wTm, out strLM);
                                                 if (st.Contains("@") == false)
                                                 {
                                                     st = st + "BhadraEnd@" + strLM;
@@ -516,12 +516,12 @@ double[] RetArray;
                                             CheckSunRiseEvent(ref wTm);
                                             if (wNext == 26 || wNext == 8 || wNext == 17)
                                             {
-                                                aut(wTm, out strLM);
+                                                HoursToTimeText(wTm, out strLM);
                                                 st = st + "GandmoolStart@" + strLM;
                                             }
                                             if (wNext == 1 || wNext == 10 || wNext == 19)
                                             {
-                                                aut(wTm, out strLM);
+                                                HoursToTimeText(wTm, out strLM);
                                                 st = st + "GandmoolEnd@" + strLM;
                                             }
                                             wTm = wTime;

@@ -27,7 +27,7 @@ namespace DallaRa
         else
           t = astronomy.LahiriAyanamsa(D) + astronomy.Nutation(D);
 
-        astronomy.zt(GlobalFunction.ActiveSet.TOB, D, t);
+        astronomy.CalcTransitPositions(GlobalFunction.ActiveSet.TOB, D, t);
 			}
 			catch(Exception){}
       pPlnDeg = astronomy.planetValues;
@@ -41,7 +41,7 @@ namespace DallaRa
 
         double t = astronomy.SelectedAyanamsa(D, GlobalFunction.OptAyanamsaIndex);
 
-        astronomy.zt(cTOB, D, t );
+        astronomy.CalcTransitPositions(cTOB, D, t );
         pDayOfWeek = (Int16)(Astronomy.Modulo(D + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0,7.0));
 			}
 			catch(Exception){}

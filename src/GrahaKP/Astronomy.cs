@@ -90,7 +90,7 @@ namespace DallaRa
                     {
                         GlobalFunction.ActiveSet.Rasi[lPno] = (byte)(System.Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[lPno] / 30d) + 1);
                         GlobalFunction.ActiveSet.Nakshatra[lPno] = (byte)(System.Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[lPno] * 3d / 40d) + 1);
-                        zw(GlobalFunction.ActiveSet.PlanetDegree[lPno], out GlobalFunction.ActiveSet.RasiLord[lPno], out GlobalFunction.ActiveSet.NakshatraLord[lPno], out GlobalFunction.ActiveSet.SubLord[lPno], out GlobalFunction.ActiveSet.SubSubLord[lPno]);
+                        SignStarSubSubLords(GlobalFunction.ActiveSet.PlanetDegree[lPno], out GlobalFunction.ActiveSet.RasiLord[lPno], out GlobalFunction.ActiveSet.NakshatraLord[lPno], out GlobalFunction.ActiveSet.SubLord[lPno], out GlobalFunction.ActiveSet.SubSubLord[lPno]);
                     }
                     SetRetro(GlobalFunction.ActiveSet.DayNum);
                     CalcCombust();
@@ -701,7 +701,7 @@ namespace DallaRa
         /// Divisional charts: ActiveSet.ChartMatrix[row][planet] = sign (1..12) of lagna and planets 0..9
         /// in the division ChartMatrixVargas[row]. Sets ChartMatrixCalcFlag.
         /// </summary>
-        internal void zn()
+        internal void CalcVargaCharts()
         {
             try
             {
@@ -759,7 +759,7 @@ namespace DallaRa
         /// Also fills the friendship tables (1..9): FriendPermanent (natural, 1/0/-1), FriendTemporary
         /// (by place, 1/-1) and FriendFiveFold (their sum). Sets ShadbalaCalcFlag and FriendshipCalcFlag.
         /// </summary>
-        internal void zm()
+        internal void CalcShadbala()
         {
             try
             {
@@ -944,7 +944,7 @@ namespace DallaRa
         /// heliocentric (geoFlag 2), with their sign, nakshatra (1-based), nakshatra lord, retrograde flag and the
         /// chart's combustion. A negative longitude means not applicable (lagna, Sun and nodes when heliocentric).
         /// </summary>
-        internal double[] zp(double dayNum, int geoFlag, ref byte[] rasi, ref byte[] nakshatra, ref byte[] nakshatraLord, ref byte[] retro, ref byte[] combust)
+        internal double[] CalcSayanPlanets(double dayNum, int geoFlag, ref byte[] rasi, ref byte[] nakshatra, ref byte[] nakshatraLord, ref byte[] retro, ref byte[] combust)
         {
             double[] degrees = new double[13];
             double[] speeds = new double[13];
@@ -1009,14 +1009,14 @@ namespace DallaRa
         internal double[] CalcPlnDegreeSayan(double dayNum, int geoFlag)
         {
             byte[] rasi = new byte[13], nakshatra = new byte[13], lord = new byte[13], retro = new byte[13], combust = new byte[13];
-            return zp(dayNum, geoFlag, ref rasi, ref nakshatra, ref lord, ref retro, ref combust);
+            return CalcSayanPlanets(dayNum, geoFlag, ref rasi, ref nakshatra, ref lord, ref retro, ref combust);
         }
 
         /// <summary>
         /// Transit positions: planetValues[0..12] = lagna and planets at dayNum (8 Rahu, 9 Ketu), sidereal with the
         /// given ayanamsa. time is that moment's clock time, handed to the ephemeris as for the natal time.
         /// </summary>
-        internal void zt(TmType time, double dayNum, double ayanamsa)
+        internal void CalcTransitPositions(TmType time, double dayNum, double ayanamsa)
         {
             double[] values = new double[4];
             planetValues = new double[13];
@@ -1057,7 +1057,7 @@ namespace DallaRa
         }
 
         /// <summary>Clock time (hours after midnight) on the date at which the lagna leaves the sign rashi (1..12).</summary>
-        internal double aae(DtType date, ushort rashi)
+        internal double LagnaEndTime(DtType date, ushort rashi)
         {
             TmType midnight = new TmType();
             double start = Days(date, midnight);

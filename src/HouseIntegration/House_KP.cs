@@ -192,7 +192,7 @@ namespace DallaRa
            Astronomy astronomy = new Astronomy();
 
 
-           astronomy.zv(bhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord);
+           astronomy.SignStarSubLords(bhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord);
            return;
            }
            catch(Exception ex)
@@ -245,13 +245,13 @@ namespace DallaRa
                 pBhavaMiddle[jo] = Astronomy.Modulo(bhavaMiddle[jo], 30);
 
                 pBhaveStartNakshatra[jo] = (byte)(Math.Floor(bhavaStart[jo] * 3 / 40) + 1 - 1);
-                astronomy.zv(bhavaStart[jo], out pRaasiLord, out pNakshatraLord, out pSubLord);
+                astronomy.SignStarSubLords(bhavaStart[jo], out pRaasiLord, out pNakshatraLord, out pSubLord);
                 pBhavaStartRasiLord[jo] = pRaasiLord;
                 pBhaveStartNakshatraLord[jo] = pNakshatraLord;
                 pBhavaStartSubLord[jo] = pSubLord;
 
                 pBhaveMiddleNakshatra[jo] = (byte)(Math.Floor(bhavaMiddle[jo] * 3 / 40) + 1 - 1);
-                astronomy.zv(bhavaMiddle[jo], out pRaasiLord, out pNakshatraLord, out pSubLord);
+                astronomy.SignStarSubLords(bhavaMiddle[jo], out pRaasiLord, out pNakshatraLord, out pSubLord);
                 pBhavaMiddleRasiLord[jo] = pRaasiLord;
                 pBhaveMiddleNakshatraLord[jo] = pNakshatraLord;
                 pBhavaMiddleSubLord[jo] = pSubLord;
@@ -356,13 +356,13 @@ namespace DallaRa
             }
             cuspRasi[0] = GlobalFunction.ActiveSet.Rasi[0];
             GlobalFunction.ActiveSet.PlanetIncusp[0] = 1;
-            astronomy.zw(GlobalFunction.ActiveSet.PlanetDegree[0], out cuspLord[0], out cuspNakshatraLord[0], out cuspSubLord[0], out cuspSubSubLord[0]);
+            astronomy.SignStarSubSubLords(GlobalFunction.ActiveSet.PlanetDegree[0], out cuspLord[0], out cuspNakshatraLord[0], out cuspSubLord[0], out cuspSubSubLord[0]);
 
             for (byte cusp = 1; cusp <= 12; cusp++)
             {
                 cuspRasi[cusp] = (byte)(Math.Floor(GlobalFunction.ActiveSet.Cusp[cusp] / 30) + 1);
                 alOwner[cusp] = (byte)(Math.Floor(GlobalFunction.ActiveSet.Cusp[cusp] * 3 / 40) + 1);
-                astronomy.zw(GlobalFunction.ActiveSet.Cusp[cusp], out cuspLord[cusp], out cuspNakshatraLord[cusp], out cuspSubLord[cusp], out cuspSubSubLord[cusp]);
+                astronomy.SignStarSubSubLords(GlobalFunction.ActiveSet.Cusp[cusp], out cuspLord[cusp], out cuspNakshatraLord[cusp], out cuspSubLord[cusp], out cuspSubSubLord[cusp]);
             }
             }
             catch(Exception ex)
@@ -706,7 +706,7 @@ namespace DallaRa
             try
             {
 
-                ajp();
+                CalcCuspSignStarLords();
                 pCuspSignLord = this.cuspSignLords;  //  output
                 pCuspStarLord = this.cuspStarLords;  //  output
             }
@@ -741,7 +741,7 @@ namespace DallaRa
 
             try
             {
-                ajp();
+                CalcCuspSignStarLords();
                 for (int jo = 1; jo <= 9; jo++)
                 {
                     pCuspSignLord[jo] = this.cuspSignLords[(int)GlobalFunction.ActiveSet.NakshatraLord[jo]];
@@ -763,7 +763,7 @@ namespace DallaRa
             try
             {
 
-                ajp();
+                CalcCuspSignStarLords();
                 for (int jo = 1; jo <= 9; jo++)
                 {
                     pCuspSignLord[jo] = this.cuspSignLords[(int)GlobalFunction.ActiveSet.SubLord[jo]];
@@ -1057,7 +1057,7 @@ namespace DallaRa
 
              Astronomy astronomy = new Astronomy();
 
-             pRulingPlanets[4] = (byte)(Astronomy.Modulo(astronomy.zx(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
+             pRulingPlanets[4] = (byte)(Astronomy.Modulo(astronomy.DateToDayNum(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
 
              pRulingPlanets[5] = GlobalFunction.ActiveSet.SubLord[0];
              pRulingPlanets[6] = GlobalFunction.ActiveSet.SubLord[2];
@@ -1205,7 +1205,7 @@ namespace DallaRa
         /// Fills cuspSignLords and cuspStarLords: for each planet 1..9, the cusps (houses 1..12, comma separated)
         /// whose sign lord, and whose star (nakshatra) lord, is that planet. Empty when it rules none.
         /// </summary>
-        internal void ajp()
+        internal void CalcCuspSignStarLords()
         {
             CalcCuspDetails();
             for (int planet = 1; planet <= 9; planet++)

@@ -4,7 +4,7 @@ namespace DallaRa
 {
     public partial class Astronomy
     {
-        internal void zu()
+        internal void SetSubLords()
         {
             int planet;
             int i;
@@ -44,23 +44,23 @@ namespace DallaRa
             }
         }
 
-        internal void zv(double d, out byte e, out byte n, out byte x)
+        internal void SignStarSubLords(double degree, out byte signLord, out byte starLord, out byte subLord)
         {
             var f = default(int);
-            e = 0;
-            n = 0;
-            x = 0;
+            signLord = 0;
+            starLord = 0;
+            subLord = 0;
             int g;
             int subIndex = 0;
             byte[] dashaYears = { 7, 20, 6, 10, 7, 18, 16, 19, 17 };
             try
             {
-                var h = Convert.ToInt32(Math.Floor(d / 30.0)); // MoonSign;
+                var h = Convert.ToInt32(Math.Floor(degree / 30.0)); // MoonSign;
                 f = h;
-                e = RLord((byte)(f + 1));
-                f = Convert.ToInt32(Math.Floor(d * 3.0 / 40)); // NakshatraIndex;
-                n = nLord(f % 9 + 1);
-                var remainder = (d - f * 40 / 3.0) * 9.0;
+                signLord = RLord((byte)(f + 1));
+                f = Convert.ToInt32(Math.Floor(degree * 3.0 / 40)); // NakshatraIndex;
+                starLord = nLord(f % 9 + 1);
+                var remainder = (degree - f * 40 / 3.0) * 9.0;
                 for (g = 0; g <= 8; g++)
                 {
                     subIndex = (int)Modulo(f + g, 9);
@@ -70,32 +70,32 @@ namespace DallaRa
                         remainder = remainder - dashaYears[subIndex];
                 }
 
-                x = nLord(subIndex + 1);
+                subLord = nLord(subIndex + 1);
             }
             catch
             {
             }
         }
 
-        internal void zw(double d, out byte e, out byte n, out byte x, out byte y)
+        internal void SignStarSubSubLords(double degree, out byte signLord, out byte starLord, out byte subLord, out byte subSubLord)
         {
             int f = default;
-            e = 0;
-            n = 0;
-            x = 0;
-            y = 0;
+            signLord = 0;
+            starLord = 0;
+            subLord = 0;
+            subSubLord = 0;
             int g;
             int subIndex = 0;
             int subSubIndex = 0;
             byte[] dashaYears = { 7, 20, 6, 10, 7, 18, 16, 19, 17 };
             try
             {
-                int h = Convert.ToInt32(Math.Floor(d / 30.0));
+                int h = Convert.ToInt32(Math.Floor(degree / 30.0));
                 f = h; // MoonSign;
-                e = RLord((byte)(f + 1));
-                f = Convert.ToInt32(Math.Floor(d * 3.0 / 40)); // NakshatraIndex;
-                n = nLord(f % 9 + 1);
-                var remainder = (d - f * 40 / 3.0) * 9.0;
+                signLord = RLord((byte)(f + 1));
+                f = Convert.ToInt32(Math.Floor(degree * 3.0 / 40)); // NakshatraIndex;
+                starLord = nLord(f % 9 + 1);
+                var remainder = (degree - f * 40 / 3.0) * 9.0;
                 for (g = 0; g <= 8; g++)
                 {
                     subIndex = (int)Modulo(f + g, 9);
@@ -105,7 +105,7 @@ namespace DallaRa
                         remainder = remainder - dashaYears[subIndex];
                 }
 
-                x = nLord(subIndex + 1);
+                subLord = nLord(subIndex + 1);
                 remainder = remainder * 120.0 / Convert.ToDouble(dashaYears[subIndex]);
                 for (g = 0; g <= 8; g++)
                 {
@@ -116,7 +116,7 @@ namespace DallaRa
                         remainder = remainder - dashaYears[subSubIndex];
                 }
 
-                y = nLord(subSubIndex + 1);
+                subSubLord = nLord(subSubIndex + 1);
             }
             catch
             {
@@ -229,7 +229,7 @@ namespace DallaRa
             return je;
         }
 
-        internal double zx(DtType d)
+        internal double DateToDayNum(DtType d)
         {
             int a;
             int m;
@@ -345,7 +345,7 @@ namespace DallaRa
                 st = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24) +
                      0.25 - GlobalFunction.ActiveSet.dLongitude / 360;
                 r = st + 730119;
-                ya = 0;
+                sunRiseDayShift = 0;
                 do
                 {
                     d = 360 * Modulo(r, 365.2422) / 365.2422;
@@ -353,27 +353,27 @@ namespace DallaRa
                     n = 23.6994 - 3.56263E-07 * r;
                     dc = Math.Atan(Math.Tan(d * 3.141592653589793 / 180) * Math.Cos(n * 3.141592653589793 / 180)) * 180 /
                          3.141592653589793;
-                    sz = zz(Math.Sin(d * 3.141592653589793 / 180) * Math.Sin(n * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
+                    sz = ArcSin(Math.Sin(d * 3.141592653589793 / 180) * Math.Sin(n * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
                     if (dc < 0)
                         dc = dc + 180;
                     if (d >= 180)
                         dc = dc + 180;
-                    sl = (dc - aaa(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
+                    sl = (dc - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
                                Math.Tan(sz * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
                     if (!GlobalFunction.ActiveSet.OptSunRise)
-                        sl = sl - zz(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                        3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                        sl = sl - ArcSin(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
+                                        3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                         3.141592653589793 / 180) / Math.Cos(sz * 3.141592653589793 / 180)))) /
                              Math.Cos(sz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                     else
-                        sl = sl - zz(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                        3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                        sl = sl - ArcSin(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
+                                        3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                         3.141592653589793 / 180) / Math.Cos(sz * 3.141592653589793 / 180)))) /
                              Math.Cos(sz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                     t = sl + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
                     t = Modulo(t, 24) * 0.997269566;
                     t = t - (6 - t) / 360;
-                    if (ya != 0)
+                    if (sunRiseDayShift != 0)
                         break;
                     st = (MyDate - Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360)) * 24 +
                                GlobalFunction.ActiveSet.dLongitude / 15 - GlobalFunction.ActiveSet.TotCor;
@@ -382,11 +382,11 @@ namespace DallaRa
                     if (!(st < t - GlobalFunction.ActiveSet.TotCor))
                         break;
                     r--;
-                    ya = -1;
+                    sunRiseDayShift = -1;
                 } while (true);
                 st = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360) + t / 24 -
                      GlobalFunction.ActiveSet.dLongitude / 360 - GlobalFunction.ActiveSet.TCor / 24;
-                st = st + ya;
+                st = st + sunRiseDayShift;
             }
             catch
             {
@@ -403,27 +403,27 @@ namespace DallaRa
             {
                 d = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24) + 0.75 -
                     GlobalFunction.ActiveSet.dLongitude / 360;
-                jd = d + 730119 + ya;
+                jd = d + 730119 + sunRiseDayShift;
                 sa = 360 * Modulo(jd, 365.2422) / 365.2422;
                 ss = Modulo(sa + 180 + 280.128472 + 1.9157417 * Math.Sin((sa - 2.467931) * 3.141592653589793 / 180), 360);
                 ssx = 23.6994 - 3.56263E-07 * jd;
                 sz = Math.Atan(Math.Tan(ss * 3.141592653589793 / 180) * Math.Cos(ssx * 3.141592653589793 / 180)) * 180 /
                      3.141592653589793;
-                sl = zz(Math.Sin(ss * 3.141592653589793 / 180) * Math.Sin(ssx * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
+                sl = ArcSin(Math.Sin(ss * 3.141592653589793 / 180) * Math.Sin(ssx * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
                 if (sz < 0)
                     sz = sz + 180;
                 if (ss >= 180)
                     sz = sz + 180;
-                sl = (sz - aaa(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
+                sl = (sz - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
                            Math.Tan(sl * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
                 if (!GlobalFunction.ActiveSet.OptSunRise)
-                    sl = sl + zz(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                    sl = sl + ArcSin(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
+                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                     3.141592653589793 / 180) / Math.Cos(sl * 3.141592653589793 / 180)))) /
                          Math.Cos(sl * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                 else
-                    sl = sl + zz(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                    sl = sl + ArcSin(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
+                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                     3.141592653589793 / 180) / Math.Cos(sl * 3.141592653589793 / 180)))) /
                          Math.Cos(sl * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                 st = sl + 17.3251 - 24 * Modulo(Math.Floor(jd) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
@@ -462,7 +462,7 @@ namespace DallaRa
                 t = Math.Floor(MyDate + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24) +
                     0.25 - GlobalFunction.ActiveSet.dLongitude / 360;
                 r = t + 730119;
-                ya = 0;
+                sunRiseDayShift = 0;
                 d = 360 * Modulo(r, 365.2422) / 365.2422;
                 d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
                 n = 23.6994 - 3.56263E-07 * r;
@@ -473,16 +473,16 @@ namespace DallaRa
                     y = y + 180;
                 if (y >= 360)
                     y = y - 360;
-                LM = (y - aaa(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
+                LM = (y - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
                                Math.Tan(ssz * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
                 if (!GlobalFunction.ActiveSet.OptSunRise)
-                    LM = LM - zz(Math.Sin((-8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                    LM = LM - ArcSin(Math.Sin((-8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
+                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
                                     3.141592653589793 / 180) / Math.Cos(ssz * 3.141592653589793 / 180)))) /
                          Math.Cos(ssz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                 else
-                    LM = LM - zz(Math.Sin((8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 * 3.141592653589793 /
-                                    180) / Math.Sin(aaa(Math.Sin(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 /
+                    LM = LM - ArcSin(Math.Sin((8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 * 3.141592653589793 /
+                                    180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 /
                                     180) / Math.Cos(ssz * 3.141592653589793 / 180)))) /
                          Math.Cos(ssz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
                 t = LM + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;

@@ -115,14 +115,14 @@ namespace DallaRa
             {
                 String sStart, sEnd;
 
-                aut(Num4, out sStart); DataRow row = dt.NewRow(); row["Name"] = "RahuKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
-                aut(Num, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                HoursToTimeText(Num4, out sStart); DataRow row = dt.NewRow(); row["Name"] = "RahuKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
+                HoursToTimeText(Num, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
 
-                aut(Num6, out sStart); row = dt.NewRow(); row["Name"] = "GulikKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
-                aut(Num6a, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                HoursToTimeText(Num6, out sStart); row = dt.NewRow(); row["Name"] = "GulikKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
+                HoursToTimeText(Num6a, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
 
-                aut(Num3, out sStart); row = dt.NewRow(); row["Name"] = "YamKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
-                aut(Num1, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                HoursToTimeText(Num3, out sStart); row = dt.NewRow(); row["Name"] = "YamKaal"; row["Type"] = 0; row["Val"] = ""; row["Start"] = sStart;
+                HoursToTimeText(Num1, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
 
 
 
@@ -139,7 +139,7 @@ namespace DallaRa
                     brf = Convert.ToInt32(Math.Floor(Astronomy.Modulo(Index + (5 * (brf - 1)), 7))); if (brf == 0) brf = 7;
                     Num5 = Num5 + k;
                     if (Num5 > 24) Num5 = Num5 - 24;
-                    aut(Num5, out sEnd);
+                    HoursToTimeText(Num5, out sEnd);
                     row = dt.NewRow(); row["Name"] = "Hora" + Ind1; row["Type"] = Ind1; row["Val"] = brf; row["Start"] = ""; row["End"] = sEnd; dt.Rows.Add(row);
 
                 }
@@ -170,7 +170,7 @@ namespace DallaRa
                         Num5 = Num5 + k;
                         brf = Convert.ToInt32(Math.Floor(Astronomy.Modulo(Index + (DmX * (brf - 1)), 7)));
                         if (Num5 > 24) Num5 = Num5 - 24;
-                        aut(Num5, out sEnd);
+                        HoursToTimeText(Num5, out sEnd);
                         row = dt.NewRow(); row["Name"] = "Chaugharia" + Convert.ToString(Convert.ToInt32(Ind1 + (Dm * 8))); row["Type"] = Convert.ToInt32(Ind1 + (Dm * 8)); row["Val"] = brf; row["Start"] = ""; row["End"] = sEnd; dt.Rows.Add(row);
 
                     }
@@ -231,12 +231,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = ((Z5new - JD) * 24) + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = ((Z7new - JD) * 24) + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //...........................
 
@@ -281,12 +281,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
 
                 //...........................
@@ -331,12 +331,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //------------------------
 
@@ -433,12 +433,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = ((Z5new - JD) * 24) + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //------------------------------
                 Z7new = 0; Z5new = 0; Ttime5 = 0;
@@ -535,12 +535,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = (sStart);
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = (sStart);
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //------------------
                 Z7new = 0; Z5new = 0; Ttime5 = 0;
@@ -578,12 +578,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //-------------
 
@@ -627,12 +627,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * (24) + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //---------------
 
@@ -676,12 +676,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //------------
 
@@ -729,12 +729,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //-----------
 
@@ -773,12 +773,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //.......
 
@@ -825,12 +825,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //...........
 
@@ -870,12 +870,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = ((Z5new - JD) * 24 + gstMid);
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = ((Z7new - JD) * 24 + gstMid);
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //......................
 
@@ -943,12 +943,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
 
                 Z7new = 0; Z5new = 0; Ttime5 = 0;
@@ -1015,12 +1015,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
 
                 Z7new = 0; Z5new = 0; Ttime5 = 0;
@@ -1086,12 +1086,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //..............
 
@@ -1153,12 +1153,12 @@ namespace DallaRa
                 if (Z5new > 0)
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
 
 
@@ -1222,12 +1222,12 @@ namespace DallaRa
                 {
                     Z5new = (Z5new - JD) * 24 + gstMid;
 
-                    aut(Z5new, out sStart); row["Start"] = sStart;
+                    HoursToTimeText(Z5new, out sStart); row["Start"] = sStart;
                 }
                 if (Z7new > 0)
                 {
                     Z7new = (Z7new - JD) * 24 + gstMid;
-                    aut(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
+                    HoursToTimeText(Z7new, out sEnd); row["End"] = sEnd; dt.Rows.Add(row);
                 }
                 //.............................................................
             }

@@ -49,7 +49,7 @@ namespace DallaRa
                 plstPosition = new double[12];
                 for (int i = 0; i < 12; ++i)
                 {
-                    plstPosition[i] = pobjAstro.aae(piday, (ushort)(i + 1));
+                    plstPosition[i] = pobjAstro.LagnaEndTime(piday, (ushort)(i + 1));
                 }
                 pRashiArr.Add(plngI, plstPosition);
                 piday = pobjAstro.DatePlus(piday, 1);
@@ -72,7 +72,7 @@ namespace DallaRa
             weekDay = (short)Astronomy.Modulo(JD + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);  //'Key
             for (int i = 0; i < 12; ++i)
             {
-                pAscDeg[i] = pobjAstro.aae(piday, (ushort)(i + 1));
+                pAscDeg[i] = pobjAstro.LagnaEndTime(piday, (ushort)(i + 1));
             }
             GlobalFunction.OptCalculationMode = TmpBln;
         }
@@ -556,20 +556,20 @@ namespace DallaRa
             return Days;
         }
 
-        private void aut(double d, out string e)
+        private void HoursToTimeText(double decimalHours, out string text)
         {
-            e = "";
+            text = "";
             try
             {
-                if (d < 0)
-                { e = "-"; }
+                if (decimalHours < 0)
+                { text = "-"; }
                 else
                 {
-                    e = string.Empty;
+                    text = string.Empty;
                 }
-                d = Math.Abs(d);
-                int hours = (int)Math.Floor(d);
-                double minutes = d - hours;
+                decimalHours = Math.Abs(decimalHours);
+                int hours = (int)Math.Floor(decimalHours);
+                double minutes = decimalHours - hours;
                 minutes *= 60;
                 int i = (int)Math.Floor(minutes);
                 int j;
@@ -585,7 +585,7 @@ namespace DallaRa
                         i -= 60;
                     }
                 }
-                e += string.Format("{0:D2}:{1:D2}", hours, i);
+                text += string.Format("{0:D2}:{1:D2}", hours, i);
             }
             catch (Exception) { }
         }

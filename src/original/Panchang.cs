@@ -127,7 +127,7 @@ namespace DallaRa
                     dte.Month = sd2.Month;
                     dte.Year = sd2.Year;
                     FillBinaryData(dtp, dte);
-                    puTithi_count = aur(ref piday, out strFestival, out strDate,
+                    puTithi_count = FindFestivals(ref piday, out strFestival, out strDate,
                         out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode,
                         ref dtp, sd1, sd2, ed1, ed2);
                     return puTithi_count;

@@ -32,7 +32,7 @@ namespace DallaRa
                 string[] testarr2;
                 int i = 0;
 
-                GlobalFunction.ic = new short[resultTable.Rows.Count * 3];
+                GlobalFunction.AyanamsaEpochDates = new short[resultTable.Rows.Count * 3];
                 GlobalFunction.TDiff = new double[resultTable.Rows.Count];
                 GlobalFunction.TDiff1 = new double[resultTable.Rows.Count];
                 for (int j = 0; j < resultTable.Rows.Count; j++)
@@ -43,11 +43,11 @@ namespace DallaRa
                     string val1 = testarr1[1];
                     testarr2 = val1.Split('/');
 
-                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[2]);
+                    GlobalFunction.AyanamsaEpochDates[i] = Convert.ToInt16(testarr2[2]);
                     i++;
-                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[1]);
+                    GlobalFunction.AyanamsaEpochDates[i] = Convert.ToInt16(testarr2[1]);
                     i++;
-                    GlobalFunction.ic[i] = Convert.ToInt16(testarr2[0]);
+                    GlobalFunction.AyanamsaEpochDates[i] = Convert.ToInt16(testarr2[0]);
                     i++;
 
                     GlobalFunction.TDiff[j] = Convert.ToDouble(testarr1[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -85,7 +85,7 @@ namespace DallaRa
 
         public static string DecodeString(string InputStr)
         {
-            string ReturnStr = Compression.acv(InputStr);
+            string ReturnStr = Compression.DecodeText(InputStr);
             return ReturnStr;
         }
 

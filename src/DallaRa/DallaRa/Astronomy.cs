@@ -313,13 +313,13 @@ namespace DallaRa
         {
             try
             {
-                DtType[] EpochDay = new DtType[GlobalFunction.ic.Length / 3];
+                DtType[] EpochDay = new DtType[GlobalFunction.AyanamsaEpochDates.Length / 3];
                 byte n;
-                for (n = 0; n < GlobalFunction.ic.Length / 3; n++)
+                for (n = 0; n < GlobalFunction.AyanamsaEpochDates.Length / 3; n++)
                 {
-                    EpochDay[n].Year = GlobalFunction.ic[n * 3];
-                    EpochDay[n].Month = GlobalFunction.ic[n * 3 + 1];
-                    EpochDay[n].Day = GlobalFunction.ic[n * 3 + 2];
+                    EpochDay[n].Year = GlobalFunction.AyanamsaEpochDates[n * 3];
+                    EpochDay[n].Month = GlobalFunction.AyanamsaEpochDates[n * 3 + 1];
+                    EpochDay[n].Day = GlobalFunction.AyanamsaEpochDates[n * 3 + 2];
                 }
 
                 DtType DefaultEpoch = new DtType();
@@ -378,11 +378,11 @@ namespace DallaRa
                         var x = GetAyanamsaIndex(AType);
                         if (x > 0)
                         {
-                            GlobalFunction.ActiveSet.Dayan = (DayNum - zx(EpochDay[x])) * GlobalFunction.TDiff1[x] + GlobalFunction.TDiff[x];
+                            GlobalFunction.ActiveSet.Dayan = (DayNum - DateToDayNum(EpochDay[x])) * GlobalFunction.TDiff1[x] + GlobalFunction.TDiff[x];
                         }
                         else
                         {
-                            GlobalFunction.ActiveSet.Dayan = w + (DayNum - zx(DefaultEpoch)) * (s / 1314900);
+                            GlobalFunction.ActiveSet.Dayan = w + (DayNum - DateToDayNum(DefaultEpoch)) * (s / 1314900);
                         }
                     }
                 }
@@ -400,7 +400,7 @@ namespace DallaRa
 
         private static string AyanamsaLetters()
         {
-            if (GlobalFunction.ic != null && !ReferenceEquals(ayanamsaLettersTable, GlobalFunction.ic))
+            if (GlobalFunction.AyanamsaEpochDates != null && !ReferenceEquals(ayanamsaLettersTable, GlobalFunction.AyanamsaEpochDates))
             {
                 System.Text.StringBuilder letters = new System.Text.StringBuilder();
                 try
@@ -416,7 +416,7 @@ namespace DallaRa
                 {
                 }
                 ayanamsaLetters = letters.ToString();
-                ayanamsaLettersTable = GlobalFunction.ic;
+                ayanamsaLettersTable = GlobalFunction.AyanamsaEpochDates;
             }
             return ayanamsaLetters;
         }

@@ -77,7 +77,7 @@ namespace DallaRa
 				{
 					ayanamsa = astronomy.LahiriAyanamsa(dayCount) + astronomy.Nutation(dayCount);
 				}
-				astronomy.zt(time, dayCount, ayanamsa);
+				astronomy.CalcTransitPositions(time, dayCount, ayanamsa);
 			} //End Try
 			catch (System.Exception)
 			{
@@ -265,18 +265,18 @@ namespace DallaRa
 					transitSigns[index] = Convert.ToInt16(Math.Floor(transitDegrees[index] / 30) + 1);
 					transitNavamsas[index] = Convert.ToInt16((Math.Floor(transitDegrees[index] * 3 / 40) + 1));
 				}
-				dasha.adh = 0;
-				dasha.acx = 0;
-				dasha.acw = 2;
-				dasha.ada = astronomy.Days(graphDate, GlobalFunction.ActiveSet.TOB);
-				dasha.adp();
-				firstLord = (int)dasha.ade[21];
-				dasha.acw = 3;
-				dasha.adp();
-				secondLord = (int)dasha.ade[21];
-				dasha.acw = 4;
-				dasha.adp();
-				thirdLord = (int)dasha.ade[21];
+				dasha.yearType = 0;
+				dasha.dashaSystem = 0;
+				dasha.dashaLevel = 2;
+				dasha.eventDayNum = astronomy.Days(graphDate, GlobalFunction.ActiveSet.TOB);
+				dasha.CalcDashaLords();
+				firstLord = (int)dasha.dashaLords[21];
+				dasha.dashaLevel = 3;
+				dasha.CalcDashaLords();
+				secondLord = (int)dasha.dashaLords[21];
+				dasha.dashaLevel = 4;
+				dasha.CalcDashaLords();
+				thirdLord = (int)dasha.dashaLords[21];
 				float divisor;
 				float position;
 				int signOffset;

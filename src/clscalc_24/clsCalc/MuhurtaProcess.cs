@@ -163,22 +163,22 @@ namespace DallaRa
       VivahSpecialWork();
       MarkAgniBaan();
       MarkChorBaan();
-      aoy();
+      MarkJupiterInLeo();
       Gandaant1();
       Gandaant2();
       NakEclipseCheck();
       MarkParighVishkumbhYoga();
       MarkChaugharia();
-      aow();
+      MarkHora();
       MarkMahPaksh();
-      amz();
+      MarkPanchangElements();
       AssignWeekdays();
       VaaraAdhikKshay();
       EclipseCheck();
-      aox();
+      MarkPlanetCombust();
       EachCheck();
       ScoreMuhurtas();
-      anb(Cntr, MuFromTime, MuToTime);
+      ApplyTimeWindow(Cntr, MuFromTime, MuToTime);
       MuhurtaArray.TrimExcess();
     }
 
@@ -366,7 +366,7 @@ namespace DallaRa
       sunDegree = GlobalFunction.ActiveSet.PlanetDegree[0];
 
       lagnaSign = Convert.ToByte((int)Truncate(sunDegree / 30.0d) + 1);
-      lagnaTime = anc(gDesiredDate, lagnaSign);
+      lagnaTime = LagnaEndHour(gDesiredDate, lagnaSign);
       double previousTime = 0.0d;
       calcDate = ToDtType(gDesiredDate);
       tmForCalc = ToTmType(Convert.ToDateTime(MyDegStr(lagnaTime)));
@@ -387,12 +387,12 @@ namespace DallaRa
           Alf[i].ToTime = lagnaTime + hourOffset;
           Alf[i].DayNum = lagnaDayNum;
           lagnaSign = Convert.ToByte(((lagnaSign + 1) + 12) % 12);
-          lagnaTime = anc(gDesiredDate, lagnaSign);
+          lagnaTime = LagnaEndHour(gDesiredDate, lagnaSign);
           if (previousTime > lagnaTime)
           {
             gDesiredDate = gDesiredDate.AddDays(1.0);
             hourOffset = 0x18;
-            lagnaTime = anc(gDesiredDate, lagnaSign);
+            lagnaTime = LagnaEndHour(gDesiredDate, lagnaSign);
           }
 
           previousTime = lagnaTime;
@@ -435,7 +435,7 @@ namespace DallaRa
 
         if ((mmVivahSpecial[4] != 4) & (mmVivahSpecial[0] != 4))
         {
-          ane(alfIndex);
+          MarkVivahLagnaShuddhi(alfIndex);
         }
 
         AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[63]);
@@ -526,7 +526,7 @@ namespace DallaRa
     public void MakeTimeUptoNextSunrise(double MuFrom, double MuTo, int count)
     {
       double InputFromDate = astronomy.SunRise(Truncate(TimeDetailForDay[count].MuDayNum) + 0.5d) + (Zone / 360d);
-      InputFromDate = Truncate(InputFromDate) + ((ana(TimeStr(InputFromDate - (Zone / 360d))) + 24.0d) / 48.0d); // check for 30 min (24+hr/4)
+      InputFromDate = Truncate(InputFromDate) + ((TimeStrToHours(TimeStr(InputFromDate - (Zone / 360d))) + 24.0d) / 48.0d); // check for 30 min (24+hr/4)
       TimeDetailForDay.Insert(count + 1, AccessingBinaryFile.CopyMuhurtaArrayObject(TimeDetailForDay[count]));
       TimeDetailForDay[count + 1].MuDayNum = InputFromDate;
     }
@@ -782,7 +782,7 @@ namespace DallaRa
     /// 8 tithi group, 9 Amavasya, 10 Dagdha tithi, 11/12 tara bala, 13/14 chandra bala and
     /// 15/16 surya bala of persons 1/2, 113 Agni baan.
     /// </summary>
-    private void amz()
+    private void MarkPanchangElements()
     {
       // Dagdha tithi (of either paksha) for the Sun in Aries .. Pisces
       byte[] dagdhaTithi = { 6, 4, 8, 6, 10, 8, 12, 10, 2, 12, 4, 2 };
@@ -846,7 +846,7 @@ namespace DallaRa
     }
 
     /// <summary>"HH:MM[:SS]" to decimal hours.</summary>
-    private double ana(string time)
+    private double TimeStrToHours(string time)
     {
       string[] parts = time.Split(':');
       double hours = Convert.ToDouble(parts[0]) + Convert.ToDouble(parts[1]) / 60.0;
@@ -862,7 +862,7 @@ namespace DallaRa
     /// Keeps each day to the chosen time window (fromTime..toTime, see the constructor): splits the
     /// rows at the window's edges and rejects the rows outside it (FlagReject, and the critical FlagRej[107]).
     /// </summary>
-    private void anb(int count, string fromTime, string toTime)
+    private void ApplyTimeWindow(int count, string fromTime, string toTime)
     {
       List<byte> totMaxMarks = new List<byte>(TotMaxMarks);
       bool vivah = (mmVivahSpecial[0] != 4) & (mmVivahSpecial[4] != 4);
@@ -932,7 +932,7 @@ namespace DallaRa
     /// Hour of date (local time from its midnight) at which the lagna leaves sign (1 = Aries),
     /// i.e. reaches sign * 30 degrees; the first such moment of that day.
     /// </summary>
-    private double anc(DateTime date, byte sign)
+    private double LagnaEndHour(DateTime date, byte sign)
     {
       TmType midnight;
       midnight.Hour = 0;
@@ -973,7 +973,7 @@ namespace DallaRa
     /// Marriage lagna shuddhi of Alf[alfIndex] into mark 63 (rule mmVivahSpecial[1]): the 7th and
     /// 8th houses empty, Venus not in the 6th nor Mars in the 8th, the Moon not in the 6th, 8th or 12th.
     /// </summary>
-    private void ane(ushort alfIndex)
+    private void MarkVivahLagnaShuddhi(ushort alfIndex)
     {
       _AfterLagnaShudhi alf = Alf[alfIndex];
       byte[] house = new byte[10];

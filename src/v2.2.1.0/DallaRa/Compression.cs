@@ -6,7 +6,7 @@ namespace DallaRa
     public class Compression
     {
 
-        internal static byte[] acu(byte[] d)
+        internal static byte[] DecodeBytes(byte[] d)
         {
             int n = 0;
             int x = 0;
@@ -32,7 +32,7 @@ namespace DallaRa
             }
             return d;
         }
-        internal static string acv(string d)
+        internal static string DecodeText(string d)
         {
             string ac = string.Empty;
             int x = 0;
@@ -89,7 +89,7 @@ namespace DallaRa
                 short pos;
                 if (GlobalFunction.TableLangName == "Tamil" && GlobalFunction.gPackageType != 11)
                 {
-                    b = acu(InputStr);
+                    b = DecodeBytes(InputStr);
                     foreach (byte B in b)
                     {
                         tmp += (char)B;

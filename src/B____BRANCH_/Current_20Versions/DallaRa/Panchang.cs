@@ -221,7 +221,7 @@ namespace DallaRa
                 pidayEnd.Month = festEnd.Month;
                 pidayEnd.Year = festEnd.Year;
                 FillBinaryData(pidayStart, pidayEnd);
-                pdayCount = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out  strFestivalType, out strFestivalVaar, langcode, ref pidayStart, yearEnd, festEnd, festStart, festEnd);
+                pdayCount = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out  strFestivalType, out strFestivalVaar, langcode, ref pidayStart, yearEnd, festEnd, festStart, festEnd);
             }
             catch (Exception e)
             {

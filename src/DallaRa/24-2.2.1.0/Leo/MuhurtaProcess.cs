@@ -184,13 +184,13 @@ namespace DallaRa
                     int Lcntr = 0;
                     //Sun Transit
 
-                    for (int i = 0; i < binaryFile.wn.Rows.Count; i++)
+                    for (int i = 0; i < binaryFile.recordTable.Rows.Count; i++)
                     {
-                        string[] lValL = binaryFile.wn.Rows[i]["Value"].ToString().Split(',');
+                        string[] lValL = binaryFile.recordTable.Rows[i]["Value"].ToString().Split(',');
                         if (Convert.ToDouble(lValL[0]) % 30 == 0)
                         {
                             lPlanetPnt.Add(Lcntr, Convert.ToDouble(lValL[0]) / 30 + 1);
-                            lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.wn.Rows[i]["Date"]));
+                            lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.recordTable.Rows[i]["Date"]));
                             Lcntr++;
                         }
                     }
@@ -257,13 +257,13 @@ namespace DallaRa
                     Hashtable lPlanetCntr = new Hashtable();
                     int Lcntr = 0;
 
-                        for (int i = 0; i < binaryFile.wn.Rows.Count; i++)
+                        for (int i = 0; i < binaryFile.recordTable.Rows.Count; i++)
                         {
-                            string lValL = binaryFile.wn.Rows[i]["Value"].ToString();
+                            string lValL = binaryFile.recordTable.Rows[i]["Value"].ToString();
                             if (Convert.ToDouble(lValL) % 90 == 0)
                             {
                                 lPlanetPnt.Add(Lcntr, Convert.ToDouble(lValL) / 90 + 1);
-                                lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.wn.Rows[i]["Date"]));
+                                lPlanetDate.Add(Lcntr, Convert.ToDouble(binaryFile.recordTable.Rows[i]["Date"]));
                                 Lcntr++;
                             }
                         }

@@ -55,7 +55,7 @@ namespace DallaRa
         public static short CurrentVarshYear = 1;
         public static short PrevVarshYear = 0;
         internal static short DB_Epoch = 1904;
-        internal static Int16[] ic;
+        internal static Int16[] AyanamsaEpochDates;
         internal static Double[] TDiff;
         internal static Double[] TDiff1;
         public static bool DBMassOfPlanetChanged = false;

@@ -153,7 +153,7 @@ namespace DallaRa
 
 
                     #region << Calculating Loosely Hituva from Sunrise Basis >>
-                    yearlyFestList = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref lFinalDate, lSsfDateTime, lLoSDateTime, lEnfDateTime, lLoEDateTime);
+                    yearlyFestList = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref lFinalDate, lSsfDateTime, lLoSDateTime, lEnfDateTime, lLoEDateTime);
                     #endregion
 
                 }

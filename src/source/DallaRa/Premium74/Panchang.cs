@@ -606,7 +606,7 @@ namespace DallaRa
 
             FillBinaryData(FromDate, xDate);
 
-            i = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref FromDate, StartDateLocalUTC, EndItrDate, ApplyFrom, ApplyTo);
+            i = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref FromDate, StartDateLocalUTC, EndItrDate, ApplyFrom, ApplyTo);
             }
             catch (Exception excL)
             { }

@@ -566,7 +566,7 @@ namespace DallaRa
                 pStartDate.StrToDtType(TDate1.ToString("dd/MM/yyyy"));
                 pEndDate.StrToDtType(TDate2.ToString("dd/MM/yyyy"));
 
-                count = aur(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt1, NewDate1, NewDate2, TDate1, TDate2);
+                count = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt1, NewDate1, NewDate2, TDate1, TDate2);
             }
             catch (Exception pexp) { }
             return count;
@@ -656,7 +656,7 @@ namespace DallaRa
                 DtType pDt1 = new DtType();
                 pDt1.StrToDtType(aDate.ToString("dd/MM/yyyy"));
 
-                count = aur(ref pDt1, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt, NewDate1, NewDate2, aDate, bDate);
+                count = FindFestivals(ref pDt1, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt, NewDate1, NewDate2, aDate, bDate);
 
             }
             catch (Exception pxp) { }

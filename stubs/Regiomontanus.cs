@@ -1,5 +1,5 @@
 // Stands in for: the outside namespace Regiomontanus.CalendarCalc. Only a `using` names it
-// (src/Website/DallaRa/DB/GlobalFunctions.cs); no member of it is called. A namespace exists in a
+// (src/GlobalFunctions.cs); no member of it is called. A namespace exists in a
 // compiled assembly only through a type, so it holds one empty internal marker class.
 namespace Regiomontanus.CalendarCalc
 {

@@ -5,7 +5,7 @@ using Xunit;
 namespace DallaRa.Tests
 {
     /// <summary>
-    /// Panchang jobs of src/Panchang.cs, Panchang.2-6.cs and Operations/Panchang, checked against the
+    /// Panchang jobs of src/Panchang*.cs, checked against the
     /// almanac for New Delhi, Tuesday 9 April 2024 (Chaitra Shukla Pratipada until 20:31, Revati until
     /// 07:32, Vaidhriti until 14:18; sunrise 06:02, sunset 18:44; Vikram 2081, Saka 1946).
     /// </summary>

@@ -26,132 +26,132 @@ namespace DallaRa
 			double endTime = panchang.CalculateTransit(pada4Time, moonStart + 13.333333333333334, 2, 1);
 			double endDeg = astronomy.CalcDegreePanchang(planet, endTime);
 			int endPada = Convert.ToInt32(Math.Floor(endDeg * 3d / 10d)) % 4;
-			auxInt1 = index;
+			rowIndex = index;
 
 			if ((pada1 == 3 && Convert.ToByte(Math.Floor(pada1Deg * 3d / 40d)) == nakshatra) || (pada2 == 3 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[auxInt1].MuDayNum > pada1Time && auxInt1 < Cntr - 1 && auxInt1 > 0) {
-					auxInt1--;
+				while (MuhurtaArray[rowIndex].MuDayNum > pada1Time && rowIndex < Cntr - 1 && rowIndex > 0) {
+					rowIndex--;
 				}
-				while (MuhurtaArray[auxInt1].MuDayNum < pada1Time && auxInt1 < Cntr - 1 && pada1Time - MuhurtaArray[auxInt1].MuDayNum > 0.0002) {
-					auxInt1++;
+				while (MuhurtaArray[rowIndex].MuDayNum < pada1Time && rowIndex < Cntr - 1 && pada1Time - MuhurtaArray[rowIndex].MuDayNum > 0.0002) {
+					rowIndex++;
 				}
-				if (auxInt1 > 0) {
-					if (MuhurtaArray[auxInt1].MuDayNum > pada1Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada1Time && MuhurtaArray[auxInt1].MuDayNum - pada1Time > 0.0002 && pada1Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada1Time;
+				if (rowIndex > 0) {
+					if (MuhurtaArray[rowIndex].MuDayNum > pada1Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada1Time && MuhurtaArray[rowIndex].MuDayNum - pada1Time > 0.0002 && pada1Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada1Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[auxInt1].MuDayNum > pada1Time && MuhurtaArray[auxInt1].MuDayNum - pada1Time > 0.0002) {
-					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-					MuhurtaArray[auxInt1].MuDayNum = pada1Time;
+				} else if (MuhurtaArray[rowIndex].MuDayNum > pada1Time && MuhurtaArray[rowIndex].MuDayNum - pada1Time > 0.0002) {
+					MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+					MuhurtaArray[rowIndex].MuDayNum = pada1Time;
 					Cntr++;
 				}
-				if (auxInt1 < Cntr - 1) {
-					auxInt1++;
-					MuhurtaArray[auxInt1].PaadVedh = planet;
-					while (MuhurtaArray[auxInt1].MuDayNum < pada2Time && auxInt1 < Cntr - 1) {
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+				if (rowIndex < Cntr - 1) {
+					rowIndex++;
+					MuhurtaArray[rowIndex].PaadVedh = planet;
+					while (MuhurtaArray[rowIndex].MuDayNum < pada2Time && rowIndex < Cntr - 1) {
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
-					if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada2Time;
-						MuhurtaArray[auxInt1].PaadVedh = planet;
+					if (MuhurtaArray[rowIndex].MuDayNum > pada2Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada2Time && MuhurtaArray[rowIndex].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada2Time;
+						MuhurtaArray[rowIndex].PaadVedh = planet;
 						Cntr++;
-						auxInt1++;
+						rowIndex++;
 					}
 				}
 			}
 
 			if ((pada2 == 2 && Convert.ToByte(Math.Floor(pada2Deg * 3d / 40d)) == nakshatra) || (pada3 == 2 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[auxInt1].MuDayNum < pada2Time && auxInt1 < Cntr - 1) {
-					auxInt1++;
+				while (MuhurtaArray[rowIndex].MuDayNum < pada2Time && rowIndex < Cntr - 1) {
+					rowIndex++;
 				}
-				if (auxInt1 > 0) {
-					if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada2Time;
+				if (rowIndex > 0) {
+					if (MuhurtaArray[rowIndex].MuDayNum > pada2Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada2Time && MuhurtaArray[rowIndex].MuDayNum - pada2Time > 0.0002 && pada2Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada2Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[auxInt1].MuDayNum > pada2Time && MuhurtaArray[auxInt1].MuDayNum - pada2Time > 0.0002) {
-					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-					MuhurtaArray[auxInt1].MuDayNum = pada2Time;
+				} else if (MuhurtaArray[rowIndex].MuDayNum > pada2Time && MuhurtaArray[rowIndex].MuDayNum - pada2Time > 0.0002) {
+					MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+					MuhurtaArray[rowIndex].MuDayNum = pada2Time;
 					Cntr++;
 				}
-				if (auxInt1 < Cntr - 1) {
-					auxInt1++;
-					MuhurtaArray[auxInt1].PaadVedh = planet;
-					while (MuhurtaArray[auxInt1].MuDayNum < pada3Time && auxInt1 < Cntr - 1) {
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+				if (rowIndex < Cntr - 1) {
+					rowIndex++;
+					MuhurtaArray[rowIndex].PaadVedh = planet;
+					while (MuhurtaArray[rowIndex].MuDayNum < pada3Time && rowIndex < Cntr - 1) {
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
-					if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada3Time;
+					if (MuhurtaArray[rowIndex].MuDayNum > pada3Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada3Time && MuhurtaArray[rowIndex].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada3Time;
 						Cntr++;
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
 				}
 			}
 
 			if ((pada3 == 1 && Convert.ToByte(Math.Floor(pada3Deg * 3d / 40d)) == nakshatra) || (pada4 == 1 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[auxInt1].MuDayNum < pada3Time && auxInt1 < Cntr - 1) {
-					auxInt1++;
+				while (MuhurtaArray[rowIndex].MuDayNum < pada3Time && rowIndex < Cntr - 1) {
+					rowIndex++;
 				}
-				if (auxInt1 > 0) {
-					if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada3Time;
+				if (rowIndex > 0) {
+					if (MuhurtaArray[rowIndex].MuDayNum > pada3Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada3Time && MuhurtaArray[rowIndex].MuDayNum - pada3Time > 0.0002 && pada3Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada3Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[auxInt1].MuDayNum > pada3Time && MuhurtaArray[auxInt1].MuDayNum - pada3Time > 0.0002) {
-					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-					MuhurtaArray[auxInt1].MuDayNum = pada3Time;
+				} else if (MuhurtaArray[rowIndex].MuDayNum > pada3Time && MuhurtaArray[rowIndex].MuDayNum - pada3Time > 0.0002) {
+					MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+					MuhurtaArray[rowIndex].MuDayNum = pada3Time;
 					Cntr++;
 				}
-				if (auxInt1 < Cntr - 1) {
-					auxInt1++;
-					MuhurtaArray[auxInt1].PaadVedh = planet;
-					while (MuhurtaArray[auxInt1].MuDayNum < pada4Time && auxInt1 < Cntr - 1) {
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+				if (rowIndex < Cntr - 1) {
+					rowIndex++;
+					MuhurtaArray[rowIndex].PaadVedh = planet;
+					while (MuhurtaArray[rowIndex].MuDayNum < pada4Time && rowIndex < Cntr - 1) {
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
-					if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada4Time;
-						MuhurtaArray[auxInt1].PaadVedh = planet;
+					if (MuhurtaArray[rowIndex].MuDayNum > pada4Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada4Time && MuhurtaArray[rowIndex].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada4Time;
+						MuhurtaArray[rowIndex].PaadVedh = planet;
 						Cntr++;
-						auxInt1++;
+						rowIndex++;
 					}
 				}
 			}
 
 			if ((pada4 == 0 && Convert.ToByte(Math.Floor(pada4Deg * 3d / 40d)) == nakshatra) || (endPada == 0 && Convert.ToByte(Math.Floor(endDeg * 3d / 40d)) == nakshatra)) {
-				while (MuhurtaArray[auxInt1].MuDayNum < pada4Time && auxInt1 < Cntr - 1) {
-					auxInt1++;
+				while (MuhurtaArray[rowIndex].MuDayNum < pada4Time && rowIndex < Cntr - 1) {
+					rowIndex++;
 				}
-				if (auxInt1 > 0) {
-					if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1 - 1].MuDayNum < pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[auxInt1 - 1].MuDayNum > 0.0002) {
-						MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-						MuhurtaArray[auxInt1].MuDayNum = pada4Time;
+				if (rowIndex > 0) {
+					if (MuhurtaArray[rowIndex].MuDayNum > pada4Time && MuhurtaArray[rowIndex - 1].MuDayNum < pada4Time && MuhurtaArray[rowIndex].MuDayNum - pada4Time > 0.0002 && pada4Time - MuhurtaArray[rowIndex - 1].MuDayNum > 0.0002) {
+						MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+						MuhurtaArray[rowIndex].MuDayNum = pada4Time;
 						Cntr++;
 					}
-				} else if (MuhurtaArray[auxInt1].MuDayNum > pada4Time && MuhurtaArray[auxInt1].MuDayNum - pada4Time > 0.0002) {
-					MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-					MuhurtaArray[auxInt1].MuDayNum = pada4Time;
+				} else if (MuhurtaArray[rowIndex].MuDayNum > pada4Time && MuhurtaArray[rowIndex].MuDayNum - pada4Time > 0.0002) {
+					MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+					MuhurtaArray[rowIndex].MuDayNum = pada4Time;
 					Cntr++;
 				}
-				if (auxInt1 < Cntr - 1) {
-					auxInt1++;
-					MuhurtaArray[auxInt1].PaadVedh = planet;
-					while (MuhurtaArray[auxInt1].MuDayNum <= endTime && auxInt1 < Cntr - 1) {
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+				if (rowIndex < Cntr - 1) {
+					rowIndex++;
+					MuhurtaArray[rowIndex].PaadVedh = planet;
+					while (MuhurtaArray[rowIndex].MuDayNum <= endTime && rowIndex < Cntr - 1) {
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
-					if (MuhurtaArray[auxInt1].MuDayNum > endTime && MuhurtaArray[auxInt1 - 1].MuDayNum < endTime && MuhurtaArray[auxInt1].MuDayNum - endTime <= 0.0002) {
-						MuhurtaArray[auxInt1].PaadVedh = planet;
-						auxInt1++;
+					if (MuhurtaArray[rowIndex].MuDayNum > endTime && MuhurtaArray[rowIndex - 1].MuDayNum < endTime && MuhurtaArray[rowIndex].MuDayNum - endTime <= 0.0002) {
+						MuhurtaArray[rowIndex].PaadVedh = planet;
+						rowIndex++;
 					}
 				}
 			}
@@ -180,30 +180,30 @@ namespace DallaRa
 				for (pos = 0; pos <= Cntr; pos++) {
 					advance = 0;
 					if (!(MuhurtaArray[pos].MuDayNum < startDate)) {
-						auxInt1 = pos;
-						if (endDate > MuhurtaArray[auxInt1].MuDayNum && auxInt1 < Cntr && startDate < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0 && startDate > MuhurtaArray[auxInt1 - 1].MuDayNum) {
-							MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-							MuhurtaArray[auxInt1].MuDayNum = startDate;
+						rowIndex = pos;
+						if (endDate > MuhurtaArray[rowIndex].MuDayNum && rowIndex < Cntr && startDate < MuhurtaArray[rowIndex].MuDayNum && rowIndex > 0 && startDate > MuhurtaArray[rowIndex - 1].MuDayNum) {
+							MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+							MuhurtaArray[rowIndex].MuDayNum = startDate;
 							Cntr++;
-							auxInt1++;
+							rowIndex++;
 						}
-						while (endDate > MuhurtaArray[auxInt1].MuDayNum) {
-							if (auxInt1 == Cntr) {
+						while (endDate > MuhurtaArray[rowIndex].MuDayNum) {
+							if (rowIndex == Cntr) {
 								for (int k = pos + 1; k <= Cntr; k++) MuhurtaArray[k].KrantiSamya = 1;
 								pos = Cntr;
 								break;
 							}
-							auxInt1++;
-							advance = auxInt1 - pos;
+							rowIndex++;
+							advance = rowIndex - pos;
 						}
-						if (endDate != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > pos) {
-							MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-							MuhurtaArray[auxInt1].MuDayNum = endDate;
+						if (endDate != MuhurtaArray[rowIndex].MuDayNum && rowIndex > pos) {
+							MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+							MuhurtaArray[rowIndex].MuDayNum = endDate;
 							Cntr++;
 						}
-						while (auxInt1 > pos) {
-							MuhurtaArray[auxInt1].KrantiSamya = 1;
-							auxInt1--;
+						while (rowIndex > pos) {
+							MuhurtaArray[rowIndex].KrantiSamya = 1;
+							rowIndex--;
 						}
 						pos = pos + advance;
 					}

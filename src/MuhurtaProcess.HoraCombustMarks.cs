@@ -21,7 +21,7 @@ namespace DallaRa
       nextSunRise = this.astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
       dayStart = sunRise;
       horaLength = (dayStart + 1.0 - sunRise) / 24.0;
-      this.auxInt1 = 0;
+      this.rowIndex = 0;
       for (int index = 1; index <= this.Cntr; index++)
       {
         if (this.MuhurtaArray[index].MuDayNum >= nextSunRise)
@@ -30,34 +30,34 @@ namespace DallaRa
           {
             sunRise += horaLength;
             horaLord = (byte) Astronomy.Modulo((double) (startLord + 5 * (hour - 1)), 7.0);
-            while (sunRise >= this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < index)
+            while (sunRise >= this.MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < index)
             {
-              this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
-              this.auxInt1++;
+              this.MuhurtaArray[this.rowIndex].Hora = (byte) (horaLord + 1);
+              this.rowIndex++;
             }
-            if (this.auxInt1 > 0)
+            if (this.rowIndex > 0)
             {
-              if (sunRise < this.MuhurtaArray[this.auxInt1].MuDayNum && this.MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06 && (sunRise > this.MuhurtaArray[this.auxInt1 - 1].MuDayNum && sunRise - this.MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06))
+              if (sunRise < this.MuhurtaArray[this.rowIndex].MuDayNum && this.MuhurtaArray[this.rowIndex].MuDayNum - sunRise < 1E-06 && (sunRise > this.MuhurtaArray[this.rowIndex - 1].MuDayNum && sunRise - this.MuhurtaArray[this.rowIndex - 1].MuDayNum < 1E-06))
               {
-                this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
-                this.MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
-                this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
+                this.MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.rowIndex]));
+                this.MuhurtaArray[this.rowIndex].MuDayNum = sunRise;
+                this.MuhurtaArray[this.rowIndex].Hora = (byte) (horaLord + 1);
                 this.Cntr++;
                 index++;
-                this.auxInt1++;
+                this.rowIndex++;
               }
             }
-            else if (sunRise < this.MuhurtaArray[this.auxInt1].MuDayNum && this.MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06)
+            else if (sunRise < this.MuhurtaArray[this.rowIndex].MuDayNum && this.MuhurtaArray[this.rowIndex].MuDayNum - sunRise < 1E-06)
             {
-              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
-              this.MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
-              this.MuhurtaArray[this.auxInt1].Hora = (byte) (horaLord + 1);
+              this.MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.rowIndex]));
+              this.MuhurtaArray[this.rowIndex].MuDayNum = sunRise;
+              this.MuhurtaArray[this.rowIndex].Hora = (byte) (horaLord + 1);
               this.Cntr++;
               index++;
-              this.auxInt1++;
+              this.rowIndex++;
             }
           }
-          this.auxInt1 = index;
+          this.rowIndex = index;
           sunRise = this.astronomy.SunRise(this.MuhurtaArray[index].MuDayNum + 0.001);
           startLord = (byte) (Astronomy.Modulo((double) this.Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
           nextSunRise = this.astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
@@ -320,34 +320,34 @@ namespace DallaRa
           int skip = 0;
           if (this.MuhurtaArray[index].MuDayNum >= startDate)
           {
-            this.auxInt1 = index;
-            if (endDate > this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < this.Cntr && (startDate < this.MuhurtaArray[this.auxInt1].MuDayNum && startDate > this.MuhurtaArray[this.auxInt1 - 1].MuDayNum) && this.MuhurtaArray[this.auxInt1].MuDayNum - startDate > 0.0001)
+            this.rowIndex = index;
+            if (endDate > this.MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < this.Cntr && (startDate < this.MuhurtaArray[this.rowIndex].MuDayNum && startDate > this.MuhurtaArray[this.rowIndex - 1].MuDayNum) && this.MuhurtaArray[this.rowIndex].MuDayNum - startDate > 0.0001)
             {
-              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
-              this.MuhurtaArray[this.auxInt1].MuDayNum = startDate;
+              this.MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.rowIndex]));
+              this.MuhurtaArray[this.rowIndex].MuDayNum = startDate;
               this.Cntr++;
-              this.auxInt1++;
+              this.rowIndex++;
             }
-            while (endDate > this.MuhurtaArray[this.auxInt1].MuDayNum)
+            while (endDate > this.MuhurtaArray[this.rowIndex].MuDayNum)
             {
-              if (this.auxInt1 == this.Cntr)
+              if (this.rowIndex == this.Cntr)
               {
                 index = this.Cntr;
                 break;
               }
-              this.auxInt1++;
-              skip = this.auxInt1 - index;
+              this.rowIndex++;
+              skip = this.rowIndex - index;
             }
-            if (endDate != this.MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 > index && this.MuhurtaArray[this.auxInt1].MuDayNum - endDate > 0.0001)
+            if (endDate != this.MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex > index && this.MuhurtaArray[this.rowIndex].MuDayNum - endDate > 0.0001)
             {
-              this.MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.auxInt1]));
-              this.MuhurtaArray[this.auxInt1].MuDayNum = endDate;
+              this.MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(this.MuhurtaArray[this.rowIndex]));
+              this.MuhurtaArray[this.rowIndex].MuDayNum = endDate;
               this.Cntr++;
             }
-            while (this.auxInt1 > index)
+            while (this.rowIndex > index)
             {
-              this.MuhurtaArray[this.auxInt1].JupInLeo = (byte) 1;
-              this.auxInt1 = this.auxInt1 - 1;
+              this.MuhurtaArray[this.rowIndex].JupInLeo = (byte) 1;
+              this.rowIndex = this.rowIndex - 1;
             }
             index = index + skip;
           }

@@ -85,7 +85,7 @@ namespace DallaRa
     public double Zone;
 
     private bool auxFlag;
-    private int auxInt1;
+    private int rowIndex;
     private DataTable auxTable1;
     private DataTable auxTable2;
     private int auxInt2;

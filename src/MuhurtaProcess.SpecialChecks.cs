@@ -127,7 +127,7 @@ namespace DallaRa
                     byte v1 = MuhurtaArray[0].Tithi;
                     byte d1 = MuhurtaArray[0].Vaar;
                     d1 = (byte)((d1 + 1) % 7);
-                    auxInt1 = 1;
+                    rowIndex = 1;
                     int h1 = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -135,7 +135,7 @@ namespace DallaRa
                         {
                             if (MuhurtaArray[i - 1].Tithi == v1)
                             {
-                                h1 = auxInt1;
+                                h1 = rowIndex;
                                 while (h1 < i)
                                 {
                                     MuhurtaArray[h1].TithiAdhik_Kshay = 1;
@@ -143,7 +143,7 @@ namespace DallaRa
                                 }
                             }
                             v1 = MuhurtaArray[i - 1].Tithi;
-                            auxInt1 = i;
+                            rowIndex = i;
                             d1 = MuhurtaArray[i].Vaar;
                         }
                     }
@@ -154,7 +154,7 @@ namespace DallaRa
                     byte v1 = MuhurtaArray[0].Tithi;
                     byte d1 = MuhurtaArray[0].Vaar;
                     d1 = (byte)((d1 + 1) % 7);
-                    auxInt1 = 1;
+                    rowIndex = 1;
                     int h1 = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -162,7 +162,7 @@ namespace DallaRa
                         {
                             if (Astronomy.Modulo(MuhurtaArray[i - 1].Tithi - v1,30) > 1)
                             {
-                                h1 = auxInt1;
+                                h1 = rowIndex;
                                 while (h1 < i)
                                 {
                                     MuhurtaArray[h1].TithiAdhik_Kshay = 2;
@@ -170,7 +170,7 @@ namespace DallaRa
                                 }
                             }
                             v1 = MuhurtaArray[i - 1].Tithi;
-                            auxInt1 = i;
+                            rowIndex = i;
                             d1 = MuhurtaArray[i].Vaar;
                         }
                     }
@@ -344,7 +344,7 @@ namespace DallaRa
                 {
                     byte Tithi = MuhurtaArray[0].Tithi;
                     double Value = 0;
-                    auxInt1 = 1;
+                    rowIndex = 1;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (Tithi != MuhurtaArray[i].Tithi)
@@ -352,21 +352,21 @@ namespace DallaRa
 
                             Value = MuhurtaArray[i - 1].MuDayNum - (2.0 / 60.0);
 
-                            auxInt1 = i - 1;
+                            rowIndex = i - 1;
 
-                            while (Value < MuhurtaArray[auxInt1].MuDayNum && auxInt1>0)
-                                auxInt1--;
+                            while (Value < MuhurtaArray[rowIndex].MuDayNum && rowIndex>0)
+                                rowIndex--;
 
-                            auxInt1++;
+                            rowIndex++;
 
-                            MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                            MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
 
-                            MuhurtaArray[auxInt1].MuDayNum = Value;
+                            MuhurtaArray[rowIndex].MuDayNum = Value;
 
-                                while (auxInt1 < i)
+                                while (rowIndex < i)
                                 {
-                                    auxInt1++;
-                                    MuhurtaArray[auxInt1].TithiEnd = Tithi;
+                                    rowIndex++;
+                                    MuhurtaArray[rowIndex].TithiEnd = Tithi;
                                 }
                             
 
@@ -381,7 +381,7 @@ namespace DallaRa
                 {
                     byte q = MuhurtaArray[0].Nakshatra[2];
                     double v = 0;
-                    auxInt1 = 1;
+                    rowIndex = 1;
 
                     for (int i = 1; i <= Cntr; i++)
                     {
@@ -389,21 +389,21 @@ namespace DallaRa
                         {
                             v = MuhurtaArray[i - 1].MuDayNum - 0.05;
 
-                            auxInt1 = i - 1;
+                            rowIndex = i - 1;
 
-                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
-                                auxInt1--;
+                            while (v < MuhurtaArray[rowIndex].MuDayNum && rowIndex > 0)
+                                rowIndex--;
 
-                            auxInt1++;
+                            rowIndex++;
 
-                            MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
+                            MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
 
-                            MuhurtaArray[auxInt1].MuDayNum = v;
+                            MuhurtaArray[rowIndex].MuDayNum = v;
 
-                                while (auxInt1 < i)
+                                while (rowIndex < i)
                                 {
-                                    auxInt1++;
-                                    MuhurtaArray[auxInt1].NakshatraEnd = (byte)(q + 1);
+                                    rowIndex++;
+                                    MuhurtaArray[rowIndex].NakshatraEnd = (byte)(q + 1);
                                 }
 
                             Cntr++;
@@ -487,7 +487,7 @@ namespace DallaRa
                 byte v1 = MuhurtaArray[0].Nakshatra[2];
                 double v = 0;
                 double v2 = 0;
-                auxInt1 = 1;
+                rowIndex = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (v1 != MuhurtaArray[i].Nakshatra[2])
@@ -497,31 +497,31 @@ namespace DallaRa
                             //Beginning Nakshtara
                             v = MuhurtaArray[i - 1].MuDayNum - (2.0 / 60.0);
                             v2 = MuhurtaArray[i - 1].MuDayNum + (2.0 / 60.0);
-                            auxInt1 = i - 1;
-                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
-                                auxInt1--;
+                            rowIndex = i - 1;
+                            while (v < MuhurtaArray[rowIndex].MuDayNum && rowIndex > 0)
+                                rowIndex--;
 
-                            auxInt1++;
+                            rowIndex++;
 
-                            if (MuhurtaArray[auxInt1].MuDayNum > v)
+                            if (MuhurtaArray[rowIndex].MuDayNum > v)
                             {
-                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-                                MuhurtaArray[auxInt1].MuDayNum = v;
+                                MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+                                MuhurtaArray[rowIndex].MuDayNum = v;
                                 Cntr++;
-                                auxInt1++;
+                                rowIndex++;
                             }
-                            while (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum < v2)
+                            while (rowIndex < MuhurtaArray.Count && MuhurtaArray[rowIndex].MuDayNum < v2)
                             {
                                 //Begin
-                                MuhurtaArray[auxInt1].NakshatraGandaant = (byte)(v1 + 1);
-                                auxInt1++;
+                                MuhurtaArray[rowIndex].NakshatraGandaant = (byte)(v1 + 1);
+                                rowIndex++;
                             }
 
-                            if (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
+                            if (rowIndex < MuhurtaArray.Count && MuhurtaArray[rowIndex].MuDayNum > v2 && MuhurtaArray[rowIndex - 1].MuDayNum < v2)
                             {
-                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-                                MuhurtaArray[auxInt1].MuDayNum = v2;
-                                MuhurtaArray[auxInt1].NakshatraGandaant = (byte)(v1 + 1);
+                                MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+                                MuhurtaArray[rowIndex].MuDayNum = v2;
+                                MuhurtaArray[rowIndex].NakshatraGandaant = (byte)(v1 + 1);
                                 Cntr++;
                             }
                             i++;
@@ -539,7 +539,7 @@ namespace DallaRa
                 byte v1 = MuhurtaArray[0].Tithi;
                 double v = 0;
                 double v2 = 0;
-                auxInt1 = 1;
+                rowIndex = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (v1 != MuhurtaArray[i].Tithi)
@@ -548,30 +548,30 @@ namespace DallaRa
                         {
                             v = MuhurtaArray[i - 1].MuDayNum - (1.0 / 60.0);
                             v2 = MuhurtaArray[i - 1].MuDayNum + (1.0 / 60.0);
-                            auxInt1 = i - 1;
-                            while (v < MuhurtaArray[auxInt1].MuDayNum && auxInt1 > 0)
-                                auxInt1--;
+                            rowIndex = i - 1;
+                            while (v < MuhurtaArray[rowIndex].MuDayNum && rowIndex > 0)
+                                rowIndex--;
 
-                            auxInt1++;
+                            rowIndex++;
 
-                            if (MuhurtaArray[auxInt1].MuDayNum > v)
+                            if (MuhurtaArray[rowIndex].MuDayNum > v)
                             {
-                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-                                MuhurtaArray[auxInt1].MuDayNum = v;
+                                MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+                                MuhurtaArray[rowIndex].MuDayNum = v;
                                 Cntr++;
-                                auxInt1++;
+                                rowIndex++;
                             }
-                            while (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum < v2)
+                            while (rowIndex < MuhurtaArray.Count && MuhurtaArray[rowIndex].MuDayNum < v2)
                             {
-                                MuhurtaArray[auxInt1].TithiGandaant = (byte)(v1);
-                                auxInt1++;
+                                MuhurtaArray[rowIndex].TithiGandaant = (byte)(v1);
+                                rowIndex++;
                             }
 
-                            if (auxInt1 < MuhurtaArray.Count && MuhurtaArray[auxInt1].MuDayNum > v2 && MuhurtaArray[auxInt1 - 1].MuDayNum < v2)
+                            if (rowIndex < MuhurtaArray.Count && MuhurtaArray[rowIndex].MuDayNum > v2 && MuhurtaArray[rowIndex - 1].MuDayNum < v2)
                             {
-                                MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-                                MuhurtaArray[auxInt1].MuDayNum = v2;
-                                MuhurtaArray[auxInt1].TithiGandaant = (byte)(v1);
+                                MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+                                MuhurtaArray[rowIndex].MuDayNum = v2;
+                                MuhurtaArray[rowIndex].TithiGandaant = (byte)(v1);
                                 Cntr++;
                             }
                             i++;

@@ -121,7 +121,7 @@ namespace DallaRa
 					double span = 0.0;
 					double startDay = 0.0;
 					double endDay = 0.0;
-					auxInt1 = 1;
+					rowIndex = 1;
 					int srNo;
 					int lastIndex = 0;
 					int step = 0;
@@ -181,28 +181,28 @@ namespace DallaRa
 											shift = 0;
 											if (!(MuhurtaArray[k].MuDayNum < startDay))
 											{
-												auxInt1 = k;
-												while (markDay > MuhurtaArray[auxInt1].MuDayNum)
+												rowIndex = k;
+												while (markDay > MuhurtaArray[rowIndex].MuDayNum)
 												{
-													if (auxInt1 == Cntr)
+													if (rowIndex == Cntr)
 													{
 														for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].Parigh_VishkumbhYoga = 1;
 														k = Cntr;
 														break;
 													}
-													auxInt1++;
-													shift = auxInt1 - k;
+													rowIndex++;
+													shift = rowIndex - k;
 												}
-												if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
+												if (markDay != MuhurtaArray[rowIndex].MuDayNum && rowIndex > k)
 												{
-													MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-													MuhurtaArray[auxInt1].MuDayNum = markDay;
+													MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+													MuhurtaArray[rowIndex].MuDayNum = markDay;
 													Cntr++;
 												}
-												while (auxInt1 > k)
+												while (rowIndex > k)
 												{
-													MuhurtaArray[auxInt1].Parigh_VishkumbhYoga = 1;
-													auxInt1--;
+													MuhurtaArray[rowIndex].Parigh_VishkumbhYoga = 1;
+													rowIndex--;
 												}
 												k += shift;
 											}
@@ -218,7 +218,7 @@ namespace DallaRa
 					byte yoga = MuhurtaArray[0].Yoga;
 					double startDay = 0.0;
 					double endDay = 0.0;
-					auxInt1 = 1;
+					rowIndex = 1;
 					int srNo;
 					int lastIndex = 0;
 					int step = 0;
@@ -285,28 +285,28 @@ namespace DallaRa
 											shift = 0;
 											if (!(MuhurtaArray[k].MuDayNum < startDay))
 											{
-												auxInt1 = k;
-												while (markDay > MuhurtaArray[auxInt1].MuDayNum)
+												rowIndex = k;
+												while (markDay > MuhurtaArray[rowIndex].MuDayNum)
 												{
-													if (auxInt1 == Cntr)
+													if (rowIndex == Cntr)
 													{
 														for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].Parigh_VishkumbhYoga = 2;
 														k = Cntr;
 														break;
 													}
-													auxInt1++;
-													shift = auxInt1 - k;
+													rowIndex++;
+													shift = rowIndex - k;
 												}
-												if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
+												if (markDay != MuhurtaArray[rowIndex].MuDayNum && rowIndex > k)
 												{
-													MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-													MuhurtaArray[auxInt1].MuDayNum = markDay;
+													MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+													MuhurtaArray[rowIndex].MuDayNum = markDay;
 													Cntr++;
 												}
-												while (auxInt1 > k)
+												while (rowIndex > k)
 												{
-													MuhurtaArray[auxInt1].Parigh_VishkumbhYoga = 2;
-													auxInt1--;
+													MuhurtaArray[rowIndex].Parigh_VishkumbhYoga = 2;
+													rowIndex--;
 												}
 												k += shift;
 											}
@@ -353,7 +353,7 @@ namespace DallaRa
 						}
 						double startDay = 0.0;
 						double endDay = 0.0;
-						auxInt1 = 1;
+						rowIndex = 1;
 						int srNo;
 						int lastIndex = 0;
 						int step = 0;
@@ -465,28 +465,28 @@ namespace DallaRa
 												shift = 0;
 												if (!(MuhurtaArray[k].MuDayNum < startDay))
 												{
-													auxInt1 = k;
-													while (markDay > MuhurtaArray[auxInt1].MuDayNum)
+													rowIndex = k;
+													while (markDay > MuhurtaArray[rowIndex].MuDayNum)
 													{
-														if (auxInt1 == Cntr)
+														if (rowIndex == Cntr)
 														{
 															for (int m = k + 1 ; m <= Cntr ; m++) MuhurtaArray[m].MahPakshFlag = 1;
 															k = Cntr;
 															break;
 														}
-														auxInt1++;
-														shift = auxInt1 - k;
+														rowIndex++;
+														shift = rowIndex - k;
 													}
-													if (markDay != MuhurtaArray[auxInt1].MuDayNum && auxInt1 > k)
+													if (markDay != MuhurtaArray[rowIndex].MuDayNum && rowIndex > k)
 													{
-														MuhurtaArray.Insert(auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[auxInt1]));
-														MuhurtaArray[auxInt1].MuDayNum = markDay;
+														MuhurtaArray.Insert(rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[rowIndex]));
+														MuhurtaArray[rowIndex].MuDayNum = markDay;
 														Cntr++;
 													}
-													while (auxInt1 > k)
+													while (rowIndex > k)
 													{
-														MuhurtaArray[auxInt1].MahPakshFlag = 1;
-														auxInt1--;
+														MuhurtaArray[rowIndex].MahPakshFlag = 1;
+														rowIndex--;
 													}
 													k += shift;
 												}
@@ -528,52 +528,52 @@ namespace DallaRa
 					weekDay = (byte)Astronomy.Modulo(sunRise + this.Zone / 360.0, 7.0);
 					rahuStart = dayLength / 8.0 * (double)rahuParts[(int)weekDay] / 24.0 + sunRise;
 					rahuEnd = rahuStart + dayLength / 8.0 / 24.0;
-					this.auxInt1 = 0;
+					this.rowIndex = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (rahuStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
+							while (rahuStart > MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < i)
 							{
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							if (rahuStart < MuhurtaArray[this.auxInt1].MuDayNum)
+							if (rahuStart < MuhurtaArray[this.rowIndex].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-								MuhurtaArray[this.auxInt1].MuDayNum = rahuStart;
+								MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+								MuhurtaArray[this.rowIndex].MuDayNum = rahuStart;
 								Cntr++;
 								i++;
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							while (MuhurtaArray[this.auxInt1].MuDayNum <= rahuEnd)
+							while (MuhurtaArray[this.rowIndex].MuDayNum <= rahuEnd)
 							{
-								MuhurtaArray[this.auxInt1].RahuKaal = 1;
-								this.auxInt1++;
+								MuhurtaArray[this.rowIndex].RahuKaal = 1;
+								this.rowIndex++;
 							}
-							if (this.auxInt1 > 0)
+							if (this.rowIndex > 0)
 							{
-								if (rahuEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - rahuEnd < 1E-06 && rahuEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && rahuEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
+								if (rahuEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - rahuEnd < 1E-06 && rahuEnd > MuhurtaArray[this.rowIndex - 1].MuDayNum && rahuEnd - MuhurtaArray[this.rowIndex - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = rahuEnd;
-									MuhurtaArray[this.auxInt1].RahuKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = rahuEnd;
+									MuhurtaArray[this.rowIndex].RahuKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (rahuEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - rahuEnd < 1E-06)
+								if (rahuEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - rahuEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = rahuEnd;
-									MuhurtaArray[this.auxInt1].RahuKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = rahuEnd;
+									MuhurtaArray[this.rowIndex].RahuKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.auxInt1 = i;
+							this.rowIndex = i;
 							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
 							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = astronomy.SunSet(sunRise);
@@ -593,52 +593,52 @@ namespace DallaRa
 					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					gulikStart = dayLength / 8.0 * (double)((14 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 					gulikEnd = gulikStart + dayLength / 8.0 / 24.0;
-					this.auxInt1 = 0;
+					this.rowIndex = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (gulikStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
+							while (gulikStart > MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < i)
 							{
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							if (gulikStart < MuhurtaArray[this.auxInt1].MuDayNum)
+							if (gulikStart < MuhurtaArray[this.rowIndex].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-								MuhurtaArray[this.auxInt1].MuDayNum = gulikStart;
+								MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+								MuhurtaArray[this.rowIndex].MuDayNum = gulikStart;
 								Cntr++;
 								i++;
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							while (MuhurtaArray[this.auxInt1].MuDayNum <= gulikEnd)
+							while (MuhurtaArray[this.rowIndex].MuDayNum <= gulikEnd)
 							{
-								MuhurtaArray[this.auxInt1].GulikKaal = 1;
-								this.auxInt1++;
+								MuhurtaArray[this.rowIndex].GulikKaal = 1;
+								this.rowIndex++;
 							}
-							if (this.auxInt1 > 0)
+							if (this.rowIndex > 0)
 							{
-								if (gulikEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - gulikEnd < 1E-06 && gulikEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && gulikEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
+								if (gulikEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - gulikEnd < 1E-06 && gulikEnd > MuhurtaArray[this.rowIndex - 1].MuDayNum && gulikEnd - MuhurtaArray[this.rowIndex - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = gulikEnd;
-									MuhurtaArray[this.auxInt1].GulikKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = gulikEnd;
+									MuhurtaArray[this.rowIndex].GulikKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (gulikEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - gulikEnd < 1E-06)
+								if (gulikEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - gulikEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = gulikEnd;
-									MuhurtaArray[this.auxInt1].GulikKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = gulikEnd;
+									MuhurtaArray[this.rowIndex].GulikKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.auxInt1 = i;
+							this.rowIndex = i;
 							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
 							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = astronomy.SunSet(sunRise);
@@ -658,52 +658,52 @@ namespace DallaRa
 					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					yamStart = dayLength / 8.0 * (double)((12 - (int)weekDay - 1) % 7) / 24.0 + sunRise;
 					yamEnd = yamStart + dayLength / 8.0 / 24.0;
-					this.auxInt1 = 0;
+					this.rowIndex = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
 						if (!(nextSunRise > MuhurtaArray[i].MuDayNum))
 						{
-							while (yamStart > MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
+							while (yamStart > MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < i)
 							{
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							if (yamStart < MuhurtaArray[this.auxInt1].MuDayNum)
+							if (yamStart < MuhurtaArray[this.rowIndex].MuDayNum)
 							{
-								MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-								MuhurtaArray[this.auxInt1].MuDayNum = yamStart;
+								MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+								MuhurtaArray[this.rowIndex].MuDayNum = yamStart;
 								Cntr++;
 								i++;
-								this.auxInt1++;
+								this.rowIndex++;
 							}
-							while (MuhurtaArray[this.auxInt1].MuDayNum <= yamEnd)
+							while (MuhurtaArray[this.rowIndex].MuDayNum <= yamEnd)
 							{
-								MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
-								this.auxInt1++;
+								MuhurtaArray[this.rowIndex].YumghantakKaal = 1;
+								this.rowIndex++;
 							}
-							if (this.auxInt1 > 0)
+							if (this.rowIndex > 0)
 							{
-								if (yamEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - yamEnd < 1E-06 && yamEnd > MuhurtaArray[this.auxInt1 - 1].MuDayNum && yamEnd - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
+								if (yamEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - yamEnd < 1E-06 && yamEnd > MuhurtaArray[this.rowIndex - 1].MuDayNum && yamEnd - MuhurtaArray[this.rowIndex - 1].MuDayNum < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = yamEnd;
-									MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = yamEnd;
+									MuhurtaArray[this.rowIndex].YumghantakKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
 							else
 							{
-								if (yamEnd < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - yamEnd < 1E-06)
+								if (yamEnd < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - yamEnd < 1E-06)
 								{
-									MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-									MuhurtaArray[this.auxInt1].MuDayNum = yamEnd;
-									MuhurtaArray[this.auxInt1].YumghantakKaal = 1;
+									MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+									MuhurtaArray[this.rowIndex].MuDayNum = yamEnd;
+									MuhurtaArray[this.rowIndex].YumghantakKaal = 1;
 									Cntr++;
 									i++;
 								}
 							}
-							this.auxInt1 = i;
+							this.rowIndex = i;
 							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
 							nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 							sunSet = astronomy.SunSet(sunRise);
@@ -726,7 +726,7 @@ namespace DallaRa
 					weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);
 					nextSunRise = astronomy.SunRise(sunRise + this.Zone / 360.0 + 1.5);
 					dayStart = sunRise;
-					this.auxInt1 = 0;
+					this.rowIndex = 0;
 					int i;
 					for (i = 1 ; i <= Cntr ; i++)
 					{
@@ -755,38 +755,38 @@ namespace DallaRa
 									chaughariya = part;
 									sunRise += partLength;
 									chaughariya = (byte)Astronomy.Modulo((double)weekDay + (double)step * ((double)chaughariya - 1.0), 7.0);
-									while (sunRise >= MuhurtaArray[this.auxInt1].MuDayNum && this.auxInt1 < i)
+									while (sunRise >= MuhurtaArray[this.rowIndex].MuDayNum && this.rowIndex < i)
 									{
-										MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
-										this.auxInt1++;
+										MuhurtaArray[this.rowIndex].Chaughariya = (byte)(chaughariya + 1);
+										this.rowIndex++;
 									}
-									if (this.auxInt1 > 0)
+									if (this.rowIndex > 0)
 									{
-										if (sunRise < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06 && sunRise > MuhurtaArray[this.auxInt1 - 1].MuDayNum && sunRise - MuhurtaArray[this.auxInt1 - 1].MuDayNum < 1E-06)
+										if (sunRise < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - sunRise < 1E-06 && sunRise > MuhurtaArray[this.rowIndex - 1].MuDayNum && sunRise - MuhurtaArray[this.rowIndex - 1].MuDayNum < 1E-06)
 										{
-											MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-											MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
-											MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
+											MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+											MuhurtaArray[this.rowIndex].MuDayNum = sunRise;
+											MuhurtaArray[this.rowIndex].Chaughariya = (byte)(chaughariya + 1);
 											Cntr++;
 											i++;
-											this.auxInt1++;
+											this.rowIndex++;
 										}
 									}
 									else
 									{
-										if (sunRise < MuhurtaArray[this.auxInt1].MuDayNum && MuhurtaArray[this.auxInt1].MuDayNum - sunRise < 1E-06)
+										if (sunRise < MuhurtaArray[this.rowIndex].MuDayNum && MuhurtaArray[this.rowIndex].MuDayNum - sunRise < 1E-06)
 										{
-											MuhurtaArray.Insert(this.auxInt1, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.auxInt1]));
-											MuhurtaArray[this.auxInt1].MuDayNum = sunRise;
-											MuhurtaArray[this.auxInt1].Chaughariya = (byte)(chaughariya + 1);
+											MuhurtaArray.Insert(this.rowIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[this.rowIndex]));
+											MuhurtaArray[this.rowIndex].MuDayNum = sunRise;
+											MuhurtaArray[this.rowIndex].Chaughariya = (byte)(chaughariya + 1);
 											Cntr++;
 											i++;
-											this.auxInt1++;
+											this.rowIndex++;
 										}
 									}
 								}
 							}
-							this.auxInt1 = i;
+							this.rowIndex = i;
 							sunRise = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
 							sunSet = astronomy.SunSet(sunRise);
 							weekDay = (byte)(Astronomy.Modulo(Truncate(sunRise + this.Zone / 360.0) - 2.0, 7.0) + 1.0);

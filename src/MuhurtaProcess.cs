@@ -180,7 +180,7 @@ namespace DallaRa
         {
             byte TempFacter=0;
 
-            auxInt1 = 0;
+            rowIndex = 0;
             auxByte1 = 0;
             auxByte2 = 0;
 
@@ -491,7 +491,7 @@ namespace DallaRa
             if (auxByte1 != ms1)
             {
                 auxByte1 = ms1;
-                auxInt1 = i;
+                rowIndex = i;
                 auxFlag = false;
             }
             //first check the vedh and set the 'f' accordingly
@@ -509,7 +509,7 @@ namespace DallaRa
 
                 if ((auxByte2 == 14) || (auxByte2 == 22) || (auxByte2 == 9) || (auxByte2 == 10) || (auxByte2 == 17) || (auxByte2 == 27))
                 {
-                    for (int Cou = auxInt1; Cou <= i; Cou++)
+                    for (int Cou = rowIndex; Cou <= i; Cou++)
                     {
                         VivahArray[Cou].RekhaTotal++;
                         VivahArray[Cou].Rekhaye[1] = 1;

@@ -40,7 +40,7 @@ namespace DallaRa
 				{
 					jd = mAstro.Days(piday, mTime);
 					sunRiseDays = mAstro.SunRise(jd);
-					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 					CurrWeekday = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					SunDeg = mAstro.CalcDegreePanchang(1, sunRiseDays);
 					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
@@ -68,7 +68,7 @@ namespace DallaRa
 					karanaEnd = CalcTime(ref transit);
 					while (true)
 					{
-						if (!(transit < workDays))
+						if (!(transit < nextSunRiseDays))
 						{
 							break;
 						}
@@ -92,7 +92,7 @@ namespace DallaRa
 						nextKarana = Astronomy.Modulo(nextKarana + 1, 60.0);
 						transit = CalculateTransit(sunRiseDays, nextKarana * 6, 3, 1);
 						karanaEnd = CalcTime(ref transit);
-						if (!(transit < workDays))
+						if (!(transit < nextSunRiseDays))
 						{
 							break;
 						}
@@ -166,7 +166,7 @@ namespace DallaRa
 					sunRiseDays = mAstro.SunRise(dtm);
 					sunRise = sunRiseDays;
 					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
@@ -181,9 +181,9 @@ namespace DallaRa
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > workDays)
+						if (transit > nextSunRiseDays)
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 						}
 						else
 						{
@@ -192,7 +192,7 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
+						MonDeg = mAstro.CalcDegreePanchang(2, nextSunRiseDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((weekDay == 0) && ((yid1 == 12) || (yid1 == 18) || (yid1 == 11) || (yid1 == 20) || (yid1 == 25) || (yid1 == 7) || (yid1 == 0)))
 							|| ((weekDay == 1) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 4) || (yid1 == 7) || (yid1 == 16)))
@@ -202,7 +202,7 @@ namespace DallaRa
 							|| ((weekDay == 5) && ((yid1 == 26) || (yid1 == 16) || (yid1 == 0) || (yid1 == 6) || (yid1 == 21)))
 							|| ((weekDay == 6) && ((yid1 == 21) || (yid1 == 3) || (yid1 == 14))))
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -254,7 +254,7 @@ namespace DallaRa
 						vCounter += 1;
 					}
 					piday = mAstro.DatePlus(piday, 1);
-					sunRiseDays = workDays;
+					sunRiseDays = nextSunRiseDays;
 					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
@@ -306,7 +306,7 @@ namespace DallaRa
 					sunRiseDays = mAstro.SunRise(dtm);
 					sunRise = sunRiseDays;
 					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
@@ -315,9 +315,9 @@ namespace DallaRa
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > workDays)
+						if (transit > nextSunRiseDays)
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 						}
 						else
 						{
@@ -326,11 +326,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
+						MonDeg = mAstro.CalcDegreePanchang(2, nextSunRiseDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((weekDay == 0) && (yid1 == 12)) || ((weekDay == 1) && (yid1 == 4)) || ((weekDay == 2) && (yid1 == 0)) || ((weekDay == 3) && (yid1 == 16)) || ((weekDay == 4) && (yid1 == 7)) || ((weekDay == 5) && (yid1 == 26)) || ((weekDay == 6) && (yid1 == 3)))
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -376,7 +376,7 @@ namespace DallaRa
 						vCounter += 1;
 					}
 					piday = mAstro.DatePlus(piday, 1);
-					sunRiseDays = workDays;
+					sunRiseDays = nextSunRiseDays;
 					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
@@ -428,7 +428,7 @@ namespace DallaRa
 					sunRiseDays = mAstro.SunRise(dtm);
 					sunRise = sunRiseDays;
 					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
@@ -437,9 +437,9 @@ namespace DallaRa
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > workDays)
+						if (transit > nextSunRiseDays)
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 						}
 						else
 						{
@@ -448,11 +448,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
+						MonDeg = mAstro.CalcDegreePanchang(2, nextSunRiseDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((((weekDay == 0) && (yid1 == 18)) || (((weekDay == 1) && (yid1 == 21)) || (((weekDay == 2) && (yid1 == 25)) || (((weekDay == 3) && (yid1 == 2)) || (((weekDay == 4) && (yid1 == 6)) || (((weekDay == 5) && (yid1 == 10)) || ((weekDay == 6) && (yid1 == 14))))))))))
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -498,7 +498,7 @@ namespace DallaRa
 						vCounter += 1;
 					}
 					piday = mAstro.DatePlus(piday, 1);
-					sunRiseDays = workDays;
+					sunRiseDays = nextSunRiseDays;
 					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
@@ -550,7 +550,7 @@ namespace DallaRa
 					sunRiseDays = mAstro.SunRise(dtm);
 					sunRise = sunRiseDays;
 					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
-					workDays = mAstro.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 					MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 					yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 					vStartTime = 0;
@@ -559,9 +559,9 @@ namespace DallaRa
 					{
 						vStartTime = sunRise;
 						transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-						if (transit > workDays)
+						if (transit > nextSunRiseDays)
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 						}
 						else
 						{
@@ -570,11 +570,11 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = mAstro.CalcDegreePanchang(2, workDays);
+						MonDeg = mAstro.CalcDegreePanchang(2, nextSunRiseDays);
 						yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						if (((((weekDay == 0) && (yid1 == 26)) || (((weekDay == 1) && (yid1 == 12)) || (((weekDay == 2) && (yid1 == 7)) || (((weekDay == 3) && (yid1 == 3)) || (((weekDay == 4) && (yid1 == 14)) || (((weekDay == 5) && (yid1 == 11)) || ((weekDay == 6) && (yid1 == 18))))))))))
 						{
-							vEndTime = workDays;
+							vEndTime = nextSunRiseDays;
 							transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 							vStartTime = transit2;
 						}
@@ -620,7 +620,7 @@ namespace DallaRa
 						vCounter += 1;
 					}
 					piday = mAstro.DatePlus(piday, 1);
-					sunRiseDays = workDays;
+					sunRiseDays = nextSunRiseDays;
 					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}
@@ -674,7 +674,7 @@ namespace DallaRa
 					weekDay = (short) Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7.0);
 					if ((weekDay == 0))
 					{
-						workDays = mAstro.SunRise(sunRiseDays + 1.5);
+						nextSunRiseDays = mAstro.SunRise(sunRiseDays + 1.5);
 						MonDeg = mAstro.CalcDegreePanchang(2, sunRiseDays);
 						yid = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 						vStartTime = 0;
@@ -683,9 +683,9 @@ namespace DallaRa
 						{
 							vStartTime = sunRise;
 							transit = CalculateTransit(sunRise, (yid + 1) * 40f / 3f, 2, 1);
-							if (transit > workDays)
+							if (transit > nextSunRiseDays)
 							{
-								vEndTime = workDays;
+								vEndTime = nextSunRiseDays;
 							}
 							else
 							{
@@ -694,11 +694,11 @@ namespace DallaRa
 						}
 						else
 						{
-							MonDeg = mAstro.CalcDegreePanchang(2, workDays);
+							MonDeg = mAstro.CalcDegreePanchang(2, nextSunRiseDays);
 							yid1 = (short) Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
 							if ((yid1 == 7))
 							{
-								vEndTime = workDays;
+								vEndTime = nextSunRiseDays;
 								transit2 = CalculateTransit(sunRise, yid1 * 40f / 3f, 2, 1);
 								vStartTime = transit2;
 							}
@@ -737,7 +737,7 @@ namespace DallaRa
 						}
 					}
 					piday = mAstro.DatePlus(piday, 1);
-					sunRiseDays = workDays;
+					sunRiseDays = nextSunRiseDays;
 					weekDay = ((short) ((weekDay + 1) % 7));
 				}
 			}

@@ -404,11 +404,11 @@ namespace DallaRa
 			{
 				if (num6 == 0)
 				{
-					workDays = astronomy.SunRise(piJd + 1.5);
+					nextSunRiseDays = astronomy.SunRise(piJd + 1.5);
 				}
-				if (piJd2 < workDays)
+				if (piJd2 < nextSunRiseDays)
 				{
-					if (dt < workDays && num8 == num3)
+					if (dt < nextSunRiseDays && num8 == num3)
 					{
 						array[num7] = dt;
 						num7++;
@@ -431,7 +431,7 @@ namespace DallaRa
 					}
 					piJd2 = CalculateTransit(piJd, pidDegree * (double)num2, num5, 1);
 					dt = piJd2;
-					num6 = ((!(piJd2 < workDays)) ? ((ushort)0) : ((ushort)1));
+					num6 = ((!(piJd2 < nextSunRiseDays)) ? ((ushort)0) : ((ushort)1));
 				}
 				else
 				{
@@ -442,7 +442,7 @@ namespace DallaRa
 					piday = astronomy.DatePlus(piday, 1);
 					TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
 					weekDay = (short)((weekDay + 1) % 7);
-					piJd = workDays;
+					piJd = nextSunRiseDays;
 				}
 			}
 			return (array[1] - array[0]) * 60.0;
@@ -493,11 +493,11 @@ namespace DallaRa
 			{
 				if (num6 == 0)
 				{
-					workDays = astronomy.SunRise(piJd + 1.5);
+					nextSunRiseDays = astronomy.SunRise(piJd + 1.5);
 				}
-				if (piJd2 < workDays)
+				if (piJd2 < nextSunRiseDays)
 				{
-					if (dt < workDays && num8 == num3)
+					if (dt < nextSunRiseDays && num8 == num3)
 					{
 						array[num7] = dt;
 						num7++;
@@ -520,7 +520,7 @@ namespace DallaRa
 					}
 					piJd2 = CalculateTransit(piJd, pidDegree * (double)num2, num5, 1);
 					dt = piJd2;
-					num6 = ((!(piJd2 < workDays)) ? ((ushort)0) : ((ushort)1));
+					num6 = ((!(piJd2 < nextSunRiseDays)) ? ((ushort)0) : ((ushort)1));
 				}
 				else
 				{
@@ -531,7 +531,7 @@ namespace DallaRa
 					piday = astronomy.DatePlus(piday, 1);
 					TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
 					weekDay = (short)((weekDay + 1) % 7);
-					piJd = workDays;
+					piJd = nextSunRiseDays;
 				}
 			}
 			return (GlobalFunction.ActiveSet.DayNum - array[0]) * 60.0;
@@ -582,7 +582,7 @@ namespace DallaRa
 				num3 = astronomy.Days(piday, timeOfDay);
 				sunRiseDays = astronomy.SunRise(num3);
 				double sunRise = sunRiseDays;
-				workDays = astronomy.SunRise(sunRiseDays + 1.5);
+				nextSunRiseDays = astronomy.SunRise(sunRiseDays + 1.5);
 				double num6 = astronomy.SunSet(sunRiseDays);
 				astronomy.TimeNum(num6);
 				astronomy.TimeNum(sunRise);
@@ -714,7 +714,7 @@ namespace DallaRa
 				dt = astronomy.Days(piday, TimeOfDay);
 				sunRiseDays = astronomy.SunRise(dt);
 				double sunRise = sunRiseDays;
-				workDays = astronomy.SunRise(sunRiseDays + 1.5);
+				nextSunRiseDays = astronomy.SunRise(sunRiseDays + 1.5);
 				double num6 = astronomy.SunSet(sunRiseDays);
 				astronomy.TimeNum(num6);
 				astronomy.TimeNum(sunRise);
@@ -738,7 +738,7 @@ namespace DallaRa
 					}
 					if (num9 == 0)
 					{
-						workDays = astronomy.SunRise(sunRiseDays + 1.5);
+						nextSunRiseDays = astronomy.SunRise(sunRiseDays + 1.5);
 					}
 					if (num8 == 0.0)
 					{
@@ -749,7 +749,7 @@ namespace DallaRa
 						paksha = 1;
 					}
 					tithiAtSunrise = 15;
-					if (piJd < workDays)
+					if (piJd < nextSunRiseDays)
 					{
 						CheckSunRiseEvent(ref tithiEnd);
 						if (paksha == 1 && tithiAtSunrise == 15)
@@ -779,7 +779,7 @@ namespace DallaRa
 						piJd = CalculateTransit(sunRiseDays, num8 * 12.0, 3, 1);
 						tithiEnd = CalcTime(ref piJd);
 						sunRiseDays = piJd;
-						num9 = ((!(piJd < workDays)) ? ((short)0) : ((short)1));
+						num9 = ((!(piJd < nextSunRiseDays)) ? ((short)0) : ((short)1));
 					}
 					else
 					{

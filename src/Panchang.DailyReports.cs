@@ -279,7 +279,7 @@ namespace DallaRa
                     DayNum = myAstronomy.Days(piday, tob);
                     sunRiseDays = myAstronomy.SunRise(DayNum);
                     RiseTime = sunRiseDays;
-                    workDays = myAstronomy.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = myAstronomy.SunRise(sunRiseDays + 1.5);
                     SetTime = myAstronomy.SunSet(sunRiseDays);
                     DayLength = myAstronomy.TimeNum(SetTime) - myAstronomy.TimeNum(RiseTime);
                     SunDeg = myAstronomy.CalcDegreePanchang(1, sunRiseDays);
@@ -401,7 +401,7 @@ namespace DallaRa
                     tithiEnd = CalcTime(ref TransitTime);
                     pPaksh.Add(jules, paksha - 1);
                     jjulesTid = jules;
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         while (true)
                         {
@@ -412,7 +412,7 @@ namespace DallaRa
                             TempDeg = Astronomy.Modulo(TempDeg + 1, 30);
                             TransitTime = CalculateTransit(sunRiseDays, TempDeg * 12, 3, 1);
                             tithiEnd = CalcTime(ref TransitTime);
-                            if (!(TransitTime < workDays))
+                            if (!(TransitTime < nextSunRiseDays))
                                 break;
                             jjulasTime = jules + 1;
                             jules = jules + 1;
@@ -440,7 +440,7 @@ namespace DallaRa
                     TransitTime = CalculateTransit(nakshatraEnd, TempDeg * 40.0 / 3, 2, 1);
                     nakshatraEnd = CalcTime(ref TransitTime);
                     jjulesTid = jules;
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         while (true)
                         {
@@ -453,7 +453,7 @@ namespace DallaRa
                                 nakshatraAtSunrise = 27;
                             TransitTime = CalculateTransit(sunRiseDays, TempDeg * 40.0 / 3, 2, 1);
                             nakshatraEnd = CalcTime(ref TransitTime);
-                            if (!(TransitTime < workDays))
+                            if (!(TransitTime < nextSunRiseDays))
                                 break;
                             jjulasTime = Math.Max(jjulasTime, jules + 1);
                             jules = jules + 1;
@@ -480,7 +480,7 @@ namespace DallaRa
                         yogaAtSunrise = 27;
                     pYoga.Add(jules, yogaAtSunrise - 1);
                     jjulesTid = jules;
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         while (true)
                         {
@@ -490,7 +490,7 @@ namespace DallaRa
                             TempDeg = Astronomy.Modulo(TempDeg + 1, 27);
                             TransitTime = CalculateTransit(sunRiseDays, TempDeg * 40.0 / 3, 4, 1);
                             yogaEnd = CalcTime(ref TransitTime);
-                            if (!(TransitTime < workDays))
+                            if (!(TransitTime < nextSunRiseDays))
                                 break;
                             jjulasTime = Math.Max(jjulasTime, jules + 1);
                             jules = jules + 1;
@@ -516,7 +516,7 @@ namespace DallaRa
                     TransitTime = CalculateTransit(karanaEnd, TempDeg * 6, 3, 1);
                     karanaEnd = CalcTime(ref TransitTime);
                     pKaran.Add(jules, karanaAtSunrise - 1);
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref karanaEnd);
                         if (!pKEnding.Contains(jules))
@@ -535,7 +535,7 @@ namespace DallaRa
                     moonSignEnd = CalcTime(ref TransitTime);
 
                     int rashi = 0;
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         rashi = moonSign % 12;
                     }
@@ -544,7 +544,7 @@ namespace DallaRa
                         rashi = moonSign - 1;
                     }
                     pRashi.Add(jules, rashi);
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref moonSignEnd);
                         pREnding.Add(jules, moonSignEnd);

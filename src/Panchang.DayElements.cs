@@ -29,7 +29,7 @@ namespace DallaRa
                 sunRiseDays = astro.SunRise(jdt);
 
                 double st = astro.SunRise(sunRiseDays);
-                workDays = astro.SunRise(sunRiseDays + 1.5);
+                nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                 double been = astro.SunSet(sunRiseDays);
 
                 SunDeg = astro.CalcDegreePanchang(1, sunRiseDays);
@@ -136,7 +136,7 @@ namespace DallaRa
                 cadd = Astronomy.Modulo(p + 1, 30);
                 deta = CalculateTransit(tithiEnd, cadd * 12, (byte)3, (byte)1);
                 tithiEnd = CalcTime(ref deta);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref tithiEnd);
                     pTithi[0] = tithiEnd;
@@ -153,7 +153,7 @@ namespace DallaRa
                 nakshatraEnd = CalcTime(ref deta);
                 astro.MoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
                 pVal1[6] = (short)(nakshatraAtSunrise - 1);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref nakshatraEnd);
                     pTithi[4] = nakshatraEnd;
@@ -165,7 +165,7 @@ namespace DallaRa
                 deta = CalculateTransit(yogaEnd, cadd * 40.0 / 3.0, (byte)4, (byte)1);
                 yogaEnd = CalcTime(ref deta);
                 pVal1[7] = (short)(yogaAtSunrise - 1);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref yogaEnd);
                     pTithi[5] = yogaEnd;
@@ -177,7 +177,7 @@ namespace DallaRa
                 deta = CalculateTransit(karanaEnd, cadd * 6.0, (byte)3, (byte)1);
                 karanaEnd = CalcTime(ref deta);
                 pVal1[8] = (short)(karanaAtSunrise - 1);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref karanaEnd);
                     pTithi[6] = karanaEnd;
@@ -189,7 +189,7 @@ namespace DallaRa
                 deta = CalculateTransit(deta, cadd * 6.0, (byte)3, (byte)1);
                 workEnd = CalcTime(ref deta);
                 pVal1[9] = (short)(workShort1 - 1);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref workEnd);
                     pTithi[7] = workEnd;
@@ -200,12 +200,12 @@ namespace DallaRa
                 cadd = Astronomy.Modulo(moonSign, 12.0);
                 deta = CalculateTransit(moonSignEnd, cadd * 30f, (byte)2, (byte)1);
                 moonSignEnd = CalcTime(ref deta);
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                     pVal1[10] = (short)(moonSign % 12);
                 else
                     pVal1[10] = (short)(moonSign - 1);
 
-                if (deta < workDays)
+                if (deta < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref moonSignEnd);
                     pTithi[8] = moonSignEnd;
@@ -213,8 +213,8 @@ namespace DallaRa
                 else
                     pTithi[8] = 0.0;
 
-                SunDeg = astro.CalcDegreePanchang(1, workDays);
-                MonDeg = astro.CalcDegreePanchang(2, workDays);
+                SunDeg = astro.CalcDegreePanchang(1, nextSunRiseDays);
+                MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDays);
                 d = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6.0);
 
                 if (d == 0) d = 10;
@@ -424,7 +424,7 @@ namespace DallaRa
                 Cnt1 = 0;
                 for (Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
+                    if (Cnt1 == 0) nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
                     pDayArr[Cnt2][1] = (short)weekDay;
 
@@ -437,7 +437,7 @@ namespace DallaRa
                     ar12 = (short)((ar12 % 15) + 1);
                     pDayArr[Cnt2][4] = ar12;
 
-                    if (degSun < workDays)
+                    if (degSun < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
@@ -447,7 +447,7 @@ namespace DallaRa
                         degSun = CalculateTransit(sunRiseDays, degMoon * ar30, by13, (byte)1);
                         dEnd = CalcTime(ref degSun);
 
-                        if (degSun < workDays) Cnt1 = 1;
+                        if (degSun < nextSunRiseDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -461,7 +461,7 @@ namespace DallaRa
                         piday = astro.DatePlus(piday, 1);
                         TrDaysToAdd += 1;
                         weekDay = (short)((weekDay + 1) % 7);
-                        sunRiseDays = workDays;
+                        sunRiseDays = nextSunRiseDays;
                     }
                 }
             }
@@ -476,8 +476,8 @@ namespace DallaRa
         {
             do
             {
-                if (d < (workDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(workDays + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0
-                    && workDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(workDays + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
+                if (d < (nextSunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(nextSunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0
+                    && nextSunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(nextSunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
                     d = d + 24;
                 break;
             } while (true);
@@ -537,13 +537,13 @@ namespace DallaRa
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
+                    if (Cnt1 == 0) nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
                     pDayArr[Cnt2][1] = (short)weekDay;
                     pDayArr[Cnt2][2] = paksha;
                     pDayArr[Cnt2][3] = (short)(paksha - 1);
 
-                    if (degSun < workDays)
+                    if (degSun < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
@@ -554,7 +554,7 @@ namespace DallaRa
 
                         degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < workDays) Cnt1 = 1;
+                        if (degSun < nextSunRiseDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -568,7 +568,7 @@ namespace DallaRa
                         piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
                         weekDay = (short)((weekDay + 1) % 7);
-                        sunRiseDays = workDays;
+                        sunRiseDays = nextSunRiseDays;
                     }
                 }//Cnt2
             }//Try
@@ -626,13 +626,13 @@ namespace DallaRa
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
+                    if (Cnt1 == 0) nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
                     pDayArr[Cnt2][1] = (short)weekDay;
                     pDayArr[Cnt2][2] = paksha;
                     pDayArr[Cnt2][3] = (short)(paksha - 1);
 
-                    if (degSun < workDays)
+                    if (degSun < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
@@ -643,7 +643,7 @@ namespace DallaRa
 
                         degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < workDays) Cnt1 = 1;
+                        if (degSun < nextSunRiseDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -657,7 +657,7 @@ namespace DallaRa
                         piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
                         weekDay = (short)((weekDay + 1) % 7);
-                        sunRiseDays = workDays;
+                        sunRiseDays = nextSunRiseDays;
                     }
                 }//Cnt2
             }//Try
@@ -712,7 +712,7 @@ namespace DallaRa
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
+                    if (Cnt1 == 0) nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
                     pDayArr[Cnt2][1] = (short)weekDay;
 
@@ -727,7 +727,7 @@ namespace DallaRa
 
                     pDayArr[Cnt2][3] = paksha;
 
-                    if (degSun < workDays)
+                    if (degSun < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
@@ -738,7 +738,7 @@ namespace DallaRa
 
                         degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < workDays) Cnt1 = 1;
+                        if (degSun < nextSunRiseDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -752,7 +752,7 @@ namespace DallaRa
                         piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
                         weekDay = (short)((weekDay + 1) % 7);
-                        sunRiseDays = workDays;
+                        sunRiseDays = nextSunRiseDays;
                     }
                 }//Cnt2
             }//Try
@@ -805,15 +805,15 @@ namespace DallaRa
                 Cnt1 = 0;
                 for (ushort Cnt2 = 0; Cnt2 < 10; Cnt2++)
                 {
-                    if (Cnt1 == 0) workDays = astro.SunRise(sunRiseDays + 1.5);
+                    if (Cnt1 == 0) nextSunRiseDays = astro.SunRise(sunRiseDays + 1.5);
                     pDayArr[Cnt2][0] = (short)piday.Day;
                     pDayArr[Cnt2][1] = weekDay;
 
-                    if (degSun < workDays) paksha = (short)((paksha + 1) % 12);
+                    if (degSun < nextSunRiseDays) paksha = (short)((paksha + 1) % 12);
                     pDayArr[Cnt2][2] = (short)(paksha + 1);
                     pDayArr[Cnt2][3] = paksha;
 
-                    if (degSun < workDays)
+                    if (degSun < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref dEnd);
                         pEnding[Cnt2] = dEnd;
@@ -824,7 +824,7 @@ namespace DallaRa
 
                         degSun = CalculateTransit(sunRiseDays, degMoon * arv, arr1, (byte)1);
                         dEnd = CalcTime(ref degSun);
-                        if (degSun < workDays) Cnt1 = 1;
+                        if (degSun < nextSunRiseDays) Cnt1 = 1;
                         else Cnt1 = 0;
                     }
                     else
@@ -837,7 +837,7 @@ namespace DallaRa
                         piday = astro.DatePlus(piday, (byte)1);
                         TrDaysToAdd += 1;
                         weekDay = (short)((weekDay + 1) % 7);
-                        sunRiseDays = workDays;
+                        sunRiseDays = nextSunRiseDays;
                     }
                 }
             } //Try

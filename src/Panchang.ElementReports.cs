@@ -54,7 +54,7 @@ namespace DallaRa
                     d = myAstro.Days(piday, myt);
                     sunRiseDays = myAstro.SunRise(d);
                     dCR = sunRiseDays;
-                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = myAstro.SunRise(sunRiseDays + 1.5);
                     dT = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(dT);
                     myAstro.TimeNum(dCR);
@@ -82,7 +82,7 @@ namespace DallaRa
                     pYoga.Add(l, yogaAtSunrise - 1);
                     l2 = l;
 
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref yogaEnd);
                         pYEnding.Add(l, yogaEnd);
@@ -92,7 +92,7 @@ namespace DallaRa
                         d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 4, 1);
 
                         yogaEnd = CalcTime(ref d5);
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
                         l1 = l + 1;
                         l++;
 
@@ -181,7 +181,7 @@ namespace DallaRa
                     d = myAstro.Days(piday, myt);
                     sunRiseDays = myAstro.SunRise(d);
                     dSun = sunRiseDays;
-                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = myAstro.SunRise(sunRiseDays + 1.5);
                     d1 = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(d1);
                     myAstro.TimeNum(dSun);
@@ -218,7 +218,7 @@ namespace DallaRa
 
                     l2 = l;
 
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref karanaEnd);
 
@@ -237,7 +237,7 @@ namespace DallaRa
                         d5 = CalculateTransit(sunRiseDays, d6 * 6, 3, 1);
 
                         karanaEnd = CalcTime(ref d5);
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
 
                         l1 = l + 1;
                         l++;
@@ -339,7 +339,7 @@ namespace DallaRa
                     d = myAstro.Days(piday, myt);
                     sunRiseDays = myAstro.SunRise(d);
                     dSun = sunRiseDays;
-                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = myAstro.SunRise(sunRiseDays + 1.5);
                     d1 = myAstro.SunSet(sunRiseDays);
                     myAstro.TimeNum(d1);
                     myAstro.TimeNum(dSun);
@@ -361,7 +361,7 @@ namespace DallaRa
 
                     int iii = 0;
 
-                    if (d5 < workDays)
+                    if (d5 < nextSunRiseDays)
                     {
                         iii = moonSign % 12;
                     }
@@ -373,7 +373,7 @@ namespace DallaRa
 
                     l2 = l;
 
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref moonSignEnd);
                         pREnding.Add(l, moonSignEnd);
@@ -385,7 +385,7 @@ namespace DallaRa
 
                         moonSignEnd = CalcTime(ref d5);
 
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
                         l1 = l + 1;
                         l++;
 
@@ -395,7 +395,7 @@ namespace DallaRa
                             pDay.Add(l, weekDay);
                         }
 
-                        if (d5 < workDays)
+                        if (d5 < nextSunRiseDays)
                         {
                             iii = moonSign % 12;
                         }
@@ -509,7 +509,7 @@ namespace DallaRa
                     sunRiseDays = myAstro.SunRise(d);
 
                     dCR = sunRiseDays;
-                    workDays = myAstro.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = myAstro.SunRise(sunRiseDays + 1.5);
 
                     dT = myAstro.SunSet(sunRiseDays);
 
@@ -639,7 +639,7 @@ namespace DallaRa
                     sTemp = paksha;
                     sTemp1 = (short)(lunarMonth - 1);
                     l3 = l;
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref tithiEnd);
                         pTithiEnding.Add(l, tithiEnd);
@@ -650,7 +650,7 @@ namespace DallaRa
                         d5 = CalculateTransit(sunRiseDays, d6 * 12, 3, 1);
 
                         tithiEnd = CalcTime(ref d5);
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
                         l1 = l + 1;
                         l++;
 
@@ -673,7 +673,7 @@ namespace DallaRa
                         {
                             dd = myAstro.CalcDegreePanchang(1, d5);
                             dMoon = myAstro.CalcDegreePanchang(2, d5);
-                            adhikFlag = CalcAdhikMonth(ref d4, dMoon, dd, workDays);
+                            adhikFlag = CalcAdhikMonth(ref d4, dMoon, dd, nextSunRiseDays);
                             sTemp1 = (short)((d4 + 1) % 12);
                         }
                         pChMah.Add(l, sTemp1);
@@ -694,7 +694,7 @@ namespace DallaRa
                     d5 = CalculateTransit(nakshatraEnd, d6 * 40.0 / 3, 2, 1);
                     nakshatraEnd = CalcTime(ref d5);
                     l3 = l;
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref nakshatraEnd);
                         pNEnding.Add(l, nakshatraEnd);
@@ -709,7 +709,7 @@ namespace DallaRa
                         d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 2, 1);
 
                         nakshatraEnd = CalcTime(ref d5);
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
                         l1 = Math.Max(l1, l + 1);
                         l++;
 
@@ -741,7 +741,7 @@ namespace DallaRa
                     pYoga.Add(l, (yogaAtSunrise - 1));
 
                     l3 = l;
-                    while (d5 < workDays)
+                    while (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref yogaEnd);
                         pYEnding.Add(l, yogaEnd);
@@ -751,7 +751,7 @@ namespace DallaRa
                         d5 = CalculateTransit(sunRiseDays, d6 * 40.0 / 3, 4, 1);
 
                         yogaEnd = CalcTime(ref d5);
-                        if (d5 >= workDays) break;
+                        if (d5 >= nextSunRiseDays) break;
                         l1 = Math.Max(l1, l + 1);
                         l++;
 
@@ -783,7 +783,7 @@ namespace DallaRa
 
                     pKaran.Add(l, karanaAtSunrise - 1);
 
-                    if (d5 < workDays)
+                    if (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref karanaEnd);
 
@@ -808,7 +808,7 @@ namespace DallaRa
 
                     RasiNo = 0;
 
-                    if (d5 < workDays)
+                    if (d5 < nextSunRiseDays)
                     {
                         RasiNo = moonSign % 12;
                     }
@@ -819,7 +819,7 @@ namespace DallaRa
 
                     pRashi.Add(l, RasiNo);
 
-                    if (d5 < workDays)
+                    if (d5 < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref moonSignEnd);
                         pREnding.Add(l, moonSignEnd);

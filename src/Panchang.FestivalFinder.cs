@@ -69,7 +69,7 @@ namespace DallaRa
             int runLength = 0;
             char ayanamsaChar = 'L';
             byte savedAyanamsaIndex = 0;
-            workInt11 = 0;
+            binaryRowIndex = 0;
             festName = "";
             int monthlyFlag = 0;
             try

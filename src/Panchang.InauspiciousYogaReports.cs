@@ -36,7 +36,7 @@ namespace DallaRa
 					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					if (this.weekDay == 6 || this.weekDay == 2)
 					{
-						this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+						this.nextSunRiseDays = astronomy.SunRise(this.sunRiseDays + 1.5);
 						this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 						double yogaEnd = 0.0;
@@ -48,9 +48,9 @@ namespace DallaRa
 						{
 							yogaStart = sunRise;
 							transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-							if (transit > this.workDays)
+							if (transit > this.nextSunRiseDays)
 							{
-								yogaEnd = this.workDays;
+								yogaEnd = this.nextSunRiseDays;
 							}
 							else
 							{
@@ -59,8 +59,8 @@ namespace DallaRa
 						}
 						else
 						{
-							this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
-							this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
+							this.SunDeg = astronomy.CalcDegreePanchang(1, this.nextSunRiseDays);
+							this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDays);
 							short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 							short nextPaksha = (short)(nextTithi / 15);
 							nextTithi = (short)(nextTithi % 15);
@@ -71,7 +71,7 @@ namespace DallaRa
 								{
 									yogaStart = transit;
 								}
-								yogaEnd = this.workDays;
+								yogaEnd = this.nextSunRiseDays;
 							}
 							else
 							{
@@ -109,7 +109,7 @@ namespace DallaRa
 						}
 					}
 					piday = astronomy.DatePlus(piday, 1);
-					this.sunRiseDays = this.workDays;
+					this.sunRiseDays = this.nextSunRiseDays;
 					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
@@ -148,7 +148,7 @@ namespace DallaRa
 					this.sunRiseDays = astronomy.SunRise(julianDays);
 					double sunRise = this.sunRiseDays;
 					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.nextSunRiseDays = astronomy.SunRise(this.sunRiseDays + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
@@ -160,9 +160,9 @@ namespace DallaRa
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.workDays)
+						if (transit > this.nextSunRiseDays)
 						{
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -171,8 +171,8 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.nextSunRiseDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
@@ -183,7 +183,7 @@ namespace DallaRa
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -220,7 +220,7 @@ namespace DallaRa
 						index++;
 					}
 					piday = astronomy.DatePlus(piday, 1);
-					this.sunRiseDays = this.workDays;
+					this.sunRiseDays = this.nextSunRiseDays;
 					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
@@ -259,7 +259,7 @@ namespace DallaRa
 					this.sunRiseDays = astronomy.SunRise(julianDays);
 					double sunRise = this.sunRiseDays;
 					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.nextSunRiseDays = astronomy.SunRise(this.sunRiseDays + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
@@ -271,9 +271,9 @@ namespace DallaRa
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.workDays)
+						if (transit > this.nextSunRiseDays)
 						{
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -282,8 +282,8 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.nextSunRiseDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
@@ -294,7 +294,7 @@ namespace DallaRa
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -331,7 +331,7 @@ namespace DallaRa
 						index++;
 					}
 					piday = astronomy.DatePlus(piday, 1);
-					this.sunRiseDays = this.workDays;
+					this.sunRiseDays = this.nextSunRiseDays;
 					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
@@ -370,7 +370,7 @@ namespace DallaRa
 					this.sunRiseDays = astronomy.SunRise(julianDays);
 					double sunRise = this.sunRiseDays;
 					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.nextSunRiseDays = astronomy.SunRise(this.sunRiseDays + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
@@ -382,9 +382,9 @@ namespace DallaRa
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.workDays)
+						if (transit > this.nextSunRiseDays)
 						{
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -393,8 +393,8 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.nextSunRiseDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
@@ -405,7 +405,7 @@ namespace DallaRa
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -442,7 +442,7 @@ namespace DallaRa
 						index++;
 					}
 					piday = astronomy.DatePlus(piday, 1);
-					this.sunRiseDays = this.workDays;
+					this.sunRiseDays = this.nextSunRiseDays;
 					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}
@@ -484,7 +484,7 @@ namespace DallaRa
 					this.sunRiseDays = astronomy.SunRise(julianDays);
 					double sunRise = this.sunRiseDays;
 					this.weekDay = (short)Astronomy.Modulo(this.sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					this.workDays = astronomy.SunRise(this.sunRiseDays + 1.5);
+					this.nextSunRiseDays = astronomy.SunRise(this.sunRiseDays + 1.5);
 					this.SunDeg = astronomy.CalcDegreePanchang(1, this.sunRiseDays);
 					this.MonDeg = astronomy.CalcDegreePanchang(2, this.sunRiseDays);
 					double yogaEnd = 0.0;
@@ -496,9 +496,9 @@ namespace DallaRa
 					{
 						yogaStart = sunRise;
 						transit = CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
-						if (transit > this.workDays)
+						if (transit > this.nextSunRiseDays)
 						{
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -507,8 +507,8 @@ namespace DallaRa
 					}
 					else
 					{
-						this.SunDeg = astronomy.CalcDegreePanchang(1, this.workDays);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.workDays);
+						this.SunDeg = astronomy.CalcDegreePanchang(1, this.nextSunRiseDays);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDays);
 						short nextTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 						short nextPaksha = (short)(nextTithi / 15);
 						nextTithi = (short)(nextTithi % 15);
@@ -519,7 +519,7 @@ namespace DallaRa
 							{
 								yogaStart = transit;
 							}
-							yogaEnd = this.workDays;
+							yogaEnd = this.nextSunRiseDays;
 						}
 						else
 						{
@@ -556,7 +556,7 @@ namespace DallaRa
 						index++;
 					}
 					piday = astronomy.DatePlus(piday, 1);
-					this.sunRiseDays = this.workDays;
+					this.sunRiseDays = this.nextSunRiseDays;
 					this.weekDay = (short)((this.weekDay + 1) % 7);
 				}
 			}

@@ -36,54 +36,54 @@ namespace DallaRa
 
                 while (tsrise > tstart)
                 {
-                    workInt11++;
-                    if (workInt11 >= this.DTBinaryFile.Rows.Count)
+                    binaryRowIndex++;
+                    if (binaryRowIndex >= this.DTBinaryFile.Rows.Count)
                         break;
                     
-                    if (Tithi != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Tithi"]))
+                    if (Tithi != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Tithi"]))
                     {
-                        workValues5[workByte12] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workValues5[workByte12] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex-1]["SRDays"]);
                         workByte12++;
-                        Tithi = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Tithi"]);
+                        Tithi = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Tithi"]);
                         
                     }
-                    if (Yog != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Yoga"]))
+                    if (Yog != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Yoga"]))
                     {
-                        workValues4[workByte11] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workValues4[workByte11] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex-1]["SRDays"]);
                         workByte11++;
-                        Yog = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Yoga"]);
+                        Yog = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Yoga"]);
                         
                     }
-                    if (Karan != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Karan"]))
+                    if (Karan != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Karan"]))
                     {
-                        workValues3[workByte10] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workValues3[workByte10] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex-1]["SRDays"]);
                         workByte10++;
                         if (GetWeekdayIndex(Karan)==6 || GetWeekdayIndex(Karan)==5)
                         {
-                            workValues7[workByte14] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
+                            workValues7[workByte14] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
                             workByte14++;
                         }
-                        Karan = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Karan"]);             
+                        Karan = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Karan"]);             
                        
                     }
-                    if (Eclipse != Convert.ToByte(DTBinaryFile.Rows[workInt11]["Eclipse"]))
+                    if (Eclipse != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Eclipse"]))
                     {
-                        workValues6[workByte13] = Convert.ToDouble(DTBinaryFile.Rows[workInt11-1]["SRDays"]);
+                        workValues6[workByte13] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex-1]["SRDays"]);
                         workByte13++;
-                        Eclipse = Convert.ToByte(DTBinaryFile.Rows[workInt11]["Eclipse"]);
+                        Eclipse = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Eclipse"]);
                     }
-                    if (SunRas != Convert.ToByte(DTBinaryFile.Rows[workInt11]["SunRasiNx"]))
+                    if (SunRas != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["SunRasiNx"]))
                     {
-                        workValues1[0] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
-                        SunRas = Convert.ToByte(DTBinaryFile.Rows[workInt11]["SunRasiNx"]);
+                        workValues1[0] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        SunRas = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["SunRasiNx"]);
                     }
-                    if (MoonRas != Convert.ToByte(DTBinaryFile.Rows[workInt11]["MoonRasiNx"]))
+                    if (MoonRas != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["MoonRasiNx"]))
                     {
-                        workValues2[workByte9] = Convert.ToDouble(DTBinaryFile.Rows[workInt11 - 1]["SRDays"]);
+                        workValues2[workByte9] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
                         workByte9++;
-                        MoonRas = Convert.ToByte(DTBinaryFile.Rows[workInt11]["MoonRasiNx"]);
+                        MoonRas = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["MoonRasiNx"]);
                     }
-                    tstart = Convert.ToDouble(DTBinaryFile.Rows[workInt11]["SRDays"]);
+                    tstart = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex]["SRDays"]);
                 }
             }
             catch (Exception excL)
@@ -437,7 +437,7 @@ namespace DallaRa
                 Astronomy oAstronomy = new Astronomy();
                 double dDays = CalcTime(ref Days);
                 double t = oAstronomy.SunRise(Days);
-                workDays = oAstronomy.SunRise(t + 1.5);
+                nextSunRiseDays = oAstronomy.SunRise(t + 1.5);
                 double t1 = dDays;
                 CheckSunRiseEvent(ref t1);
                 double Hra;

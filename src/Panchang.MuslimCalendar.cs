@@ -101,7 +101,7 @@ namespace DallaRa
                 myTmType.StrToTmType("12:00:00");
 
                 string mStAry = string.Empty;
-                workInt11 = 0;
+                binaryRowIndex = 0;
 
                 double monthFactor = 0.0;
                 double transitDegree = 0.0;
@@ -456,7 +456,7 @@ namespace DallaRa
                 strFestivalType = new Hashtable();
                 myTmType.StrToTmType("12:00:00");
 
-                workInt11 = 0;
+                binaryRowIndex = 0;
                 string Mstart = "";
 
 

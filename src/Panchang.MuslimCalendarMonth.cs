@@ -160,7 +160,7 @@ namespace DallaRa
           var start_Date = 0.0;
           var end_date = 0.0;
 
-          workInt11 = 0;
+          binaryRowIndex = 0;
           strEvent = "";
 
          

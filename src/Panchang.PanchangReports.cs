@@ -72,7 +72,7 @@ namespace DallaRa
           lXTemp = lCPanchang.Days(piday, lCtime);
           sunRiseDays = lCPanchang.SunRise(lXTemp);
           double lCStartTime = sunRiseDays;
-          workDays = lCPanchang.SunRise(sunRiseDays + 1.5);
+          nextSunRiseDays = lCPanchang.SunRise(sunRiseDays + 1.5);
           double lCEndTime = lCPanchang.SunSet(sunRiseDays);
           lCTempSR = (float)(lCPanchang.TimeNum(lCEndTime) - lCPanchang.TimeNum(lCStartTime));
 
@@ -207,7 +207,7 @@ namespace DallaRa
           lCSDay = lCDayCount;
 
           bool lCEnded = false;
-          while (lCTempD < workDays)
+          while (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref tithiEnd);
             pTithiEnding.Add(lCDayCount, tithiEnd);
@@ -216,7 +216,7 @@ namespace DallaRa
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
             lCTempD = CalculateTransit(sunRiseDays, lCTempS * 12, 3, 1);
             tithiEnd = CalcTime(ref lCTempD);
-            if (lCTempD < workDays)
+            if (lCTempD < nextSunRiseDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++;
@@ -346,7 +346,7 @@ namespace DallaRa
           lXTemp = lCPanchang.Days(piday, lCtime);
           sunRiseDays = lCPanchang.SunRise(lXTemp);
           double lCStartTime = sunRiseDays;
-          workDays = lCPanchang.SunRise(sunRiseDays + 1.5);
+          nextSunRiseDays = lCPanchang.SunRise(sunRiseDays + 1.5);
 
           double lCEndTime = lCPanchang.SunSet(sunRiseDays);
           lCTempSR = lCPanchang.TimeNum(lCEndTime) - lCPanchang.TimeNum(lCStartTime);
@@ -531,7 +531,7 @@ namespace DallaRa
           lCSDay = lCDayCount;
 
           bool lCEnded = false;
-          while (lCTempD < workDays)
+          while (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref tithiEnd);
             pTithiEnding.Add(lCDayCount, tithiEnd);
@@ -540,7 +540,7 @@ namespace DallaRa
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 30d);
             lCTempD = CalculateTransit(sunRiseDays, lCTempS * 12, 3, 1);
             tithiEnd = CalcTime(ref lCTempD);
-            if (lCTempD < workDays)
+            if (lCTempD < nextSunRiseDays)
             {
               lCTotal = lCDayCount + 1;
               lCDayCount++;
@@ -577,7 +577,7 @@ namespace DallaRa
           lCSDay = lCDayCount;
 
           lCEnded = false;
-          while (lCTempD < workDays)
+          while (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref nakshatraEnd);
             pNEnding.Add(lCDayCount, nakshatraEnd);
@@ -591,7 +591,7 @@ namespace DallaRa
 
             lCTempD = CalculateTransit(sunRiseDays, lCTempS * 40 / 3, 2, 1);
             nakshatraEnd = CalcTime(ref lCTempD);
-            if (lCTempD < workDays)
+            if (lCTempD < nextSunRiseDays)
             {
               lCTotal = System.Math.Max(lCTotal, lCDayCount + 1);
               lCDayCount++; 
@@ -628,7 +628,7 @@ namespace DallaRa
           lCSDay = lCDayCount;
 
           lCEnded = false;
-          while (lCTempD < workDays)
+          while (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref yogaEnd);
             pYEnding.Add(lCDayCount, yogaEnd);
@@ -636,7 +636,7 @@ namespace DallaRa
             lCTempS = Astronomy.Modulo(lCTempS + 1d, 27d);
             lCTempD = CalculateTransit(sunRiseDays, lCTempS * 40 / 3, 4, 1);
             yogaEnd = CalcTime(ref lCTempD);
-            if (lCTempD < workDays)
+            if (lCTempD < nextSunRiseDays)
             {
               lCTotal = System.Math.Max(lCTotal, lCDayCount + 1);
               lCDayCount++;
@@ -669,7 +669,7 @@ namespace DallaRa
           lCTempD = CalculateTransit(karanaEnd, lCTempS * 6, 3, 1);
           karanaEnd = CalcTime(ref lCTempD);
           pKaran.Add(lCDayCount, (karanaAtSunrise - 1));
-          if (lCTempD < workDays)
+          if (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref karanaEnd); 
             if (!pKEnding.Contains(lCDayCount))
@@ -692,7 +692,7 @@ namespace DallaRa
 
           int lFTemp3 = 0;
 
-          if (lCTempD < workDays)
+          if (lCTempD < nextSunRiseDays)
           {
             lFTemp3 = moonSign % 12;
           }
@@ -702,7 +702,7 @@ namespace DallaRa
           }
 
           pRashi.Add(lCDayCount, lFTemp3);
-          if (lCTempD < workDays)
+          if (lCTempD < nextSunRiseDays)
           {
             CheckSunRiseEvent(ref moonSignEnd);
             pREnding.Add(lCDayCount, moonSignEnd);

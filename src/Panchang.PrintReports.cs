@@ -381,7 +381,7 @@ namespace DallaRa
 					pday = objAstronomy.Days(piday, obTm);
 					this.sunRiseDays = objAstronomy.SunRise(pday);
 					f = this.sunRiseDays;
-					this.workDays = objAstronomy.SunRise(this.sunRiseDays + 1.5);
+					this.nextSunRiseDays = objAstronomy.SunRise(this.sunRiseDays + 1.5);
 					SNoonRise = objAstronomy.SunSet(this.sunRiseDays);
 					objAstronomy.TimeNum(SNoonRise);
 					objAstronomy.TimeNum(f);
@@ -408,7 +408,7 @@ namespace DallaRa
 					tithiEnd = this.CalcTime(ref ANoon);
 					Paksharr.Add(M, this.paksha -1);
 					RKaran = this.paksha;
-					while (ANoon < this.workDays)
+					while (ANoon < this.nextSunRiseDays)
 						{
 						this.CheckSunRiseEvent(ref tithiEnd);
 						 this.sunRiseDays = ANoon;
@@ -416,7 +416,7 @@ namespace DallaRa
 						yearsmonth = Astronomy.Modulo(yearsmonth + 1, 30);
 						ANoon= CalculateTransit(this.sunRiseDays, (yearsmonth * 12), 3, 1);
 						tithiEnd = this.CalcTime(ref ANoon);
-						if (ANoon >= this.workDays)
+						if (ANoon >= this.nextSunRiseDays)
 							{
 							break;
 							}
@@ -427,7 +427,7 @@ namespace DallaRa
 							{
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							this.adhikFlag = this.CalcAdhikMonth(ref AdhikNum, MoonDegree, f, this.workDays);
+							this.adhikFlag = this.CalcAdhikMonth(ref AdhikNum, MoonDegree, f, this.nextSunRiseDays);
 							}
 						RKaran = this.paksha;
 						}
@@ -511,7 +511,7 @@ namespace DallaRa
 					pd = objAstronomy.Days(piday, obTm);
 					sunRiseDays = objAstronomy.SunRise(pd);
 					f = sunRiseDays;
-					workDays = objAstronomy.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = objAstronomy.SunRise(sunRiseDays + 1.5);
 					SNoonRise = objAstronomy.SunSet(sunRiseDays);
 					objAstronomy.TimeNum(SNoonRise);
 					objAstronomy.TimeNum(f);
@@ -593,7 +593,7 @@ namespace DallaRa
 					dshtmiPaksh = Convert.ToInt16(lunarMonth - 1);
 					dshtmiMah = Convert.ToInt16(kmonthAdhik - 1);
                     A = l;
-					while (ANoon < this.workDays)
+					while (ANoon < this.nextSunRiseDays)
 					{
                         this.CheckSunRiseEvent(ref tithiEnd);
 						pTithiEnding.Add(l, tithiEnd);
@@ -602,7 +602,7 @@ namespace DallaRa
 						dCAngle = Astronomy.Modulo(dCAngle + 1, 30);
 						ANoon = this.CalculateTransit(sunRiseDays, (dCAngle * 12), 3, 1);
 						tithiEnd = this.CalcTime(ref ANoon);
-						if (ANoon >= this.workDays)
+						if (ANoon >= this.nextSunRiseDays)
 						{
 							break;
 						}
@@ -637,11 +637,11 @@ namespace DallaRa
 							}
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							this.adhikFlag = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.workDays);
+							this.adhikFlag = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.nextSunRiseDays);
 							yearWork = 0;
 							f = objAstronomy.CalcDegreePanchang(1, ANoon);
 							MoonDegree = objAstronomy.CalcDegreePanchang(2, ANoon);
-							fshtmiMah = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.workDays);
+							fshtmiMah = this.CalcAdhikMonth(ref yearWork, MoonDegree, f, this.nextSunRiseDays);
 						}
 						pChMah.Add(l, dshtmiPaksh);
 						pAdhik.Add(l, this.adhikFlag);
@@ -658,7 +658,7 @@ namespace DallaRa
 					dCAngle = Astronomy.Modulo((NakNum + 1), 27);
 					ANoon = CalculateTransit(nakshatraEnd, (dCAngle * 40 / 3), 2, 1);
 					nakshatraEnd = CalcTime(ref ANoon);
-					while (ANoon < workDays)
+					while (ANoon < nextSunRiseDays)
 					{
 						CheckSunRiseEvent(ref nakshatraEnd);
 						pNEnding.Add(l, nakshatraEnd);
@@ -669,7 +669,7 @@ namespace DallaRa
 							nakshatraAtSunrise = 27;
 						ANoon = CalculateTransit(sunRiseDays, (dCAngle * 40 / 3), 2, 1);
 						nakshatraEnd = CalcTime(ref ANoon);
-						if (ANoon >= workDays)
+						if (ANoon >= nextSunRiseDays)
 						break;
 						u = Convert.ToInt16(Math.Max(u, l + 1));
 						l = Convert.ToInt32(l + 1);
@@ -694,7 +694,7 @@ namespace DallaRa
 						yogaAtSunrise = 27;
 					}
 					pYoga.Add(l, (yogaAtSunrise - 1));
-					while (ANoon < workDays)
+					while (ANoon < nextSunRiseDays)
 					{
 						CheckSunRiseEvent(ref yogaEnd);
 						pYEnding.Add(l, yogaEnd);
@@ -702,7 +702,7 @@ namespace DallaRa
 						dCAngle = Astronomy.Modulo((dCAngle + 1), 27);
 						ANoon = CalculateTransit(sunRiseDays,(dCAngle * 40 / 3), 4, 1);
 						yogaEnd = CalcTime(ref ANoon);
-						if (ANoon >= workDays)
+						if (ANoon >= nextSunRiseDays)
 							break;
 						u = Convert.ToInt16(Math.Max(u, l + 1));
 						l = Convert.ToInt32(l + 1);
@@ -727,7 +727,7 @@ namespace DallaRa
 					ANoon = CalculateTransit(karanaEnd, (dCAngle * 6), 3, 1);
 					karanaEnd = CalcTime(ref ANoon);
 					pKaran.Add(l, karanaAtSunrise - 1);
-					if (ANoon < workDays)
+					if (ANoon < nextSunRiseDays)
 					{
 						CheckSunRiseEvent(ref karanaEnd);
                         if (!pKEnding.Contains(l))

@@ -121,7 +121,7 @@ namespace DallaRa
                 JD = pobjAstro.Days(piday, lstTime);
                 SunRise = pobjAstro.SunRise(JD);
                 sunRiseDays = SunRise;
-                workDays = pobjAstro.SunRise(sunRiseDays + 1.5);
+                nextSunRiseDays = pobjAstro.SunRise(sunRiseDays + 1.5);
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
@@ -133,7 +133,7 @@ namespace DallaRa
                 TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
                 double TransitTime = CalculateTransit(tithiEnd, TithiNo * 12, 3, 1);
                 tithiEnd = CalcTime(ref TransitTime);
-                while (TransitTime < workDays)
+                while (TransitTime < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref tithiEnd);
                     sunRiseDays = TransitTime;
@@ -142,7 +142,7 @@ namespace DallaRa
                     TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
                     tithiEnd = CalcTime(ref TransitTime);
 
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                         tithiAtSunrise = (short)(PrevTithiNo % 15 + 1);
                     else
                         break;
@@ -215,7 +215,7 @@ namespace DallaRa
                 JD = pobjAstro.Days(piday, lstTime);
                 SunRise = pobjAstro.SunRise(JD);
                 sunRiseDays = SunRise;
-                workDays = pobjAstro.SunRise(sunRiseDays + 1.5);
+                nextSunRiseDays = pobjAstro.SunRise(sunRiseDays + 1.5);
                 SunSet = pobjAstro.SunSet(SunRise);
                 pobjAstro.TimeNum(SunSet);
                 pobjAstro.TimeNum(SunRise);
@@ -234,7 +234,7 @@ namespace DallaRa
                 TithiNo = Astronomy.Modulo((TithiIndex + 1), 30);
                 double TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
                 tithiEnd = CalcTime(ref TransitTime);
-                while (TransitTime < workDays)
+                while (TransitTime < nextSunRiseDays)
                 {
                     CheckSunRiseEvent(ref tithiEnd);
                     sunRiseDays = TransitTime;
@@ -243,7 +243,7 @@ namespace DallaRa
                     TransitTime = CalculateTransit(sunRiseDays, TithiNo * 12, 3, 1);
                     tithiEnd = CalcTime(ref TransitTime);
 
-                    if (TransitTime < workDays)
+                    if (TransitTime < nextSunRiseDays)
                         tithiAtSunrise = (short)(PrevTithiNo % 15 + 1);
                     else
                         break;

@@ -42,7 +42,7 @@ namespace DallaRa
                     weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                     if (weekDay == 4)
                     {
-                        workDays = obj.SunRise(sunRiseDays + 1.5);
+                        nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
                         MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                         intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         dt3 = 0;
@@ -51,18 +51,18 @@ namespace DallaRa
                         {
                             DayStartHour = dt1;
                             dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                            if (dtTemp > workDays)
-                                dt3 = workDays;
+                            if (dtTemp > nextSunRiseDays)
+                                dt3 = nextSunRiseDays;
                             else
                                 dt3 = dtTemp;
                         }
                         else
                         {
-                            MonDeg = obj.CalcDegreePanchang(2, workDays);
+                            MonDeg = obj.CalcDegreePanchang(2, nextSunRiseDays);
                             intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                             if (intPadda2 == 7)
                             {
-                                dt3 = workDays;
+                                dt3 = nextSunRiseDays;
                                 dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                                 DayStartHour = dtTemp;
                             }
@@ -109,7 +109,7 @@ namespace DallaRa
                         }
                     }
                     piday = obj.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
                 }
             }
@@ -156,7 +156,7 @@ namespace DallaRa
                     sunRiseDays = obj.SunRise(l_k);
                     dt1 = sunRiseDays;
                     weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
                     MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
@@ -166,19 +166,19 @@ namespace DallaRa
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                        if (dtTemp > workDays)
-                            dt3 = workDays;
+                        if (dtTemp > nextSunRiseDays)
+                            dt3 = nextSunRiseDays;
                         else
                             dt3 = dtTemp;
                     }
                     else
                     {
-                        MonDeg = obj.CalcDegreePanchang(2, workDays);
+                        MonDeg = obj.CalcDegreePanchang(2, nextSunRiseDays);
                         intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         if ((weekDay == 0 && intPadda2 == 1) || (weekDay == 1 && intPadda2 == 5) || (weekDay == 2 && intPadda2 == 9)
                         || (weekDay == 3 && intPadda2 == 13) || (weekDay == 4 && intPadda2 == 17) || (weekDay == 6 && intPadda2 == 24))
                         {
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                             dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                             DayStartHour = dtTemp;
                         }
@@ -225,7 +225,7 @@ namespace DallaRa
                         i++;
                     }
                     piday = obj.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
                 }
             }
@@ -272,7 +272,7 @@ namespace DallaRa
                     sunRiseDays = obj.SunRise(l_k);
                     dt1 = sunRiseDays;
                     weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
                     MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     intPadda1 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                     dt3 = 0;
@@ -283,20 +283,20 @@ namespace DallaRa
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(dt1, ((intPadda1 + 1) * 40f / 3), 2, 1);
-                        if (dtTemp > workDays)
-                            dt3 = workDays;
+                        if (dtTemp > nextSunRiseDays)
+                            dt3 = nextSunRiseDays;
                         else
                             dt3 = dtTemp;
                     }
                     else
                     {
-                        MonDeg = obj.CalcDegreePanchang(2, workDays);
+                        MonDeg = obj.CalcDegreePanchang(2, nextSunRiseDays);
                         intPadda2 = (short)(Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
                         if ((weekDay == 0 && intPadda2 == 9) || (weekDay == 1 && intPadda2 == 15) || (weekDay == 2 && intPadda2 == 5)
                         || (weekDay == 3 && intPadda2 == 18) || (weekDay == 4 && intPadda2 == 2) || (weekDay == 5 && intPadda2 == 3)
                         || (weekDay == 6 && intPadda2 == 12))
                         {
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                             dtTemp = CalculateTransit(dt1, (intPadda2 * 40f / 3), 2, 1);
                             DayStartHour = dtTemp;
                         }
@@ -344,7 +344,7 @@ namespace DallaRa
                         i++;
                     }
                     piday = obj.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
                 }
             }
@@ -390,7 +390,7 @@ namespace DallaRa
                     sunRiseDays = obj.SunRise(l_k);
                     dt1 = sunRiseDays;
                     weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
                     SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
                     MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     dt3 = 0;
@@ -408,9 +408,9 @@ namespace DallaRa
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(DayStartHour, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
-                        if (dtTemp > workDays)
+                        if (dtTemp > nextSunRiseDays)
                         {
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                         }
                         else
                         {
@@ -419,8 +419,8 @@ namespace DallaRa
                     }
                     else
                     {
-                        SunDeg = obj.CalcDegreePanchang(1, workDays);
-                        MonDeg = obj.CalcDegreePanchang(2, workDays);
+                        SunDeg = obj.CalcDegreePanchang(1, nextSunRiseDays);
+                        MonDeg = obj.CalcDegreePanchang(2, nextSunRiseDays);
                         intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
@@ -437,7 +437,7 @@ namespace DallaRa
                             {
                                 DayStartHour = dtTemp;
                             }
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                         }
                         else
                         {
@@ -486,7 +486,7 @@ namespace DallaRa
                         i++;
                     }
                     piday = obj.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
 
                 }
@@ -533,7 +533,7 @@ namespace DallaRa
                     sunRiseDays = obj.SunRise(l_k);
                     dt1 = sunRiseDays;
                     weekDay = (short)(Astronomy.Modulo((sunRiseDays + GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
-                    workDays = obj.SunRise(sunRiseDays + 1.5);
+                    nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
                     SunDeg = obj.CalcDegreePanchang(1, sunRiseDays);
                     MonDeg = obj.CalcDegreePanchang(2, sunRiseDays);
                     dt3 = 0;
@@ -551,9 +551,9 @@ namespace DallaRa
                     {
                         DayStartHour = dt1;
                         dtTemp = CalculateTransit(DayStartHour, ((intPadda1 + 1 + intPadda2 * 15) * 12), 3, 1);
-                        if (dtTemp > workDays)
+                        if (dtTemp > nextSunRiseDays)
                         {
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                         }
                         else
                         {
@@ -562,8 +562,8 @@ namespace DallaRa
                     }
                     else
                     {
-                        SunDeg = obj.CalcDegreePanchang(1, workDays);
-                        MonDeg = obj.CalcDegreePanchang(2, workDays);
+                        SunDeg = obj.CalcDegreePanchang(1, nextSunRiseDays);
+                        MonDeg = obj.CalcDegreePanchang(2, nextSunRiseDays);
                         intPadda3 = (short)(Math.Floor(Astronomy.Modulo((MonDeg - SunDeg), 360) / 12));
                         intPadda4 = (short)(intPadda3 / 15);
                         intPadda3 = (short)(intPadda3 % 15);
@@ -580,7 +580,7 @@ namespace DallaRa
                             {
                                 DayStartHour = dtTemp;
                             }
-                            dt3 = workDays;
+                            dt3 = nextSunRiseDays;
                         }
                         else
                         {
@@ -629,7 +629,7 @@ namespace DallaRa
                         i++;
                     }
                     piday = obj.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
 
                 }

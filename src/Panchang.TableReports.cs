@@ -597,7 +597,7 @@ namespace DallaRa
 					
 					double pStartTime = sunRiseDays;
 					
-					workDays = obj.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
 					
 					double sunSet = obj.SunSet(sunRiseDays);
 					obj.TimeNum(sunSet);
@@ -701,11 +701,11 @@ namespace DallaRa
 					pPaksh.Add(add, paksha - 1);
 					
 					saveCnt = add;
-					if (!(TmBaseDegree < workDays))
+					if (!(TmBaseDegree < nextSunRiseDays))
 					{
 						pTithiEnding.Add(add, 0);
 					}
-					while (TmBaseDegree < workDays)
+					while (TmBaseDegree < nextSunRiseDays)
 					{
                         CheckSunRiseEvent(ref tithiEnd);
 						pTithiEnding.Add(add, tithiEnd);
@@ -719,7 +719,7 @@ namespace DallaRa
 						
 						tithiEnd = CalcTime(ref TmBaseDegree);
 						
-						if (TmBaseDegree < workDays)
+						if (TmBaseDegree < nextSunRiseDays)
 						{
 							tmpCnt = add + 1;
 							add++;
@@ -800,7 +800,7 @@ namespace DallaRa
 					sunRiseDays = obj.SunRise(pPSunRiseTime);
 					pStartTime = sunRiseDays;
 					
-					workDays = obj.SunRise(sunRiseDays + 1.5);
+					nextSunRiseDays = obj.SunRise(sunRiseDays + 1.5);
 					
 					sunSetTime = obj.SunSet(sunRiseDays);
 					obj.TimeNum(sunSetTime);
@@ -830,11 +830,11 @@ namespace DallaRa
 					nakshatraEnd = CalcTime(ref dTemp);
 					
 					saveCnt = add;
-					if (!(dTemp < workDays))
+					if (!(dTemp < nextSunRiseDays))
 					{
 						pNEnding.Add(add, 0);
 					}
-					while (dTemp < workDays)
+					while (dTemp < nextSunRiseDays)
 					{
                         CheckSunRiseEvent(ref nakshatraEnd);
 						pNEnding.Add(add, nakshatraEnd);
@@ -850,7 +850,7 @@ namespace DallaRa
 						dTemp = this.CalculateTransit(sunRiseDays, EndDegree * 40 / 3, 2, 1);
 						nakshatraEnd = CalcTime(ref dTemp);
 						
-						if (dTemp < workDays)
+						if (dTemp < nextSunRiseDays)
 						{
 							tmpCnt = add + 1;
 							add++;

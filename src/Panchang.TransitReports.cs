@@ -443,7 +443,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
                     if (weekDay == 0 || weekDay == 2 || weekDay == 6)
                     {
-                        workDays = dt.SunRise(sunRiseDays + 1.5d);
+                        nextSunRiseDays = dt.SunRise(sunRiseDays + 1.5d);
                         MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
                         MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
@@ -460,9 +460,9 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                                 Ystart = sunRiseDays;
                                 d9 = CalculateTransit(d21, (MooonTithiDeg1 + 1) * 40.000000f / 3f, 2, 1);
-                                if (d9 > workDays)
+                                if (d9 > nextSunRiseDays)
                                 {
-                                    Yend = workDays;
+                                    Yend = nextSunRiseDays;
                                 }
                                 else
                                 {
@@ -471,14 +471,14 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                                 break;
                             default:
-                                MonDeg = dt.CalcDegreePanchang(2, workDays);// 'Moon Nakshatra at sunrise
+                                MonDeg = dt.CalcDegreePanchang(2, nextSunRiseDays);// 'Moon Nakshatra at sunrise
                                 MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
                                     case 4:
                                     case 13:
                                     case 22:
-                                        Yend = workDays;
+                                        Yend = nextSunRiseDays;
                                         d9 = CalculateTransit(d21, MooonTithiDeg * 40.000000f / 3f, 2, 1);
                                         Ystart = d9;
                                         break;
@@ -591,7 +591,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     }
 
                     piday = dt.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
 
                 }
@@ -660,7 +660,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     weekDay = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.0d - 1d, 7d);
                     if (weekDay == 0 || weekDay == 2 || weekDay == 6)
                     {
-                        workDays = dt.SunRise(sunRiseDays + 1.5d);
+                        nextSunRiseDays = dt.SunRise(sunRiseDays + 1.5d);
                         MonDeg = dt.CalcDegreePanchang(2, sunRiseDays);
                         MooonTithiDeg1 = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);
 
@@ -679,9 +679,9 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                                 Ystart = sunRiseDays;
                                 d9 = CalculateTransit(d21, (MooonTithiDeg1 + 1) * 40.000000f / 3f, 2, 1);
-                                if (d9 > workDays)
+                                if (d9 > nextSunRiseDays)
                                 {
-                                    Yend = workDays;
+                                    Yend = nextSunRiseDays;
                                 }
                                 else
                                 {
@@ -692,7 +692,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
 
                             default:
 
-                                MonDeg = dt.CalcDegreePanchang(2, workDays);// 'Moon Nakshatra at sunrise
+                                MonDeg = dt.CalcDegreePanchang(2, nextSunRiseDays);// 'Moon Nakshatra at sunrise
                                 MooonTithiDeg = (short)System.Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.000000d / 40.000000d);  //'Nakshatra No
                                 switch (MooonTithiDeg)
                                 {
@@ -703,7 +703,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                                     case 20:
                                     case 24:
 
-                                        Yend = workDays;
+                                        Yend = nextSunRiseDays;
                                         d9 = CalculateTransit(d21, MooonTithiDeg * 40.000000f / 3f, 2, 1);
                                         Ystart = d9;
                                         break;
@@ -821,7 +821,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     }
 
                     piday = dt.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     weekDay = (short)((weekDay + 1) % 7);
 
                 }
@@ -875,7 +875,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 {
                     ard = dt.Days(piday, tm);
                     sunRiseDays = dt.SunRise(ard);
-                    workDays = dt.SunRise(sunRiseDays + 1.5d);
+                    nextSunRiseDays = dt.SunRise(sunRiseDays + 1.5d);
                     dayOfWeek = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
                     SunDeg = dt.CalcDegreePanchang(1, sunRiseDays);
@@ -890,7 +890,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     endHr = CalculateTransit(nakshatraEnd, startHr * 40.000000d / 3d, 2, 1);
                     nakshatraEnd = CalcTime(ref endHr);
 
-                    while (endHr < workDays)
+                    while (endHr < nextSunRiseDays)
                     {
                         CheckSunRiseEvent(ref nakshatraEnd);
 
@@ -919,7 +919,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     }
 
                     piday = dt.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     i1 += 1;
                 }
 
@@ -970,7 +970,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                 {
                     ard = dt.Days(piday, tm);
                     sunRiseDays = dt.SunRise(ard);
-                    workDays = dt.SunRise(sunRiseDays + 1.5d);
+                    nextSunRiseDays = dt.SunRise(sunRiseDays + 1.5d);
                     dayOfWeek = (short)Astronomy.Modulo(sunRiseDays + GlobalFunction.ActiveSet.dZone / 360.00d - 1d, 7d);
 
                     SunDeg = dt.CalcDegreePanchang(1, sunRiseDays);
@@ -982,7 +982,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     startHr = Astronomy.Modulo(moonSign, 12);
                     endHr = CalculateTransit(moonSignEnd, startHr * 30.000000d, 2, 1);
                     moonSignEnd = CalcTime(ref endHr);
-                    MonDeg = dt.CalcDegreePanchang(2, workDays);
+                    MonDeg = dt.CalcDegreePanchang(2, nextSunRiseDays);
                     moonSign = (short)(System.Math.Floor(MonDeg / 30d) + 1d);
 
                     if (startHr == 10 && moonSign == 11)
@@ -1005,7 +1005,7 @@ out Hashtable pdayNum, out Hashtable pRetroFlag)
                     }
 
                     piday = dt.DatePlus(piday, 1);
-                    sunRiseDays = workDays;
+                    sunRiseDays = nextSunRiseDays;
                     result++;
 
 

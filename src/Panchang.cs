@@ -12,7 +12,7 @@ public partial class Panchang
   public double MonDeg;
   public double AscDeg;
   internal double sunRiseDays;
-  internal double workDays;
+  internal double nextSunRiseDays;
   internal double lastSunDeg;
   internal double lastMonDeg;
   public double SidTmBack;
@@ -91,7 +91,7 @@ public partial class Panchang
 
   public bool FillSubEventFlag = false;
 
-  private int workInt11;
+  private int binaryRowIndex;
   private double workDouble3;
   private DataTable workTable1;
 

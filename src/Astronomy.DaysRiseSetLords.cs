@@ -349,27 +349,27 @@ namespace DallaRa
                 do
                 {
                     d = 360 * Modulo(r, 365.2422) / 365.2422;
-                    d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
+                    d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * Math.PI / 180), 360);
                     n = 23.6994 - 3.56263E-07 * r;
-                    dc = Math.Atan(Math.Tan(d * 3.141592653589793 / 180) * Math.Cos(n * 3.141592653589793 / 180)) * 180 /
-                         3.141592653589793;
-                    sz = ArcSin(Math.Sin(d * 3.141592653589793 / 180) * Math.Sin(n * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
+                    dc = Math.Atan(Math.Tan(d * Math.PI / 180) * Math.Cos(n * Math.PI / 180)) * 180 /
+                         Math.PI;
+                    sz = ArcSin(Math.Sin(d * Math.PI / 180) * Math.Sin(n * Math.PI / 180)) * 180 / Math.PI;
                     if (dc < 0)
                         dc = dc + 180;
                     if (d >= 180)
                         dc = dc + 180;
-                    sl = (dc - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
-                               Math.Tan(sz * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
+                    sl = (dc - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * Math.PI / 180) *
+                               Math.Tan(sz * Math.PI / 180)) * 180 / Math.PI) / 15;
                     if (!GlobalFunction.ActiveSet.OptSunRise)
                         sl = sl - ArcSin(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                        3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
-                                        3.141592653589793 / 180) / Math.Cos(sz * 3.141592653589793 / 180)))) /
-                             Math.Cos(sz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                                        Math.PI / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                                        Math.PI / 180) / Math.Cos(sz * Math.PI / 180)))) /
+                             Math.Cos(sz * Math.PI / 180) * 180 / Math.PI / 15;
                     else
                         sl = sl - ArcSin(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                        3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
-                                        3.141592653589793 / 180) / Math.Cos(sz * 3.141592653589793 / 180)))) /
-                             Math.Cos(sz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                                        Math.PI / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                                        Math.PI / 180) / Math.Cos(sz * Math.PI / 180)))) /
+                             Math.Cos(sz * Math.PI / 180) * 180 / Math.PI / 15;
                     t = sl + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
                     t = Modulo(t, 24) * 0.997269566;
                     t = t - (6 - t) / 360;
@@ -405,27 +405,27 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.dLongitude / 360;
                 jd = d + 730119 + sunRiseDayShift;
                 sa = 360 * Modulo(jd, 365.2422) / 365.2422;
-                ss = Modulo(sa + 180 + 280.128472 + 1.9157417 * Math.Sin((sa - 2.467931) * 3.141592653589793 / 180), 360);
+                ss = Modulo(sa + 180 + 280.128472 + 1.9157417 * Math.Sin((sa - 2.467931) * Math.PI / 180), 360);
                 ssx = 23.6994 - 3.56263E-07 * jd;
-                sz = Math.Atan(Math.Tan(ss * 3.141592653589793 / 180) * Math.Cos(ssx * 3.141592653589793 / 180)) * 180 /
-                     3.141592653589793;
-                sl = ArcSin(Math.Sin(ss * 3.141592653589793 / 180) * Math.Sin(ssx * 3.141592653589793 / 180)) * 180 / 3.141592653589793;
+                sz = Math.Atan(Math.Tan(ss * Math.PI / 180) * Math.Cos(ssx * Math.PI / 180)) * 180 /
+                     Math.PI;
+                sl = ArcSin(Math.Sin(ss * Math.PI / 180) * Math.Sin(ssx * Math.PI / 180)) * 180 / Math.PI;
                 if (sz < 0)
                     sz = sz + 180;
                 if (ss >= 180)
                     sz = sz + 180;
-                sl = (sz - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
-                           Math.Tan(sl * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
+                sl = (sz - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * Math.PI / 180) *
+                           Math.Tan(sl * Math.PI / 180)) * 180 / Math.PI) / 15;
                 if (!GlobalFunction.ActiveSet.OptSunRise)
                     sl = sl + ArcSin(Math.Sin((46 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
-                                    3.141592653589793 / 180) / Math.Cos(sl * 3.141592653589793 / 180)))) /
-                         Math.Cos(sl * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                                    Math.PI / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                                    Math.PI / 180) / Math.Cos(sl * Math.PI / 180)))) /
+                         Math.Cos(sl * Math.PI / 180) * 180 / Math.PI / 15;
                 else
                     sl = sl + ArcSin(Math.Sin((30 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
-                                    3.141592653589793 / 180) / Math.Cos(sl * 3.141592653589793 / 180)))) /
-                         Math.Cos(sl * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                                    Math.PI / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                                    Math.PI / 180) / Math.Cos(sl * Math.PI / 180)))) /
+                         Math.Cos(sl * Math.PI / 180) * 180 / Math.PI / 15;
                 st = sl + 17.3251 - 24 * Modulo(Math.Floor(jd) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
                 st = Modulo(st, 24) * 0.997269566;
                 st = st - (18 - st) / 360;
@@ -464,7 +464,7 @@ namespace DallaRa
                 r = t + 730119;
                 sunRiseDayShift = 0;
                 d = 360 * Modulo(r, 365.2422) / 365.2422;
-                d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * 3.141592653589793 / 180), 360);
+                d = Modulo(d + 280.128472 + 1.9157417 * Math.Sin((d - 2.467931) * Math.PI / 180), 360);
                 n = 23.6994 - 3.56263E-07 * r;
                 var x2 = CalcSayanValues(2, MyDate, ref s);
                 ssz = Declination(n, x2, s[1]);
@@ -473,18 +473,18 @@ namespace DallaRa
                     y = y + 180;
                 if (y >= 360)
                     y = y - 360;
-                LM = (y - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 / 180) *
-                               Math.Tan(ssz * 3.141592653589793 / 180)) * 180 / 3.141592653589793) / 15;
+                LM = (y - ArcCos(-Math.Tan(GlobalFunction.ActiveSet.dLatitude * Math.PI / 180) *
+                               Math.Tan(ssz * Math.PI / 180)) * 180 / Math.PI) / 15;
                 if (!GlobalFunction.ActiveSet.OptSunRise)
                     LM = LM - ArcSin(Math.Sin((-8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 *
-                                    3.141592653589793 / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
-                                    3.141592653589793 / 180) / Math.Cos(ssz * 3.141592653589793 / 180)))) /
-                         Math.Cos(ssz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                                    Math.PI / 180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude *
+                                    Math.PI / 180) / Math.Cos(ssz * Math.PI / 180)))) /
+                         Math.Cos(ssz * Math.PI / 180) * 180 / Math.PI / 15;
                 else
-                    LM = LM - ArcSin(Math.Sin((8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 * 3.141592653589793 /
-                                    180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude * 3.141592653589793 /
-                                    180) / Math.Cos(ssz * 3.141592653589793 / 180)))) /
-                         Math.Cos(ssz * 3.141592653589793 / 180) * 180 / 3.141592653589793 / 15;
+                    LM = LM - ArcSin(Math.Sin((8 + Math.Abs(GlobalFunction.ActiveSet.dLatitude) / 15) / 60 * Math.PI /
+                                    180) / Math.Sin(ArcCos(Math.Sin(GlobalFunction.ActiveSet.dLatitude * Math.PI /
+                                    180) / Math.Cos(ssz * Math.PI / 180)))) /
+                         Math.Cos(ssz * Math.PI / 180) * 180 / Math.PI / 15;
                 t = LM + 17.3251 - 24 * Modulo(Math.Floor(r) - GlobalFunction.ActiveSet.dLongitude / 360, 365.2422) / 365.2422;
                 t = Modulo(t, 24) * 0.997269566;
                 t = t - (6 - t) / 360;

@@ -431,27 +431,27 @@ namespace DallaRa
 
             for (int step = 0; step <= 4; step++)
             {
-                double latitudeRad = latitude * 3.1415926535897931 / 180;
-                double obliquity = (23.45229444 - 3.5626283E-07 * (29218.5 + dayNum)) * 3.1415926535897931 / 180;
+                double latitudeRad = latitude * Math.PI / 180;
+                double obliquity = (23.45229444 - 3.5626283E-07 * (29218.5 + dayNum)) * Math.PI / 180;
                 double longitude = startDegree;
-                double longitudeRad = startDegree * 3.1415926535897931 / 180;
+                double longitudeRad = startDegree * Math.PI / 180;
                 double iteration = 0;
 
                 while (true)
                 {
                     double sine = Math.Sin(longitudeRad) * Math.Sin(obliquity);
                     sine = Math.Atan(sine / Math.Sqrt(1 - sine * sine));
-                    double declination = sine * 180 / 3.1415926535897931;
-                    double rightAscension = Math.Atan(Math.Cos(obliquity) * Math.Tan(longitudeRad)) * 180 / 3.1415926535897931;
+                    double declination = sine * 180 / Math.PI;
+                    double rightAscension = Math.Atan(Math.Cos(obliquity) * Math.Tan(longitudeRad)) * 180 / Math.PI;
                     if ((longitudeRad > 1.5707963267948966) && (longitudeRad <= 4.71238898038469))
                     {
                         rightAscension = rightAscension + 180;
                         rightAscension = Astronomy.Modulo(rightAscension, 360);
                     }
 
-                    sine = Math.Tan(latitudeRad) * Math.Tan(declination * 3.1415926535897931 / 180);
+                    sine = Math.Tan(latitudeRad) * Math.Tan(declination * Math.PI / 180);
                     sine = Math.Atan(sine / Math.Sqrt(1 - sine * sine));
-                    double ascensionalDifference = sine * 180 / 3.1415926535897931;
+                    double ascensionalDifference = sine * 180 / Math.PI;
                     double semiArc = ascensionalDifference + 90;
 
                     if (step == 0)
@@ -467,9 +467,9 @@ namespace DallaRa
                         }
                         else
                         {
-                            longitude = Math.Tan(cuspRightAscension * 3.1415926535897931 / 180);
+                            longitude = Math.Tan(cuspRightAscension * Math.PI / 180);
                         }
-                        longitude = Math.Atan(longitude / Math.Cos(obliquity)) * 180 / 3.1415926535897931;
+                        longitude = Math.Atan(longitude / Math.Cos(obliquity)) * 180 / Math.PI;
                         if ((cuspRightAscension > 90) && (cuspRightAscension < 270))
                         {
                             longitude = longitude + 180;
@@ -510,7 +510,7 @@ namespace DallaRa
                         previousRightAscension = cuspRightAscension;
                         iteration = 1;
                         longitude = Astronomy.Modulo(longitude + ramc - cuspRightAscension, 360);
-                        longitudeRad = longitude * 3.1415926535897931 / 180;
+                        longitudeRad = longitude * Math.PI / 180;
                     }
                     else
                     {
@@ -527,7 +527,7 @@ namespace DallaRa
                         }
                         longitude = Astronomy.Modulo(longitude + (ramc - cuspRightAscension) * previousDifference / stepDifference, 360);
                         previousRightAscension = cuspRightAscension;
-                        longitudeRad = longitude * 3.1415926535897931 / 180;
+                        longitudeRad = longitude * Math.PI / 180;
                     }
                 }
 

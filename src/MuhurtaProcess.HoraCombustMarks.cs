@@ -84,17 +84,17 @@ namespace DallaRa
           {
             if (this.MuhurtaArray[index].CombustFromTable[5] != (sbyte) 0)
             {
-              boundaries.Add((object) boundaryCount, (object) index);
+              boundaries.Add(boundaryCount, index);
               boundaryCount++;
               for (; this.MuhurtaArray[index].CombustFromTable[5] == (sbyte) 1 && index < this.Cntr - 1; index++)
                 ;
-              boundaries.Add((object) boundaryCount, (object) (index - 1));
+              boundaries.Add(boundaryCount, index - 1);
               boundaryCount++;
             }
           }
           for (int dt = 0; dt < boundaryCount; dt++)
           {
-            startIndex = Convert.ToInt32(boundaries[(object) dt]);
+            startIndex = Convert.ToInt32(boundaries[dt]);
             weekday = this.MuhurtaArray[startIndex].Vaar;
             if (dt % 2 == 0)
             {
@@ -199,17 +199,17 @@ namespace DallaRa
           {
             if (this.MuhurtaArray[index].CombustFromTable[6] != (sbyte) 0)
             {
-              boundaries.Add((object) boundaryCount, (object) index);
+              boundaries.Add(boundaryCount, index);
               boundaryCount++;
               for (; this.MuhurtaArray[index].CombustFromTable[6] == (sbyte) 1 && index < this.Cntr - 1; index++)
                 ;
-              boundaries.Add((object) boundaryCount, (object) (index - 1));
+              boundaries.Add(boundaryCount, index - 1);
               boundaryCount++;
             }
           }
           for (int dt = 0; dt < boundaryCount; dt++)
           {
-            startIndex = Convert.ToInt32(boundaries[(object) dt]);
+            startIndex = Convert.ToInt32(boundaries[dt]);
             weekday = this.MuhurtaArray[startIndex].Vaar;
             if (dt % 2 == 0)
             {

@@ -786,7 +786,6 @@ namespace DallaRa
 						num9 = 0;
 					}
 				}
-				GlobalFunction.OptCalculationMode = optCalculationMode;
 			}
 			catch (Exception)
 			{

@@ -559,7 +559,6 @@ namespace DallaRa
                         jules = jjulasTime;
                     jules = jules + 1;
                 }
-                GlobalFunction.OptCalculationMode = init;
             }
             catch (Exception e)
             {
@@ -639,7 +638,6 @@ namespace DallaRa
                     pYamKalEnd.Add(i, yamEnd);
                     piday = myAstronomy.DatePlus(piday, 1);
                 }
-                GlobalFunction.OptCalculationMode = init;
             }
             catch (Exception e)
             {

@@ -120,7 +120,6 @@ namespace DallaRa
                     l++;
                 }
 
-                GlobalFunction.OptCalculationMode = oldModeValue;
             }
             catch (Exception e)
             {
@@ -274,7 +273,6 @@ namespace DallaRa
                     l++;
                 }
 
-                GlobalFunction.OptCalculationMode = oldModeValue;
             }
             catch (Exception e)
             {
@@ -419,7 +417,6 @@ namespace DallaRa
                     l++;
                 }
 
-                GlobalFunction.OptCalculationMode = oldModeValue;
             }
             catch (Exception e)
             {

@@ -746,7 +746,6 @@ namespace DallaRa
 					}
 					add++;
 				}
-				GlobalFunction.OptCalculationMode = SaveCalc;
 			}
 			catch (Exception ex)
 			{
@@ -873,7 +872,6 @@ namespace DallaRa
 					
 					add++;
 				}
-				GlobalFunction.OptCalculationMode = SaveCalc;
 			}
 			catch (Exception ex)
 			{

@@ -43,8 +43,8 @@ namespace DallaRa
     public byte[] DoshVector;
 
     // For total Max Marks
-    public byte[] TotMaxMarks;  // For Miscell
-    public byte[] AlfTotMaxMarks; //For Moorat Parameters in _AfterLagnaShudhi Class
+    public short[] TotMaxMarks;  // For Miscell
+    public short[] AlfTotMaxMarks; //For Moorat Parameters in _AfterLagnaShudhi Class
 
     private byte subCategoryGroup, subCategoryGroupCopy, auxByte1, auxByte2;
 
@@ -403,7 +403,7 @@ namespace DallaRa
       }
 
       gDesiredDate = gDesiredDate.AddDays(-1.0);
-      AlfTotMaxMarks = new byte[Alf.Count];
+      AlfTotMaxMarks = new short[Alf.Count];
       alfIndex = 0;
       while (alfIndex < Alf.Count)
       {
@@ -412,16 +412,16 @@ namespace DallaRa
         int markIndex;
         for (markIndex = 0; markIndex < 52; markIndex++)
         {
-          AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MuArr.MaxMarks[markIndex]);
+          AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MuArr.MaxMarks[markIndex]);
         }
 
         byte house = (byte)(((Alf[alfIndex].MuArr.Rasi[2] - Alf[alfIndex].Lagna) + 12) % 12);
         ApplyHouseMarks((byte)mmMoonInHouse[12], mmMoonInHouse[house], house, 52, alfIndex);
-        AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[52]);
+        AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[52]);
         Alf[alfIndex].Points += Alf[alfIndex].Marks[52];
         house = Alf[alfIndex].Lagna;
         ApplyHouseMarks((byte)mmLagnaNature[12], mmLagnaNature[house], house, 53, alfIndex);
-        AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[53]);
+        AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[53]);
         Alf[alfIndex].Points += Alf[alfIndex].Marks[53];
         for (int planet = 1; planet <= 9; planet++)
         {
@@ -429,7 +429,7 @@ namespace DallaRa
           ApplyHouseMarks((byte)mmPlanetInHouse[12], mmPlanetInHouse[house], house, (short)(53 + planet), alfIndex);
           Alf[alfIndex].MaxMarks[53 + planet] = (byte)(Alf[alfIndex].MaxMarks[53 + planet] / 5);
           Alf[alfIndex].Marks[53 + planet] = (byte)(Alf[alfIndex].Marks[53 + planet] / 5);
-          AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[53 + planet]);
+          AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[53 + planet]);
           Alf[alfIndex].Points += Alf[alfIndex].Marks[53 + planet];
         }
 
@@ -438,7 +438,7 @@ namespace DallaRa
           MarkVivahLagnaShuddhi(alfIndex);
         }
 
-        AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[63]);
+        AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MaxMarks[63]);
         Alf[alfIndex].Points += Alf[alfIndex].Marks[63];
         for (int rejectIndex = 52; rejectIndex <= 63; rejectIndex++)
         {
@@ -450,7 +450,7 @@ namespace DallaRa
 
         for (int extraIndex = 62; extraIndex < Alf[alfIndex].MuArr.MaxMarks.Length; extraIndex++)
         {
-          AlfTotMaxMarks[alfIndex] = (byte)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MuArr.MaxMarks[extraIndex]);
+          AlfTotMaxMarks[alfIndex] = (short)(AlfTotMaxMarks[alfIndex] + Alf[alfIndex].MuArr.MaxMarks[extraIndex]);
         }
 
         alfIndex = (ushort)(alfIndex + 1);
@@ -864,7 +864,7 @@ namespace DallaRa
     /// </summary>
     private void ApplyTimeWindow(int count, string fromTime, string toTime)
     {
-      List<byte> totMaxMarks = new List<byte>(TotMaxMarks);
+      List<short> totMaxMarks = new List<short>(TotMaxMarks);
       bool vivah = (mmVivahSpecial[0] != 4) & (mmVivahSpecial[4] != 4);
       double daySunRise = double.MinValue;
       double windowFrom = 0.0d;

@@ -11,7 +11,7 @@ namespace DallaRa
             ushort i = 0;
             ushort j = 0;
             ushort maxlen = 0;
-            TotMaxMarks = new byte[Cntr + 1];
+            TotMaxMarks = new short[Cntr + 1];
             maxlen = (ushort)MuhurtaArray[i].Marks.Length;
             byte flagreject;
             byte t;

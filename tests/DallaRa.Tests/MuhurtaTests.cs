@@ -242,6 +242,25 @@ namespace DallaRa.Tests
             Assert.Equal(new byte[] { 10 }, mp.Alf.Where(a => a.Lagna == 3).Select(a => a.Marks[63]).Distinct());
             Assert.Equal(new byte[] { 5 }, mp.Alf.Where(a => a.Lagna == 4).Select(a => a.Marks[63]).Distinct());
             Assert.All(mp.Alf, a => Assert.Equal(20, a.MaxMarks[63]));
+
+            // most rules on (2/5): a lagna window's maximum marks pass 255 and its grade stays a percentage
+            AddRules(2, 5, new Dictionary<string, string>
+            {
+                ["Nakshatra"] = Rule(27, "2", "0"), ["Tithi"] = Rule(30, "2", "0"), ["Karan"] = Rule(11, "2", "0"), ["Yoga"] = Rule(27, "2", "0"),
+                ["Vaar"] = Rule(7, "2", "0"), ["SunInSign"] = Rule(12, "2", "0"), ["MoonInSign"] = Rule(12, "2", "0"), ["SunInSign_Sayan"] = Rule(12, "2", "0"),
+                ["SpecialCheck"] = string.Join(",", Enumerable.Range(0, 20).Select(k => k == 5 || k == 12 ? "4" : "0")) + ",0",
+                ["PlanetCombust"] = Rule(6, "0", "0"), ["VivahSpecial"] = "0,0,0,0,0", ["Eclipse"] = Rule(4, "0", "0"), ["MahPaksh"] = Rule(26, "0", "0"),
+                ["TaraBala"] = Rule(9, "2", "0"), ["ChandraBala"] = Rule(12, "2", "0"), ["SuryaBala"] = Rule(12, "2", "0"),
+                ["MoonInHouse"] = Rule(12, "2", "0"), ["LagnaNature"] = Rule(12, "2", "0"), ["PlanetInHouse"] = Rule(12, "2", "0"),
+                ["InauspiciousYoga"] = Rule(6, "0", "0"), ["InauspiciousTithi"] = Rule(2, "0", "0"), ["AuspiciousYoga"] = Rule(9, "3", "0"),
+                ["AuspiciousTithi"] = Rule(5, "3", "0"), ["Chaugharia"] = Rule(10, "2", "0"), ["Hora"] = Rule(7, "2", "0"),
+            });
+            mp = new MuhurtaProcess();
+            mp.InitializeMuhurtaInputVariables("1,2,5," + Place + ",01/03/2024,07/03/2024,0,0,2,5,0,-1,-1,0");
+            mp.CallFillDates(0);
+            DataTable graded = mp.CallFillTime(2, out _, out _);
+            Assert.Contains(mp.AlfTotMaxMarks, m => m > 255);
+            Assert.All(Column(graded, 2), g => Assert.InRange(int.Parse(g), 0, 100));
         }
 
         [Fact]

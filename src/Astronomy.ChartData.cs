@@ -129,6 +129,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

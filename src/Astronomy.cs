@@ -977,6 +977,7 @@ namespace DallaRa
             }
             catch (Exception ex)
             {
+                throw;
             }
 
         }

@@ -219,6 +219,10 @@ namespace DallaRa.Tests
             {
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
             }
+
+            // a birth past the ephemeris's years: the failure reaches the host, not a chart of zero degrees
+            GlobalFunction.ActiveSet = Chart.Make("01/01/3500", "10:30:00", "28:38N", "77:12E", "82:30E");
+            Assert.Throws<InvalidOperationException>(() => new Astronomy().SetAstroData());
         }
     }
 }

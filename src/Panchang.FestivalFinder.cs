@@ -1408,6 +1408,11 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                if (locationSwitched)
+                {
+                    RestoreLocationContext();
+                }
+                throw;
             }
             return count;
         }

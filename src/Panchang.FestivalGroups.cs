@@ -135,6 +135,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
             return puTithi_count;
         }

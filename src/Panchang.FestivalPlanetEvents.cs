@@ -225,6 +225,7 @@ namespace DallaRa
             }
             catch (Exception e)
             {
+                throw;
             }
             return pdayCount;
         }

@@ -3499,6 +3499,11 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                if (locationSwitched)
+                {
+                    RestoreLocationContext();
+                }
+                throw;
             }
             return x;
         }

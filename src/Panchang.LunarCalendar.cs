@@ -568,7 +568,7 @@ namespace DallaRa
 
                 count = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt1, NewDate1, NewDate2, TDate1, TDate2);
             }
-            catch (Exception pexp) { }
+            catch (Exception pexp) { throw; }
             return count;
         }//Panchang_MahWise
 
@@ -659,7 +659,7 @@ namespace DallaRa
                 count = FindFestivals(ref pDt1, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref pDt, NewDate1, NewDate2, aDate, bDate);
 
             }
-            catch (Exception pxp) { }
+            catch (Exception pxp) { throw; }
 
             return count;
         } //Panchang_samvatwise...

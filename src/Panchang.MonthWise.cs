@@ -609,7 +609,7 @@ namespace DallaRa
             i = FindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref FromDate, StartDateLocalUTC, EndItrDate, ApplyFrom, ApplyTo);
             }
             catch (Exception excL)
-            { }
+            { throw; }
             return i;
         }
     }

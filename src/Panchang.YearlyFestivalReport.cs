@@ -164,6 +164,7 @@ namespace DallaRa
             catch (Exception)
             {
                 ///Exception Raised Some Time
+                throw;
             }
             return yearlyFestList;
         }
@@ -186,6 +187,7 @@ namespace DallaRa
             GlobalFunction.ActiveSet.dZone = GlobalFunction.ActiveSet.Zone.StrDeg();
             GlobalFunction.ActiveSet.dLongitude = GlobalFunction.ActiveSet.Longitude.StrDeg();
             GlobalFunction.ActiveSet.dLatitude = GlobalFunction.ActiveSet.Latitude.StrDeg();
+            locationSwitched = true;
         }
         #endregion
 
@@ -199,6 +201,7 @@ namespace DallaRa
             GlobalFunction.ActiveSet.dZone = GlobalFunction.ActiveSet.Zone.StrDeg();
             GlobalFunction.ActiveSet.dLongitude = GlobalFunction.ActiveSet.Longitude.StrDeg();
             GlobalFunction.ActiveSet.dLatitude = GlobalFunction.ActiveSet.Latitude.StrDeg();
+            locationSwitched = false;
         }
 
         #endregion

@@ -121,6 +121,8 @@ public partial class Panchang
 
   private string workText3 = "";
   private string workText4 = "";
+  /// <summary>True from SetLocationContext until RestoreLocationContext puts the place back.</summary>
+  private bool locationSwitched;
   /// <summary>Lunar month number worked on by the festival finder.</summary>
   private int masaNumber;
   /// <summary>The twelve lunar months (Amanta order from Chaitra), comma separated.</summary>

@@ -158,6 +158,19 @@ namespace DallaRa.Tests
             // A month after the TransitHeader range: no festivals.
             Assert.Equal(0, new Panchang().PanchangMonthWise(Date("10/04/2030"), "Hindu", 1, out name, out _, out _, out _, out _, 0));
             Assert.Empty(name);
+
+            // a day shift that is no number ("x") in a festival kept at its own place: the error reaches the caller,
+            // and the place is Delhi again
+            string latitude = GlobalFunction.ActiveSet.Latitude.LatLongToStrFull();
+            TestDb.Exec("update EventMaster set SpecialRule = 'SR,0,0,x', Place = 'Mumbai*#*India*#*19:04N*#*72:52E*#*82:30E' where EventID = 101");
+            Assert.Throws<FormatException>(() => new Panchang().PanchangYearlyFestivalReport_FP(Date("10/04/2024"), "Hindu", 1, out _, out _, out _, out _, out _, 0));
+            Assert.Throws<FormatException>(() => new Panchang().PanchangMonthWise(Date("10/04/2024"), "Hindu", 1, out _, out _, out _, out _, out _, 0));
+            Assert.Throws<FormatException>(() => new Panchang().PanchangGroupWise(Date("10/04/2024"), "Hindu", 1, 1, out _, out _, out _, out _, out _, 0));
+            GlobalFunction.OptCalanderMode = 6;
+            Assert.Throws<FormatException>(() => new Panchang().PanchangSamvatWise("Hindu", out _, out _, out _, out _, out _, out _, 2081, 0));
+            GlobalFunction.OptCalanderMode = 0;
+            Assert.Throws<FormatException>(() => new Panchang().PanchangFestivalWise(Date("10/04/2024"), 109, 2, 101, "Ram Navami", out _));
+            Assert.Equal(latitude, GlobalFunction.ActiveSet.Latitude.LatLongToStrFull());
         }
 
         [Fact]

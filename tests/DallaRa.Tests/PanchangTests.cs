@@ -258,6 +258,11 @@ namespace DallaRa.Tests
             Assert.Equal("Makar Sankranti", name[0]);
             Assert.Equal("15/01/2024", dates[0]);
             Assert.Equal(1, System.Convert.ToInt32(vaar[0]));                                        // Monday
+
+            // a day shift that is no number ("x") in the event's rule: the error reaches the caller
+            TestDb.Exec("update EventMaster set SpecialRule = 'SR,0,0,x' where EventID = 7");
+            Assert.Throws<System.FormatException>(() => new Panchang().PanchangFestivalWise(Date("01/01/2024"), 10, 6, 7, "Makar Sankranti", out _));
+            Assert.Throws<System.FormatException>(() => new Panchang().PanchangYearlyFestivalReport(Date("01/01/2024"), "Hindu", 1, out _, out _, out _, out _, out _, 0));
         }
 
         [Fact]

@@ -809,7 +809,10 @@ namespace DallaRa
                 for (sign = 1; sign <= 12; sign += 1)
                     for (index = 0; index < count; index += 1)
                         if (sign == GlobalFunction.ActiveSet.Rasi[planets[index]])
+                        {
                             total += 1;
+                            break;
+                        }
             }
             catch (Exception)
             {
@@ -1870,9 +1873,9 @@ namespace DallaRa
                     AddYoga(0, 135, listA, 7);
                 }
 
-                allPlanets.CopyTo(listA, 0);
                 for (planetIndex = 1; planetIndex < 9; planetIndex += 1)
                 {
+                    allPlanets.CopyTo(listA, 0);
                     houseProbe[0] = planetIndex;
                     lastIndex = FilterInHouses(ref listA, 9, houseProbe, 1);
                     if (lastIndex != 0)
@@ -1880,7 +1883,7 @@ namespace DallaRa
                         break;
                     }
                 }
-                if (current == 0)
+                if (lastIndex == 0)
                 {
                     allPlanets.CopyTo(listA, 0);
                     AddYoga(0, 136, listA, 9);
@@ -2098,7 +2101,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 1;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(1, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(1, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(1);
@@ -2112,7 +2115,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 2;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(2, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(2, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(2);
@@ -2126,7 +2129,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 3;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(3, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(3, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(3);
@@ -2140,7 +2143,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 4;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(4, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(4, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(4);
@@ -2154,7 +2157,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 5;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(5, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(5, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(5);
@@ -2168,7 +2171,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 6;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(6, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(6, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(6);
@@ -2182,7 +2185,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 7;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(7, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(7, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(7);
@@ -2196,7 +2199,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 10;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(10, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(10, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(10);
@@ -2210,7 +2213,7 @@ namespace DallaRa
 
                 benefics.CopyTo(listA, 0);
                 matchList[0] = 11;
-                if (FilterInHouses(ref listA, 4, matchList, 1) >= 0 || (lastIndex = FilterAspectingHouse(11, ref listA, 4)) >= 0)
+                if ((lastIndex = FilterInHouses(ref listA, 4, matchList, 1)) >= 0 || (lastIndex = FilterAspectingHouse(11, ref listA, 4)) >= 0)
                 {
                     favourableHouses.CopyTo(matchList, 0);
                     current = HouseLord(11);
@@ -2998,7 +3001,7 @@ namespace DallaRa
                 listB[0] = HouseLord(10);
                 listB[1] = HouseLord(11);
                 lastIndex = FilterAspectingHouse(1, ref listA, 4);
-                if (AllInHouse(listB, 4, 4) && lastIndex >= 0)
+                if (AllInHouse(listB, 2, 4) && lastIndex >= 0)
                 {
                     MergeUnique(ref listA, (Int16)(lastIndex + 1), listB, 2, ref total);
                     AddYoga(11, 146, listA, total);
@@ -3147,7 +3150,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        listA = listB;
+                        listA = (SByte[])listB.Clone();
                         total = 1;
                     }
                     AddYoga(25, 16, listA, total);
@@ -3633,14 +3636,14 @@ namespace DallaRa
                 }
 
                 listB[0] = HouseLord(5);
-                listA[1] = HouseLord(7);
-                listA[2] = HouseLord(9);
+                listB[1] = HouseLord(7);
+                listB[2] = HouseLord(9);
                 matchList[0] = 6;
                 matchList[1] = 8;
                 matchList[2] = 12;
                 benefics.CopyTo(listA, 0);
                 lastIndex = FilterAspectingHouse(5, ref listA, 4);
-                if (AllInHouses(listB, 3, matchList, 2) && lastIndex >= 0 && StrengthGrade(HouseLord(5)) > 2 && StrengthGrade(HouseLord(7)) > 2 && StrengthGrade(HouseLord(9)) > 2)
+                if (AllInHouses(listB, 3, matchList, 3) && lastIndex >= 0 && StrengthGrade(HouseLord(5)) > 2 && StrengthGrade(HouseLord(7)) > 2 && StrengthGrade(HouseLord(9)) > 2)
                 {
                     MergeUnique(ref listA, (Int16)(lastIndex + 1), listB, 3, ref total);
                     AddYoga(47, 17, listA, total);
@@ -3693,7 +3696,7 @@ namespace DallaRa
                 {
                     if (lastIndex >= 0)
                     {
-                        listD = listA;
+                        listD = (SByte[])listA.Clone();
                         benefics.CopyTo(listA, 0);
                         secondIndex = CollectAspecting(listB, 1, listA, Convert.ToSByte(lastIndex+1));
                         if (secondIndex >= 0)
@@ -3907,7 +3910,7 @@ namespace DallaRa
                 if (secondIndex >= 0)
                 {
                     MergeUnique(ref listA, (Int16)(secondIndex + 1), listB, 1, ref total);
-                    listD = listA;
+                    listD = (SByte[])listA.Clone();
                     listB[0] = HouseLord(1);
                     malefics.CopyTo(listA, 0);
                     lastIndex = RemovePlanets(ref listA, total, listB, 1);
@@ -3975,15 +3978,15 @@ namespace DallaRa
                 MergeUnique(ref listA, 1, listB, 1, ref total);
                 if (AllInHouse(listA, total, 6) || AllInHouse(listA, total, 8) || AllInHouse(listA, total, 12))
                 {
-                    listC = listA;
+                    listC = (SByte[])listA.Clone();
                     malefics.CopyTo(listA, 0);
                     listB[0] = venus;
-                    MergeUnique(ref listA, 4, listB, 1, ref total);
+                    MergeUnique(ref listA, 4, listB, 1, ref lord);
                     matchList[0] = planetHouse[HouseLord(2)];
-                    lastIndex = FilterInHouses(ref listA, total, matchList, 1);
+                    lastIndex = FilterInHouses(ref listA, lord, matchList, 1);
                     if (lastIndex >= 0)
                     {
-                        MergeUnique(ref listA, total, listC, (Int16)(lastIndex + 1), ref total);
+                        MergeUnique(ref listA, (Int16)(lastIndex + 1), listC, total, ref total);
                         AddYoga(100, 331, listA, total);
                     }
                 }
@@ -4013,7 +4016,7 @@ namespace DallaRa
                     malefics.CopyTo(listA, 0);
                     matchList[0] = 7;
                     lastIndex = FilterInHouses(ref listA, 5, matchList, 1);
-                    if (lastIndex != 0)
+                    if (lastIndex >= 0)
                     {
                         MergeUnique(ref listA, (Int16)(lastIndex + 1), listB, total, ref total);
                         AddYoga(0, 335, listA, total);
@@ -4029,7 +4032,7 @@ namespace DallaRa
                 else
                 {
                     matchList[0] = planetHouse[venus];
-                    lastIndex = FilterInHouses(ref listA, 5, matchList, 0);
+                    lastIndex = FilterInHouses(ref listA, 5, matchList, 1);
                     if (lastIndex >= 0)
                     {
                         MergeUnique(ref listA, (Int16)(lastIndex + 1), listB, 1, ref total);
@@ -4160,7 +4163,7 @@ namespace DallaRa
 
                 listA[0] = moon;
                 listA[1] = venus;
-                if (AllInHouse(listA, 2, 6) && AllInHouse(listA, 2, 8))
+                if (AllInHouse(listA, 2, 6) || AllInHouse(listA, 2, 8))
                 {
                     AddYoga(100, 132, listA, 2);
                 }
@@ -4172,7 +4175,7 @@ namespace DallaRa
                 }
 
                 listA[0] = sun;
-                listA[0] = moon;
+                listA[1] = moon;
                 if (AllInHouses(listA, 2, kendraHouses, 4))
                 {
                     AddYoga(100, 287, listA, 2);
@@ -4342,7 +4345,7 @@ namespace DallaRa
                 }
 
                 kendraHouses.CopyTo(matchList, 0);
-                ShiftHousesFrom(planetHouse[jupiter], ref matchList, 4);
+                ShiftHousesFrom(jupiter, ref matchList, 4);
                 listB[0] = HouseLord(1);
                 listA[0] = HouseLord(4);
                 if (AllInHouses(listA, 1, matchList, 4) && StrengthGrade(listB[0]) > 2)
@@ -4381,13 +4384,13 @@ namespace DallaRa
                     secondIndex = FilterInHouses(ref listA, 5, matchList, 1);
                     if (secondIndex >= 0)
                     {
-                        listC = listA;
+                        listC = (SByte[])listA.Clone();
                         malefics.CopyTo(listA, 0);
                         matchList[0] = 5;
                         thirdIndex = FilterInHouses(ref listA, 5, matchList, 1);
                         if (thirdIndex >= 0)
                         {
-                            listD = listA;
+                            listD = (SByte[])listA.Clone();
                             malefics.CopyTo(listA, 0);
                             matchList[0] = 4;
                             matchList[1] = 8;

@@ -174,6 +174,45 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void Yogas_EachRuleReadsItsOwnPlanetsHousesAndCounts()
+        {
+            Natal();
+            TestDb.Exec("with recursive k(n) as (select 0 union all select n + 1 from k where n < 3100) insert into YogaName select n, n from k");
+            // Delhi charts; each entry is yoga code (with its group's offset) : the planets it names
+            var charts = new (string time, string[] yogas)[]
+            {
+                // Libra rising: houses 1 .. 8 hold one planet each, Jupiter is in the 11th
+                ("12/01/1968 02:00:00", new[] { "136:1,2,3,4,5,6,7,8,9" }),
+                // Virgo rising: Venus with Mars; Rahu in the 9th, Mercury, Sun and Saturn in the 5th, Mars in the 4th;
+                // the 6th and 1st lords with their malefics; Mercury in the 5th and its strong lord Saturn
+                ("18/01/2022 22:30:00", new[] { "2336:3,6", "3005:3,8,4,1,7", "2151:1,4,7", "253:4,7" }),
+                // Cancer rising: Venus, 4th lord, with Jupiter, and a strong Moon
+                ("26/01/1950 18:50:00", new[] { "3002:6,5,2" }),
+                // Taurus rising: Sun .. Saturn in five signs; Mercury, Mars and Saturn, lords of the 5th, 7th and 9th,
+                // in the 12th and 6th, the Moon aspecting the 5th; Mars with Mercury, the 2nd and 7th lords in the 12th
+                ("13/04/1983 07:50:00", new[] { "244:1,2,3,4,5,6,7", "2017:2,4,3,7", "2331:3,4" }),
+                // Virgo rising: Sun and Moon in kendras; Ketu alone in the 7th; Jupiter, weak 7th lord, aspected by the Moon
+                ("21/09/1977 07:50:00", new[] { "2687:1,2", "2335:9,7,6,4", "2030:2,9,5" }),
+                // Aries rising: Mercury and Jupiter aspect the 1st, Saturn (10th and 11th lord) in the 4th; Moon and Venus in the 6th
+                ("19/10/2006 18:50:00", new[] { "1146:4,5,7", "2532:2,6" }),
+                // after a rule that took another's list whole: the Sun with Mercury, 2nd lord
+                ("11/12/1973 22:30:00", new[] { "2025:1,4" }),
+                // after a rule that kept its lords in a list of their own: Mars, Jupiter and Venus (lords of the 1st,
+                // the Moon's sign and the 7th) in dual signs
+                ("20/05/1954 18:50:00", new[] { "2334:3,5,6" }),
+            };
+            foreach (var (time, yogas) in charts)
+            {
+                GlobalFunction.ActiveSet = Chart.Make(time.Split(' ')[0], time.Split(' ')[1], "28:38N", "77:12E", "82:30E");
+                new Astronomy().SetAstroData();
+                var calc = new Yogas();
+                calc.CallYogaCalc(out string[] names, 0, 0);
+                var found = names.Select((name, k) => name + ":" + calc.YogaPlanetArr[k]).ToArray();
+                Assert.All(yogas, yoga => Assert.Contains(yoga, found));
+            }
+        }
+
+        [Fact]
         public void LalKitab_DelhiChart_HousesDebtsAndYearOne()
         {
             SetClass natal = Natal();

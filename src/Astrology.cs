@@ -773,13 +773,13 @@ namespace DallaRa
             Astronomy ast = new Astronomy();
             double thb = ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
 
-            int thbv = (int)Astronomy.Modulo(thb - 1, 7); //Weekday not starting with 0
+            int thbv = (int)Astronomy.Modulo(thb + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7); //Weekday not starting with 0
 
             double dtse = ast.SunRise(thb);
             reg.TimeStrFull(dtse);
             if (GlobalFunction.ActiveSet.TOB.Hour < reg.Hour || (GlobalFunction.ActiveSet.TOB.Hour == reg.Hour && GlobalFunction.ActiveSet.TOB.Minute < reg.Minute) || (GlobalFunction.ActiveSet.TOB.Hour == reg.Hour && GlobalFunction.ActiveSet.TOB.Minute == reg.Minute && GlobalFunction.ActiveSet.TOB.Second < reg.Second))
             {
-                thbv = (int)Astronomy.Modulo(thbv - 1 - 1, 7);
+                thbv = (int)Astronomy.Modulo(thbv - 1, 7);
             }
             //Sunday starts from Sunrise, not midnight
             pSummaryArray = new double[10];

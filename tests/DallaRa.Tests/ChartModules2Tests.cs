@@ -238,6 +238,12 @@ namespace DallaRa.Tests
             Assert.Equal(pindayuNet + (s.PlanetDegree[0] % 30) * 60 / 200, summary[7], 9);
             a.CalcGandmool(out byte charan, out byte nakshatra);
             Assert.Equal((3, 3), (charan, nakshatra));                              // Rohini pada 3 (46.67 - 50.00)
+
+            // born on Wednesday at 05:00 IST, before sunrise (05:49): the weekday is Tuesday's
+            GlobalFunction.ActiveSet = Chart.Make("15/08/1990", "05:00:00", "28:38N", "77:12E", "82:30E");
+            new Astronomy().SetAstroData();
+            a.CalcLongivitySummary(out summary);
+            Assert.Equal(2, summary[0]);
         }
 
         [Fact]

@@ -382,7 +382,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            GlobalFunction.ActiveSet.Dayan = w + (DayNum - DateToDayNum(DefaultEpoch)) * (s / 1314900);
+                            GlobalFunction.ActiveSet.Dayan = Ayanamsa(DayNum, 'L');
                         }
                     }
                 }

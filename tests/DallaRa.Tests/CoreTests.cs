@@ -115,6 +115,7 @@ namespace DallaRa.Tests
             GlobalFunction.SetDBPath = "LeoMaster";
             Assert.Equal(1, a.GetAyanamsaIndex('R'));
             Assert.Equal(0, a.GetAyanamsaIndex('Q'));       // no such row: Lahiri
+            Assert.Equal(a.Ayanamsa(s.DayNum, 'L'), a.Ayanamsa(s.DayNum, 'Q'));
             Assert.Equal('R', Astronomy.GetAyanamsaChar(1));
             double raman = 22.4 + DelhiDayNum * 0.0000382;   // epoch 2000-01-01 is day 0
             Assert.Equal(raman, a.Ayanamsa(s.DayNum, 'R'), 4);   // also sets ActiveSet.Dayan

@@ -1408,10 +1408,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
-                if (locationSwitched)
-                {
-                    RestoreLocationContext();
-                }
+                RestoreLocationContext();
                 throw;
             }
             return count;

@@ -3499,10 +3499,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
-                if (locationSwitched)
-                {
-                    RestoreLocationContext();
-                }
+                RestoreLocationContext();
                 throw;
             }
             return x;

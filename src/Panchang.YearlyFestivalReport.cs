@@ -193,6 +193,10 @@ namespace DallaRa
 
         private void RestoreLocationContext()
         {
+            if (!locationSwitched)
+            {
+                return;
+            }
             ///Context of RG  for moon
             GlobalFunction.ActiveSet.Latitude.StrToLatLongType(workText2);
             GlobalFunction.ActiveSet.Longitude.StrToLatLongType(workText3);

@@ -121,7 +121,7 @@ public partial class Panchang
 
   private string workText3 = "";
   private string workText4 = "";
-  /// <summary>True from SetLocationContext until RestoreLocationContext puts the place back.</summary>
+  /// <summary>True from SetLocationContext until RestoreLocationContext puts the place back; a restore without a switch does nothing.</summary>
   private bool locationSwitched;
   /// <summary>Lunar month number worked on by the festival finder.</summary>
   private int masaNumber;

@@ -322,13 +322,6 @@ namespace DallaRa
                     EpochDay[n].Day = GlobalFunction.AyanamsaEpochDates[n * 3 + 2];
                 }
 
-                DtType DefaultEpoch = new DtType();
-                DefaultEpoch.Day = 10;
-                DefaultEpoch.Month = 10;
-                DefaultEpoch.Year = 10;
-                double w = 0;
-                double s = 0;
-
                 if (GlobalFunction.Lmt1 != 10964)
                 {
                     return 0.0;
